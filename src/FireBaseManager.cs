@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class FireBaseManager : MonoBehaviour
+{
+
+	void Start()
+	{
+	}
+}

@@ -1,0 +1,21 @@
+using UnityEngine;
+using TelraNor.StateMachine;
+using Framework.Character;
+using TelraNor.Inspector;
+using TelraNor.Coroutine;
+using TelraNor.Graphics;
+using TelraNor.Audio;
+using TelraNor.AI;
+
+namespace Framework.AI
+{
+	[CreateAssetMenu(fileName = "AI_DrTamp@Vulnerable", menuName = "Actor/World Boss/DrTamp@Vulnerable")]
+	public class IsDrTampVulnerable : BrainDecision
+	{
+		public override bool Decide(MachineInterface machine)
+		{
+			DrTampActor tamp = machine as DrTampActor;
+			return tamp.Vulnerable;
+		}
+	}
+}

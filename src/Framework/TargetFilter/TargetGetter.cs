@@ -1,0 +1,8 @@
+using UnityEngine;
+
+namespace Framework.TargetFilter
+{
+	public abstract class TargetGetter : MonoBehaviour
+	{
+	}
+}

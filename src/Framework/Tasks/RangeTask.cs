@@ -1,0 +1,185 @@
+using DarkTonic.MasterAudio;
+using Framework.Damage;
+using TelraNor.Bullet2D;
+using UnityEngine;
+using TelraNor.Inspector;
+using UnityEngine.Events;
+using Framework.Character;
+
+namespace Framework.Tasks
+{
+    public class RangeTask : SkillTask
+    {
+        [SerializeField] private string _animation;
+        [SerializeField] private Transform _firePoint;
+        [SerializeField] private string _eventName;
+        [SerializeField] private GameObject _bulletPrefab;
+        [SerializeField] private DamageDealer _damageDealer;
+        [SerializeField] private Transform _aimTrans;
+        [SerializeField] private bool _syncTimeScale;
+        [SerializeField] private bool _poolingBullet;
+        [SerializeField] private string _soundKey;
+        [SerializeField] private UnityEvent _onSpawnBullet;
+
+        [SerializeField] [HideConditional("_poolingBullet", true)]
+        private int _preAllocation = 5;
+
+        public GameObject BulletPrefab
+        {
+            get
+            {
+                return _bulletPrefab;
+            }
+        }
+
+        Spine.EventData _eventData;
+
+        public override void UnityAwake()
+        {
+            base.UnityAwake();
+
+            if (_damageDealer == null)
+            {
+                _damageDealer = GetComponent<DamageDealer>();
+            }
+
+            if (_poolingBullet)
+            {
+                if (_bulletPrefab.GetComponent<Bullet2DPooling>() == null)
+                {
+                    _bulletPrefab.AddComponent<Bullet2DPooling>();
+                }
+
+                PoolFactory.WarmPool(_bulletPrefab, _preAllocation);
+            }
+        }
+
+        public override void UnityStart()
+        {
+            base.UnityStart();
+
+            if (_eventName.IsNotEmpty())
+            {
+                _eventData = Caster.AnimationEngine.FindEvent(_eventName);
+
+                if (_eventData != null)
+                {
+                    Caster.AnimationEngine.SubcribeEvent(OnAttack);
+                }
+            }
+        }
+
+        public override void Begin()
+        {
+            base.Begin();
+
+            if (!_animation.IsNotEmpty() || !_eventName.IsNotEmpty())
+            {
+                Attack();
+
+                IsCompleted = true;
+            }
+            if (Caster.EnableAI && Caster.TargetFinder.CurrentTargetEnemy != null)
+            {
+                Caster.MovementEngine.LookAt(Caster.TargetFinder.CurrentTargetEnemy.CachedTransform.position);
+            }
+        }
+
+        public override void End()
+        {
+            base.End();
+
+            if (_syncTimeScale)
+            {
+                Caster.AnimationEngine.TimeScale = 1f;
+            }
+
+            Caster.AnimationEngine.ChangeAnimation("idle", true);
+        }
+
+        public override void Run()
+        {
+            base.Run();
+
+            if (_syncTimeScale)
+            {
+                Caster.AnimationEngine.TimeScale = Caster.Attribute.GetAttributeValue("scale_atk");
+            }
+
+            if (Skill.Id == -1 && !Caster.EnableAI)
+            {
+                if (Caster.PlayerInput.JoystickDirection.x * Caster.MovementEngine.CurrentDirection.x < 0f)
+                {
+                    IsCompleted = true;
+
+                    return;
+                }
+            }
+
+            if (_animation.IsNotEmpty() && Caster.AnimationEngine.EnsureSetAnimation(_animation, false) && Caster.AnimationEngine.IsCurrentAnimationComplete)
+            {
+                IsCompleted = true;
+            }
+        }
+
+        void Attack()
+        {
+            if (_aimTrans != null)
+            {
+                _aimTrans.gameObject.SetActive(true);
+
+                for (int i = 0; i < _aimTrans.childCount; i++)
+                {
+                    Bullet2D    bullet          = PoolFactory.Spawn<Bullet2D>(_bulletPrefab, _firePoint.position, _firePoint.rotation);
+                    bullet.EnemyLayer           = Caster.EnemyLayerMask;
+                    bullet.Owner                = Caster;
+                    bullet.Target               = _aimTrans.GetChild(i);
+                    bullet.TargetPosition       = _aimTrans.GetChild(i).position;
+                    bullet.SourceSkillId        = Skill.Id;
+
+                    if (_damageDealer != null && bullet.DamageDealer != null)
+                    {
+                        bullet.DamageDealer.CopyData(_damageDealer);
+                    }
+
+                    bullet.StartBullet();
+                }
+            }
+            else
+            {
+                MasterAudio.FireCustomEvent(_soundKey, transform, true);
+
+                Bullet2D    bullet          = PoolFactory.Spawn<Bullet2D>(_bulletPrefab, _firePoint.position, _firePoint.rotation);
+                bullet.EnemyLayer           = Caster.EnemyLayerMask;
+                bullet.Owner                = Caster;
+                bullet.Target               = Caster.TargetFinder.CurrentTargetEnemy != null ? Caster.TargetFinder.CurrentTargetEnemy.CachedTransform : null;
+
+                if (Caster.TargetFinder.CurrentTargetEnemy != null)
+                {
+                    bullet.TargetPosition = Caster.TargetFinder.CurrentTargetEnemy.CachedTransform.position;
+                }
+
+                bullet.SourceSkillId        = Skill.Id;
+
+                if (_damageDealer != null && bullet.DamageDealer != null)
+                {
+                    bullet.DamageDealer.CopyData(_damageDealer);
+                }
+
+                bullet.StartBullet();
+            }
+        }
+
+        void OnAttack(Spine.TrackEntry trackEntry, Spine.Event e)
+        {
+            if (IsRunning == false || _eventData != e.data || !Caster.AnimationEngine.IsPlaying(_animation))
+            {
+                return;
+            }
+
+            _onSpawnBullet.Invoke();
+
+            Attack();
+        }
+    }
+}

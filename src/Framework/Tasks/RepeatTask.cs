@@ -1,0 +1,18 @@
+using UnityEngine;
+
+namespace Framework.Tasks
+{
+    public class RepeatTask : MonoBehaviour
+    {
+
+        void Start()
+        {
+            
+        }
+
+        void Update()
+        {
+
+        }
+    }
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class IndexItem : MonoBehaviour
+{
+	public int indexItem;
+    public int idItem;
+
+}
