@@ -4,7 +4,6 @@ using UnityEngine.Monetization;
 using System.Collections;
 using CodeStage.AntiCheat.ObscuredTypes;
 using GoogleMobileAds.Api;
-using ProgressBar;
 using I2.Loc;
 
 public class AdsVideoController : MonoBehaviour
@@ -214,7 +213,7 @@ public class AdsVideoController : MonoBehaviour
 		ShowRewardedVideo (posParent);
 	}
 
-	public void ShowNotifice (string message, int typeNoti, int typeBtn, Transform _parent)
+	public void ShowNotifice (string message, int typeNoti = 0, int typeBtn = 0, Transform transform = null)
 	{
 		if (Noti != null)
 			Destroy (Noti);
@@ -225,7 +224,7 @@ public class AdsVideoController : MonoBehaviour
 			Noti = Instantiate (Resources.Load ("SelectMap/Notifice")) as GameObject;
 		}
 
-		Noti.transform.SetParent (_parent);
+		Noti.transform.SetParent (transform);
 		Noti.transform.localScale = Vector3.one;
 		Noti.transform.localPosition = Vector3.zero;
 		Noti.GetComponent<RectTransform> ().sizeDelta = Vector2.zero;

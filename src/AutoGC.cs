@@ -1,7 +1,6 @@
 /*
  * Forces a full garbage collection whenever this component's Awake runs.
  */
-using TelraNor.Common;
 using System;
 using UnityEngine;
 using UnityEngine.AI;

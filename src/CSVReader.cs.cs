@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections.Generic;
 using System.Text.RegularExpressions;
 using System.Linq;
-using System.Runtime.Remoting.Messaging;
 using CodeStage.AntiCheat.ObscuredTypes;
 
 public class CSVReader : MonoBehaviour

@@ -447,7 +447,7 @@ public class ChaoGateController : MonoBehaviour
             {
                
                 GameManager.indexLoading = (int)GameConstants.StateScene.CHAOGATE;
-                EventManager.TriggerEvent("MissionEvent", (int)GameConstants.MissionEvent.PLAY_NORMAL_LEVEL, 1);
+                EventManager.TriggerEvent("MissionEvent", (int)MissionSystem.DATA_ID.PLAY_NORMAL_LEVEL, 1);
                 EventManager.TriggerEvent("MissionSystem", 1009, 1);
                 SceneManager.LoadScene("Loading");
             }
@@ -546,7 +546,7 @@ public class ChaoGateController : MonoBehaviour
 
         TextCoinChao.text = GameManager.totalCoinChao.ToString();
     }
-    public void ShowNotifice(int type, int typeNoti)
+    public void ShowNotifice(int type, int typeNoti = 0)
     {
         if (Noti != null)
         {

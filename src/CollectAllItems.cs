@@ -38,7 +38,7 @@ public class CollectAllItems : MonoBehaviour
     {
         if (target.CompareTag(ITEM_DROP))
         {
-            if (GameManager.Tutorial != BaseManager.StatusTutorial.DONE_FIGHT_LEVEL_1)
+            if (GameManager.Tutorial != GameManager.typeTutorial.completeT)
             {
                 target.GetComponent<ItemDrop>().AddItemToList(1);
             }

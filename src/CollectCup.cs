@@ -213,11 +213,11 @@ public class CollectCup : MonoBehaviour
             case 0:
                 GameManager.totalCoin += (int)value;
 
-                EventManager.TriggerEvent("MissionSystem", MissionTypeData.GetCoin, (int)value);
+                EventManager.TriggerEvent("MissionSystem", MissionSystem.DATA_ID.COLLECT_GOLD_IN_1_RUN, (int)value);
                 break;
             case 1:
                 GameManager.totalGem += (int)value;
-                EventManager.TriggerEvent("MissionSystem", MissionTypeData.GetGem, (int)value);
+                EventManager.TriggerEvent("MissionSystem", MissionSystem.DATA_ID.COLLECT_PEARL_GEM, (int)value);
                 break;
             case 2:
                 GameManager.totalEnergy += (int)value;
@@ -225,7 +225,7 @@ public class CollectCup : MonoBehaviour
                 break;
             case 3:
                 GameManager.totalStone += (int)value;
-                EventManager.TriggerEvent("MissionSystem", MissionTypeData.GetStone, (int)value);
+                EventManager.TriggerEvent("MissionSystem", MissionSystem.DATA_ID.COLLECT_SEED_BREATH, (int)value);
                 break;
             case 4:
                 GameManager.MaterialCondition[0] += (int)value;
@@ -297,7 +297,6 @@ public class CollectCup : MonoBehaviour
          _SetIt.subAtkSpeed,
          _SetIt.subDodge,
          _SetIt.subCrit,
-         "0",
          "0", "0", "0", "0", "0", "0", "0", "0",
          itemGet.priceUp, itemGet.priceUpGem, (int)itemGet.priceSell,
          _SetIt.idSubStat, _SetIt.idSubStat2,

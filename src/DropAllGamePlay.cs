@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 using Framework.Character;
-using Framework.Character.NPC;
 using TelraNor.EventSystem;
 using UtilityAI;
 

@@ -46,7 +46,7 @@ public class EnhanceController : MonoBehaviour
         ListAllItem.Clear();
         for (int i = 0; i < DataController.ItemBags.Count; i++)
         {
-            if (DataController.ItemBags[i].type != TypeItem.TypeBook)
+            if (DataController.ItemBags[i].type != ItemController.TypeItem.Material)
             {
                 GameObject a = Instantiate(ItemEnhance);
                 ItemEnhance _craft = a.GetComponent<ItemEnhance>();
@@ -114,13 +114,13 @@ public class EnhanceController : MonoBehaviour
     {
         switch (_ItemPick.colour)
         {
-            case TypeColor.Normal:
+            case ITEMCOLOR.BORN:
                 hs = 10;
                 break;
-            case TypeColor.Active:
+            case ITEMCOLOR.UNCOMMON:
                 hs = 20;
                 break;
-            case TypeColor.Conquest:
+            case ITEMCOLOR.DRED:
                 hs = 35;
                 break;
             default:
@@ -174,7 +174,7 @@ public class EnhanceController : MonoBehaviour
     }
     private IEnumerator PrepareEnhance()
     {
-        EventManager.TriggerEvent("MissionEvent", MissionType.CraftSequence, 1);
+        EventManager.TriggerEvent("MissionEvent", MissionSystem.DATA_ID.CraftSequence, 1);
         Tween shakeEff = null;
         GameObject _effect = Instantiate(_craftParticle);
         _effect.transform.SetParent(imageItemEnhance.transform);
@@ -260,7 +260,7 @@ public class EnhanceController : MonoBehaviour
         _ItemPick.Speed = _ItemPick.Speed + (_itemBase.Speed * hs / 100f);
         _ItemPick.AntiMagic = _ItemPick.AntiMagic + (_itemBase.AntiMagic * hs / 100f);
         _ItemPick.Crit = _ItemPick.Crit + (_itemBase.Crit * hs / 100f);
-        if (_ItemPick.type == TypeItem.IceSwort)
+        if (_ItemPick.type == ItemController.TypeItem.Staff)
         {
             _ItemPick.CritDamage = _ItemPick.CritDamage + 1;
         }
@@ -270,7 +270,7 @@ public class EnhanceController : MonoBehaviour
     }
     public void checkMisionLevelItem(int _lvl)
     {
-        EventManager.TriggerEvent("MissionSystem", MissionType.LevelUpEquip, 1);
+        EventManager.TriggerEvent("MissionSystem", MissionSystem.DATA_ID.LevelUpEquip, 1);
         MissionMain aaa = DataController.GetMissionMainByID(59);
         if (aaa.progress < _lvl)
         {

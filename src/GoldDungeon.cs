@@ -50,7 +50,7 @@ public class GoldDungeon : MonoBehaviour
     {
         GameObject prefab = Instantiate(Resources.Load("_MaterialShow/DialogInfo") as GameObject, transform);
         DialogInfoMaterial dialog = prefab.GetComponent<DialogInfoMaterial>();
-        dialog.ShowDialog(id);
+        dialog.ShowDialog(id, 0, false);
     }
 
     public void ShowInfoChaosGate()

@@ -8,8 +8,6 @@ using DarkTonic.MasterAudio;
 using DG.Tweening;
 using Facebook.Unity;
 using I2.Loc;
-using Loading;
-using Stores;
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.SceneManagement;

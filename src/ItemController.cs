@@ -68,6 +68,20 @@ public class ItemController
     public ObscuredInt levelAwaken;
     public ObscuredInt expAwaken;
 
+    /// <summary>Item types (ItemController.type): 0 weapon, 1 red item, 2 stone, 3..8 set pieces; 9 material.</summary>
+    public static class TypeItem
+    {
+        public const int Sword = 0;
+        public const int Potion = 1;
+        public const int Bow = 2;
+        public const int Staff = 3;
+        public const int CrossBow = 4;
+        public const int Wind = 5;
+        public const int Armor = 6;
+        public const int Hat = 7;
+        public const int Material = 9;
+    }
+
     public static List<ItemController> CreateList(List<ItemControllerObs> _itemlist)
     {
         List<ItemController> listreturn = new List<ItemController>();

@@ -23,7 +23,7 @@ public class ItemEnhance : MonoBehaviour {
         levelID = (int)_Items.levelID;
         SetLevel();
         SetImage();
-        if (typeOfItem != (int)TypeItem.Rune && typeOfItem != (int)TypeItem.TypeMask)
+        if (typeOfItem != (int)ItemController.TypeItem.Potion && typeOfItem != (int)ItemController.TypeItem.Material)
             SetAwaken();
     }
     void SetAwaken()

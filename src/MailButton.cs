@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 using DG.Tweening;
-using TMPro;
 public class MailButton : MonoBehaviour
 {
 	public Text _txtTitle, _txtTime;

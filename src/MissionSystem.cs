@@ -5,6 +5,26 @@ using Linq = System.Linq.Enumerable;
 
 public class MissionSystem : MonoBehaviour
 {
+    /// <summary>Event key the main missions listen on (AllMissionManager).</summary>
+    public static string nameMission = "MissionSystem";
+
+    /// <summary>
+    /// Mission ids passed with a mission event. The first group goes with nameMission
+    /// ("MissionSystem"), the second with "MissionEvent".
+    /// </summary>
+    public static class DATA_ID
+    {
+        public const int COLLECT_GOLD_GODSTONE = 50;
+        public const int COLLECT_GOLD_IN_1_RUN = 51;
+        public const int COLLECT_PEARL_GEM = 52;
+        public const int COLLECT_SEED_BREATH = 53;
+        public const int LevelUpEquip = 1006;
+
+        public const int CraftSequence = 2;
+        public const int PLAY_NORMAL_LEVEL = 6;
+        public const int JoinArena = 8;
+    }
+
     public Transform Selected;
     public Transform[] content;
     public Image[] btnTypeMission;

@@ -26,7 +26,7 @@ public class NotificeReward : MonoBehaviour {
 		Board.transform.DOScale (1, 0.25f).SetEase (Ease.Linear);
 	}
 	
-	public void SetReward(int _typeReward, int _idReward, int number1, int number2, string nameItem){
+	public void SetReward(int _typeReward, int _idReward, int number1 = 0, int number2 = 0, string nameItem = ""){
 		for (int i = 0; i < AllObject.Length; i++) {
 			if (i == _typeReward) {
 				AllObject [i].SetActive (true);

@@ -2,7 +2,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using CodeStage.AntiCheat.ObscuredTypes;
 using I2.Loc;
-using Parameter = FacebookAppEventsParameters;
 
 public class ObjItemController : MonoBehaviour
 {

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 using Spine.Unity;
-using TMPro;
 using DG.Tweening;
 using DarkTonic.MasterAudio;
 using Facebook.Unity;

@@ -127,7 +127,7 @@ public class PickHeroWorldBoss : MonoBehaviour {
 		int _powerTeam = 0;
 		if (GameManager.idHrOtherMode != -1) {
 			_dataHr.SetDataInfo(GameManager.idHrOtherMode);
-			_powerTeam = _powerTeam + _setPower.CalculatePower(_dataHr.sumAtk, _dataHr.sumHp, _dataHr.sumSpeed, _dataHr.sumCrit, _dataHr.critDamage, _dataHr.sumArmor, _dataHr.sumAntiMagic, _dataHr.sumAtkSpeed, _dataHr.sumDodge);
+			_powerTeam = _powerTeam + _setPower.CalculatePower(_dataHr.sumAtk, (int)_dataHr.sumHp, (int)_dataHr.sumSpeed, (int)_dataHr.sumCrit, (int)_dataHr.critDamage, (int)_dataHr.sumArmor, (int)_dataHr.sumAntiMagic, (int)_dataHr.sumAtkSpeed, (int)_dataHr.sumDodge);
 		}
 		return _powerTeam;
 	}

@@ -21,7 +21,7 @@ public class ResetAllOldItem : MonoBehaviour {
         subATK = 0; subArmor = 0; subAntiMagic = 0f; subSpeed = 0f; subAtkSpeed = 0f; subDodge = 0f;
         subHP = 0f; subCrit = 0f;
 
-        if (_itemBase.type != ITEMTYPE.Potion)
+        if (_itemBase.type != ItemController.TypeItem.Potion)
         {
             SetStatItem();
             SetSubStat();
@@ -36,27 +36,27 @@ public class ResetAllOldItem : MonoBehaviour {
     {
         switch (_itemBase.type)
         {
-            case ITEMTYPE.Sword:
+            case ItemController.TypeItem.Sword:
                 ATK = (int)_itemBase.ATK; Crit = (int)_itemBase.Crit; HP = _itemBase.HP; Armor = (int)_itemBase.Armor; AtkSpeed = _itemBase.AtkSpeed;
                 break;
-            case ITEMTYPE.Potion:
+            case ItemController.TypeItem.Potion:
                 break;
-            case ITEMTYPE.Bow:
+            case ItemController.TypeItem.Bow:
                 Armor = (int)_itemBase.Armor; ATK = (int)_itemBase.ATK;
                 break;
-            case ITEMTYPE.Staff:
+            case ItemController.TypeItem.Staff:
                 CritDamage = _itemBase.CritDamage; ATK = (int)_itemBase.ATK;
                 break;
-            case ITEMTYPE.CrossBow:
+            case ItemController.TypeItem.CrossBow:
                 Armor = (int)_itemBase.Armor; AtkSpeed = _itemBase.AtkSpeed;
                 break;
-            case ITEMTYPE.Wind:
+            case ItemController.TypeItem.Wind:
                 AntiMagic = _itemBase.AntiMagic; HP = _itemBase.HP;
                 break;
-            case ITEMTYPE.Armor:
+            case ItemController.TypeItem.Armor:
                 HP = _itemBase.HP; Armor = (int)_itemBase.Armor;
                 break;
-            case ITEMTYPE.Hat:
+            case ItemController.TypeItem.Hat:
                 Armor = (int)_itemBase.Armor; Speed = _itemBase.Speed;
                 break;
         }
@@ -123,7 +123,7 @@ public class ResetAllOldItem : MonoBehaviour {
     }
    public void ResetOldItems(ItemController _itemOld)
     {
-        if (_itemOld.type != ITEMTYPE.Material)
+        if (_itemOld.type != ItemController.TypeItem.Material)
         {
             _itemCurrent = _itemOld;
             _itemBase = DataController.GetInfoItemBytype((int)_itemCurrent.type, _itemCurrent.levelID, (int)_itemCurrent.colour, _itemCurrent.heroID);
@@ -153,7 +153,7 @@ public class ResetAllOldItem : MonoBehaviour {
         _itemCurrent.AtkSpeed = _itemBase.AtkSpeed+(_itemBase.AtkSpeed * hs / 100) * (int)_itemCurrent.levelItem;
         _itemCurrent.Speed = _itemBase.Speed + (_itemBase.Speed * hs / 100) * (int)_itemCurrent.levelItem;
         _itemCurrent.AntiMagic = _itemBase.AntiMagic + (_itemBase.AntiMagic * hs / 100) * (int)_itemCurrent.levelItem;
-        if (_itemCurrent.type == ITEMTYPE.Staff)
+        if (_itemCurrent.type == ItemController.TypeItem.Staff)
             _itemCurrent.CritDamage = _itemBase.CritDamage +  (int)_itemCurrent.levelItem;
     }
 }

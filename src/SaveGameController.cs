@@ -8,7 +8,6 @@ using I2.Loc;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
-using UnityEngine.UI.AdvancedViewPager;
 
 public class SaveGameController : MonoBehaviour
 {

@@ -75,7 +75,7 @@ public class SetDataItemsInGame : MonoBehaviour
         percentSpecial = 0;
         idSpecial = 0;
 
-        if (itemGet.type != StatusItem.HP)
+        if (itemGet.type != ItemController.TypeItem.Potion)
         {
             SetStatItem();
             SetNumberSpecial();
@@ -87,37 +87,37 @@ public class SetDataItemsInGame : MonoBehaviour
     {
         switch (itemGet.type)
         {
-            case StatusItem.WP:
+            case ItemController.TypeItem.Sword:
                 ATK = (int)itemGet.ATK;
                 Crit = (int)itemGet.Crit;
                 HP = itemGet.HP;
                 Armor = (int)itemGet.Armor;
                 AtkSpeed = itemGet.AtkSpeed;
                 break;
-            case StatusItem.HP:
+            case ItemController.TypeItem.Potion:
 
                 break;
-            case StatusItem.DEF:
+            case ItemController.TypeItem.Bow:
                 Armor = (int)itemGet.Armor;
                 ATK = (int)itemGet.ATK;
                 break;
-            case StatusItem.RING:
+            case ItemController.TypeItem.Staff:
                 CritDamage = itemGet.CritDamage;
                 ATK = (int)itemGet.ATK;
                 break;
-            case StatusItem.SHO:
+            case ItemController.TypeItem.CrossBow:
                 Armor = (int)itemGet.Armor;
                 AtkSpeed = itemGet.AtkSpeed;
                 break;
-            case StatusItem.NECKLACE:
+            case ItemController.TypeItem.Wind:
                 AntiMagic = itemGet.AntiMagic;
                 HP = itemGet.HP;
                 break;
-            case StatusItem.BELT:
+            case ItemController.TypeItem.Armor:
                 HP = itemGet.HP;
                 Armor = (int)itemGet.Armor;
                 break;
-            case StatusItem.PAN:
+            case ItemController.TypeItem.Hat:
                 Armor = (int)itemGet.Armor;
                 Speed = itemGet.Speed;
                 break;
@@ -130,7 +130,7 @@ public class SetDataItemsInGame : MonoBehaviour
         idSubStat = SubFollowType[(int)itemGet.type][a];
         SetRandomSubStat(idSubStat);
 
-        if (itemGet.colour == ColourItem.Red)
+        if (itemGet.colour == ITEMCOLOR.DRED)
         {
             for (int i = 0; i < SubFollowType[(int)itemGet.type].Length; i++)
             {
@@ -217,11 +217,11 @@ public class SetDataItemsInGame : MonoBehaviour
                 percentSpecial = Random.Range(2, 6);
                 break;
             case 1:
-                if (itemGet.type == StatusItem.DEF)
+                if (itemGet.type == ItemController.TypeItem.Bow)
                 {
                     percentSpecial = Random.Range(7, 13);
                 }
-                else if (itemGet.type == StatusItem.BELT)
+                else if (itemGet.type == ItemController.TypeItem.Armor)
                 {
                     percentSpecial = Random.Range(10, 21);
                 }
@@ -231,11 +231,11 @@ public class SetDataItemsInGame : MonoBehaviour
                 }
                 break;
             case 2:
-                if (itemGet.type == StatusItem.DEF)
+                if (itemGet.type == ItemController.TypeItem.Bow)
                 {
                     percentSpecial = Random.Range(7, 13);
                 }
-                else if (itemGet.type == StatusItem.BELT)
+                else if (itemGet.type == ItemController.TypeItem.Armor)
                 {
                     percentSpecial = Random.Range(10, 21);
                 }
@@ -254,11 +254,11 @@ public class SetDataItemsInGame : MonoBehaviour
                 percentSpecial = Random.Range(10, 21);
                 break;
             case 7:
-                if (itemGet.type == StatusItem.DEF)
+                if (itemGet.type == ItemController.TypeItem.Bow)
                 {
                     percentSpecial = Random.Range(7, 13);
                 }
-                else if (itemGet.type == StatusItem.BELT)
+                else if (itemGet.type == ItemController.TypeItem.Armor)
                 {
                     percentSpecial = Random.Range(10, 21);
                 }
@@ -329,11 +329,11 @@ public class SetDataItemsInGame : MonoBehaviour
     }
     void SetValuePrice(int priceWp, int priceAccessory, int priceArmor)
     {
-        if (itemGet.type == StatusItem.WP)
+        if (itemGet.type == ItemController.TypeItem.Sword)
         {
             valuePriceShop = priceWp;
         }
-        else if (itemGet.type == StatusItem.RING || itemGet.type == StatusItem.NECKLACE)
+        else if (itemGet.type == ItemController.TypeItem.Staff || itemGet.type == ItemController.TypeItem.Wind)
         {
             valuePriceShop = priceAccessory;
         }

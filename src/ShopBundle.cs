@@ -3,7 +3,6 @@ using UnityEngine.UI;
 using CodeStage.AntiCheat.ObscuredTypes;
 using System.Globalization;
 using DarkTonic.MasterAudio;
-using GuardiansOfElderTree.Security;
 
 public class ShopBundle : MonoBehaviour
 {

@@ -2,7 +2,6 @@ using UnityEngine;
 using CodeStage.AntiCheat.ObscuredTypes;
 using UnityEngine.UI;
 using System.Globalization;
-using GuardiansOfElderTree.Security;
 
 public class ShopBundleHero : MonoBehaviour {
 

@@ -96,7 +96,7 @@ public class SpawnEnemiesChaoGate : MonoBehaviour
 
     public void RunReadyGo()
     {
-        if (GameManager.Tutorial != TutorialState.DONE && this.isStopGame == false)
+        if (GameManager.Tutorial != GameManager.typeTutorial.completeT && this.isStopGame == false)
         {
             base.Invoke("SpawnEnemyStage", 2.5f);
         }

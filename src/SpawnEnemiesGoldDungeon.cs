@@ -4,7 +4,6 @@ using DarkTonic.MasterAudio;
 using TelraNor.EventSystem;
 using UnityEngine;
 using UnityEngine.UI;
-using Framework.Character.Behaviours;
 using Random = UnityEngine.Random;
 
 

@@ -1,7 +1,6 @@
 using DG.Tweening;
 using Framework.Attributes;
 using Framework.Character;
-using Framework.MovementEngine;
 using UnityEngine;
 using UnityEngine.UI;
 public class SpawnEnemiesWorldBoss : MonoBehaviour {

@@ -2,7 +2,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using DG.Tweening;
 using HedgehogTeam.EasyTouch;
-using TMPro;
 public class SwipeImageEvent : MonoBehaviour
 {
     public SummonController _summonCon;

@@ -108,7 +108,7 @@ public class SystemAwakenItem : MonoBehaviour
 		ListAllItem.Clear();
 		for (int i = 0; i < DataController.ItemBags.Count; i++)
 		{
-			if (DataController.ItemBags[i].type != ItemController.TypeItem.Food && DataController.ItemBags[i].isUse == -1 && DataController.ItemBags[i] != _ItemAwake && !checkListToAwake(DataController.ItemBags[i]))
+			if (DataController.ItemBags[i].type != ItemController.TypeItem.Material && DataController.ItemBags[i].isUse == -1 && DataController.ItemBags[i] != _ItemAwake && !checkListToAwake(DataController.ItemBags[i]))
 			{
 				GameObject obj = Instantiate(_ItemAwaken);
 				ItemAwaken awaken = obj.GetComponent<ItemAwaken>();

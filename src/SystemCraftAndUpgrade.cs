@@ -9,7 +9,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 using DG.Tweening;
-using TMPro;
 using System.Globalization;
 
 public class SystemCraftAndUpgrade : MonoBehaviour

@@ -537,7 +537,7 @@ public class SystemShopController : MonoBehaviour
     GameObject Noti;
     #region Notice
 
-    public void ShowNotifice(int type, int typeNoti)
+    public void ShowNotifice(int type, int typeNoti = 0)
     {
         if (Noti != null)
         {

@@ -79,7 +79,7 @@ public class SystemShopInventory : MonoBehaviour
         Destroy(gameObject);
     }
 
-    public void ShowNotifice(int type, int typeNoti, GameObject _obj)
+    public void ShowNotifice(int type, int typeNoti, GameObject _obj = null)
     {
         if (Noti != null)
         {

@@ -893,7 +893,7 @@ public class UIGamePlayTest : MonoBehaviour
                     _actor = _allheroes[i].GetComponent<Actor>();
                     if (_allheroes[i] == _PlayerMain)
                     {
-                        checkAuto(_allheroes[i].GetComponent<Actor>().PlayerInput);
+                        checkAuto(_allheroes[i].GetComponent<PlayerInput>());
                     }
                     if (!_actor.Die)
                     {
@@ -1395,7 +1395,7 @@ public class UIGamePlayTest : MonoBehaviour
                     _actor = _allheroes[i].GetComponent<Actor>();
                     if (_allheroes[i] == _PlayerMain)
                     {
-                        checkAuto(_allheroes[i].GetComponent<Actor>().PlayerInput);
+                        checkAuto(_allheroes[i].GetComponent<PlayerInput>());
                     }
                     if (!_actor.Die)
                     {
@@ -1792,7 +1792,7 @@ public class UIGamePlayTest : MonoBehaviour
 
     void checkWhenChangePlayer(int number) {
         _PlayerMain = _allheroes[number];
-        checkAuto(_PlayerMain.GetComponent<Actor>().PlayerInput);
+        checkAuto(_PlayerMain.GetComponent<PlayerInput>());
 		SetEffMainHero();
         _cam1.CameraTargets[0].TargetTransform= _PlayerMain.transform;
     }

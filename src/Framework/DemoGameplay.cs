@@ -207,7 +207,7 @@ namespace Framework
                     // alongside _monsterPrefabs.
                     int prefabIndex = MathUtils.RandomCollectionIndexByChance(_monsterWeights);
                     GameObject prefab = _monsterPrefabs[prefabIndex];
-                    Actor monster = PoolFactory.Spawn<Actor>(prefab, spawnPosition);
+                    Actor monster = PoolFactory.Spawn<Actor>(prefab, spawnPosition, Quaternion.identity);
                     // Bounds are set on every spawn, so a reused pooled monster always carries
                     // these limits.
                     monster.MovementEngine.MovementBound.Set(-5.5f, 5.5f, -2.8f, 1.4f);

@@ -2,7 +2,6 @@
  * A task that, on Begin, sets every listed GameObject active or inactive according to one
  * serialized flag and marks itself completed in the same call.
  */
-using TelraNor.Common;
 using TelraNor.TaskManagement;
 using UnityEngine;
 

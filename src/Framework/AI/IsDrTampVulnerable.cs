@@ -3,8 +3,6 @@ using TelraNor.StateMachine;
 using Framework.Character;
 using TelraNor.Inspector;
 using TelraNor.Coroutine;
-using TelraNor.Graphics;
-using TelraNor.Audio;
 using TelraNor.AI;
 
 namespace Framework.AI

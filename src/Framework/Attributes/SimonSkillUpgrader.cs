@@ -3,7 +3,7 @@ using Framework.Status;
 using Framework.Damage;
 using Framework.Skill;
 using Framework.Character;
-using Framework.Utilities;
+using Framework.Util;
 using Framework.Tasks;
 
 namespace Framework.Attributes

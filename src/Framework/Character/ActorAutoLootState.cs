@@ -3,7 +3,6 @@
  */
 using UnityEngine;
 using Framework.Character;
-using Framework.Action;
 using TelraNor.EventSystem;
 using TelraNor.Inspector;
 

@@ -11,7 +11,7 @@ using UnityEngine;
 using TelraNor.StateMachine;
 using TelraNor.EventSystem;
 using TelraNor.Inspector;
-using TelraNor.Pool;
+using TelraNor.Pooling;
 using TelraNor.Util;
 using DarkTonic.MasterAudio;
 

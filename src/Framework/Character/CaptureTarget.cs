@@ -1,5 +1,5 @@
 using UnityEngine;
-using Framework.Pathfinding;
+using Framework.PathFinding;
 using TelraNor.EventSystem;
 
 namespace Framework.Character

@@ -1,6 +1,5 @@
 using UnityEngine;
 using TelraNor.Util;
-using TelraNor.Map;
 using Framework.AI;
 
 namespace Framework.Character

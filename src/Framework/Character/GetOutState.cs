@@ -1,6 +1,6 @@
 using UnityEngine;
 using TelraNor.StateMachine;
-using Framework.Pathfinding;
+using Framework.PathFinding;
 
 namespace Framework.Character
 {

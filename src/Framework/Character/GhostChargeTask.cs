@@ -1,6 +1,5 @@
 using UnityEngine;
 using TelraNor.AI;
-using TelraNor.Map;
 using System;
 using Framework.Tasks;
 using System.Linq.Expressions;

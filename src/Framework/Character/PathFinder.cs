@@ -3,7 +3,6 @@ namespace Framework.Character
     using EpPathFinding.cs;
     using System.Collections.Generic;
     using UnityEngine;
-    using Framework.Battle;
     using Framework.PathFinding;
     using TelraNor.Util;
 
@@ -126,7 +125,7 @@ namespace Framework.Character
                         }
 
                         exitCell = new GridPos(obstacleCell.x, obstacleCell.y);
-                        SingletonMonoBehaviour<GridManager> instance = SingletonMonoBehaviour<GridManager>.Instance;
+                        GridManager instance = SingletonMonoBehaviour<GridManager>.Instance;
                         bool canRequest = instance.RequestPath(GetInstanceID(), AgentLayer, _startCell, exitCell, OnFindingPathComplete);
 
                         if (canRequest)

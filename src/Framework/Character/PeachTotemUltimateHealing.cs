@@ -1,5 +1,4 @@
 using TelraNor.EventSystem;
-using TelraNor.Map;
 using TelraNor.StateMachine;
 using UnityEngine;
 

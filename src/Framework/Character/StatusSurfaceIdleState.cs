@@ -12,7 +12,6 @@ using Framework.Status;
 using DG.Tweening;
 using DG.Tweening.Plugins.Options;
 using UtilityAI;
-using TelraNor.AvoidanceSystem;
 using UnityEngine;
 
 namespace Framework.Character

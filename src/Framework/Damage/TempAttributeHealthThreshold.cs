@@ -1,6 +1,5 @@
 using Framework.Attributes;
 using Framework.Character;
-using Framework.VFX;
 using TelraNor.Attributes;
 using TelraNor.EventSystem;
 using TelraNor.Inspector;

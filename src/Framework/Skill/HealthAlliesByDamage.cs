@@ -1,6 +1,5 @@
 using Framework.Attributes;
 using Framework.Character;
-using TelraNor.Core;
 using TelraNor.EventSystem;
 using TelraNor.Inspector;
 using UnityEngine;

@@ -1,5 +1,4 @@
 using Framework.Character;
-using Framework.Data;
 using TelraNor.EventSystem;
 using TelraNor.Inspector;
 using TelraNor.Util;

@@ -3,7 +3,7 @@ using TelraNor.EventSystem;
 using TelraNor.Util;
 using Spine;
 using Spine.Unity;
-using Summon;
+using static Framework.Skill.Summon;
 using System.Collections.Generic;
 using UnityEngine;
 

@@ -1,10 +1,7 @@
-using TelraNor.UnityFactory;
 using UnityEngine;
 using TelraNor.Bullet2D;
 using TelraNor.Util;
-using TelraNor.Extension.Unity;
 using TelraNor.Inspector;
-using Framework.Locating;
 using Framework.Damage;
 using Framework.Tasks;
 using TelraNor.Weapon;

@@ -1,7 +1,6 @@
 using UnityEngine;
 using Framework.Character;
 using Framework.Status;
-using Framework.Targeting;
 using Spine;
 using TelraNor.Util;
 using Framework.Damage;

@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections.Generic;
 using TelraNor.EventSystem;
 using Framework.Character;
-using TelraNor.Map;
 using TelraNor.Util;
 using TelraNor.StateMachine;
 

@@ -98,7 +98,7 @@ namespace Framework.Skill {
             }
         }
 
-        private void OnTeleport(TrackEntry trackEntry, Event e) {
+        private void OnTeleport(TrackEntry trackEntry, Spine.Event e) {
             // Ignores other events and the same event raised by other animations, so only this
             // task's animation triggers the jump.
             if (_eventData != e.data || !Caster.AnimationEngine.IsPlaying(_animation))

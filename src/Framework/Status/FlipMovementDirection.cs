@@ -1,6 +1,5 @@
 using UnityEngine;
 using Framework.Character;
-using Framework.Controllers;
 
 namespace Framework.Status
 {

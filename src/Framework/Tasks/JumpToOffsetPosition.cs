@@ -1,6 +1,4 @@
-using TelraNor.Extension;
 using TelraNor.Inspector;
-using TelraNor.UnityFactory;
 using UnityEngine;
 
 namespace Framework.Tasks

@@ -1,12 +1,7 @@
-using Constants;
 using DarkTonic.MasterAudio;
 using Framework.Character;
 using Framework.Damage;
 using TelraNor.EventSystem;
-using TelraNor.Extension;
-using TelraNor.Extension.Unity;
-using TelraNor.RPGGraph;
-using TelraNor.UnityFactory;
 using TelraNor.Util;
 using Spine;
 using Spine.Unity;
@@ -276,13 +271,13 @@ namespace Framework.Tasks
                                 Vector3 vector = raycastHit2D.point;
                                 if (!isLastHit && !isCritHit && _animations.Length > 1 && _currentAnimationIndex == _animations.Length - 1)
                                 {
-                                    componentInChild.StatusEngine.AddStatus(base.Caster.gameObject, base.Caster.gameObject.GetInstanceID(), Constants.Constants.PREFAB_STATUS_KNOCKDOWN);
+                                    componentInChild.StatusEngine.AddStatus(base.Caster.gameObject, base.Caster.gameObject.GetInstanceID(), Constants.PREFAB_STATUS_KNOCKDOWN);
                                 }
                                 if (isCritHit)
                                 {
                                     if (!isLastHit)
                                     {
-                                        componentInChild.StatusEngine.AddStatus(base.Caster.gameObject, base.Caster.gameObject.GetInstanceID(), Constants.Constants.PREFAB_STATUS_KNOCKDOWN);
+                                        componentInChild.StatusEngine.AddStatus(base.Caster.gameObject, base.Caster.gameObject.GetInstanceID(), Constants.PREFAB_STATUS_KNOCKDOWN);
                                     }
                                     if (_critHitEffect != null)
                                     {

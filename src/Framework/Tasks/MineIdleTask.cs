@@ -1,5 +1,4 @@
 using Framework.Character;
-using Framework.Conditions;
 using TelraNor.EventSystem;
 using UnityEngine;
 

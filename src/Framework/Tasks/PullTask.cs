@@ -1,5 +1,4 @@
 using Framework.Character;
-using TelraNor.Extension;
 using TelraNor.Inspector;
 using TelraNor.Util;
 using System;

@@ -1,10 +1,5 @@
 using Framework.Character;
-using Framework.Graphic;
-using Framework.Locating;
-using TelraNor.Extension;
-using TelraNor.Extension.Unity;
 using TelraNor.Inspector;
-using TelraNor.RPGGraph;
 using TelraNor.Util;
 using UnityEngine;
 

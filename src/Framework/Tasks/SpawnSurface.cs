@@ -7,7 +7,7 @@
  */
 using Framework.Damage;
 using Framework.PathFinding;
-using Framework.Skill.Summon;
+using static Framework.Skill.Summon;
 using TelraNor.Util;
 using Framework.Character;
 using UnityEngine;

@@ -6,7 +6,7 @@
  * entries, and raises _onAllMinionDie when the last one is gone.
  */
 using Framework.Skill;
-using Framework.Skill.Summon;
+using static Framework.Skill.Summon;
 using System.Collections.Generic;
 using Framework.Character;
 using TelraNor.EventSystem;

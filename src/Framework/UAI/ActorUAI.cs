@@ -6,7 +6,6 @@
 using UnityEngine;
 using UtilityAI;
 using Framework.Character;
-using C5;
 
 namespace Framework.UAI {
     public class ActorUAI : MonoBehaviour, IContextProvider, IBrainProvider {
@@ -15,7 +14,7 @@ namespace Framework.UAI {
         [SerializeField]
         private Brain _brain;
 
-        private AI _ai;
+        private UtilityAI.AI _ai;
         
         private ActorContext _context;
 
@@ -34,7 +33,7 @@ namespace Framework.UAI {
 
         #region Methods
         private void Awake() {
-            _ai = new AI(_brain);
+            _ai = new UtilityAI.AI(_brain);
             _actor = GetComponent<Actor>();
             _context = new ActorContext{
                 Actor = _actor

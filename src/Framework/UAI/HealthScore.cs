@@ -4,7 +4,6 @@
 using UnityEngine;
 using UtilityAI;
 using Framework.Character;
-using C5;
 
 namespace Framework.UAI {
 	public class HealthScore : ContextualScorer {

@@ -5,7 +5,6 @@
 using UnityEngine;
 using UtilityAI;
 using Framework.Character;
-using C5;
 
 namespace Framework.UAI {
 	public class SurroundingEnemyNumber : ContextualScorer {

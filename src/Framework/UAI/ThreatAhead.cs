@@ -5,7 +5,6 @@
  */
 using UnityEngine;
 using UtilityAI;
-using C5;
 using TelraNor.Util;
 using Framework.Character;
 

@@ -1,6 +1,5 @@
 using TelraNor.Inspector;
 using UnityEngine;
-using UnityEngine.Assertions;
 using UnityEngine.Events;
 
 namespace TelraNor.Bullet2D

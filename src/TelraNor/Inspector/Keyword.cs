@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using TelraNor.Inspector;
 
 #if UNITY_EDITOR
-using UnityEditor;
 #endif
 
 namespace TelraNor.Inspector

@@ -3,7 +3,6 @@
  * concrete type with the M component on the same GameObject.
  */
 using UnityEngine;
-using TelraNor.Common;
 
 namespace TelraNor.StateMachine
 {

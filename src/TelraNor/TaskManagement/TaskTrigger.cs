@@ -3,7 +3,6 @@
  * 3D trigger. Awake passes the one-shot setting to the runner's DestroyAfterCompletion before any
  * trigger event can fire.
  */
-using TelraNor.Common;
 using UnityEngine;
 using UnityEngine.Events;
 

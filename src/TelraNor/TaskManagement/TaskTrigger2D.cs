@@ -5,7 +5,6 @@
  * the serialized active value is overwritten on every enable, and SetActive(true) must be called
  * after that.
  */
-using TelraNor.Common;
 using UnityEngine;
 
 namespace TelraNor.TaskManagement

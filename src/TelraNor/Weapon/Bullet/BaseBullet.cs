@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using TelraNor.Coroutine;
 using TelraNor.EventSystem;
 using UnityEngine;
-using UnityEngine.Assertions;
 
 namespace TelraNor.Weapon.Bullet
 {

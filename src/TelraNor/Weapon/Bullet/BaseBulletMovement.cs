@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using TelraNor.Coroutine;
 using UnityEngine;
-using UnityEngine.Assertions;
 
 namespace TelraNor.Weapon.Bullet
 {

@@ -1,0 +1,134 @@
+using System;
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// The seven-day login rewards (opened by MainController.OnclickDailyReward). Each new day makes
+/// the next day's reward collectable (GameManager.BonusDailyRewards: 0 not yet, 1 collectable,
+/// 2 collected); GameManager.countDailyReward is the day reached. A rewarded ad doubles the reward
+/// (AdsVideoController calls CollectX2Success once the ad has been watched).
+/// </summary>
+public class DailyRewards : MonoBehaviour
+{
+    public GameObject[] dayCollected;
+    public GameObject[] dayToday;
+    public GameObject btnCollect;
+    public GameObject btnCollectX2;
+
+    // Reward id (as GameManager.GetYourReward grants them) and number of each day.
+    private static readonly int[] idRewards =
+    {
+        (int)GiftItem.RdCoin, (int)GiftItem.DiamondPack, (int)GiftItem.Stone, (int)GiftItem.Energy,
+        (int)GiftItem.Ticket, (int)GiftItem.RdCoin, (int)GiftItem.DiamondPack
+    };
+    private static readonly int[] numberRewards = { 5000, 50, 200, 5, 3, 20000, 200 };
+
+    void OnEnable()
+    {
+        CheckNewDay();
+        Refresh();
+    }
+
+    /// <summary>Days since 2000-01-01, the day stamp kept in GameManager._saveDay.</summary>
+    public static int Today()
+    {
+        return (int)(DateTime.Now.Date - new DateTime(2000, 1, 1)).TotalDays;
+    }
+
+    /// <summary>On the first look of a new day, that day's reward becomes collectable.</summary>
+    public static void CheckNewDay()
+    {
+        int today = Today();
+        if (GameManager._saveDay == today)
+        {
+            return;
+        }
+        GameManager._saveDay = today;
+        int day = DayIndex();
+        if (day == 0 && (int)GameManager.BonusDailyRewards[GameManager.BonusDailyRewards.Length - 1] == 2)
+        {
+            // A new week of rewards.
+            for (int i = 0; i < GameManager.BonusDailyRewards.Length; i++)
+            {
+                GameManager.BonusDailyRewards[i] = 0;
+            }
+        }
+        if ((int)GameManager.BonusDailyRewards[day] == 0)
+        {
+            GameManager.BonusDailyRewards[day] = 1;
+        }
+    }
+
+    static int DayIndex()
+    {
+        return (int)GameManager.countDailyReward % GameManager.BonusDailyRewards.Length;
+    }
+
+    /// <summary>True when today's reward is waiting (the main screen's red point).</summary>
+    public static bool CanCollect()
+    {
+        return (int)GameManager.BonusDailyRewards[DayIndex()] == 1;
+    }
+
+    public void OnclickCollect()
+    {
+        Collect(1);
+    }
+
+    public void OnclickCollectX2()
+    {
+        if (CanCollect())
+        {
+            AdsVideoController.ShowAdsDoubleReward(transform);
+        }
+    }
+
+    public void CollectX2Success()
+    {
+        Collect(2);
+    }
+
+    void Collect(int times)
+    {
+        if (!CanCollect())
+        {
+            return;
+        }
+        int day = DayIndex();
+        GameManager.BonusDailyRewards[day] = 2;
+        GameManager.countDailyReward += 1;
+        GameManager.GetYourReward(new int[] { idRewards[day] }, new int[] { numberRewards[day] * times }, transform);
+        Refresh();
+    }
+
+    void Refresh()
+    {
+        int day = DayIndex();
+        for (int i = 0; i < dayCollected.Length && i < GameManager.BonusDailyRewards.Length; i++)
+        {
+            dayCollected[i].SetActive((int)GameManager.BonusDailyRewards[i] == 2);
+        }
+        for (int i = 0; i < dayToday.Length; i++)
+        {
+            dayToday[i].SetActive(i == day && CanCollect());
+        }
+        if (btnCollect != null)
+        {
+            btnCollect.SetActive(CanCollect());
+        }
+        if (btnCollectX2 != null)
+        {
+            btnCollectX2.SetActive(CanCollect());
+        }
+    }
+
+    public void OnclickClose()
+    {
+        gameObject.SetActive(false);
+        MainController main = FindObjectOfType<MainController>();
+        if (main != null)
+        {
+            main.SetPointRedGift();
+        }
+    }
+}

@@ -1,0 +1,44 @@
+// Stand-in for Google Play Games plugin (GooglePlayGames, GooglePlayGames.BasicApi): configuration and activation
+// are accepted; signing in goes through UnityEngine.Social (the engine stand-in), where it fails.
+namespace GooglePlayGames.BasicApi
+{
+    public struct PlayGamesClientConfiguration
+    {
+        public class Builder
+        {
+            public PlayGamesClientConfiguration Build()
+            {
+                return new PlayGamesClientConfiguration();
+            }
+        }
+    }
+}
+
+namespace GooglePlayGames
+{
+    using GooglePlayGames.BasicApi;
+
+    public class PlayGamesPlatform
+    {
+        private static readonly PlayGamesPlatform instance = new PlayGamesPlatform();
+
+        public static bool DebugLogEnabled { get; set; }
+
+        // The configuration given (kept; nothing connects).
+        public static PlayGamesClientConfiguration Configuration { get; private set; }
+
+        public static void InitializeInstance(PlayGamesClientConfiguration configuration)
+        {
+            Configuration = configuration;
+        }
+
+        public static PlayGamesPlatform Activate()
+        {
+            return instance;
+        }
+
+        private PlayGamesPlatform()
+        {
+        }
+    }
+}
