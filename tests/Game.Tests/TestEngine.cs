@@ -18,12 +18,34 @@ namespace Game.Tests
             Directory.CreateDirectory(DataPath);
             Environment.SetEnvironmentVariable("UNITY_DATA_PATH", DataPath);
             StandIn.Engine.Reset();
+            // The game's static state starts as a new player's, as in a fresh process.
+            typeof(GameManager).TypeInitializer.Invoke(null, null);
+            typeof(DataController).TypeInitializer?.Invoke(null, null);
         }
 
         public virtual void Dispose()
         {
             StandIn.Engine.Reset();
             try { Directory.Delete(DataPath, true); } catch (IOException) { }
+        }
+    }
+
+    // A test whose game reaches the server stand-in, started in this process on a free port.
+    public abstract class ServerTest : EngineTest
+    {
+        protected readonly GameServer.Server Server;
+
+        protected ServerTest()
+        {
+            Server = GameServer.Server.Start(0);
+            Environment.SetEnvironmentVariable("GAME_SERVER", Server.Url);
+        }
+
+        public override void Dispose()
+        {
+            base.Dispose();
+            Environment.SetEnvironmentVariable("GAME_SERVER", null);
+            Server.Dispose();
         }
     }
 }
