@@ -48,39 +48,6 @@ namespace GameServer
 
         readonly Dictionary<string, Dictionary<string, string>> _saves = new Dictionary<string, Dictionary<string, string>>();
 
-        sealed class MailSystem
-        {
-            public int id;
-            public int type;
-            public string _title;
-            public string _time;
-            public string _content;
-            public int[] idReward;
-            public int[] countReward;
-            public int isRewarded;
-        }
-
-        readonly Dictionary<string, List<MailSystem>> _mails = new Dictionary<string, List<MailSystem>>();
-        int _nextMailId = 1;
-
-        /// <summary>Puts a mail with rewards in a user's mailbox (answered by SaveDataUser.php?mailReward). Returns its id.</summary>
-        public int AddMail(string userID, string title, string content, int[] idReward, int[] countReward)
-        {
-            lock (_gate)
-            {
-                List<MailSystem> box;
-                if (!_mails.TryGetValue(userID, out box)) _mails[userID] = box = new List<MailSystem>();
-                var mail = new MailSystem
-                {
-                    id = _nextMailId++, type = 0, _title = title ?? string.Empty, _content = content ?? string.Empty,
-                    _time = DateTime.Now.ToString("MM-dd-yyyy", CultureInfo.InvariantCulture),
-                    idReward = idReward ?? new int[0], countReward = countReward ?? new int[0], isRewarded = 0,
-                };
-                box.Add(mail);
-                return mail.id;
-            }
-        }
-
         Reply SaveDataUser(string action, Fields f)
         {
             string userID = f.Str("userID");
@@ -117,21 +84,10 @@ namespace GameServer
                     return Text("1");
                 }
                 case "mailReward":
-                {
-                    List<MailSystem> box;
-                    _mails.TryGetValue(userID, out box);
-                    return Json(new { emailReward = box ?? new List<MailSystem>() });
-                }
+                    // Nothing the game posts puts mail in a mailbox: every mailbox is empty.
+                    return Json(new { emailReward = new object[0] });
                 case "POSTMailReward":
-                {
-                    List<MailSystem> box;
-                    int id = f.Int("id", -1);
-                    if (!_mails.TryGetValue(userID, out box)) return Text("0");
-                    MailSystem mail = box.FirstOrDefault(m => m.id == id);
-                    if (mail == null || mail.isRewarded != 0) return Text("0");
-                    mail.isRewarded = 1;
-                    return Text("1");
-                }
+                    return Text("0");
                 case "AssetBundle":
                     return Binary(BlankBundle, "application/octet-stream");
             }
@@ -197,11 +153,16 @@ namespace GameServer
             return _arena.FirstOrDefault(u => u.userID == userID);
         }
 
-        // Users of one isBlock group, by stars (most first), then in the order they registered.
-        List<DataUserArena> ArenaRanking(int isBlock)
+        // All users by stars (most first), then in the order they registered; each one's rank is its place among the
+        // users of its isBlock group.
+        List<DataUserArena> ArenaRanking()
         {
-            var list = _arena.Where(u => u.isBlock == isBlock).OrderByDescending(u => u.star).ToList();
-            for (int i = 0; i < list.Count; i++) list[i].rank = i + 1;
+            var list = _arena.OrderByDescending(u => u.star).ToList();
+            foreach (IGrouping<int, DataUserArena> group in list.GroupBy(u => u.isBlock))
+            {
+                int rank = 1;
+                foreach (DataUserArena u in group) u.rank = rank++;
+            }
             return list;
         }
 
@@ -227,7 +188,7 @@ namespace GameServer
                 case "GetUserDataNew":
                     if (userID.Length == 0) return Text("0");
                     if (me == null) return Text("-1");
-                    ArenaRanking(me.isBlock);
+                    ArenaRanking();
                     return Json(me);
                 case "InsertNewUser":
                     if (userID.Length == 0) return Text("0");
@@ -239,30 +200,14 @@ namespace GameServer
                     ArenaSnapshot(me, f);
                     return Text("1");
                 case "GetCompetitor":
-                {
+                    // The other users, in ranking order.
                     if (me == null) return Text("0");
-                    List<DataUserArena> others = _arena.Where(u => u != me).ToList();
-                    var current = new List<DataUserArena>();
-                    foreach (string id in me.competitor.Split(',', StringSplitOptions.RemoveEmptyEntries))
-                    {
-                        DataUserArena c = others.FirstOrDefault(u => u.userID == id);
-                        if (c != null) current.Add(c);
-                    }
-                    if (f.Int("isRefresh") != 0 || current.Count < Math.Min(CompetitorCount, others.Count))
-                    {
-                        // Nearest in stars first; on a refresh the ones just shown go last.
-                        bool refresh = f.Int("isRefresh") != 0;
-                        current = others
-                            .OrderBy(u => refresh && current.Contains(u) ? 1 : 0)
-                            .ThenBy(u => Math.Abs(u.star - me.star))
-                            .Take(CompetitorCount).ToList();
-                        me.competitor = string.Join(",", current.Select(u => u.userID));
-                    }
-                    foreach (DataUserArena c in current) ArenaRanking(c.isBlock);
-                    return Json(new { listCompetitor = current });
-                }
+                    return Json(new { listCompetitor = ArenaRanking().Where(u => u != me).Take(CompetitorCount).ToList() });
                 case "GetTopRank":
-                    return Json(new { topRank = ArenaRanking(f.Int("isBlock")).Take(TopCount).ToList() });
+                {
+                    int isBlock = f.Int("isBlock");
+                    return Json(new { topRank = ArenaRanking().Where(u => u.isBlock == isBlock).Take(TopCount).ToList() });
+                }
                 case "GetPVPHistory":
                 {
                     if (userID.Length == 0) return Text("0");
@@ -300,45 +245,21 @@ namespace GameServer
                 case "EnterBattle":
                     if (me == null) return Text("0");
                     ArenaSnapshot(me, f);
-                    me.keyEnergy = Math.Max(0, me.keyEnergy - 1);
                     return Text("1");
                 case "UpdatePlayer":
                     if (me == null) return Text("0");
                     ArenaSnapshot(me, f);
                     return Text("1");
                 case "BuyShop":
-                {
-                    int value = f.Int("value");
-                    if (me == null || value < 0 || value > me.coinPVP) return Text("0");
-                    me.coinPVP -= value;
-                    return Text("1");
-                }
+                    return Text(me == null ? "0" : "1");
                 case "SendResult":
                 {
+                    // The battle goes into both players' histories as posted; stars, coins and tallies stay as stored.
                     DataUserArena other = ArenaUser(f.Str("comperitID"));
                     if (me == null || other == null) return Text("0");
-                    bool win = f.Int("victory") == 1;
-                    // The same change SystemClearArena shows the player: +1 star on a win (+1 more against someone
-                    // 5+ stars above), -1 on a loss (-1 more against someone 5+ stars below), never below 0; 3 coins.
-                    int before = me.star;
-                    if (win)
-                    {
-                        me.star += 1 + (me.star < other.star - 4 ? 1 : 0);
-                        me.coinPVP += 3;
-                        me.winCurrent++;
-                        me.winTotal++;
-                        me.winStreak++;
-                        me.topWinStreak = Math.Max(me.topWinStreak, me.winStreak);
-                    }
-                    else
-                    {
-                        me.star = Math.Max(0, me.star - 1 - (me.star > other.star + 4 ? 1 : 0));
-                        me.loseCurrent++;
-                        me.loseTotal++;
-                        me.winStreak = 0;
-                    }
-                    AddBattle(me.userID, other, me.star - before, win ? 1 : 0, 1);
-                    AddBattle(other.userID, me, 0, win ? 0 : 1, 0);
+                    int victory = f.Int("victory") == 1 ? 1 : 0;
+                    AddBattle(me.userID, other, victory, 1);
+                    AddBattle(other.userID, me, 1 - victory, 0);
                     return Text("1");
                 }
                 case "GetRewardSeasonFix":
@@ -349,14 +270,14 @@ namespace GameServer
             return Text("unknown action", 400);
         }
 
-        void AddBattle(string owner, DataUserArena opponent, int pointChange, int victory, int isAttack)
+        void AddBattle(string owner, DataUserArena opponent, int victory, int isAttack)
         {
             List<Battle> list;
             if (!_history.TryGetValue(owner, out list)) _history[owner] = list = new List<Battle>();
             list.Add(new Battle
             {
                 idBattle = _nextBattleId++, idComperit = opponent.userID, name = opponent.userName,
-                pointChange = pointChange, star = opponent.star, levelTeam = opponent.levelTeam, power = opponent.power,
+                star = opponent.star, levelTeam = opponent.levelTeam, power = opponent.power,
                 teamInfo = opponent.teamInfo, country = opponent.country, avatar = opponent.avatar,
                 victory = victory, isAttack = isAttack,
             });
@@ -391,10 +312,10 @@ namespace GameServer
 
         readonly List<DataUserChaoGate> _endless = new List<DataUserChaoGate>();
 
-        // Users with a cleared round: most rounds first, then the shorter time, then in the order they registered.
+        // Users by rounds cleared (most first), then the shorter time, then in the order they registered.
         List<DataUserChaoGate> EndlessRanking()
         {
-            return _endless.Where(u => u.roundClear > 0).OrderByDescending(u => u.roundClear).ThenBy(u => u.timeClear).ToList();
+            return _endless.OrderByDescending(u => u.roundClear).ThenBy(u => u.timeClear).ToList();
         }
 
         Reply Endless(string action, Fields f)
@@ -426,10 +347,8 @@ namespace GameServer
                     me.isRefresh = 0;
                     return Text("1");
                 case "UserGetReward":
-                    if (me == null) return Text("0");
-                    if (me.isReward != 1) return Text("-1");
-                    me.isReward = 0;
-                    return Text(me.rankReward.ToString(CultureInfo.InvariantCulture));
+                    // Nothing posted grants a rank reward: there is never one to claim.
+                    return Text(me == null ? "0" : "-1");
                 case "DecreaseEnergy":
                     if (me == null) return Text("0");
                     me.goldKey = Math.Max(0, me.goldKey - 1);
@@ -438,14 +357,9 @@ namespace GameServer
                 {
                     if (me == null) return Text("0");
                     me.userName = f.Str("userName", me.userName);
-                    int round = f.Int("roundClear"), time = f.Int("timeClear");
-                    // The best run is kept (the result screen shows it as the high round).
-                    if (round > me.roundClear || (round == me.roundClear && time < me.timeClear))
-                    {
-                        me.roundClear = round;
-                        me.timeClear = time;
-                        me.formation = f.Str("formation", me.formation);
-                    }
+                    me.roundClear = f.Int("roundClear", me.roundClear);
+                    me.timeClear = f.Int("timeClear", me.timeClear);
+                    me.formation = f.Str("formation", me.formation);
                     return Text("1");
                 }
                 case "GetTopRankEndless":
@@ -464,23 +378,21 @@ namespace GameServer
 
         static readonly string[] WorldBossActions = { "UpdateUserDamage", "GetRankWorldBoss" };
 
-        // bossID -> userID -> damage dealt (summed over the fights posted).
-        readonly Dictionary<int, Dictionary<string, long>> _bossDamage = new Dictionary<int, Dictionary<string, long>>();
+        // bossID -> userID -> the damage last posted.
+        readonly Dictionary<int, Dictionary<string, int>> _bossDamage = new Dictionary<int, Dictionary<string, int>>();
 
         Reply WorldBoss(string action, Fields f)
         {
             int bossID = f.Int("bossID");
-            Dictionary<string, long> damage;
-            if (!_bossDamage.TryGetValue(bossID, out damage)) _bossDamage[bossID] = damage = new Dictionary<string, long>();
+            Dictionary<string, int> damage;
+            if (!_bossDamage.TryGetValue(bossID, out damage)) _bossDamage[bossID] = damage = new Dictionary<string, int>();
             switch (action)
             {
                 case "UpdateUserDamage":
                 {
                     string userID = f.Str("userID");
                     if (userID.Length == 0) return Text("0");
-                    long sum;
-                    damage.TryGetValue(userID, out sum);
-                    damage[userID] = sum + Math.Max(0, f.Int("damage"));
+                    damage[userID] = f.Int("damage");
                     return Text("1");
                 }
                 case "GetRankWorldBoss":
@@ -494,7 +406,7 @@ namespace GameServer
                         {
                             userID = p.Key,
                             userName = save != null ? save["userName"] : string.Empty,
-                            damage = (int)Math.Min(int.MaxValue, p.Value),
+                            damage = p.Value,
                             standardData = standard,
                         };
                     }).ToList();
@@ -634,19 +546,6 @@ namespace GameServer
         readonly Dictionary<string, Gift> _gifts = new Dictionary<string, Gift>(StringComparer.OrdinalIgnoreCase);
         readonly Random _random = new Random();
 
-        /// <summary>Stores a gift code with its rewards (ids and amounts), valid for `days` days, usable by `uses` users.</summary>
-        public void AddGiftCode(string code, int[] ids, int[] counts, int days = 7, int uses = 1)
-        {
-            lock (_gate)
-            {
-                _gifts[code] = new Gift
-                {
-                    Ids = ids ?? new int[0], Counts = counts ?? new int[0], Expires = DateTime.UtcNow.AddDays(days),
-                    Uses = Math.Max(1, uses),
-                };
-            }
-        }
-
         Reply GiftCode(string action, Fields f)
         {
             switch (action)
@@ -666,8 +565,8 @@ namespace GameServer
                 case "MakeNewGiftCode":
                 {
                     // EventID, Count, DayEnd, Multiple, ValueCode = GiftCode JSON {_id:[...], _count:[...]}.
-                    // Multiple=1: one code Count users may use; otherwise Count codes of one use each. An optional
-                    // Code field names the (first) code; the others are made up. Answers the codes, one a line.
+                    // Multiple=1: one code Count users may use; otherwise Count codes of one use each. Answers the
+                    // codes, one a line.
                     string value = f.Str("ValueCode");
                     int[] ids = IntArray(value, "_id"), counts = IntArray(value, "_count");
                     if (ids == null || counts == null) return Text("0");
@@ -676,7 +575,7 @@ namespace GameServer
                     var made = new List<string>();
                     for (int i = 0; i < (multiple ? 1 : count); i++)
                     {
-                        string code = i == 0 && f.Str("Code").Trim().Length > 0 ? f.Str("Code").Trim() : NewCode(f.Int("EventID"));
+                        string code = NewCode(f.Int("EventID"));
                         _gifts[code] = new Gift
                         {
                             Ids = ids, Counts = counts, Expires = DateTime.UtcNow.AddDays(days), Uses = multiple ? count : 1,

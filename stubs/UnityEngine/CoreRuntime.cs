@@ -424,6 +424,8 @@ namespace UnityEngine
                 if (co.m_Done) return;
                 if (!more) { co.m_Stack.Pop(); continue; }
                 object cur = top.Current;
+                // A request is answered when made, but as with a real one the game goes on in the next frame.
+                if (cur is WWW) { SetWait(co, cur); return; }
                 if (cur is IEnumerator nested && !(cur is Coroutine))
                 {
                     if (++guard > 10000) { co.m_WaitKind = KNextFrame; co.m_ResumeFrame = s_FrameCount + 1; return; }
