@@ -313,6 +313,11 @@ namespace UnityEngine
             object n = NewInstance(t);
             map[v] = n;
             CopyObjectFields(v, n, map, depth + 1);
+            // nested [Serializable] data is deserialized too: it gets its callback as the engine gives it
+            if (n is ISerializationCallbackReceiver receiver)
+            {
+                try { receiver.OnAfterDeserialize(); } catch (Exception e) { LogException(e); }
+            }
             return n;
         }
 
