@@ -16,7 +16,9 @@ namespace Player
         // The scenes the game loads by name, and the controllers the game's code looks for in each of them.
         public static readonly Dictionary<string, string[]> Contents = new Dictionary<string, string[]>
         {
-            ["LoadingFirst"] = new[] { "SaveGameController", "CSVReader", "EventManager", "AllMissionManager",
+            // "A+B": B sits on A's object. AllMissionManager keeps its object (DontDestroyOnLoad) and listens to the
+            // EventManager found at its OnEnable for the rest of the game: the EventManager shares that object.
+            ["LoadingFirst"] = new[] { "SaveGameController", "CSVReader", "EventManager+AllMissionManager",
                 "DetectedCheatController", "AdsVideoController", "InappController", "MyAssetBundleManager" },
             ["Login"] = new[] { "SocialController", "LoginController", "LoginMenuDialog" },
             ["Loading"] = new[] { "LoadingController" },
@@ -49,7 +51,28 @@ namespace Player
         public static void Build(IEnumerable<string> typeNames)
         {
             foreach (var name in typeNames)
-                Spawn(name);
+            {
+                var parts = name.Split('+');
+                var first = Spawn(parts[0]);
+                for (int i = 1; i < parts.Length && first != null; i++)
+                    AddTo(first.gameObject, parts[i]);
+            }
+        }
+
+        // Adds the named component to an object already in the scene, filled as Spawn fills it.
+        static void AddTo(GameObject go, string typeName)
+        {
+            var type = FindType(typeName);
+            if (type == null)
+            {
+                Console.WriteLine($"[Player] {typeName} is not in the build; left out of the scene");
+                return;
+            }
+            go.SetActive(false);
+            var component = go.AddComponent(type);
+            FillTextAssets(component);
+            StandIn.Placeholders.Fill(component);
+            go.SetActive(true);
         }
 
         public static Type FindType(string name)

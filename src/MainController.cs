@@ -378,7 +378,7 @@ public class MainController : MonoBehaviour
         {
             if (level >= 1 && level <= GameManager.maxExpLevelTeam.Length)
             {
-                clipExpTeam.fillAmount = (int)GameManager.expTeam / GameManager.maxExpLevelTeam[level - 1];
+                clipExpTeam.fillAmount = (float)(int)GameManager.expTeam / GameManager.maxExpLevelTeam[level - 1];
             }
             else
             {

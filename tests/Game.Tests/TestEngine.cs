@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Reflection.Emit;
 using Xunit;
 
 // The engine stand-in is one static world: tests run one at a time.
@@ -19,8 +20,19 @@ namespace Game.Tests
             Environment.SetEnvironmentVariable("UNITY_DATA_PATH", DataPath);
             StandIn.Engine.Reset();
             // The game's static state starts as a new player's, as in a fresh process.
-            typeof(GameManager).TypeInitializer.Invoke(null, null);
-            typeof(DataController).TypeInitializer?.Invoke(null, null);
+            RerunStaticInitializer(typeof(GameManager));
+            RerunStaticInitializer(typeof(DataController));
+        }
+
+        // Runs a type's static field initializers again. TypeInitializer.Invoke does not: on this runtime it only
+        // makes sure they have run once, so the statics would keep the previous test's values.
+        protected static void RerunStaticInitializer(Type type)
+        {
+            var rerun = new DynamicMethod("Rerun" + type.Name, null, Type.EmptyTypes, type.Module, true);
+            var il = rerun.GetILGenerator();
+            il.Emit(OpCodes.Call, type.TypeInitializer);
+            il.Emit(OpCodes.Ret);
+            ((Action)rerun.CreateDelegate(typeof(Action)))();
         }
 
         public virtual void Dispose()
