@@ -1,5 +1,5 @@
 // Stand-in for UIEffect (Coffee.UIExtensions): the shiny sweep and the captured-image effect; nothing is drawn, the
-// components remember that they were played / captured. (src/Coffee/UIExtensions holds the game's demo scripts.)
+// shiny sweep remembers that it was played. (src/Coffee/UIExtensions holds the game's demo scripts.)
 using UnityEngine;
 
 namespace Coffee.UIExtensions
@@ -16,11 +16,8 @@ namespace Coffee.UIExtensions
 
     public class UIEffectCapturedImage : MonoBehaviour
     {
-        public bool isCaptured { get; private set; }
-
         public void Capture()
         {
-            isCaptured = true;
         }
     }
 }

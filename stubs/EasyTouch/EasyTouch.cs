@@ -1,5 +1,5 @@
 // Stand-in for Easy Touch 5 (HedgehogTeam.EasyTouch) and Easy Touch Controls (ETCJoystick): gestures and the
-// joystick's move events. Nothing reads a real screen: the Raise* methods deliver a touch or swipe to the handlers.
+// joystick's move events. Nothing reads a real screen, so no touch, swipe or stick move is ever raised.
 using System;
 using UnityEngine;
 using UnityEngine.Events;
@@ -8,7 +8,6 @@ namespace HedgehogTeam.EasyTouch
 {
     public class BaseFinger
     {
-        public int fingerIndex;
         public Vector2 position;
         public bool isOverGui;
         public GameObject pickedUIElement;
@@ -36,22 +35,6 @@ namespace HedgehogTeam.EasyTouch
         public static event SwipeStartHandler On_SwipeStart;
         public static event SwipeHandler On_Swipe;
         public static event SwipeEndHandler On_SwipeEnd;
-
-        // A touch: start, one held frame, release.
-        public static void RaiseTouch(Gesture gesture)
-        {
-            if (On_TouchStart != null) On_TouchStart(gesture);
-            if (On_TouchDown != null) On_TouchDown(gesture);
-            if (On_TouchUp != null) On_TouchUp(gesture);
-        }
-
-        // A swipe: start, move, end, in the gesture's swipe direction.
-        public static void RaiseSwipe(Gesture gesture)
-        {
-            if (On_SwipeStart != null) On_SwipeStart(gesture);
-            if (On_Swipe != null) On_Swipe(gesture);
-            if (On_SwipeEnd != null) On_SwipeEnd(gesture);
-        }
     }
 }
 
@@ -64,25 +47,4 @@ public class ETCJoystick : MonoBehaviour
     public OnMoveStartHandler onMoveStart = new OnMoveStartHandler();
     public OnMoveHandler onMove = new OnMoveHandler();
     public OnMoveEndHandler onMoveEnd = new OnMoveEndHandler();
-
-    // The stick's current direction (zero at rest).
-    public Vector2 axisValue { get; private set; }
-
-    // Moves the stick: onMoveStart when it leaves rest, then onMove with the direction.
-    public void Move(Vector2 direction)
-    {
-        if (axisValue == Vector2.zero && direction != Vector2.zero)
-        {
-            onMoveStart.Invoke();
-        }
-        axisValue = direction;
-        onMove.Invoke(direction);
-    }
-
-    // Lets the stick go back to rest: onMoveEnd.
-    public void Release()
-    {
-        axisValue = Vector2.zero;
-        onMoveEnd.Invoke();
-    }
 }

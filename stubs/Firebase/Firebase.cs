@@ -23,11 +23,8 @@ namespace Firebase.Analytics
 {
     public static class FirebaseAnalytics
     {
-        public static bool CollectionEnabled { get; private set; }
-
         public static void SetAnalyticsCollectionEnabled(bool enabled)
         {
-            CollectionEnabled = enabled;
         }
     }
 }

@@ -24,12 +24,9 @@ namespace GooglePlayGames
 
         public static bool DebugLogEnabled { get; set; }
 
-        // The configuration given (kept; nothing connects).
-        public static PlayGamesClientConfiguration Configuration { get; private set; }
-
+        // Nothing connects, so the configuration is not needed.
         public static void InitializeInstance(PlayGamesClientConfiguration configuration)
         {
-            Configuration = configuration;
         }
 
         public static PlayGamesPlatform Activate()

@@ -7,8 +7,6 @@ namespace DarkTonic.MasterAudio
 {
     public class PlaySoundResult
     {
-        public bool SoundPlayed;
-        public bool SoundScheduled;
     }
 
     public class MasterAudio : MonoBehaviour
@@ -17,7 +15,7 @@ namespace DarkTonic.MasterAudio
 
         public static float PlaylistMasterVolume { get; set; } = 1f;
 
-        // Nothing is heard: the result says the sound was not played.
+        // Nothing is heard.
         public static PlaySoundResult PlaySound(string sType, float volumePercentage = 1f, float? pitch = null,
             float delaySoundTime = 0f, string variationName = null, double? timeToSchedulePlay = null,
             bool isChaining = false, bool isSingleSubscribedPlay = false)

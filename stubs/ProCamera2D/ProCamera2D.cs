@@ -37,7 +37,6 @@ namespace Com.LuisPedroFonseca.ProCamera2D
     public struct ShakePreset
     {
         public string Name;
-        public Vector2 Strength;
         public float Duration;
     }
 
@@ -64,18 +63,11 @@ namespace Com.LuisPedroFonseca.ProCamera2D
 
         public List<ShakePreset> ShakePresets = new List<ShakePreset>
         {
-            new ShakePreset { Name = "Preset0", Strength = new Vector2(0.2f, 0.2f), Duration = 0.3f },
-            new ShakePreset { Name = "Preset1", Strength = new Vector2(0.4f, 0.4f), Duration = 0.4f },
-            new ShakePreset { Name = "Preset2", Strength = new Vector2(0.6f, 0.6f), Duration = 0.5f },
-            new ShakePreset { Name = "Preset3", Strength = new Vector2(0.8f, 0.8f), Duration = 0.6f }
+            new ShakePreset { Name = "Preset0", Duration = 0.3f },
+            new ShakePreset { Name = "Preset1", Duration = 0.4f },
+            new ShakePreset { Name = "Preset2", Duration = 0.5f },
+            new ShakePreset { Name = "Preset3", Duration = 0.6f }
         };
-
-        // The last shake asked for (nothing moves).
-        public ShakePreset LastShake { get; private set; }
-        public int ShakeCount { get; private set; }
-
-        // The camera position the shake starts from and returns to.
-        public Vector3 PosCam { get; private set; }
 
         private void Awake()
         {
@@ -85,15 +77,13 @@ namespace Com.LuisPedroFonseca.ProCamera2D
             }
         }
 
+        // Nothing is drawn, so nothing moves.
         public void Shake(ShakePreset preset)
         {
-            LastShake = preset;
-            ShakeCount++;
         }
 
         public void SetValuePosCam(Vector3 pos)
         {
-            PosCam = pos;
         }
     }
 

@@ -91,36 +91,6 @@ namespace SimpleJSON
             }
         }
 
-        public virtual int AsInt
-        {
-            get { return (int)AsDouble; }
-        }
-
-        public virtual float AsFloat
-        {
-            get { return (float)AsDouble; }
-        }
-
-        private double AsDouble
-        {
-            get
-            {
-                double d;
-                return double.TryParse(Value, NumberStyles.Float, CultureInfo.InvariantCulture, out d) ? d : 0.0;
-            }
-        }
-
-        public virtual bool AsBool
-        {
-            get
-            {
-                var v = token as JValue;
-                if (v != null && v.Type == JTokenType.Boolean) return (bool)v.Value;
-                bool b;
-                return bool.TryParse(Value, out b) && b;
-            }
-        }
-
         // Compact JSON text of the node (strings quoted); "" for an absent node.
         public override string ToString()
         {

@@ -283,29 +283,11 @@ namespace Spine
             get { return animation; }
         }
 
-        public int TrackIndex
-        {
-            get { return trackIndex; }
-        }
-
-        public bool Loop
-        {
-            get { return loop; }
-            set { loop = value; }
-        }
-
         /// <summary>Speed of this entry, multiplied by the state's TimeScale.</summary>
         public float TimeScale
         {
             get { return timeScale; }
             set { timeScale = value; }
-        }
-
-        /// <summary>Seconds this entry has played (it keeps counting past the end).</summary>
-        public float TrackTime
-        {
-            get { return trackTime; }
-            set { trackTime = value; }
         }
 
         /// <summary>True once at least one full pass has played.</summary>

@@ -20,11 +20,6 @@ namespace TypeReferences
             _classRef = assemblyQualifiedClassName;
         }
 
-        public ClassTypeReference(Type type)
-        {
-            Type = type;
-        }
-
         // The class named by the stored name (assembly-qualified or full name); null when none is stored or found.
         public Type Type
         {
@@ -36,25 +31,11 @@ namespace TypeReferences
                 }
                 return _type;
             }
-            set
-            {
-                if (value != null && !value.IsClass)
-                {
-                    throw new ArgumentException(value.FullName + " is not a class type.", "value");
-                }
-                _type = value;
-                _classRef = value == null ? "" : value.AssemblyQualifiedName;
-            }
         }
 
         public static implicit operator Type(ClassTypeReference typeReference)
         {
             return typeReference == null ? null : typeReference.Type;
-        }
-
-        public static implicit operator ClassTypeReference(Type type)
-        {
-            return new ClassTypeReference(type);
         }
 
         public override string ToString()

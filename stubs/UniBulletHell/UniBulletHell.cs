@@ -1,6 +1,5 @@
 // Stand-in for UniBulletHell (UbhShotCtrl, UbhBaseShot): the shot controller starts/stops a shot routine over the
-// engine's simulated clock; each shot under it spawns its bullets (clones of BulletPrefab, when one is set) and
-// raises OnSpawnBullet for each.
+// engine's simulated clock; the shots hold no bullet patterns, so no bullet is spawned and OnSpawnBullet never fires.
 using System.Collections;
 using UnityEngine;
 
@@ -9,36 +8,15 @@ public class UbhBaseShot : MonoBehaviour
     public delegate void OnSpawnBulletHandler(GameObject bullet);
 
     public event OnSpawnBulletHandler OnSpawnBullet;
-
-    // The bullet to clone (a scene would set it on the prefab); no bullet is spawned while it is null.
-    public GameObject BulletPrefab { get; set; }
-
-    public int m_bulletNum = 1;
-
-    public virtual void Shot()
-    {
-        if (BulletPrefab == null) return;
-        for (int i = 0; i < m_bulletNum; i++)
-        {
-            var bullet = (GameObject)Instantiate(BulletPrefab, transform.position, transform.rotation);
-            if (OnSpawnBullet != null)
-            {
-                OnSpawnBullet(bullet);
-            }
-        }
-    }
 }
 
 public class UbhShotCtrl : MonoBehaviour
 {
-    public bool shooting { get; private set; }
-
     private Coroutine routine;
 
     public void StartShotRoutine(float startDelay = 0f)
     {
         StopShotRoutine();
-        shooting = true;
         routine = StartCoroutine(ShotRoutine(startDelay));
     }
 
@@ -49,7 +27,6 @@ public class UbhShotCtrl : MonoBehaviour
             StopCoroutine(routine);
             routine = null;
         }
-        shooting = false;
     }
 
     private IEnumerator ShotRoutine(float startDelay)
@@ -58,11 +35,6 @@ public class UbhShotCtrl : MonoBehaviour
         {
             yield return new WaitForSeconds(startDelay);
         }
-        foreach (var shot in GetComponentsInChildren<UbhBaseShot>())
-        {
-            shot.Shot();
-        }
         routine = null;
-        shooting = false;
     }
 }

@@ -1,5 +1,7 @@
 using System;
 using System.IO;
+using System.Reflection;
+using System.Reflection.Emit;
 using Xunit;
 
 // The engine stand-in is one static world: tests run one at a time.
@@ -17,10 +19,28 @@ namespace Game.Tests
             DataPath = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(DataPath);
             Environment.SetEnvironmentVariable("UNITY_DATA_PATH", DataPath);
+            Relaunch();
+        }
+
+        // As a new process: an empty world and the game's static state as a new player's; the save folder stays.
+        protected static void Relaunch()
+        {
             StandIn.Engine.Reset();
-            // The game's static state starts as a new player's, as in a fresh process.
-            typeof(GameManager).TypeInitializer.Invoke(null, null);
-            typeof(DataController).TypeInitializer?.Invoke(null, null);
+            RerunTypeInitializer(typeof(GameManager));
+            RerunTypeInitializer(typeof(DataController));
+        }
+
+        // Runs a class's static field initializers again. (TypeInitializer.Invoke does not: the runtime treats
+        // an already-initialized class's type initializer as done.)
+        protected static void RerunTypeInitializer(Type type)
+        {
+            ConstructorInfo cctor = type.TypeInitializer;
+            if (cctor == null) return;
+            var rerun = new DynamicMethod("Rerun" + type.Name + "Initializer", null, Type.EmptyTypes, type.Module, true);
+            ILGenerator il = rerun.GetILGenerator();
+            il.Emit(OpCodes.Call, cctor);
+            il.Emit(OpCodes.Ret);
+            ((Action)rerun.CreateDelegate(typeof(Action)))();
         }
 
         public virtual void Dispose()
