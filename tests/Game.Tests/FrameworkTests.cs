@@ -81,7 +81,7 @@ namespace Game.Tests
         {
             var t = new BrainTransition();
             Set(t, "_decision", decision);
-            Set(t, "_trueState", new ClassTypeReference(trueState));
+            Set(t, "_trueState", new ClassTypeReference(trueState.AssemblyQualifiedName));
             return t;
         }
 

@@ -31,9 +31,7 @@ namespace Game.Tests
             Directory.CreateDirectory(next);
             File.Copy(Path.Combine(DataPath, "PlayerPrefs.json"), Path.Combine(next, "PlayerPrefs.json"));
             Environment.SetEnvironmentVariable("UNITY_DATA_PATH", next);
-            StandIn.Engine.Reset();
-            RerunStaticInitializer(typeof(GameManager));
-            RerunStaticInitializer(typeof(DataController));
+            Relaunch();
             StandIn.Placeholders.Spawn<SaveGameController>();
 
             Assert.Equal(1234, (int)GameManager.totalGem);

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Reflection;
 using System.Reflection.Emit;
 using Xunit;
 
@@ -18,19 +19,26 @@ namespace Game.Tests
             DataPath = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(DataPath);
             Environment.SetEnvironmentVariable("UNITY_DATA_PATH", DataPath);
-            StandIn.Engine.Reset();
-            // The game's static state starts as a new player's, as in a fresh process.
-            RerunStaticInitializer(typeof(GameManager));
-            RerunStaticInitializer(typeof(DataController));
+            Relaunch();
         }
 
-        // Runs a type's static field initializers again. TypeInitializer.Invoke does not: on this runtime it only
-        // makes sure they have run once, so the statics would keep the previous test's values.
-        protected static void RerunStaticInitializer(Type type)
+        // As a new process: an empty world and the game's static state as a new player's; the save folder stays.
+        protected static void Relaunch()
         {
-            var rerun = new DynamicMethod("Rerun" + type.Name, null, Type.EmptyTypes, type.Module, true);
-            var il = rerun.GetILGenerator();
-            il.Emit(OpCodes.Call, type.TypeInitializer);
+            StandIn.Engine.Reset();
+            RerunTypeInitializer(typeof(GameManager));
+            RerunTypeInitializer(typeof(DataController));
+        }
+
+        // Runs a class's static field initializers again. (TypeInitializer.Invoke does not: the runtime treats
+        // an already-initialized class's type initializer as done.)
+        protected static void RerunTypeInitializer(Type type)
+        {
+            ConstructorInfo cctor = type.TypeInitializer;
+            if (cctor == null) return;
+            var rerun = new DynamicMethod("Rerun" + type.Name + "Initializer", null, Type.EmptyTypes, type.Module, true);
+            ILGenerator il = rerun.GetILGenerator();
+            il.Emit(OpCodes.Call, cctor);
             il.Emit(OpCodes.Ret);
             ((Action)rerun.CreateDelegate(typeof(Action)))();
         }
