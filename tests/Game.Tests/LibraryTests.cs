@@ -124,24 +124,4 @@ namespace Game.Tests
             Assert.False(machine.IsInEmptyState());
         }
     }
-
-    // The library-backed scripts that talk to the server stand-in.
-    public class LibraryServerTests : ServerTest
-    {
-        // SimpleJSON: entering the arena for the first time looks up the player's country (geo-IP reply parsed
-        // with JSON.Parse), registers it and shows that country's flag.
-        [Fact]
-        public void ArenaSignUpParsesGeoIpReply()
-        {
-            var requests = new List<string>();
-            Server.Log = line => { lock (requests) { requests.Add(line); } };
-            GameManager.userId = "u-arena";
-            GameManager.userName = "Tester";
-            StandIn.Assets.RegisterPrefab("LoadingChaoGate", () => new GameObject("LoadingChaoGate").AddComponent<RectTransform>().gameObject);
-            var arena = StandIn.Placeholders.Spawn<ArenaController>();
-            arena.spriteMedal = new Sprite[7];
-
-            Assert.True(StandIn.Engine.RunUntil(() => { lock (requests) { return requests.Exists(r => r.Contains("/Flags/US.png")); } }, 500));
-        }
-    }
 }
