@@ -16,7 +16,9 @@ namespace Player
         // The scenes the game loads by name, and the controllers the game's code looks for in each of them.
         public static readonly Dictionary<string, string[]> Contents = new Dictionary<string, string[]>
         {
-            ["LoadingFirst"] = new[] { "SaveGameController", "CSVReader", "EventManager", "AllMissionManager",
+            // EventManager shares the object of AllMissionManager, which keeps it across scenes: its listeners
+            // (AllMissionManager's, registered once) must outlive the scene, and the battle scenes use it too.
+            ["LoadingFirst"] = new[] { "SaveGameController", "CSVReader", "EventManager+AllMissionManager",
                 "DetectedCheatController", "AdsVideoController", "InappController", "MyAssetBundleManager" },
             ["Login"] = new[] { "SocialController", "LoginController", "LoginMenuDialog" },
             ["Loading"] = new[] { "LoadingController" },
@@ -37,6 +39,14 @@ namespace Player
             ["BossEvent"] = new[] { "UIBossEvent" },
         };
 
+        // Prefabs the game loads from Resources (the main screen's panels): path -> the component the code expects
+        // on it.
+        public static readonly Dictionary<string, string> Prefabs = new Dictionary<string, string>
+        {
+            ["SelectMap/systemHero"] = "SystemHeroController",
+            ["SelectMap/systemInventory"] = "SystemShopInventory",
+        };
+
         public static void RegisterAll()
         {
             foreach (var scene in Contents)
@@ -44,7 +54,59 @@ namespace Player
                 var names = scene.Value;
                 StandIn.Scenes.Register(scene.Key, () => Build(names));
             }
+            foreach (var prefab in Prefabs)
+            {
+                var names = prefab.Value;
+                var name = prefab.Key.Substring(prefab.Key.LastIndexOf('/') + 1);
+                StandIn.Assets.RegisterPrefab(prefab.Key, () =>
+                {
+                    var root = MakeObject(name, names).gameObject;
+                    root.SetActive(true);
+                    return root;
+                });
+            }
         }
+
+        // Serialized arrays a scene object holds with a fixed number of elements (the code indexes them so):
+        // "Type.field" -> length. Each element is a blank placeholder, as the scene would hold an object there.
+        public static readonly Dictionary<string, int> ArrayLengths = new Dictionary<string, int>
+        {
+            ["LoginMenuDialog.btnGG_GC"] = 2,
+            // The hero panel: a box and a red point for each hero, two tabs (info, skills), six skills, nine stats.
+            ["SystemHeroController.boxHero"] = 15,
+            ["SystemHeroController.pointRedHero"] = 15,
+            ["SystemHeroController.systemAllTab"] = 2,
+            ["SystemHeroController.btnOn"] = 2,
+            ["SystemHeroController.btnOff"] = 2,
+            ["SystemHeroController.SelectSkill"] = 6,
+            ["SystemHeroController.ImageSkill"] = 6,
+            ["SystemHeroController.FrameSkill"] = 6,
+            ["SystemHeroController.levelSkill"] = 6,
+            ["SystemHeroController.SpriteFrameSkill"] = 2,
+            ["SystemHeroController.TexhMeshInfoPlayer"] = 9,
+            // Its awakening tab: four materials, three hero medals, ten stats.
+            ["AwekeningHeroes.textNumberMaterial"] = 4,
+            ["AwekeningHeroes.spriteFragment"] = 3,
+            ["InfoStatAwakening.allText"] = 10,
+        };
+
+        // Reference fields a prefab holds empty because the code that opens it sets them ("Type.field"): the panel
+        // asks whether it has them (e.g. the hero panel goes back to whichever screen opened it).
+        public static readonly HashSet<string> SetByOpener = new HashSet<string>
+        {
+            "SystemHeroController._Main", "SystemHeroController._windowStage", "SystemHeroController._goldDungeon",
+            "SystemHeroController._deadCity", "SystemHeroController._chaoGate", "SystemHeroController._arshaTower",
+            "SystemHeroController._worldBoss", "SystemHeroController._wdKillBoss",
+            "SystemShopInventory._Main", "SystemShopInventory._systemHr",
+        };
+
+        // A referenced object that holds another game script beside the field's own component ("Type.field" -> the
+        // script), as the object in the scene or prefab does.
+        public static readonly Dictionary<string, string> HeldWith = new Dictionary<string, string>
+        {
+            ["SystemHeroController.skeletonHr"] = "AnimHeroPicked",
+            ["SystemHeroController.UIShowComment"] = "CommentListController",
+        };
 
         public static void Build(IEnumerable<string> typeNames)
         {
@@ -57,22 +119,109 @@ namespace Player
             return GameAssembly.GetType(name) ?? GameAssembly.GetTypes().FirstOrDefault(t => t.Name == name);
         }
 
-        // Builds one scene object holding the named component; null when that class is not in the build.
-        public static Component Spawn(string typeName)
+        // Builds one scene object holding the named component ("A+B": one object holding both); returns the last
+        // one, null when that class is not in the build.
+        public static Component Spawn(string typeNames)
         {
-            var type = FindType(typeName);
-            if (type == null)
+            var component = MakeObject(null, typeNames);
+            if (component != null)
+                component.gameObject.SetActive(true);
+            return component;
+        }
+
+        // An inactive object holding the named components, their fields filled as the scene or prefab would.
+        static Component MakeObject(string name, string typeNames)
+        {
+            var types = typeNames.Split('+').Select(FindType).ToArray();
+            if (types.Contains(null))
             {
-                Console.WriteLine($"[Player] {typeName} is not in the build; left out of the scene");
+                Console.WriteLine($"[Player] {typeNames} is not in the build; left out of the scene");
                 return null;
             }
-            var go = new GameObject(type.Name);
+            var go = new GameObject(name ?? types.Last().Name);
             go.SetActive(false);
-            var component = go.AddComponent(type);
-            FillTextAssets(component);
-            StandIn.Placeholders.Fill(component);
-            go.SetActive(true);
+            Component component = null;
+            foreach (var type in types)
+            {
+                component = go.AddComponent(type);
+                FillTextAssets(component);
+                FillHeldWith(component);
+                StandIn.Placeholders.Fill(component);
+                foreach (var held in ComponentsInTree(go.transform).ToList())
+                    FillArrays(held);
+                foreach (var field in type.GetFields(BindingFlags.Instance | BindingFlags.Public))
+                {
+                    if (SetByOpener.Contains(type.Name + "." + field.Name))
+                        field.SetValue(component, null);
+                }
+            }
             return component;
+        }
+
+        // The fields named in HeldWith get their placeholder object with the other script on it.
+        static void FillHeldWith(Component component)
+        {
+            foreach (var field in component.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public))
+            {
+                string other;
+                if (HeldWith.TryGetValue(field.DeclaringType.Name + "." + field.Name, out other))
+                    field.SetValue(component, MakePlaceholder(field.FieldType, field.Name, component.transform, FindType(other)));
+            }
+        }
+
+        // The components of an object and of its placeholders (the elements filled in are not visited again).
+        static IEnumerable<Component> ComponentsInTree(Transform transform)
+        {
+            foreach (var held in transform.GetComponents<Component>())
+                yield return held;
+            for (int i = 0; i < transform.childCount; i++)
+                foreach (var held in ComponentsInTree(transform.GetChild(i)))
+                    yield return held;
+        }
+
+        // The arrays named in ArrayLengths get their elements: blank placeholders (a child object holding the element's
+        // component, filled in turn; an asset for an asset type).
+        static void FillArrays(Component component)
+        {
+            var flags = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
+            foreach (var field in component.GetType().GetFields(flags))
+            {
+                int length;
+                var value = field.GetValue(component) as Array;
+                if ((value != null && value.Length > 0)
+                    || !ArrayLengths.TryGetValue(field.DeclaringType.Name + "." + field.Name, out length))
+                    continue;
+                var elementType = field.FieldType.GetElementType();
+                var array = Array.CreateInstance(elementType, length);
+                for (int i = 0; i < length; i++)
+                    array.SetValue(MakePlaceholder(elementType, field.Name + i, component.transform), i);
+                field.SetValue(component, array);
+            }
+        }
+
+        static object MakePlaceholder(Type type, string name, Transform parent, Type other = null)
+        {
+            if (type != typeof(GameObject) && !typeof(Component).IsAssignableFrom(type))
+            {
+                var asset = (UnityEngine.Object)Activator.CreateInstance(type);
+                asset.name = name;
+                return asset;
+            }
+            var child = new GameObject(name);
+            child.transform.SetParent(parent, false);
+            if (type == typeof(GameObject) && other == null)
+                return child;
+            // A game script's placeholder starts inactive, as the engine's own placeholders do.
+            child.SetActive(false);
+            var component = type == typeof(GameObject) ? null : child.AddComponent(type);
+            bool game = type.Assembly == GameAssembly;
+            if (other != null)
+                game = child.AddComponent(other) != null;
+            foreach (var held in child.GetComponents<Component>())
+                StandIn.Placeholders.Fill(held);
+            if (!game)
+                child.SetActive(true);
+            return component == null ? (object)child : component;
         }
 
         // A TextAsset field named csvDataX is the CSV file Resources/X.
