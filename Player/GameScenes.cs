@@ -91,7 +91,8 @@ namespace Player
         };
 
         // Reference fields a prefab holds empty because the code that opens it sets them ("Type.field"): the panel
-        // asks whether it has them (e.g. the hero panel goes back to whichever screen opened it).
+        // asks whether it has them (e.g. the hero panel goes back to whichever screen opened it). They are emptied
+        // after the fill; the blank placeholder made for them stays behind, unreferenced.
         public static readonly HashSet<string> SetByOpener = new HashSet<string>
         {
             "SystemHeroController._Main", "SystemHeroController._windowStage", "SystemHeroController._goldDungeon",
