@@ -88,6 +88,8 @@ namespace Player
             ["AwekeningHeroes.textNumberMaterial"] = 4,
             ["AwekeningHeroes.spriteFragment"] = 3,
             ["InfoStatAwakening.allText"] = 10,
+            // The map screen: six maps.
+            ["SelectMapController.map"] = 6,
         };
 
         // Reference fields a prefab holds empty because the code that opens it sets them ("Type.field"): the panel
@@ -101,12 +103,15 @@ namespace Player
             "SystemShopInventory._Main", "SystemShopInventory._systemHr",
         };
 
-        // A referenced object that holds another game script beside the field's own component ("Type.field" -> the
-        // script), as the object in the scene or prefab does.
+        // A referenced object (or each element of an array) that holds other components beside the field's own
+        // ("Type.field" -> "A+B"), as the object in the scene or prefab does.
         public static readonly Dictionary<string, string> HeldWith = new Dictionary<string, string>
         {
             ["SystemHeroController.skeletonHr"] = "AnimHeroPicked",
             ["SystemHeroController.UIShowComment"] = "CommentListController",
+            // The map screen: each map is a button with its MapController.
+            ["SelectMapController.map"] = "Button+MapController",
+            ["SelectMapController.mapFreemanIsland"] = "Button+MapController",
         };
 
         public static void Build(IEnumerable<string> typeNames)
@@ -164,9 +169,9 @@ namespace Player
         {
             foreach (var field in component.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public))
             {
-                string other;
-                if (HeldWith.TryGetValue(field.DeclaringType.Name + "." + field.Name, out other))
-                    field.SetValue(component, MakePlaceholder(field.FieldType, field.Name, component.transform, FindType(other)));
+                string others;
+                if (!field.FieldType.IsArray && HeldWith.TryGetValue(field.DeclaringType.Name + "." + field.Name, out others))
+                    field.SetValue(component, MakePlaceholder(field.FieldType, field.Name, component.transform, others));
             }
         }
 
@@ -193,14 +198,16 @@ namespace Player
                     || !ArrayLengths.TryGetValue(field.DeclaringType.Name + "." + field.Name, out length))
                     continue;
                 var elementType = field.FieldType.GetElementType();
+                string others;
+                HeldWith.TryGetValue(field.DeclaringType.Name + "." + field.Name, out others);
                 var array = Array.CreateInstance(elementType, length);
                 for (int i = 0; i < length; i++)
-                    array.SetValue(MakePlaceholder(elementType, field.Name + i, component.transform), i);
+                    array.SetValue(MakePlaceholder(elementType, field.Name + i, component.transform, others), i);
                 field.SetValue(component, array);
             }
         }
 
-        static object MakePlaceholder(Type type, string name, Transform parent, Type other = null)
+        static object MakePlaceholder(Type type, string name, Transform parent, string others = null)
         {
             if (type != typeof(GameObject) && !typeof(Component).IsAssignableFrom(type))
             {
@@ -210,14 +217,19 @@ namespace Player
             }
             var child = new GameObject(name);
             child.transform.SetParent(parent, false);
-            if (type == typeof(GameObject) && other == null)
+            if (type == typeof(GameObject) && others == null)
                 return child;
             // A game script's placeholder starts inactive, as the engine's own placeholders do.
             child.SetActive(false);
             var component = type == typeof(GameObject) ? null : child.AddComponent(type);
             bool game = type.Assembly == GameAssembly;
-            if (other != null)
-                game = child.AddComponent(other) != null;
+            foreach (var other in (others ?? "").Split(new[] { '+' }, StringSplitOptions.RemoveEmptyEntries))
+            {
+                var otherType = FindType(other) ?? typeof(GameObject).Assembly.GetTypes()
+                    .FirstOrDefault(t => t.Name == other && typeof(Component).IsAssignableFrom(t));
+                child.AddComponent(otherType);
+                game |= otherType.Assembly == GameAssembly;
+            }
             foreach (var held in child.GetComponents<Component>())
                 StandIn.Placeholders.Fill(held);
             if (!game)
