@@ -16,8 +16,8 @@ namespace Player
         // The scenes the game loads by name, and the controllers the game's code looks for in each of them.
         public static readonly Dictionary<string, string[]> Contents = new Dictionary<string, string[]>
         {
-            // "A+B": B sits on A's object. AllMissionManager keeps its object (DontDestroyOnLoad) and listens to the
-            // EventManager found at its OnEnable for the rest of the game: the EventManager shares that object.
+            // EventManager shares the object of AllMissionManager, which keeps it across scenes: its listeners
+            // (AllMissionManager's, registered once) must outlive the scene, and the battle scenes use it too.
             ["LoadingFirst"] = new[] { "SaveGameController", "CSVReader", "EventManager+AllMissionManager",
                 "DetectedCheatController", "AdsVideoController", "InappController", "MyAssetBundleManager" },
             ["Login"] = new[] { "SocialController", "LoginController", "LoginMenuDialog" },
@@ -27,7 +27,6 @@ namespace Player
             ["MapExtension"] = new[] { "MapExtensionController" },
             ["scene_demo"] = new[] { "Framework.DemoGameplay", "Framework.SystemClearDemo" },
             // The story intro a new player sees before the tutorial battle (LoginController.OnClickStart).
-            ["StoryIntro"] = new[] { "ShowCotTruyen" },
             // The battles the "Loading" scene opens by GameManager.indexLoading (LoadingController.GetSceneName).
             ["GamePlay"] = new[] { "UIGamePlayTest", "SpawnEnemiesTest" },
             ["ChaoGate"] = new[] { "UIChaoGateController", "SpawnEnemiesChaoGate" },
@@ -39,6 +38,16 @@ namespace Player
             ["BossEvent"] = new[] { "UIBossEvent" },
         };
 
+        // Prefabs the game loads from Resources (the main screen's panels): path -> the component the code expects
+        // on it ("" for a plain UI object, such as the waiting spinners).
+        public static readonly Dictionary<string, string> Prefabs = new Dictionary<string, string>
+        {
+            ["Loading"] = "",
+            ["LoadingChaoGate"] = "",
+            ["SelectMap/systemHero"] = "SystemHeroController",
+            ["SelectMap/systemInventory"] = "SystemShopInventory",
+        };
+
         public static void RegisterAll()
         {
             foreach (var scene in Contents)
@@ -46,33 +55,71 @@ namespace Player
                 var names = scene.Value;
                 StandIn.Scenes.Register(scene.Key, () => Build(names));
             }
+            foreach (var prefab in Prefabs)
+            {
+                var names = prefab.Value;
+                var name = prefab.Key.Substring(prefab.Key.LastIndexOf('/') + 1);
+                StandIn.Assets.RegisterPrefab(prefab.Key, () =>
+                {
+                    var root = names.Length == 0 ? new GameObject(name).AddComponent<RectTransform>().gameObject
+                        : MakeObject(name, names).gameObject;
+                    root.SetActive(true);
+                    return root;
+                });
+            }
         }
+
+        // Serialized arrays a scene object holds with a fixed number of elements (the code indexes them so):
+        // "Type.field" -> length. Each element is a blank placeholder, as the scene would hold an object there.
+        public static readonly Dictionary<string, int> ArrayLengths = new Dictionary<string, int>
+        {
+            ["LoginMenuDialog.btnGG_GC"] = 2,
+            // The hero panel: a box and a red point for each hero, two tabs (info, skills), six skills, nine stats.
+            ["SystemHeroController.boxHero"] = 15,
+            ["SystemHeroController.pointRedHero"] = 15,
+            ["SystemHeroController.systemAllTab"] = 2,
+            ["SystemHeroController.btnOn"] = 2,
+            ["SystemHeroController.btnOff"] = 2,
+            ["SystemHeroController.SelectSkill"] = 6,
+            ["SystemHeroController.ImageSkill"] = 6,
+            ["SystemHeroController.FrameSkill"] = 6,
+            ["SystemHeroController.levelSkill"] = 6,
+            ["SystemHeroController.SpriteFrameSkill"] = 2,
+            ["SystemHeroController.TexhMeshInfoPlayer"] = 9,
+            // Its awakening tab: four materials, three hero medals, ten stats.
+            ["AwekeningHeroes.textNumberMaterial"] = 4,
+            ["AwekeningHeroes.spriteFragment"] = 3,
+            ["InfoStatAwakening.allText"] = 10,
+            // The map screen: six maps.
+            ["SelectMapController.map"] = 6,
+        };
+
+        // Reference fields a prefab holds empty because the code that opens it sets them ("Type.field"): the panel
+        // asks whether it has them (e.g. the hero panel goes back to whichever screen opened it). They are emptied
+        // after the fill; the blank placeholder made for them stays behind, unreferenced.
+        public static readonly HashSet<string> SetByOpener = new HashSet<string>
+        {
+            "SystemHeroController._Main", "SystemHeroController._windowStage", "SystemHeroController._goldDungeon",
+            "SystemHeroController._deadCity", "SystemHeroController._chaoGate", "SystemHeroController._arshaTower",
+            "SystemHeroController._worldBoss", "SystemHeroController._wdKillBoss",
+            "SystemShopInventory._Main", "SystemShopInventory._systemHr",
+        };
+
+        // A referenced object (or each element of an array) that holds other components beside the field's own
+        // ("Type.field" -> "A+B"), as the object in the scene or prefab does.
+        public static readonly Dictionary<string, string> HeldWith = new Dictionary<string, string>
+        {
+            ["SystemHeroController.skeletonHr"] = "AnimHeroPicked",
+            ["SystemHeroController.UIShowComment"] = "CommentListController",
+            // The map screen: each map is a button with its MapController.
+            ["SelectMapController.map"] = "Button+MapController",
+            ["SelectMapController.mapFreemanIsland"] = "Button+MapController",
+        };
 
         public static void Build(IEnumerable<string> typeNames)
         {
             foreach (var name in typeNames)
-            {
-                var parts = name.Split('+');
-                var first = Spawn(parts[0]);
-                for (int i = 1; i < parts.Length && first != null; i++)
-                    AddTo(first.gameObject, parts[i]);
-            }
-        }
-
-        // Adds the named component to an object already in the scene, filled as Spawn fills it.
-        static void AddTo(GameObject go, string typeName)
-        {
-            var type = FindType(typeName);
-            if (type == null)
-            {
-                Console.WriteLine($"[Player] {typeName} is not in the build; left out of the scene");
-                return;
-            }
-            go.SetActive(false);
-            var component = go.AddComponent(type);
-            FillTextAssets(component);
-            StandIn.Placeholders.Fill(component);
-            go.SetActive(true);
+                Spawn(name);
         }
 
         public static Type FindType(string name)
@@ -80,22 +127,116 @@ namespace Player
             return GameAssembly.GetType(name) ?? GameAssembly.GetTypes().FirstOrDefault(t => t.Name == name);
         }
 
-        // Builds one scene object holding the named component; null when that class is not in the build.
-        public static Component Spawn(string typeName)
+        // Builds one scene object holding the named component ("A+B": one object holding both); returns the last
+        // one, null when that class is not in the build.
+        public static Component Spawn(string typeNames)
         {
-            var type = FindType(typeName);
-            if (type == null)
+            var component = MakeObject(null, typeNames);
+            if (component != null)
+                component.gameObject.SetActive(true);
+            return component;
+        }
+
+        // An inactive object holding the named components, their fields filled as the scene or prefab would.
+        static Component MakeObject(string name, string typeNames)
+        {
+            var types = typeNames.Split('+').Select(FindType).ToArray();
+            if (types.Contains(null))
             {
-                Console.WriteLine($"[Player] {typeName} is not in the build; left out of the scene");
+                Console.WriteLine($"[Player] {typeNames} is not in the build; left out of the scene");
                 return null;
             }
-            var go = new GameObject(type.Name);
+            var go = new GameObject(name ?? types.Last().Name);
             go.SetActive(false);
-            var component = go.AddComponent(type);
-            FillTextAssets(component);
-            StandIn.Placeholders.Fill(component);
-            go.SetActive(true);
+            Component component = null;
+            foreach (var type in types)
+            {
+                component = go.AddComponent(type);
+                FillTextAssets(component);
+                FillHeldWith(component);
+                StandIn.Placeholders.Fill(component);
+                foreach (var held in ComponentsInTree(go.transform).ToList())
+                    FillArrays(held);
+                foreach (var field in type.GetFields(BindingFlags.Instance | BindingFlags.Public))
+                {
+                    if (SetByOpener.Contains(type.Name + "." + field.Name))
+                        field.SetValue(component, null);
+                }
+            }
             return component;
+        }
+
+        // The fields named in HeldWith get their placeholder object with the other script on it.
+        static void FillHeldWith(Component component)
+        {
+            foreach (var field in component.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public))
+            {
+                string others;
+                if (!field.FieldType.IsArray && HeldWith.TryGetValue(field.DeclaringType.Name + "." + field.Name, out others))
+                    field.SetValue(component, MakePlaceholder(field.FieldType, field.Name, component.transform, others));
+            }
+        }
+
+        // The components of an object and of its placeholders (the elements filled in are not visited again).
+        static IEnumerable<Component> ComponentsInTree(Transform transform)
+        {
+            foreach (var held in transform.GetComponents<Component>())
+                yield return held;
+            for (int i = 0; i < transform.childCount; i++)
+                foreach (var held in ComponentsInTree(transform.GetChild(i)))
+                    yield return held;
+        }
+
+        // The arrays named in ArrayLengths get their elements: blank placeholders (a child object holding the element's
+        // component, filled in turn; an asset for an asset type).
+        static void FillArrays(Component component)
+        {
+            var flags = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
+            foreach (var field in component.GetType().GetFields(flags))
+            {
+                int length;
+                var value = field.GetValue(component) as Array;
+                if ((value != null && value.Length > 0)
+                    || !ArrayLengths.TryGetValue(field.DeclaringType.Name + "." + field.Name, out length))
+                    continue;
+                var elementType = field.FieldType.GetElementType();
+                string others;
+                HeldWith.TryGetValue(field.DeclaringType.Name + "." + field.Name, out others);
+                var array = Array.CreateInstance(elementType, length);
+                for (int i = 0; i < length; i++)
+                    array.SetValue(MakePlaceholder(elementType, field.Name + i, component.transform, others), i);
+                field.SetValue(component, array);
+            }
+        }
+
+        static object MakePlaceholder(Type type, string name, Transform parent, string others = null)
+        {
+            if (type != typeof(GameObject) && !typeof(Component).IsAssignableFrom(type))
+            {
+                var asset = (UnityEngine.Object)Activator.CreateInstance(type);
+                asset.name = name;
+                return asset;
+            }
+            var child = new GameObject(name);
+            child.transform.SetParent(parent, false);
+            if (type == typeof(GameObject) && others == null)
+                return child;
+            // A game script's placeholder starts inactive, as the engine's own placeholders do.
+            child.SetActive(false);
+            var component = type == typeof(GameObject) ? null : child.AddComponent(type);
+            bool game = type.Assembly == GameAssembly;
+            foreach (var other in (others ?? "").Split(new[] { '+' }, StringSplitOptions.RemoveEmptyEntries))
+            {
+                var otherType = FindType(other) ?? typeof(GameObject).Assembly.GetTypes()
+                    .FirstOrDefault(t => t.Name == other && typeof(Component).IsAssignableFrom(t));
+                child.AddComponent(otherType);
+                game |= otherType.Assembly == GameAssembly;
+            }
+            foreach (var held in child.GetComponents<Component>())
+                StandIn.Placeholders.Fill(held);
+            if (!game)
+                child.SetActive(true);
+            return component == null ? (object)child : component;
         }
 
         // A TextAsset field named csvDataX is the CSV file Resources/X.

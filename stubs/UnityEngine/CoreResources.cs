@@ -12,8 +12,6 @@ namespace UnityEngine
     {
         static readonly Dictionary<string, Func<GameObject>> s_PrefabBuilders = new Dictionary<string, Func<GameObject>>(StringComparer.OrdinalIgnoreCase);
         static readonly Dictionary<string, GameObject> s_Prefabs = new Dictionary<string, GameObject>(StringComparer.OrdinalIgnoreCase);
-        static readonly Dictionary<string, Func<Object>> s_AssetBuilders = new Dictionary<string, Func<Object>>(StringComparer.OrdinalIgnoreCase);
-        static readonly Dictionary<string, Object> s_Assets = new Dictionary<string, Object>(StringComparer.OrdinalIgnoreCase);
         static readonly Dictionary<string, Object> s_BlankAssets = new Dictionary<string, Object>(StringComparer.OrdinalIgnoreCase);
         static readonly Dictionary<string, TextAsset> s_TextAssets = new Dictionary<string, TextAsset>(StringComparer.OrdinalIgnoreCase);
         internal static readonly HashSet<string> s_CachedBundles = new HashSet<string>();
@@ -30,17 +28,10 @@ namespace UnityEngine
             s_Prefabs.Remove(path);
         }
 
-        internal static void RegisterAsset(string path, Func<Object> build)
-        {
-            path = NormPath(path);
-            s_AssetBuilders[path] = build;
-            s_Assets.Remove(path);
-        }
-
         static void ResetAssets()
         {
+            s_PrefabBuilders.Clear();
             s_Prefabs.Clear();
-            s_Assets.Clear();
             s_BlankAssets.Clear();
             s_TextAssets.Clear();
             s_CachedBundles.Clear();
@@ -57,22 +48,6 @@ namespace UnityEngine
             if (go != null && string.IsNullOrEmpty(go.name)) go.name = LastSegment(path);
             s_Prefabs[path] = go;
             return go;
-        }
-
-        internal static Object LoadRegisteredAsset(string path)
-        {
-            path = NormPath(path);
-            Object o;
-            if (s_Assets.TryGetValue(path, out o) && o != null) return o;
-            Func<Object> build;
-            if (!s_AssetBuilders.TryGetValue(path, out build)) return null;
-            s_AssetBuildDepth++;
-            try { o = build(); }
-            finally { s_AssetBuildDepth--; }
-            if (o is GameObject g) { MarkAsset(g); FillTree(g); }
-            else if (o is ScriptableObject so) FillFields(so, so.GetType(), null, MaxPlaceholderDepth, 0);
-            s_Assets[path] = o;
-            return o;
         }
 
         static string LastSegment(string path)
@@ -107,12 +82,6 @@ namespace UnityEngine
         internal static Object Load(string path, Type type)
         {
             if (type == null) type = typeof(Object);
-            Object reg = LoadRegisteredAsset(path);
-            if (reg != null)
-            {
-                if (type.IsInstanceOfType(reg)) return reg;
-                if (reg is GameObject rg && typeof(Component).IsAssignableFrom(type)) return rg.GetComponent(type);
-            }
             if (type == typeof(Object) || type == typeof(GameObject) || typeof(Component).IsAssignableFrom(type))
             {
                 GameObject prefab = LoadPrefab(path);
@@ -144,12 +113,6 @@ namespace UnityEngine
             string prefix = NormPath(path);
             string pre = prefix.Length == 0 ? "" : prefix + "/";
             List<Object> list = new List<Object>();
-            foreach (string k in new List<string>(s_AssetBuilders.Keys))
-                if (k.StartsWith(pre, StringComparison.OrdinalIgnoreCase) || string.Equals(k, prefix, StringComparison.OrdinalIgnoreCase))
-                {
-                    Object o = LoadRegisteredAsset(k);
-                    if (o != null && type.IsInstanceOfType(o)) list.Add(o);
-                }
             if (type == typeof(GameObject) || type == typeof(Object) || typeof(Component).IsAssignableFrom(type))
                 foreach (string k in new List<string>(s_PrefabBuilders.Keys))
                     if (k.StartsWith(pre, StringComparison.OrdinalIgnoreCase))

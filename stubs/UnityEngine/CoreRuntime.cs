@@ -729,6 +729,8 @@ namespace UnityEngine
             s_PendingDestroy.Clear();
             s_PendingScene = null;
             s_ActiveScene = "";
+            s_Scenes.Clear();
+            s_SceneOrder.Clear();
             s_SceneBuildObjects = null;
             s_AssetBuildDepth = 0;
             s_Time = s_UnscaledTime = s_FixedTime = 0;

@@ -36,7 +36,7 @@ namespace StandIn
             return false;
         }
 
-        // Destroys every object, forgets running coroutines/invokes, the active scene and built prefabs; clock to 0.
+        // Destroys every object, forgets running coroutines/invokes, the registered scenes and prefabs; clock to 0.
         public static void Reset() { EngineCore.Reset(); }
 
         public static bool QuitRequested { get { return EngineCore.QuitRequested; } }
@@ -74,8 +74,5 @@ namespace StandIn
     {
         // Resources.Load<GameObject>(path) (or of a component on it) returns the prefab built once by build().
         public static void RegisterPrefab(string resourcesPath, Func<GameObject> build) { EngineCore.RegisterPrefab(resourcesPath, build); }
-
-        // Addition: any other asset at a Resources path (ScriptableObject data, a SkeletonDataAsset, ...), built once.
-        public static void RegisterAsset(string resourcesPath, Func<UnityEngine.Object> build) { EngineCore.RegisterAsset(resourcesPath, build); }
     }
 }

@@ -50,7 +50,7 @@ namespace Game.Tests
         [Fact]
         public void NewUsersCloudSaveIsStoredAndReadBack()
         {
-            Prefab("Loading");
+            Player.GameScenes.RegisterAll();
             GameManager.isLogin = 3;
             GameManager.userGGId = GameManager.userId = "g-100";
             GameManager.userName = "Ann";
@@ -74,7 +74,6 @@ namespace Game.Tests
         [Fact]
         public void ArenaCompetitorsReachTheBattleBoards()
         {
-            Prefab("LoadingChaoGate");
             OpenArena("rival-1", "Rival", 0);
             StandIn.Engine.Reset();
 
@@ -87,6 +86,7 @@ namespace Game.Tests
 
         ArenaController OpenArena(string userId, string name, int boards)
         {
+            Player.GameScenes.RegisterAll();
             GameManager.userId = userId;
             GameManager.userName = name;
             ArenaController arena = Open<ArenaController>(a =>
