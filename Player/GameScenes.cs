@@ -38,10 +38,12 @@ namespace Player
             ["BossEvent"] = new[] { "UIBossEvent" },
         };
 
-        // Prefabs the game loads from Resources (the main screen's panels): path -> the component the code expects
-        // on it ("" for a plain UI object, such as the waiting spinners).
+        // UI prefabs the game loads from Resources (the main screen's panels, notices): path -> the component the
+        // code expects on it ("" for a plain object, such as the waiting spinners).
         public static readonly Dictionary<string, string> Prefabs = new Dictionary<string, string>
         {
+            ["SelectMap/NotificeToast"] = "NotificeController",
+            ["SelectMap/Notifice"] = "NotificeController",
             ["Loading"] = "",
             ["LoadingChaoGate"] = "",
             ["SelectMap/systemHero"] = "SystemHeroController",
@@ -61,12 +63,21 @@ namespace Player
                 var name = prefab.Key.Substring(prefab.Key.LastIndexOf('/') + 1);
                 StandIn.Assets.RegisterPrefab(prefab.Key, () =>
                 {
-                    var root = names.Length == 0 ? new GameObject(name).AddComponent<RectTransform>().gameObject
-                        : MakeObject(name, names).gameObject;
+                    var root = names.Length == 0 ? new GameObject(name) : MakeObject(name, names).gameObject;
+                    GiveRectTransforms(root.transform);
                     root.SetActive(true);
                     return root;
                 });
             }
+        }
+
+        // As in any UI prefab, each of its objects has a RectTransform.
+        static void GiveRectTransforms(Transform t)
+        {
+            if (!(t is RectTransform))
+                t = t.gameObject.AddComponent<RectTransform>();
+            for (int i = 0; i < t.childCount; i++)
+                GiveRectTransforms(t.GetChild(i));
         }
 
         // Serialized arrays a scene object holds with a fixed number of elements (the code indexes them so):

@@ -6,7 +6,8 @@ using Xunit;
 
 namespace Game.Tests
 {
-    public class ScreenTests : EngineTest
+    // The screens, with the server stand-in answering (the lobbies ask it for the player on opening).
+    public class ScreenTests : ServerTest
     {
         // The "Loading" scene opens the scene GameManager.indexLoading names.
         [Theory]

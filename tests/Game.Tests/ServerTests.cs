@@ -7,25 +7,6 @@ namespace Game.Tests
     // The game's own calls to its server, answered by the server stand-in.
     public class ServerTests : ServerTest
     {
-        // A UI prefab at a Resources path: an object holding the given components, their references blank
-        // placeholders; as in any UI prefab, its objects have RectTransforms.
-        static void Prefab(string path, params Type[] components)
-        {
-            StandIn.Assets.RegisterPrefab(path, () =>
-            {
-                var go = new GameObject(path);
-                foreach (Type t in components) StandIn.Placeholders.Fill(go.AddComponent(t));
-                UiObjects(go.transform);
-                return go;
-            });
-        }
-
-        static void UiObjects(Transform t)
-        {
-            RectTransform rt = t.gameObject.AddComponent<RectTransform>();
-            for (int i = 0; i < rt.childCount; i++) UiObjects(rt.GetChild(i));
-        }
-
         // A scene object whose OnEnable needs arrays the scene would fill: built inactive, `setup` fills them.
         static T Open<T>(Action<T> setup) where T : Component
         {
@@ -108,7 +89,7 @@ namespace Game.Tests
         [Fact]
         public void WrongGiftCodeIsShownAsIncorrect()
         {
-            Prefab("SelectMap/NotificeToast", typeof(NotificeController));
+            Player.GameScenes.RegisterAll();
             new GameObject("ads").AddComponent<AdsVideoController>();
             GameManager.isLogin = 3;
             GameManager.userId = "g-200";
