@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Reflection;
 using EpPathFinding.cs;
 using Framework.PathFinding;
 using Framework.Tasks;
@@ -15,11 +14,6 @@ namespace Game.Tests
     // The game's scripts that rest on the outside libraries' stand-ins (issue 3).
     public class LibraryTests : EngineTest
     {
-        static void SetField(object target, string field, object value)
-        {
-            target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).SetValue(target, value);
-        }
-
         static void RunSeconds(float seconds)
         {
             StandIn.Engine.RunFrames((int)Math.Ceiling(seconds / StandIn.Engine.FrameStep) + 1);
@@ -77,13 +71,13 @@ namespace Game.Tests
             var gridObject = new GameObject("Grid");
             gridObject.AddComponent<Grid>();
             var container = gridObject.AddComponent<GridContainer>();
-            SetField(container, "_agentLayers", new[] { AgentLayer.Ground });
-            SetField(container, "_widthCellNumber", 5);
-            SetField(container, "_heightCellNumber", 4);
+            Battle.Set(container, "_agentLayers", new[] { AgentLayer.Ground });
+            Battle.Set(container, "_widthCellNumber", 5);
+            Battle.Set(container, "_heightCellNumber", 4);
             var managerObject = new GameObject("GridManager");
             managerObject.SetActive(false);
             var manager = managerObject.AddComponent<GridManager>();
-            SetField(manager, "_grids", new[] { container });
+            Battle.Set(manager, "_grids", new[] { container });
             StandIn.Placeholders.Fill(manager);
             managerObject.SetActive(true);
             container.SetMovableGroup(new Vector3Int(2, 2, 0), new Vector3Int(2, 0, 0), false);
@@ -111,15 +105,15 @@ namespace Game.Tests
             var actor = new GameObject("Actor");
             var machine = actor.AddComponent<MachineBehaviour>();
             var task = new GameObject("Task").AddComponent<ChangeStateTask>();
-            SetField(task, "_machine", machine);
+            Battle.Set(task, "_machine", machine);
 
-            SetField(task, "_stateType", new ClassTypeReference("TelraNor.StateMachine.EmptyState, Game"));
+            Battle.Set(task, "_stateType", new ClassTypeReference("TelraNor.StateMachine.EmptyState, Game"));
             task.Begin();
             Assert.True(machine.IsInEmptyState());
             Assert.True(task.IsCompleted);
 
             machine.Reset();
-            SetField(task, "_stateType", new ClassTypeReference("TelraNor.StateMachine.NoSuchState, Game"));
+            Battle.Set(task, "_stateType", new ClassTypeReference("TelraNor.StateMachine.NoSuchState, Game"));
             task.Begin();
             Assert.False(machine.IsInEmptyState());
         }
