@@ -48,6 +48,13 @@ namespace Player
             ["LoadingChaoGate"] = "",
             ["SelectMap/systemHero"] = "SystemHeroController",
             ["SelectMap/systemInventory"] = "SystemShopInventory",
+            ["SelectMap/SummonManager"] = "SummonController",
+            ["SelectMap/SystemAwekening"] = "LibraryHeroes",
+            ["SelectMap/LuckyCircle"] = "Obreria.LuckyCircle",
+            ["SelectMap/systemShop"] = "SystemShopController",
+            ["SelectMap/systemCraftAndUpgrade"] = "SystemCraftAndUpgrade",
+            ["SelectMap/ChaoGate"] = "ChaoGateController",
+            ["SelectMap/LoadingFlash"] = "LoadingFlashController",
         };
 
         public static void RegisterAll()
@@ -57,6 +64,8 @@ namespace Player
                 var names = scene.Value;
                 StandIn.Scenes.Register(scene.Key, () => Build(names));
             }
+            foreach (var folder in AssetFolders)
+                StandIn.Assets.RegisterAssetFolder(folder.Key, folder.Value);
             foreach (var prefab in Prefabs)
             {
                 var names = prefab.Value;
@@ -101,6 +110,14 @@ namespace Player
             ["AwekeningHeroes.textNumberMaterial"] = 4,
             ["AwekeningHeroes.spriteFragment"] = 3,
             ["InfoStatAwakening.allText"] = 10,
+            // The online gifts of the main screen: six gifts, eight gifts for a video, four materials among them.
+            ["DailyCollectDialog._btnCollect"] = 6,
+            ["DailyCollectDialog._txtTimeRemain"] = 6,
+            ["DailyCollectDialog._txtReceived"] = 6,
+            ["DailyCollectDialog._timeRemaining"] = 6,
+            ["DailyCollectDialog._itemScroll"] = 6,
+            ["DailyCollectDialog._itemRandom"] = 8,
+            ["DailyCollectDialog.materialSprite"] = 4,
             // The map screen: six maps.
             ["SelectMapController.map"] = 6,
         };
@@ -122,9 +139,41 @@ namespace Player
         {
             ["SystemHeroController.skeletonHr"] = "AnimHeroPicked",
             ["SystemHeroController.UIShowComment"] = "CommentListController",
+            // A notice's board is an image that fades in.
+            ["NotificeController.Board"] = "Image",
             // The map screen: each map is a button with its MapController.
             ["SelectMapController.map"] = "Button+MapController",
             ["SelectMapController.mapFreemanIsland"] = "Button+MapController",
+        };
+
+        // A referenced object that holds a number of children with a script ("Type.field" -> "Script*count"), as
+        // the prefab lays them out (the code finds them with GetComponentsInChildren).
+        public static readonly Dictionary<string, string> ChildrenOf = new Dictionary<string, string>
+        {
+            // The lucky wheel: one slice for each prize of FortuneWheelConfig.
+            ["LuckyCircle.wheelPartsParent"] = "Obreria.LuckyChild*12",
+        };
+
+        // Objects of HeldWith that the scene shows from the start (active, as a game script's placeholder is not).
+        public static readonly HashSet<string> Shown = new HashSet<string>
+        {
+            "SelectMapController.map", "SelectMapController.mapFreemanIsland",
+        };
+
+        // Resources folders holding assets of one type, which the code loads without naming the type.
+        public static readonly Dictionary<string, Type> AssetFolders = new Dictionary<string, Type>
+        {
+            ["SkeletonHero"] = typeof(Spine.Unity.SkeletonDataAsset),
+            ["PetSkeleton"] = typeof(Spine.Unity.SkeletonDataAsset),
+        };
+
+        // Spine skeletons the scene sets playing ("Type.field" -> the SkeletonGraphic's starting animation, looped):
+        // the code asks what plays on track 0 before it sets another.
+        public static readonly Dictionary<string, string> StartingAnimations = new Dictionary<string, string>
+        {
+            // Each map of the map screen and its scroll.
+            ["MapController.skeletonMap"] = "idle",
+            ["MapController.skeletonCuon"] = "idle",
         };
 
         public static void Build(IEnumerable<string> typeNames)
@@ -168,6 +217,9 @@ namespace Player
                 StandIn.Placeholders.Fill(component);
                 foreach (var held in ComponentsInTree(go.transform).ToList())
                     FillArrays(held);
+                foreach (var held in ComponentsInTree(go.transform))
+                    FillStartingAnimations(held);
+                FillChildren(component);
                 foreach (var field in type.GetFields(BindingFlags.Instance | BindingFlags.Public))
                 {
                     if (SetByOpener.Contains(type.Name + "." + field.Name))
@@ -184,7 +236,39 @@ namespace Player
             {
                 string others;
                 if (!field.FieldType.IsArray && HeldWith.TryGetValue(field.DeclaringType.Name + "." + field.Name, out others))
-                    field.SetValue(component, MakePlaceholder(field.FieldType, field.Name, component.transform, others));
+                    field.SetValue(component, MakePlaceholder(field.FieldType, field.Name, component.transform, others,
+                        Shown.Contains(field.DeclaringType.Name + "." + field.Name)));
+            }
+        }
+
+        // The fields named in ChildrenOf get their children, each holding the script (filled as a placeholder), active
+        // as in the prefab.
+        static void FillChildren(Component component)
+        {
+            foreach (var field in component.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public))
+            {
+                string children;
+                var parent = field.GetValue(component) as Component;
+                if (parent == null || !ChildrenOf.TryGetValue(field.DeclaringType.Name + "." + field.Name, out children))
+                    continue;
+                var parts = children.Split('*');
+                for (int i = 0; i < int.Parse(parts[1]); i++)
+                    ((GameObject)MakePlaceholder(typeof(GameObject), field.Name + i, parent.transform, parts[0])).SetActive(true);
+            }
+        }
+
+        // The skeletons named in StartingAnimations get theirs.
+        static void FillStartingAnimations(Component component)
+        {
+            foreach (var field in component.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public))
+            {
+                string animation;
+                var skeleton = field.GetValue(component) as Spine.Unity.SkeletonGraphic;
+                if (skeleton != null && StartingAnimations.TryGetValue(field.DeclaringType.Name + "." + field.Name, out animation))
+                {
+                    skeleton.startingAnimation = animation;
+                    skeleton.startingLoop = true;
+                }
             }
         }
 
@@ -215,12 +299,13 @@ namespace Player
                 HeldWith.TryGetValue(field.DeclaringType.Name + "." + field.Name, out others);
                 var array = Array.CreateInstance(elementType, length);
                 for (int i = 0; i < length; i++)
-                    array.SetValue(MakePlaceholder(elementType, field.Name + i, component.transform, others), i);
+                    array.SetValue(MakePlaceholder(elementType, field.Name + i, component.transform, others,
+                        Shown.Contains(field.DeclaringType.Name + "." + field.Name)), i);
                 field.SetValue(component, array);
             }
         }
 
-        static object MakePlaceholder(Type type, string name, Transform parent, string others = null)
+        static object MakePlaceholder(Type type, string name, Transform parent, string others = null, bool shown = false)
         {
             if (type != typeof(GameObject) && !typeof(Component).IsAssignableFrom(type))
             {
@@ -245,7 +330,7 @@ namespace Player
             }
             foreach (var held in child.GetComponents<Component>())
                 StandIn.Placeholders.Fill(held);
-            if (!game)
+            if (!game || shown)
                 child.SetActive(true);
             return component == null ? (object)child : component;
         }

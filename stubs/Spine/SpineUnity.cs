@@ -207,11 +207,14 @@ namespace Spine.Unity
         }
     }
 
-    /// <summary>A skeleton animated on a UI canvas; like SkeletonAnimation, with its own skeletonDataAsset.</summary>
+    /// <summary>A skeleton animated on a UI canvas; like SkeletonAnimation, with its own skeletonDataAsset. The
+    /// animation set in the scene (startingAnimation, startingLoop) plays on track 0 from Initialize.</summary>
     public class SkeletonGraphic : UnityEngine.UI.MaskableGraphic, ISkeletonAnimation
     {
         public SkeletonDataAsset skeletonDataAsset;
         public string initialSkinName;
+        public string startingAnimation;
+        public bool startingLoop;
         public float timeScale = 1f;
         private Skeleton skeleton;
         private Spine.AnimationState state;
@@ -260,6 +263,10 @@ namespace Spine.Unity
                 skeleton.SetSkin(skeleton.Data.FindSkin(initialSkinName));
             }
             state = new Spine.AnimationState(skeleton.Data);
+            if (!string.IsNullOrEmpty(startingAnimation))
+            {
+                state.SetAnimation(0, startingAnimation, startingLoop);
+            }
         }
 
         /// <summary>Rebuilds the mesh (nothing is drawn in the stand-in).</summary>

@@ -15,6 +15,7 @@ namespace UnityEngine
         static readonly Dictionary<string, Object> s_BlankAssets = new Dictionary<string, Object>(StringComparer.OrdinalIgnoreCase);
         static readonly Dictionary<string, TextAsset> s_TextAssets = new Dictionary<string, TextAsset>(StringComparer.OrdinalIgnoreCase);
         internal static readonly HashSet<string> s_CachedBundles = new HashSet<string>();
+        static readonly Dictionary<string, Type> s_AssetFolders = new Dictionary<string, Type>(StringComparer.OrdinalIgnoreCase);
 
         static string NormPath(string path)
         {
@@ -28,6 +29,11 @@ namespace UnityEngine
             s_Prefabs.Remove(path);
         }
 
+        internal static void RegisterAssetFolder(string folder, Type type)
+        {
+            s_AssetFolders[NormPath(folder)] = type;
+        }
+
         static void ResetAssets()
         {
             s_PrefabBuilders.Clear();
@@ -35,6 +41,7 @@ namespace UnityEngine
             s_BlankAssets.Clear();
             s_TextAssets.Clear();
             s_CachedBundles.Clear();
+            s_AssetFolders.Clear();
         }
 
         internal static GameObject LoadPrefab(string path)
@@ -96,6 +103,10 @@ namespace UnityEngine
                 TextAsset ta = LoadText(path);
                 if (ta != null || type == typeof(TextAsset)) return ta;
             }
+            // an untyped load in a folder of assets of one type (e.g. skeleton data) gives that type's asset
+            Type folderType;
+            if (type == typeof(Object) && s_AssetFolders.TryGetValue(NormPath(Path.GetDirectoryName(NormPath(path))), out folderType))
+                type = folderType;
             if (type == typeof(Object) || type == typeof(GameObject) || typeof(Component).IsAssignableFrom(type)) return null;
             // art and other assets: a blank placeholder, the same object for the same path
             string key = NormPath(path) + "|" + type.FullName;

@@ -74,5 +74,8 @@ namespace StandIn
     {
         // Resources.Load<GameObject>(path) (or of a component on it) returns the prefab built once by build().
         public static void RegisterPrefab(string resourcesPath, Func<GameObject> build) { EngineCore.RegisterPrefab(resourcesPath, build); }
+        // Resources.Load(path) without a type, of a path in the folder, returns the blank asset of that type (the
+        // same one Resources.Load<T>(path) gives), as the folder holds only such assets.
+        public static void RegisterAssetFolder(string resourcesFolder, Type type) { EngineCore.RegisterAssetFolder(resourcesFolder, type); }
     }
 }

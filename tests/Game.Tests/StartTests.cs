@@ -15,20 +15,9 @@ namespace Game.Tests
         [Fact]
         public void BootReachesMainWithNewPlayerData()
         {
-            var log = new StringWriter();
-            var console = Console.Out;
-            Console.SetOut(log);
-            try
+            string log = RunLogged(() =>
             {
-                Player.GameScenes.RegisterAll();
-                SceneManager.LoadScene("LoadingFirst");
-                Assert.True(StandIn.Engine.RunUntil(() => SceneManager.GetActiveScene().name == "Login", 3000));
-                Assert.Equal(1, ObscuredPrefs.GetInt("FirstGame"));
-
-                Assert.True(Player.Program.Tap("LoginController.OnClickStart"));
-                Assert.True(StandIn.Engine.RunUntil(() => SceneManager.GetActiveScene().name == "Main", 1000));
-                StandIn.Engine.RunFrames(10);
-
+                BootToMain();
                 Assert.NotNull(UnityEngine.Object.FindObjectOfType<MainController>());
                 Assert.NotNull(UnityEngine.Object.FindObjectOfType<SaveGameController>());
                 Assert.NotNull(UnityEngine.Object.FindObjectOfType<MyAssetBundleManager>());
@@ -45,12 +34,82 @@ namespace Game.Tests
                 }
                 Assert.Null(UnityEngine.Object.FindObjectOfType<SystemHeroController>());
                 Assert.Null(UnityEngine.Object.FindObjectOfType<SystemShopInventory>());
+            });
+            Assert.DoesNotContain("EXCEPTION", log);
+        }
+
+        // Each other job of the main screen opens its panel from its button, and the panel's own back/close button
+        // closes it again; the start button leads to the map screen, whose back button leads to the main screen.
+        // Nothing on the way throws.
+        [Fact]
+        public void MainScreenPanelsOpenAndClose()
+        {
+            string log = RunLogged(() =>
+            {
+                BootToMain();
+                var panels = new[]
+                {
+                    Tuple.Create("MainController.OnclickSummoner", "SummonController.OnclickBack", typeof(SummonController)),
+                    Tuple.Create("MainController.OnclickAwaken", "LibraryHeroes.OnclickClose", typeof(LibraryHeroes)),
+                    Tuple.Create("MainController.ShowShop 0", "SystemShopController.OnclickBack", typeof(SystemShopController)),
+                    Tuple.Create("MainController.ShowCraft 0", "SystemCraftAndUpgrade.OnclickBack", typeof(SystemCraftAndUpgrade)),
+                    Tuple.Create("MainController.OnclickChaoGate", "ChaoGateController.OnclickBack", typeof(ChaoGateController)),
+                    Tuple.Create("MainController.OnclickArena", "ArenaController.OnclickBack", typeof(ArenaController)),
+                    Tuple.Create("MainController.OnclickDeadCity", "DeadCityController.OnclickBack", typeof(DeadCityController)),
+                    Tuple.Create("MainController.OnclickGoldDungeon", "GoldDungeon.OnclickBack", typeof(GoldDungeon)),
+                    Tuple.Create("MainController.OnclickMission", "SystemMissionController.OnclickClose", typeof(SystemMissionController)),
+                    Tuple.Create("MainController.OnclickTalent", "SystemSkillTreeController.OnclickBack", typeof(SystemSkillTreeController)),
+                    Tuple.Create("MainController.OnclickLuckyWheel", "LuckyCircle.OnclickBtnBack", typeof(Obreria.LuckyCircle)),
+                    Tuple.Create("MainController.OnclickDailyReward", "DailyRewards.OnclickClose", typeof(DailyRewards)),
+                    Tuple.Create("MainController.OpenDialogCollect", "DailyCollectDialog.CloseDialog", typeof(DailyCollectDialog)),
+                };
+                foreach (var panel in panels)
+                {
+                    Assert.True(Player.Program.Tap(panel.Item1), panel.Item1);
+                    StandIn.Engine.RunFrames(100);
+                    Assert.NotNull(UnityEngine.Object.FindObjectOfType(panel.Item3));
+                    Assert.True(Player.Program.Tap(panel.Item2), panel.Item2);
+                    StandIn.Engine.RunFrames(100);
+                    Assert.Null(UnityEngine.Object.FindObjectOfType(panel.Item3));
+                }
+
+                Assert.True(Player.Program.Tap("MainController.OnclickStart"));
+                Assert.True(StandIn.Engine.RunUntil(() => SceneManager.GetActiveScene().name == "SelectMap", 500));
+                StandIn.Engine.RunFrames(100);
+                Assert.True(Player.Program.Tap("SelectMapController.OnclickBack"));
+                Assert.True(StandIn.Engine.RunUntil(() => SceneManager.GetActiveScene().name == "Main", 1000));
+                StandIn.Engine.RunFrames(10);
+            });
+            Assert.DoesNotContain("EXCEPTION", log);
+        }
+
+        // From the boot scene through Login's start to the main screen, with the Player's scenes and prefabs.
+        static void BootToMain()
+        {
+            Player.GameScenes.RegisterAll();
+            SceneManager.LoadScene("LoadingFirst");
+            Assert.True(StandIn.Engine.RunUntil(() => SceneManager.GetActiveScene().name == "Login", 3000));
+            Assert.Equal(1, ObscuredPrefs.GetInt("FirstGame"));
+            Assert.True(Player.Program.Tap("LoginController.OnClickStart"));
+            Assert.True(StandIn.Engine.RunUntil(() => SceneManager.GetActiveScene().name == "Main", 1000));
+            StandIn.Engine.RunFrames(10);
+        }
+
+        // What the game logs while it runs (its own log lines go to standard output).
+        static string RunLogged(Action run)
+        {
+            var log = new StringWriter();
+            var console = Console.Out;
+            Console.SetOut(log);
+            try
+            {
+                run();
             }
             finally
             {
                 Console.SetOut(console);
             }
-            Assert.DoesNotContain("EXCEPTION", log.ToString());
+            return log.ToString();
         }
     }
 }
