@@ -118,6 +118,9 @@ namespace Player
             ["DailyCollectDialog._itemScroll"] = 6,
             ["DailyCollectDialog._itemRandom"] = 8,
             ["DailyCollectDialog.materialSprite"] = 4,
+            // The event panel's red points: two for the week's event, three for the month's.
+            ["SystemEventController.pointRedWeek"] = 2,
+            ["SystemEventController.pointRedMonth"] = 3,
             // The map screen: six maps.
             ["SelectMapController.map"] = 6,
         };

@@ -57,6 +57,8 @@ namespace Game.Tests
                     Tuple.Create("MainController.OnclickArena", "ArenaController.OnclickBack", typeof(ArenaController)),
                     Tuple.Create("MainController.OnclickDeadCity", "DeadCityController.OnclickBack", typeof(DeadCityController)),
                     Tuple.Create("MainController.OnclickGoldDungeon", "GoldDungeon.OnclickBack", typeof(GoldDungeon)),
+                    Tuple.Create("MainController.OnclickArshaTower", "ArshaTower.OnclickBack", typeof(ArshaTower)),
+                    Tuple.Create("MainController.OnclickEvent", "SystemEventController.OnclickClose", typeof(SystemEventController)),
                     Tuple.Create("MainController.OnclickMission", "SystemMissionController.OnclickClose", typeof(SystemMissionController)),
                     Tuple.Create("MainController.OnclickTalent", "SystemSkillTreeController.OnclickBack", typeof(SystemSkillTreeController)),
                     Tuple.Create("MainController.OnclickLuckyWheel", "LuckyCircle.OnclickBtnBack", typeof(Obreria.LuckyCircle)),
