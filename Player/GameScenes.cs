@@ -19,8 +19,9 @@ namespace Player
             // EventManager shares the object of AllMissionManager, which keeps it across scenes: its listeners
             // (AllMissionManager's, registered once) must outlive the scene, and the battle scenes use it too.
             ["LoadingFirst"] = new[] { "SaveGameController", "CSVReader", "EventManager+AllMissionManager",
-                "DetectedCheatController", "AdsVideoController", "InappController", "MyAssetBundleManager" },
-            ["Login"] = new[] { "SocialController", "LoginController", "LoginMenuDialog" },
+                "DetectedCheatController", "AdsVideoController", "InappController", "SocialController",
+                "MyAssetBundleManager" },
+            ["Login"] = new[] { "LoginController", "LoginMenuDialog" },
             ["Loading"] = new[] { "LoadingController" },
             ["Main"] = new[] { "MainController" },
             ["SelectMap"] = new[] { "SelectMapController" },
