@@ -57,8 +57,6 @@ public class MainController : MonoBehaviour
     public SystemEventController prefabEvent;
     public SystemSkillTreeController prefabSkillTree;
 
-    // Online time (seconds) at which each online gift can be taken (DailyCollectDialog).
-    private static readonly int[] timeDailyCollect = { 300, 900, 1800, 3600, 5400, 7200 };
     // Main missions the main screen keeps up to date (Mission.csv): the highest hero level, the heroes owned.
     public const int MISSION_LEVEL_HERO = 62;
     public const int MISSION_HAVE_HEROES = 64;
@@ -573,9 +571,10 @@ public class MainController : MonoBehaviour
     public void SetPointRedGift()
     {
         bool show = DailyRewards.CanCollect();
-        for (int i = 0; i < timeDailyCollect.Length && i < GameManager.dailyCollect.Length && !show; i++)
+        for (int i = 0; i < DailyCollectDialog.timeCanReceive.Length && i < GameManager.dailyCollect.Length && !show; i++)
         {
-            show = GameManager.dailyCollect[i] == (int)DailyCollectItem.Show && GameManager.countDailyCollect >= timeDailyCollect[i];
+            show = GameManager.dailyCollect[i] == (int)DailyCollectItem.Show
+                && GameManager.countDailyCollect >= (int)DailyCollectDialog.timeCanReceive[i];
         }
         Show(pointRedGift, show);
     }
