@@ -27,7 +27,6 @@ namespace Player
             ["SelectMap"] = new[] { "SelectMapController" },
             ["MapExtension"] = new[] { "MapExtensionController" },
             ["scene_demo"] = new[] { "Framework.DemoGameplay", "Framework.SystemClearDemo" },
-            // The story intro a new player sees before the tutorial battle (LoginController.OnClickStart).
             // The battles the "Loading" scene opens by GameManager.indexLoading (LoadingController.GetSceneName).
             ["GamePlay"] = new[] { "UIGamePlayTest", "SpawnEnemiesTest" },
             ["ChaoGate"] = new[] { "UIChaoGateController", "SpawnEnemiesChaoGate" },
