@@ -39,7 +39,7 @@ namespace DG.Tweening
         internal static TweenerCore<Vector3, Vector3, VectorOptions> V3(UnityEngine.Object target, Func<Vector3> get, Action<Vector3> set, Vector3 end, float duration)
         {
             return new TweenerCore<Vector3, Vector3, VectorOptions>(
-                new ValueLane<Vector3>(get, set, end, TweenRunner.Lerp, TweenRunner.Distance), target, duration);
+                new ValueLane<Vector3>(get, set, end, TweenRunner.Lerp, Vector3.Distance), target, duration);
         }
 
         /// <summary>A Vector3 tween that changes only one axis (0 x, 1 y, 2 z); the other axes stay as they are.</summary>
@@ -53,7 +53,7 @@ namespace DG.Tweening
         internal static TweenerCore<Vector2, Vector2, VectorOptions> V2(UnityEngine.Object target, Func<Vector2> get, Action<Vector2> set, Vector2 end, float duration)
         {
             return new TweenerCore<Vector2, Vector2, VectorOptions>(
-                new ValueLane<Vector2>(get, set, end, TweenRunner.Lerp, TweenRunner.Distance), target, duration);
+                new ValueLane<Vector2>(get, set, end, TweenRunner.Lerp, Vector2.Distance), target, duration);
         }
 
         internal static TweenerCore<Vector2, Vector2, VectorOptions> V2Axis(UnityEngine.Object target, Func<Vector2> get, Action<Vector2> set, int axis, float end, float duration)
@@ -237,7 +237,7 @@ namespace DG.Tweening
                     p.y += jumpPower * 4f * f * (1f - f);
                     target.position = p;
                 },
-                () => TweenRunner.Distance(start, endValue));
+                () => Vector3.Distance(start, endValue));
             return new Sequence(lane, target, duration);
         }
     }
@@ -307,7 +307,7 @@ namespace DG.Tweening
             lengths = new float[points.Length];
             for (int i = 1; i < points.Length; i++)
             {
-                lengths[i] = lengths[i - 1] + TweenRunner.Distance(points[i - 1], points[i]);
+                lengths[i] = lengths[i - 1] + Vector3.Distance(points[i - 1], points[i]);
             }
             Length = lengths[lengths.Length - 1];
         }

@@ -103,13 +103,6 @@ namespace DG.Tweening
         internal static Vector2 Lerp(Vector2 a, Vector2 b, float t) { return new Vector2(Lerp(a.x, b.x, t), Lerp(a.y, b.y, t)); }
         internal static Vector3 Lerp(Vector3 a, Vector3 b, float t) { return new Vector3(Lerp(a.x, b.x, t), Lerp(a.y, b.y, t), Lerp(a.z, b.z, t)); }
         internal static Color Lerp(Color a, Color b, float t) { return new Color(Lerp(a.r, b.r, t), Lerp(a.g, b.g, t), Lerp(a.b, b.b, t), Lerp(a.a, b.a, t)); }
-
-        internal static float Distance(Vector2 a, Vector2 b) { return Distance(new Vector3(a.x, a.y, 0f), new Vector3(b.x, b.y, 0f)); }
-        internal static float Distance(Vector3 a, Vector3 b)
-        {
-            float dx = b.x - a.x, dy = b.y - a.y, dz = b.z - a.z;
-            return (float)Math.Sqrt(dx * dx + dy * dy + dz * dz);
-        }
     }
 
     /// <summary>What a tween moves: captures its start when the tween starts, applies eased progress 0..1.</summary>
