@@ -15,16 +15,6 @@ namespace UtilityAI
             _brain = brain;
         }
 
-        public Brain Brain
-        {
-            get { return _brain; }
-        }
-
-        public Action CurrentAction
-        {
-            get { return _current; }
-        }
-
         public void Process(IContextProvider provider)
         {
             if (provider == null)

@@ -69,12 +69,6 @@ namespace UtilityAI
             }
         }
 
-        public float Threshold
-        {
-            get { return _threshold; }
-            set { _threshold = value; }
-        }
-
         public Action Select(IContext context)
         {
             Action best = null;

@@ -42,10 +42,6 @@ namespace Framework.Character {
             get { return _reachTarget; }
         }
 
-        public Vector3 Destination {
-            get { return _destination; }
-        }
-
         public override void Enter() {
             base.Enter();
             _timer = 0f;

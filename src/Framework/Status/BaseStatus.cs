@@ -91,14 +91,6 @@ namespace Framework.Status
         }
 
         /// <summary>
-        /// Seconds the status has run since it started or was last refreshed.
-        /// </summary>
-        public float ElapsedTime
-        {
-            get { return _timer; }
-        }
-
-        /// <summary>
         /// What caused the status (an actor, a skill, a trap ...), and the id the engine groups it
         /// by, so one source can clear what it applied.
         /// </summary>
