@@ -13,7 +13,6 @@ namespace UnityEngine
         internal bool m_IsAsset;          // prefab / asset-bundle content: not in the scene, receives no messages
         internal bool m_Deferred;         // built inside a scene build: awakened when the build ends
         internal bool m_DontDestroyOnLoad;
-        internal bool m_DestroyQueued;
         string m_Tag = "Untagged";
         int m_Layer;
 

@@ -14,8 +14,6 @@ namespace UnityEngine
 
         public Object() { m_InstanceID = ++s_NextId; }
 
-        internal bool IsAlive { get { return !m_Destroyed; } }
-
         public virtual string name
         {
             get { return m_Name; }

@@ -65,8 +65,6 @@ namespace UnityEngine
             }
         }
 
-        internal static IEnumerable<GameObject> SceneObjectsSnapshot() { return s_SceneObjects.ToArray(); }
-
         internal static int RootSiblingIndex(Transform t)
         {
             int i = 0;
@@ -174,8 +172,6 @@ namespace UnityEngine
             s_MethodCache[key] = found;
             return found;
         }
-
-        internal static bool HasMessage(Type type, string name) { return FindMessage(type, name, null) != null; }
 
         // Calls a message; an exception is logged (as the engine does) and does not stop the caller.
         internal static object Send(object target, string name, object arg = null, Type argType = null)
@@ -498,13 +494,6 @@ namespace UnityEngine
         internal static void CancelInvoke(MonoBehaviour owner, string method)
         {
             s_Invokes.RemoveAll(e => e.Owner == (object)owner && (method == null || e.Method == method));
-        }
-
-        internal static bool IsInvoking(MonoBehaviour owner, string method)
-        {
-            foreach (InvokeEntry e in s_Invokes)
-                if (e.Owner == (object)owner && (method == null || e.Method == method)) return true;
-            return false;
         }
 
         static void RunInvokes()

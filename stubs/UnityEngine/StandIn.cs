@@ -14,8 +14,6 @@ namespace StandIn
             set { EngineCore.FrameStep = value; }
         }
 
-        public static int FrameCount { get { return EngineCore.s_FrameCount; } }
-
         // Runs one frame: clock -> Start -> FixedUpdate (+ physics, trigger messages) -> Update -> Invokes ->
         // coroutines -> Ticked -> LateUpdate -> WaitForEndOfFrame coroutines -> deferred Destroy -> pending LoadScene.
         public static void Frame() { EngineCore.Frame(); }
