@@ -1,5 +1,5 @@
-// Stand-in for UnityEngine's scalar maths and small value types: Mathf, Random (System.Random-backed,
-// seedable with Random.InitState), Color, Color32, Rect, Bounds, the SystemLanguage enum and the inspector
+// Stand-in for UnityEngine's scalar maths and small value types: Mathf, Random (System.Random-backed), Color,
+// Color32, Rect, Bounds, the SystemLanguage enum and the inspector
 // attributes (PropertyAttribute, Range, Header, Tooltip, Space), which only carry their arguments.
 using System;
 using System.Globalization;
@@ -72,8 +72,6 @@ namespace UnityEngine
     public static class Random
     {
         private static System.Random s_Rng = new System.Random();
-
-        public static void InitState(int seed) { s_Rng = new System.Random(seed); }
 
         // [0, 1], both ends included, as Unity's float range.
         private static float Unit() { return (float)(s_Rng.Next() / (double)(int.MaxValue - 1)); }

@@ -1,6 +1,6 @@
 // Stand-in for UnityEngine.UI: Graphic, MaskableGraphic, Text, Image, Selectable, Button, Toggle, Slider,
 // InputField, ScrollRect, ContentSizeFitter, RectMask2D. They hold their values and fire their events
-// (Button.onClick when invoked, Toggle/Slider.onValueChanged when their value changes); nothing is drawn.
+// (Button.onClick when invoked); nothing is drawn.
 // As in Unity, UI components require a RectTransform, so adding one gives its object a RectTransform.
 using System;
 using UnityEngine.Events;
@@ -100,47 +100,20 @@ namespace UnityEngine.UI
 
     public class Toggle : Selectable
     {
-        [Serializable]
-        public class ToggleEvent : UnityEvent<bool> { }
-
-        private bool m_IsOn;
-
-        public ToggleEvent onValueChanged { get; set; } = new ToggleEvent();
-
-        public bool isOn
-        {
-            get { return m_IsOn; }
-            set
-            {
-                if (m_IsOn == value) return;
-                m_IsOn = value;
-                onValueChanged.Invoke(m_IsOn);
-            }
-        }
+        public bool isOn { get; set; }
     }
 
     public class Slider : Selectable
     {
-        [Serializable]
-        public class SliderEvent : UnityEvent<float> { }
-
         // Unity's default range; scenes (which would set another) are not written.
         private const float MinValue = 0f;
         private const float MaxValue = 1f;
         private float m_Value;
 
-        public SliderEvent onValueChanged { get; set; } = new SliderEvent();
-
         public virtual float value
         {
             get { return m_Value; }
-            set
-            {
-                float v = Mathf.Clamp(value, MinValue, MaxValue);
-                if (m_Value == v) return;
-                m_Value = v;
-                onValueChanged.Invoke(v);
-            }
+            set { m_Value = Mathf.Clamp(value, MinValue, MaxValue); }
         }
     }
 

@@ -1,5 +1,5 @@
 // Stand-in for UnityEngine.Events: UnityAction delegates and UnityEvent / UnityEvent<T0> with runtime listeners
-// (AddListener, RemoveListener, RemoveAllListeners, Invoke). Persistent listeners live in scene data, which is
+// (AddListener, RemoveListener, Invoke). Persistent listeners live in scene data, which is
 // absent, so only listeners added from code are called.
 using System;
 using System.Collections.Generic;
@@ -10,13 +10,7 @@ namespace UnityEngine.Events
     public delegate void UnityAction<T0>(T0 arg0);
 
     [Serializable]
-    public abstract class UnityEventBase
-    {
-        public abstract void RemoveAllListeners();
-    }
-
-    [Serializable]
-    public class UnityEvent : UnityEventBase
+    public class UnityEvent
     {
         private readonly List<UnityAction> m_Calls = new List<UnityAction>();
 
@@ -30,8 +24,6 @@ namespace UnityEngine.Events
             if (i >= 0) m_Calls.RemoveAt(i);
         }
 
-        public override void RemoveAllListeners() { m_Calls.Clear(); }
-
         // Calls the listeners present when the event is raised, in the order they were added.
         public void Invoke()
         {
@@ -41,7 +33,7 @@ namespace UnityEngine.Events
     }
 
     [Serializable]
-    public class UnityEvent<T0> : UnityEventBase
+    public class UnityEvent<T0>
     {
         private readonly List<UnityAction<T0>> m_Calls = new List<UnityAction<T0>>();
 
@@ -54,8 +46,6 @@ namespace UnityEngine.Events
             int i = m_Calls.IndexOf(call);
             if (i >= 0) m_Calls.RemoveAt(i);
         }
-
-        public override void RemoveAllListeners() { m_Calls.Clear(); }
 
         public void Invoke(T0 arg0)
         {
