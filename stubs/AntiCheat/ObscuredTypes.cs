@@ -10,7 +10,7 @@ namespace CodeStage.AntiCheat.ObscuredTypes
 {
     [Serializable]
     [JsonConverter(typeof(ObscuredJsonConverter))]
-    public struct ObscuredInt : IEquatable<ObscuredInt>, IComparable<ObscuredInt>, IComparable<int>, IComparable, IFormattable
+    public struct ObscuredInt : IEquatable<ObscuredInt>, IComparable<ObscuredInt>, IFormattable
     {
         [SerializeField] private int value;
 
@@ -18,9 +18,6 @@ namespace CodeStage.AntiCheat.ObscuredTypes
 
         public static implicit operator int(ObscuredInt v) { return v.value; }
         public static implicit operator ObscuredInt(int v) { return new ObscuredInt(v); }
-
-        public static ObscuredInt operator ++(ObscuredInt v) { return new ObscuredInt(v.value + 1); }
-        public static ObscuredInt operator --(ObscuredInt v) { return new ObscuredInt(v.value - 1); }
 
         public bool Equals(ObscuredInt other) { return value == other.value; }
         public override bool Equals(object obj)
@@ -31,24 +28,15 @@ namespace CodeStage.AntiCheat.ObscuredTypes
         }
         public override int GetHashCode() { return value.GetHashCode(); }
         public int CompareTo(ObscuredInt other) { return value.CompareTo(other.value); }
-        public int CompareTo(int other) { return value.CompareTo(other); }
-        public int CompareTo(object obj)
-        {
-            if (obj == null) return 1;
-            if (obj is ObscuredInt o) return value.CompareTo(o.value);
-            if (obj is int i) return value.CompareTo(i);
-            throw new ArgumentException("Argument must be ObscuredInt or int");
-        }
 
         public override string ToString() { return value.ToString(); }
         public string ToString(string format) { return value.ToString(format); }
-        public string ToString(IFormatProvider provider) { return value.ToString(provider); }
         public string ToString(string format, IFormatProvider provider) { return value.ToString(format, provider); }
     }
 
     [Serializable]
     [JsonConverter(typeof(ObscuredJsonConverter))]
-    public struct ObscuredFloat : IEquatable<ObscuredFloat>, IComparable<ObscuredFloat>, IComparable<float>, IComparable, IFormattable
+    public struct ObscuredFloat : IEquatable<ObscuredFloat>, IComparable<ObscuredFloat>, IFormattable
     {
         [SerializeField] private float value;
 
@@ -56,9 +44,6 @@ namespace CodeStage.AntiCheat.ObscuredTypes
 
         public static implicit operator float(ObscuredFloat v) { return v.value; }
         public static implicit operator ObscuredFloat(float v) { return new ObscuredFloat(v); }
-
-        public static ObscuredFloat operator ++(ObscuredFloat v) { return new ObscuredFloat(v.value + 1f); }
-        public static ObscuredFloat operator --(ObscuredFloat v) { return new ObscuredFloat(v.value - 1f); }
 
         public bool Equals(ObscuredFloat other) { return value.Equals(other.value); }
         public override bool Equals(object obj)
@@ -69,18 +54,9 @@ namespace CodeStage.AntiCheat.ObscuredTypes
         }
         public override int GetHashCode() { return value.GetHashCode(); }
         public int CompareTo(ObscuredFloat other) { return value.CompareTo(other.value); }
-        public int CompareTo(float other) { return value.CompareTo(other); }
-        public int CompareTo(object obj)
-        {
-            if (obj == null) return 1;
-            if (obj is ObscuredFloat o) return value.CompareTo(o.value);
-            if (obj is float f) return value.CompareTo(f);
-            throw new ArgumentException("Argument must be ObscuredFloat or float");
-        }
 
         public override string ToString() { return value.ToString(); }
         public string ToString(string format) { return value.ToString(format); }
-        public string ToString(IFormatProvider provider) { return value.ToString(provider); }
         public string ToString(string format, IFormatProvider provider) { return value.ToString(format, provider); }
     }
 
