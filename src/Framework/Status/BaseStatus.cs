@@ -254,11 +254,7 @@ namespace Framework.Status
         /// </summary>
         internal void Restart()
         {
-            if (_isRunning)
-            {
-                _isRunning = false;
-                End();
-            }
+            Finish(false);
             StartStatus();
         }
     }
