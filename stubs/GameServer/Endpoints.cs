@@ -243,9 +243,6 @@ namespace GameServer
                     me.keyEnergy = ArenaKeys;
                     return Text("1");
                 case "EnterBattle":
-                    if (me == null) return Text("0");
-                    ArenaSnapshot(me, f);
-                    return Text("1");
                 case "UpdatePlayer":
                     if (me == null) return Text("0");
                     ArenaSnapshot(me, f);
