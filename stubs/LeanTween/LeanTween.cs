@@ -252,15 +252,13 @@ public static class LeanTween
     public static LTDescr move(GameObject gameObject, Vector3 to, float time)
     {
         Transform tr = gameObject.transform;
-        Vector3 from = Vector3.zero;
-        return new LTDescr(gameObject, time, () => from = tr.position, t => tr.position = t == 1f ? to : Lerp(from, to, t), null);
+        return Vector(gameObject, time, () => tr.position, v => tr.position = v, to);
     }
 
     public static LTDescr moveLocal(GameObject gameObject, Vector3 to, float time)
     {
         Transform tr = gameObject.transform;
-        Vector3 from = Vector3.zero;
-        return new LTDescr(gameObject, time, () => from = tr.localPosition, t => tr.localPosition = t == 1f ? to : Lerp(from, to, t), null);
+        return Vector(gameObject, time, () => tr.localPosition, v => tr.localPosition = v, to);
     }
 
     /// <summary>Moves only the local y to 'to'.</summary>
@@ -291,16 +289,21 @@ public static class LeanTween
     public static LTDescr rotate(GameObject gameObject, Vector3 to, float time)
     {
         Transform tr = gameObject.transform;
-        Vector3 from = Vector3.zero;
-        return new LTDescr(gameObject, time, () => from = tr.localEulerAngles, t => tr.localEulerAngles = t == 1f ? to : Lerp(from, to, t), null);
+        return Vector(gameObject, time, () => tr.localEulerAngles, v => tr.localEulerAngles = v, to);
     }
 
     /// <summary>Scales the local scale to 'to'.</summary>
     public static LTDescr scale(GameObject gameObject, Vector3 to, float time)
     {
         Transform tr = gameObject.transform;
+        return Vector(gameObject, time, () => tr.localScale, v => tr.localScale = v, to);
+    }
+
+    // A tween of a Vector3 read by get when it starts and written by set each step, ending exactly on 'to'.
+    private static LTDescr Vector(GameObject gameObject, float time, Func<Vector3> get, Action<Vector3> set, Vector3 to)
+    {
         Vector3 from = Vector3.zero;
-        return new LTDescr(gameObject, time, () => from = tr.localScale, t => tr.localScale = t == 1f ? to : Lerp(from, to, t), null);
+        return new LTDescr(gameObject, time, () => from = get(), t => set(t == 1f ? to : Lerp(from, to, t)), null);
     }
 
     private static Vector3 Lerp(Vector3 a, Vector3 b, float t)
