@@ -1,7 +1,9 @@
-// The engine's part of the scenes: what each scene of the game holds, built in code because the scene files are
-// not in the repository. Each object is made the way the scene would hold it: its serialized references are
-// blank placeholders (StandIn.Placeholders), its text assets come from Resources/.
+// The engine's part of the scenes: what each scene and prefab of the game holds, built in code because the scene and
+// prefab files are not in the repository. Each area's content is a set of tables (GameScenes.<Area>.cs); the
+// engine asks Provide for each serialized reference it fills, at any depth, and the tables answer as the file would.
+// What no table names is a blank placeholder (StandIn.Placeholders); text assets come from Resources/.
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
@@ -9,343 +11,245 @@ using UnityEngine;
 
 namespace Player
 {
-    public static class GameScenes
+    // One area's part of the scenes and prefabs. "Type.field" names a serialized field wherever an object of that
+    // script is filled: in a scene, a prefab, or a placeholder nested in either.
+    public class SceneTables
+    {
+        // The scenes the game loads by name -> the objects the scene holds, each "A+B" (one object holding both).
+        public readonly Dictionary<string, string[]> Scenes = new Dictionary<string, string[]>();
+        // Prefabs loaded from Resources by path -> the scripts of their root object ("" for a plain object).
+        public readonly Dictionary<string, string> Prefabs = new Dictionary<string, string>();
+        // Values that a scene's or a prefab's root objects hold: "scene or path|Type.field" -> the value.
+        public readonly Dictionary<string, string> Values = new Dictionary<string, string>();
+        // Fields holding a prefab that the code instantiates or opens -> its Resources path.
+        public readonly Dictionary<string, string> PrefabRefs = new Dictionary<string, string>();
+        // Serialized arrays and lists of a fixed number of elements (the code indexes them) -> the length.
+        public readonly Dictionary<string, int> ArrayLengths = new Dictionary<string, int>();
+        // Referenced objects (or each element of an array) that hold other scripts beside the field's -> "A+B".
+        public readonly Dictionary<string, string> HeldWith = new Dictionary<string, string>();
+        // Referenced objects that hold children with a script -> "Script*count".
+        public readonly Dictionary<string, string> ChildrenOf = new Dictionary<string, string>();
+        // Referenced game scripts that the file shows from the start (a game script's placeholder starts hidden).
+        public readonly HashSet<string> Shown = new HashSet<string>();
+        // Referenced plain objects that the file holds hidden (a plain placeholder starts shown).
+        public readonly HashSet<string> Hidden = new HashSet<string>();
+        // Fields a prefab leaves empty, because the code that opens it sets them.
+        public readonly HashSet<string> SetByOpener = new HashSet<string>();
+        // Fields of a scene object linked to the object of the same scene that holds the named script.
+        public readonly Dictionary<string, string> Links = new Dictionary<string, string>();
+        // Spine skeletons that the file sets playing -> the starting animation (looped; "name once" plays once).
+        public readonly Dictionary<string, string> StartingAnimations = new Dictionary<string, string>();
+        // Resources folders of assets of one type, which the code loads without naming the type.
+        public readonly Dictionary<string, Type> AssetFolders = new Dictionary<string, Type>();
+    }
+
+    public static partial class GameScenes
     {
         static readonly Assembly GameAssembly = typeof(SaveGameController).Assembly;
 
-        // The scenes the game loads by name, and the controllers the game's code looks for in each of them.
-        public static readonly Dictionary<string, string[]> Contents = new Dictionary<string, string[]>
-        {
-            // EventManager shares the object of AllMissionManager, which keeps it across scenes: its listeners
-            // (AllMissionManager's, registered once) must outlive the scene, and the battle scenes use it too.
-            ["LoadingFirst"] = new[] { "SaveGameController", "CSVReader", "EventManager+AllMissionManager",
-                "DetectedCheatController", "AdsVideoController", "InappController", "SocialController",
-                "MyAssetBundleManager" },
-            ["Login"] = new[] { "LoginController", "LoginMenuDialog" },
-            ["Loading"] = new[] { "LoadingController" },
-            ["Main"] = new[] { "MainController" },
-            ["SelectMap"] = new[] { "SelectMapController" },
-            ["MapExtension"] = new[] { "MapExtensionController" },
-            ["scene_demo"] = new[] { "Framework.DemoGameplay", "Framework.SystemClearDemo" },
-            // The battles the "Loading" scene opens by GameManager.indexLoading (LoadingController.GetSceneName).
-            ["GamePlay"] = new[] { "UIGamePlayTest", "SpawnEnemiesTest" },
-            ["ChaoGate"] = new[] { "UIChaoGateController", "SpawnEnemiesChaoGate" },
-            ["DeadCity"] = new[] { "DeadCityGamePlay", "SpawnEnemiesDeadCity" },
-            ["Arena"] = new[] { "UIArena" },
-            ["GoldDungeon"] = new[] { "UIGoldDungeon", "SpawnEnemiesGoldDungeon" },
-            ["ArshaTower"] = new[] { "UIArshaTower", "SpawnEnemiesArshaTower" },
-            ["WorldBoss"] = new[] { "UIWorldBoss", "SpawnEnemiesWorldBoss" },
-            ["BossEvent"] = new[] { "UIBossEvent" },
-        };
+        // Every area's tables, merged.
+        public static readonly SceneTables All = Merge(Boot(), Account(), Battle(), Campaign(), Heroes(), Modes(), Shops(),
+            Tutorial());
 
-        // UI prefabs the game loads from Resources (the main screen's panels, notices): path -> the component the
-        // code expects on it ("" for a plain object, such as the waiting spinners).
-        public static readonly Dictionary<string, string> Prefabs = new Dictionary<string, string>
+        static SceneTables Merge(params SceneTables[] areas)
         {
-            ["SelectMap/NotificeToast"] = "NotificeController",
-            ["SelectMap/Notifice"] = "NotificeController",
-            ["Loading"] = "",
-            ["LoadingChaoGate"] = "",
-            ["SelectMap/systemHero"] = "SystemHeroController",
-            ["SelectMap/systemInventory"] = "SystemShopInventory",
-            ["SelectMap/SummonManager"] = "SummonController",
-            ["SelectMap/SystemAwekening"] = "LibraryHeroes",
-            ["SelectMap/LuckyCircle"] = "Obreria.LuckyCircle",
-            ["SelectMap/systemShop"] = "SystemShopController",
-            ["SelectMap/systemCraftAndUpgrade"] = "SystemCraftAndUpgrade",
-            ["SelectMap/ChaoGate"] = "ChaoGateController",
-            ["SelectMap/LoadingFlash"] = "LoadingFlashController",
-        };
+            var all = new SceneTables();
+            foreach (var area in areas)
+                foreach (var table in typeof(SceneTables).GetFields())
+                {
+                    var into = table.GetValue(all);
+                    foreach (var entry in (IEnumerable)table.GetValue(area))
+                        into.GetType().GetMethod("Add").Invoke(into, entry is string ? new[] { entry }
+                            : new[] { entry.GetType().GetProperty("Key").GetValue(entry), entry.GetType().GetProperty("Value").GetValue(entry) });
+                }
+            return all;
+        }
 
         public static void RegisterAll()
         {
-            foreach (var scene in Contents)
+            StandIn.Placeholders.Provide = Provide;
+            foreach (var scene in All.Scenes)
             {
-                var names = scene.Value;
-                StandIn.Scenes.Register(scene.Key, () => Build(names));
+                var name = scene.Key;
+                StandIn.Scenes.Register(name, () => Build(name, scene.Value));
             }
-            foreach (var folder in AssetFolders)
+            foreach (var folder in All.AssetFolders)
                 StandIn.Assets.RegisterAssetFolder(folder.Key, folder.Value);
-            foreach (var prefab in Prefabs)
+            foreach (var prefab in All.Prefabs)
             {
+                var path = prefab.Key;
                 var names = prefab.Value;
-                var name = prefab.Key.Substring(prefab.Key.LastIndexOf('/') + 1);
-                StandIn.Assets.RegisterPrefab(prefab.Key, () =>
+                var name = path.Substring(path.LastIndexOf('/') + 1);
+                // As any UI prefab, it is a UI object (its children too); the engine fills it once this returns.
+                StandIn.Assets.RegisterPrefab(path, () =>
                 {
-                    var root = names.Length == 0 ? new GameObject(name) : MakeObject(name, names).gameObject;
-                    GiveRectTransforms(root.transform);
-                    root.SetActive(true);
+                    var root = new GameObject(name);
+                    root.AddComponent<RectTransform>();
+                    AddScripts(root, names);
+                    SetValues(path, root);
                     return root;
                 });
             }
         }
 
-        // As in any UI prefab, each of its objects has a RectTransform.
-        static void GiveRectTransforms(Transform t)
-        {
-            if (!(t is RectTransform))
-                t = t.gameObject.AddComponent<RectTransform>();
-            for (int i = 0; i < t.childCount; i++)
-                GiveRectTransforms(t.GetChild(i));
-        }
+        // The scene objects of the scene being built (links reach only these).
+        static readonly List<GameObject> SceneObjects = new List<GameObject>();
 
-        // Serialized arrays a scene object holds with a fixed number of elements (the code indexes them so):
-        // "Type.field" -> length. Each element is a blank placeholder, as the scene would hold an object there.
-        public static readonly Dictionary<string, int> ArrayLengths = new Dictionary<string, int>
+        // Builds the scene's objects; the engine fills their fields once all exist, so that they can be linked.
+        public static void Build(string scene, IEnumerable<string> typeNames)
         {
-            ["LoginMenuDialog.btnGG_GC"] = 2,
-            // The hero panel: a box and a red point for each hero, two tabs (info, skills), six skills, nine stats.
-            ["SystemHeroController.boxHero"] = 15,
-            ["SystemHeroController.pointRedHero"] = 15,
-            ["SystemHeroController.systemAllTab"] = 2,
-            ["SystemHeroController.btnOn"] = 2,
-            ["SystemHeroController.btnOff"] = 2,
-            ["SystemHeroController.SelectSkill"] = 6,
-            ["SystemHeroController.ImageSkill"] = 6,
-            ["SystemHeroController.FrameSkill"] = 6,
-            ["SystemHeroController.levelSkill"] = 6,
-            ["SystemHeroController.SpriteFrameSkill"] = 2,
-            ["SystemHeroController.TexhMeshInfoPlayer"] = 9,
-            // Its awakening tab: four materials, three hero medals, ten stats.
-            ["AwekeningHeroes.textNumberMaterial"] = 4,
-            ["AwekeningHeroes.spriteFragment"] = 3,
-            ["InfoStatAwakening.allText"] = 10,
-            // The online gifts of the main screen: six gifts, eight gifts for a video, four materials among them.
-            ["DailyCollectDialog._btnCollect"] = 6,
-            ["DailyCollectDialog._txtTimeRemain"] = 6,
-            ["DailyCollectDialog._txtReceived"] = 6,
-            ["DailyCollectDialog._timeRemaining"] = 6,
-            ["DailyCollectDialog._itemScroll"] = 6,
-            ["DailyCollectDialog._itemRandom"] = 8,
-            ["DailyCollectDialog.materialSprite"] = 4,
-            // The event panel's red points: two for the week's event, three for the month's.
-            ["SystemEventController.pointRedWeek"] = 2,
-            ["SystemEventController.pointRedMonth"] = 3,
-            // The map screen: six maps.
-            ["SelectMapController.map"] = 6,
-        };
-
-        // Reference fields a prefab holds empty because the code that opens it sets them ("Type.field"): the panel
-        // asks whether it has them (e.g. the hero panel goes back to whichever screen opened it). They are emptied
-        // after the fill; the blank placeholder made for them stays behind, unreferenced.
-        public static readonly HashSet<string> SetByOpener = new HashSet<string>
-        {
-            "SystemHeroController._Main", "SystemHeroController._windowStage", "SystemHeroController._goldDungeon",
-            "SystemHeroController._deadCity", "SystemHeroController._chaoGate", "SystemHeroController._arshaTower",
-            "SystemHeroController._worldBoss", "SystemHeroController._wdKillBoss",
-            "SystemShopInventory._Main", "SystemShopInventory._systemHr",
-        };
-
-        // A referenced object (or each element of an array) that holds other components beside the field's own
-        // ("Type.field" -> "A+B"), as the object in the scene or prefab does.
-        public static readonly Dictionary<string, string> HeldWith = new Dictionary<string, string>
-        {
-            ["SystemHeroController.skeletonHr"] = "AnimHeroPicked",
-            ["SystemHeroController.UIShowComment"] = "CommentListController",
-            // A notice's board is an image that fades in.
-            ["NotificeController.Board"] = "Image",
-            // The map screen: each map is a button with its MapController.
-            ["SelectMapController.map"] = "Button+MapController",
-            ["SelectMapController.mapFreemanIsland"] = "Button+MapController",
-        };
-
-        // A referenced object that holds a number of children with a script ("Type.field" -> "Script*count"), as
-        // the prefab lays them out (the code finds them with GetComponentsInChildren).
-        public static readonly Dictionary<string, string> ChildrenOf = new Dictionary<string, string>
-        {
-            // The lucky wheel: one slice for each prize of FortuneWheelConfig.
-            ["LuckyCircle.wheelPartsParent"] = "Obreria.LuckyChild*12",
-        };
-
-        // Objects of HeldWith that the scene shows from the start (active, as a game script's placeholder is not).
-        public static readonly HashSet<string> Shown = new HashSet<string>
-        {
-            "SelectMapController.map", "SelectMapController.mapFreemanIsland",
-        };
-
-        // Resources folders holding assets of one type, which the code loads without naming the type.
-        public static readonly Dictionary<string, Type> AssetFolders = new Dictionary<string, Type>
-        {
-            ["SkeletonHero"] = typeof(Spine.Unity.SkeletonDataAsset),
-            ["PetSkeleton"] = typeof(Spine.Unity.SkeletonDataAsset),
-        };
-
-        // Spine skeletons the scene sets playing ("Type.field" -> the SkeletonGraphic's starting animation, looped):
-        // the code asks what plays on track 0 before it sets another.
-        public static readonly Dictionary<string, string> StartingAnimations = new Dictionary<string, string>
-        {
-            // Each map of the map screen and its scroll.
-            ["MapController.skeletonMap"] = "idle",
-            ["MapController.skeletonCuon"] = "idle",
-        };
-
-        public static void Build(IEnumerable<string> typeNames)
-        {
-            foreach (var name in typeNames)
-                Spawn(name);
+            SceneObjects.Clear();
+            foreach (var names in typeNames)
+            {
+                var go = new GameObject(ObjectName(names));
+                go.AddComponent<RectTransform>();
+                if (AddScripts(go, names) != null)
+                    SceneObjects.Add(go);
+            }
+            foreach (var go in SceneObjects)
+                SetValues(scene, go);
         }
 
         public static Type FindType(string name)
         {
-            return GameAssembly.GetType(name) ?? GameAssembly.GetTypes().FirstOrDefault(t => t.Name == name);
+            return GameAssembly.GetType(name) ?? GameAssembly.GetTypes().FirstOrDefault(t => t.Name == name)
+                ?? typeof(GameObject).Assembly.GetTypes().FirstOrDefault(t => t.Name == name && typeof(Component).IsAssignableFrom(t));
         }
 
-        // Builds one scene object holding the named component ("A+B": one object holding both); returns the last
-        // one, null when that class is not in the build.
+        // One object holding the named scripts ("A+B"), its fields filled as the scene would; returns the last script.
         public static Component Spawn(string typeNames)
         {
-            var component = MakeObject(null, typeNames);
-            if (component != null)
-                component.gameObject.SetActive(true);
+            var go = new GameObject(ObjectName(typeNames));
+            go.SetActive(false);
+            var component = AddScripts(go, typeNames);
+            foreach (var held in go.GetComponents<Component>())
+                StandIn.Placeholders.Fill(held);
+            go.SetActive(true);
             return component;
         }
 
-        // An inactive object holding the named components, their fields filled as the scene or prefab would.
-        static Component MakeObject(string name, string typeNames)
+        // A scene object is named after its last script.
+        static string ObjectName(string typeNames)
         {
-            var types = typeNames.Split('+').Select(FindType).ToArray();
+            return typeNames.Split('+').Last().Split('.').Last();
+        }
+
+        // Adds the named scripts to an object; null (and the object left empty) when one is not in the build.
+        static Component AddScripts(GameObject go, string typeNames)
+        {
+            var types = typeNames.Split(new[] { '+' }, StringSplitOptions.RemoveEmptyEntries).Select(FindType).ToArray();
             if (types.Contains(null))
             {
-                Console.WriteLine($"[Player] {typeNames} is not in the build; left out of the scene");
+                Console.WriteLine($"[Player] {typeNames} is not in the build; left out");
                 return null;
             }
-            var go = new GameObject(name ?? types.Last().Name);
-            go.SetActive(false);
             Component component = null;
             foreach (var type in types)
-            {
                 component = go.AddComponent(type);
-                FillTextAssets(component);
-                FillHeldWith(component);
-                StandIn.Placeholders.Fill(component);
-                foreach (var held in ComponentsInTree(go.transform).ToList())
-                    FillArrays(held);
-                foreach (var held in ComponentsInTree(go.transform))
-                    FillStartingAnimations(held);
-                FillChildren(component);
-                foreach (var field in type.GetFields(BindingFlags.Instance | BindingFlags.Public))
-                {
-                    if (SetByOpener.Contains(type.Name + "." + field.Name))
-                        field.SetValue(component, null);
-                }
-            }
             return component;
         }
 
-        // The fields named in HeldWith get their placeholder object with the other script on it.
-        static void FillHeldWith(Component component)
+        static void SetValues(string owner, GameObject go)
         {
-            foreach (var field in component.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public))
+            foreach (var value in All.Values.Where(v => v.Key.StartsWith(owner + "|")))
             {
-                string others;
-                if (!field.FieldType.IsArray && HeldWith.TryGetValue(field.DeclaringType.Name + "." + field.Name, out others))
-                    field.SetValue(component, MakePlaceholder(field.FieldType, field.Name, component.transform, others,
-                        Shown.Contains(field.DeclaringType.Name + "." + field.Name)));
+                var key = value.Key.Substring(owner.Length + 1);
+                var type = FindType(key.Substring(0, key.LastIndexOf('.')));
+                var field = type.GetField(key.Substring(key.LastIndexOf('.') + 1), BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+                foreach (var component in go.GetComponents<Component>().Where(type.IsInstanceOfType))
+                    field.SetValue(component, field.FieldType.IsEnum ? Enum.Parse(field.FieldType, value.Value)
+                        : Convert.ChangeType(value.Value, field.FieldType, System.Globalization.CultureInfo.InvariantCulture));
             }
         }
 
-        // The fields named in ChildrenOf get their children, each holding the script (filled as a placeholder), active
-        // as in the prefab.
-        static void FillChildren(Component component)
+        // What the scene or prefab file holds in a field that the engine is filling (null: a blank placeholder).
+        static object Provide(Component component, FieldInfo field)
         {
-            foreach (var field in component.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public))
+            string key = field.DeclaringType.Name + "." + field.Name;
+            var type = field.FieldType;
+            var owner = component.gameObject;
+            bool inScene = !StandIn.Placeholders.IsAsset(owner);
+            string value;
+            if (All.SetByOpener.Contains(key))
+                return StandIn.Placeholders.Empty;
+            if (type == typeof(TextAsset) && field.Name.StartsWith("csvData"))
+                return Resources.Load<TextAsset>(field.Name.Substring("csvData".Length));
+            if (All.PrefabRefs.TryGetValue(key, out value))
             {
-                string children;
-                var parent = field.GetValue(component) as Component;
-                if (parent == null || !ChildrenOf.TryGetValue(field.DeclaringType.Name + "." + field.Name, out children))
-                    continue;
+                var prefab = Resources.Load<GameObject>(value);
+                return type == typeof(GameObject) ? (object)prefab : prefab.GetComponent(type);
+            }
+            if (inScene && All.Links.TryGetValue(key, out value))
+                return Linked(FindType(value), type);
+            if (inScene && type.Assembly == GameAssembly && typeof(Component).IsAssignableFrom(type))
+            {
+                var linked = Linked(type, type);
+                if (linked != null)
+                    return linked;
+            }
+            int length;
+            if (All.ArrayLengths.TryGetValue(key, out length))
+            {
+                var elementType = type.IsArray ? type.GetElementType() : type.GetGenericArguments()[0];
+                var list = type.IsArray ? (IList)Array.CreateInstance(elementType, length) : (IList)Activator.CreateInstance(type);
+                for (int i = 0; i < length; i++)
+                {
+                    var element = MakeHeld(key, elementType, field.Name + i, owner);
+                    if (type.IsArray) list[i] = element; else list.Add(element);
+                }
+                return list;
+            }
+            if (All.HeldWith.ContainsKey(key) || All.Shown.Contains(key) || All.Hidden.Contains(key) || All.ChildrenOf.ContainsKey(key)
+                || All.StartingAnimations.ContainsKey(key))
+                return MakeHeld(key, type, field.Name, owner);
+            return null;
+        }
+
+        // The object of the scene being built that holds the script, as the field's type.
+        static object Linked(Type script, Type fieldType)
+        {
+            var held = SceneObjects.Where(go => go != null).Select(go => go.GetComponent(script)).FirstOrDefault(c => c != null);
+            if (held == null)
+                return null;
+            return fieldType == typeof(GameObject) ? (object)held.gameObject : held.GetComponent(fieldType);
+        }
+
+        // A placeholder for the field (or one element of it), as the tables lay it out.
+        static object MakeHeld(string key, Type type, string name, GameObject owner)
+        {
+            string others, children, animation;
+            All.HeldWith.TryGetValue(key, out others);
+            var otherTypes = (others ?? "").Split(new[] { '+' }, StringSplitOptions.RemoveEmptyEntries).Select(FindType).ToArray();
+            var made = StandIn.Placeholders.Make(type, name, owner, otherTypes, All.Shown.Contains(key));
+            var go = made as GameObject ?? (made as Component)?.gameObject;
+            if (go == null)
+                return made;
+            if (All.Hidden.Contains(key))
+                go.SetActive(false);
+            if (All.ChildrenOf.TryGetValue(key, out children))
+            {
                 var parts = children.Split('*');
                 for (int i = 0; i < int.Parse(parts[1]); i++)
-                    ((GameObject)MakePlaceholder(typeof(GameObject), field.Name + i, parent.transform, parts[0])).SetActive(true);
+                    ((GameObject)StandIn.Placeholders.Make(typeof(GameObject), name + i, go, new[] { FindType(parts[0]) }, true)).SetActive(true);
             }
-        }
-
-        // The skeletons named in StartingAnimations get theirs.
-        static void FillStartingAnimations(Component component)
-        {
-            foreach (var field in component.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public))
+            if (All.StartingAnimations.TryGetValue(key, out animation))
             {
-                string animation;
-                var skeleton = field.GetValue(component) as Spine.Unity.SkeletonGraphic;
-                if (skeleton != null && StartingAnimations.TryGetValue(field.DeclaringType.Name + "." + field.Name, out animation))
+                bool once = animation.EndsWith(" once");
+                animation = animation.Split(' ')[0];
+                var graphic = go.GetComponent<Spine.Unity.SkeletonGraphic>();
+                if (graphic != null)
                 {
-                    skeleton.startingAnimation = animation;
-                    skeleton.startingLoop = true;
+                    graphic.startingAnimation = animation;
+                    graphic.startingLoop = !once;
+                }
+                var skeleton = go.GetComponent<Spine.Unity.SkeletonAnimation>();
+                if (skeleton != null)
+                {
+                    typeof(Spine.Unity.SkeletonAnimation).GetField("loop", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(skeleton, !once);
+                    skeleton.AnimationName = animation;
                 }
             }
-        }
-
-        // The components of an object and of its placeholders (the elements filled in are not visited again).
-        static IEnumerable<Component> ComponentsInTree(Transform transform)
-        {
-            foreach (var held in transform.GetComponents<Component>())
-                yield return held;
-            for (int i = 0; i < transform.childCount; i++)
-                foreach (var held in ComponentsInTree(transform.GetChild(i)))
-                    yield return held;
-        }
-
-        // The arrays named in ArrayLengths get their elements: blank placeholders (a child object holding the element's
-        // component, filled in turn; an asset for an asset type).
-        static void FillArrays(Component component)
-        {
-            var flags = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
-            foreach (var field in component.GetType().GetFields(flags))
-            {
-                int length;
-                var value = field.GetValue(component) as Array;
-                if ((value != null && value.Length > 0)
-                    || !ArrayLengths.TryGetValue(field.DeclaringType.Name + "." + field.Name, out length))
-                    continue;
-                var elementType = field.FieldType.GetElementType();
-                string others;
-                HeldWith.TryGetValue(field.DeclaringType.Name + "." + field.Name, out others);
-                var array = Array.CreateInstance(elementType, length);
-                for (int i = 0; i < length; i++)
-                    array.SetValue(MakePlaceholder(elementType, field.Name + i, component.transform, others,
-                        Shown.Contains(field.DeclaringType.Name + "." + field.Name)), i);
-                field.SetValue(component, array);
-            }
-        }
-
-        static object MakePlaceholder(Type type, string name, Transform parent, string others = null, bool shown = false)
-        {
-            if (type != typeof(GameObject) && !typeof(Component).IsAssignableFrom(type))
-            {
-                var asset = (UnityEngine.Object)Activator.CreateInstance(type);
-                asset.name = name;
-                return asset;
-            }
-            var child = new GameObject(name);
-            child.transform.SetParent(parent, false);
-            if (type == typeof(GameObject) && others == null)
-                return child;
-            // A game script's placeholder starts inactive, as the engine's own placeholders do.
-            child.SetActive(false);
-            var component = type == typeof(GameObject) ? null : child.AddComponent(type);
-            bool game = type.Assembly == GameAssembly;
-            foreach (var other in (others ?? "").Split(new[] { '+' }, StringSplitOptions.RemoveEmptyEntries))
-            {
-                var otherType = FindType(other) ?? typeof(GameObject).Assembly.GetTypes()
-                    .FirstOrDefault(t => t.Name == other && typeof(Component).IsAssignableFrom(t));
-                child.AddComponent(otherType);
-                game |= otherType.Assembly == GameAssembly;
-            }
-            foreach (var held in child.GetComponents<Component>())
-                StandIn.Placeholders.Fill(held);
-            if (!game || shown)
-                child.SetActive(true);
-            return component == null ? (object)child : component;
-        }
-
-        // A TextAsset field named csvDataX is the CSV file Resources/X.
-        static void FillTextAssets(Component component)
-        {
-            foreach (var field in component.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public))
-            {
-                if (field.FieldType == typeof(TextAsset) && field.Name.StartsWith("csvData"))
-                    field.SetValue(component, Resources.Load<TextAsset>(field.Name.Substring("csvData".Length)));
-            }
+            return made;
         }
     }
 }

@@ -1,7 +1,12 @@
 // The start: does the engine's part and no more. It starts the game-server stand-in (unless GAME_SERVER names
-// one), registers the scenes, loads the boot scene "LoadingFirst", runs the frame loop, and delivers taps read
-// from standard input, one a line: `Type.Method [argument]` calls that public method on the active object of
-// that type, as a button's onClick would. It stops at the end of its input or at Application.Quit.
+// one), registers the scenes, loads the boot scene "LoadingFirst", runs the frame loop, and reads standard input,
+// one line a step:
+//   Type.Method [argument]   a tap: calls that public method on the active object of that type, as a button's
+//                            onClick would; Type#2.Method taps the second active object of that type.
+//   type Type.field text     types the text into that field (a Text or an InputField) of the active object.
+//   show                     prints what the screen shows: each active, non-empty text with its object's path.
+// The end of its input is the user closing the game: the quit is delivered (the game saves), then it stops. It
+// also stops at Application.Quit.
 using System;
 using System.Linq;
 using System.Reflection;
@@ -32,7 +37,17 @@ namespace Player
                     line = line.Trim();
                     if (line.Length == 0 || line.StartsWith("#"))
                         continue;
-                    Tap(line);
+                    if (line == "show")
+                        Show();
+                    else if (line.StartsWith("type "))
+                        Type(line.Substring(5));
+                    else
+                        Tap(line);
+                    Settle();
+                }
+                if (!StandIn.Engine.QuitRequested)
+                {
+                    Application.Quit();
                     Settle();
                 }
                 Console.WriteLine($"[Player] stopped in scene {SceneManager.GetActiveScene().name}");
@@ -51,34 +66,29 @@ namespace Player
             Settle();
         }
 
+        // Runs the step's frames; a quit asked for on the way is delivered by the frame after it, then it stops.
         public static void Settle()
         {
-            for (int i = 0; i < FramesPerStep && !StandIn.Engine.QuitRequested; i++)
+            for (int i = 0; i < FramesPerStep; i++)
+            {
                 StandIn.Engine.Frame();
+                if (StandIn.Engine.QuitRequested)
+                    break;
+            }
         }
 
-        // `Type.Method [argument]`: the method is called on the first active object of that type.
+        // `Type.Method [argument]`: the method is called on the first (or the n-th, `Type#n`) active object of that type.
         public static bool Tap(string line)
         {
             int space = line.IndexOf(' ');
             string target = space < 0 ? line : line.Substring(0, space);
             string argument = space < 0 ? null : line.Substring(space + 1).Trim();
             int dot = target.LastIndexOf('.');
-            var type = dot > 0 ? GameScenes.FindType(target.Substring(0, dot)) : null;
-            if (type == null)
-            {
-                Console.WriteLine($"[Player] tap {line}: no such type");
-                return false;
-            }
-            string methodName = target.Substring(dot + 1);
-            var find = typeof(UnityEngine.Object).GetMethods()
-                .First(m => m.Name == "FindObjectsOfType" && m.IsGenericMethodDefinition).MakeGenericMethod(type);
-            var instance = ((Array)find.Invoke(null, null)).Cast<object>().FirstOrDefault();
+            var instance = dot > 0 ? Find(target.Substring(0, dot), "tap " + line) : null;
             if (instance == null)
-            {
-                Console.WriteLine($"[Player] tap {line}: no active {type.Name}");
                 return false;
-            }
+            var type = instance.GetType();
+            string methodName = target.Substring(dot + 1);
             var method = type.GetMethods(BindingFlags.Public | BindingFlags.Instance)
                 .Where(m => m.Name == methodName && m.GetParameters().Length == (argument == null ? 0 : 1))
                 .FirstOrDefault();
@@ -100,6 +110,68 @@ namespace Player
                 return false;
             }
             return true;
+        }
+
+        // The active object that `Type` or `Type#n` names (n counts from 1), or null with the reason printed.
+        static object Find(string name, string line)
+        {
+            int n = 1;
+            int hash = name.IndexOf('#');
+            if (hash > 0)
+            {
+                n = int.Parse(name.Substring(hash + 1));
+                name = name.Substring(0, hash);
+            }
+            var type = GameScenes.FindType(name);
+            if (type == null)
+            {
+                Console.WriteLine($"[Player] {line}: no such type");
+                return null;
+            }
+            var find = typeof(UnityEngine.Object).GetMethods()
+                .First(m => m.Name == "FindObjectsOfType" && m.IsGenericMethodDefinition).MakeGenericMethod(type);
+            var instance = ((Array)find.Invoke(null, null)).Cast<object>().Skip(n - 1).FirstOrDefault();
+            if (instance == null)
+                Console.WriteLine($"[Player] {line}: no active {type.Name}" + (n > 1 ? " #" + n : ""));
+            return instance;
+        }
+
+        // `Type.field text`: the text typed into that field of the active object (its Text or InputField).
+        public static bool Type(string line)
+        {
+            int space = line.IndexOf(' ');
+            string target = space < 0 ? line : line.Substring(0, space);
+            string text = space < 0 ? "" : line.Substring(space + 1);
+            int dot = target.LastIndexOf('.');
+            var instance = dot > 0 ? Find(target.Substring(0, dot), "type " + line) : null;
+            if (instance == null)
+                return false;
+            var field = instance.GetType().GetField(target.Substring(dot + 1), BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+            var input = field?.GetValue(instance);
+            var textProperty = input?.GetType().GetProperty("text");
+            if (textProperty == null)
+            {
+                Console.WriteLine($"[Player] type {line}: {instance.GetType().Name} has no text field {target.Substring(dot + 1)}");
+                return false;
+            }
+            textProperty.SetValue(input, text);
+            Console.WriteLine($"[Player] typed into {target}: {text}");
+            return true;
+        }
+
+        // What the screen shows: each active text of the open scene and its panels, with its object's path.
+        public static void Show()
+        {
+            Console.WriteLine($"[screen] scene {SceneManager.GetActiveScene().name}");
+            foreach (var text in UnityEngine.Object.FindObjectsOfType<UnityEngine.UI.Text>())
+            {
+                if (!text.enabled || string.IsNullOrEmpty(text.text))
+                    continue;
+                string path = text.name;
+                for (var parent = text.transform.parent; parent != null; parent = parent.parent)
+                    path = parent.name + "/" + path;
+                Console.WriteLine($"[screen] {path}: {text.text}");
+            }
         }
     }
 }

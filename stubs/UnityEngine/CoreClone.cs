@@ -389,6 +389,20 @@ namespace UnityEngine
             object v = f.GetValue(target);
             if (ft == typeof(string)) { if (v == null) f.SetValue(target, ""); return; }
             if (ft.IsPrimitive || ft.IsEnum) return;
+            var provide = StandIn.Placeholders.Provide;
+            if (provide != null && target is Component held && owner != null && (v == null || v is Array a && a.Length == 0)
+                && (typeof(Object).IsAssignableFrom(ft) || ft.IsArray || ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>)))
+            {
+                int saved = s_FillDepth;
+                s_FillDepth = depth;
+                try
+                {
+                    object given = provide(held, f);
+                    if (given == StandIn.Placeholders.Empty) return;
+                    if (given != null) { f.SetValue(target, given); return; }
+                }
+                finally { s_FillDepth = saved; }
+            }
             if (typeof(Object).IsAssignableFrom(ft))
             {
                 if (!ReferenceEquals(v, null)) return;
@@ -455,15 +469,42 @@ namespace UnityEngine
             return at == null ? null : CreateAsset(at, name);
         }
 
+        // A child of a UI object (one with a RectTransform) is a UI object too.
         static GameObject NewChild(string name, GameObject owner, bool active)
         {
             GameObject go = new GameObject(name);
             go.m_ActiveSelf = active;
             go.layer = owner.layer;
+            if (owner.transform is RectTransform) MakeRectTransform(go);
             go.transform.m_Parent = owner.transform;
             owner.transform.m_Children.Add(go.transform);
             if (owner.m_IsAsset && !go.m_IsAsset) MarkAsset(go);
             return go;
+        }
+
+        [ThreadStatic] static int s_FillDepth;
+
+        // A host-made placeholder (StandIn.Placeholders.Make), one level below the field being filled.
+        internal static object MakeHeldPlaceholder(Type type, string name, GameObject owner, Type[] others, bool shown)
+        {
+            if (type != typeof(GameObject) && !typeof(Component).IsAssignableFrom(type))
+            {
+                Type at = ConcreteOf(type);
+                return at == null ? null : CreateAsset(at, name);
+            }
+            if (s_FillDepth >= MaxPlaceholderDepth) return null;
+            GameObject go = NewChild(name, owner, false);
+            Component comp = type == typeof(GameObject) ? null
+                : type == typeof(RectTransform) ? MakeRectTransform(go) : type == typeof(Transform) ? go.transform : AddComponent(go, type);
+            bool game = comp != null && !IsStubType(comp.GetType());
+            foreach (Type other in others ?? Type.EmptyTypes)
+            {
+                AddComponent(go, other);
+                game |= !IsStubType(other);
+            }
+            foreach (Component cc in go.m_Components.ToArray()) FillPlaceholders(cc, s_FillDepth + 1);
+            if (!game || shown) go.SetActive(true);
+            return comp == null ? (object)go : comp;
         }
 
         internal static Object CreateAsset(Type t, string name)

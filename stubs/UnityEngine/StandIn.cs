@@ -1,6 +1,7 @@
 // Host API of the Unity engine stand-in (not a Unity API): the Player and the tests drive the simulated frame loop,
 // register scenes and prefabs built in code, and fill serialized references with blank placeholders.
 using System;
+using System.Reflection;
 using UnityEngine;
 
 namespace StandIn
@@ -64,6 +65,22 @@ namespace StandIn
     public static class Placeholders
     {
         public static void Fill(Component c) { EngineCore.FillPlaceholders(c, 0); }
+
+        // The host's part of the scene and prefab files: asked for each serialized reference, array or list field
+        // that is empty when its component is filled (at any depth). It returns what the file holds there, null for
+        // the engine's blank default, or Empty to leave the field empty.
+        public static Func<Component, FieldInfo, object> Provide;
+        public static readonly object Empty = new object();
+
+        // A blank placeholder for a field of owner: a child object holding type (a Component type, or GameObject)
+        // and the others beside it, each filled in turn. A game script's placeholder starts inactive unless shown.
+        public static object Make(Type type, string name, GameObject owner, Type[] others, bool shown)
+        {
+            return EngineCore.MakeHeldPlaceholder(type, name, owner, others, shown);
+        }
+
+        // Whether the object is an asset (a prefab's content), not an object of the scene.
+        public static bool IsAsset(GameObject go) { return go.m_IsAsset; }
 
         public static T Spawn<T>(string name = null) where T : Component { return EngineCore.Spawn<T>(name); }
     }

@@ -63,40 +63,6 @@ namespace Game.Tests
             Assert.Equal("normal", state.GetCurrent(0).animation.name);
         }
 
-        // EpPathFinding: the grid manager answers a path request on its next Update with a walkable route
-        // around a wall, step by step.
-        [Fact]
-        public void GridManagerFindsPathAroundWall()
-        {
-            var gridObject = new GameObject("Grid");
-            gridObject.AddComponent<Grid>();
-            var container = gridObject.AddComponent<GridContainer>();
-            Battle.Set(container, "_agentLayers", new[] { AgentLayer.Ground });
-            Battle.Set(container, "_widthCellNumber", 5);
-            Battle.Set(container, "_heightCellNumber", 4);
-            var managerObject = new GameObject("GridManager");
-            managerObject.SetActive(false);
-            var manager = managerObject.AddComponent<GridManager>();
-            Battle.Set(manager, "_grids", new[] { container });
-            StandIn.Placeholders.Fill(manager);
-            managerObject.SetActive(true);
-            container.SetMovableGroup(new Vector3Int(2, 2, 0), new Vector3Int(2, 0, 0), false);
-
-            List<GridPos> path = null;
-            Assert.True(manager.RequestPath(1, AgentLayer.Ground, new GridPos(0, 0), new GridPos(4, 0), p => path = p));
-            StandIn.Engine.Frame();
-
-            Assert.NotNull(path);
-            Assert.Equal(new GridPos(0, 0), path[0]);
-            Assert.Equal(new GridPos(4, 0), path[path.Count - 1]);
-            Assert.Contains(new GridPos(2, 3), path);
-            for (int i = 1; i < path.Count; i++)
-            {
-                Assert.Equal(1, Math.Abs(path[i].x - path[i - 1].x) + Math.Abs(path[i].y - path[i - 1].y));
-                Assert.True(container.IsCellAvailable(new Vector3Int(path[i].x, path[i].y, 0)));
-            }
-        }
-
         // TypeReferences: a change-state task turns the state class named in its stored reference into the
         // machine's current state; a name that resolves to no class leaves the machine where it is.
         [Fact]

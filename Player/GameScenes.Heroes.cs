@@ -1,0 +1,42 @@
+// Heroes and equipment: the hero panel, summon, the library, inventory, enhance and craft.
+namespace Player
+{
+    public static partial class GameScenes
+    {
+        static SceneTables Heroes()
+        {
+            var t = new SceneTables();
+            t.Prefabs["SelectMap/systemHero"] = "SystemHeroController";
+            t.Prefabs["SelectMap/systemInventory"] = "SystemShopInventory";
+            t.Prefabs["SelectMap/SummonManager"] = "SummonController";
+            t.Prefabs["SelectMap/SystemAwekening"] = "LibraryHeroes";
+            t.Prefabs["SelectMap/systemCraftAndUpgrade"] = "SystemCraftAndUpgrade";
+
+            // The hero panel: a box and a red point for each hero, two tabs (info, skills), six skills, nine stats.
+            t.ArrayLengths["SystemHeroController.boxHero"] = 15;
+            t.ArrayLengths["SystemHeroController.pointRedHero"] = 15;
+            t.ArrayLengths["SystemHeroController.systemAllTab"] = 2;
+            t.ArrayLengths["SystemHeroController.btnOn"] = 2;
+            t.ArrayLengths["SystemHeroController.btnOff"] = 2;
+            t.ArrayLengths["SystemHeroController.SelectSkill"] = 6;
+            t.ArrayLengths["SystemHeroController.ImageSkill"] = 6;
+            t.ArrayLengths["SystemHeroController.FrameSkill"] = 6;
+            t.ArrayLengths["SystemHeroController.levelSkill"] = 6;
+            t.ArrayLengths["SystemHeroController.SpriteFrameSkill"] = 2;
+            t.ArrayLengths["SystemHeroController.TexhMeshInfoPlayer"] = 9;
+            t.HeldWith["SystemHeroController.skeletonHr"] = "AnimHeroPicked";
+            t.HeldWith["SystemHeroController.UIShowComment"] = "CommentListController";
+            // Its awakening tab: four materials, three hero medals, ten stats.
+            t.ArrayLengths["AwekeningHeroes.textNumberMaterial"] = 4;
+            t.ArrayLengths["AwekeningHeroes.spriteFragment"] = 3;
+            t.ArrayLengths["InfoStatAwakening.allText"] = 10;
+            // The panel goes back to whichever screen opened it.
+            foreach (var opener in new[] { "_Main", "_windowStage", "_goldDungeon", "_deadCity", "_chaoGate", "_arshaTower",
+                "_worldBoss", "_wdKillBoss" })
+                t.SetByOpener.Add("SystemHeroController." + opener);
+            t.SetByOpener.Add("SystemShopInventory._Main");
+            t.SetByOpener.Add("SystemShopInventory._systemHr");
+            return t;
+        }
+    }
+}
