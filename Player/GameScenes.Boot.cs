@@ -1,4 +1,6 @@
 // The boot scene, Login, Loading and the main screen's frame, and the prefabs that many screens load.
+using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 
 namespace Player
@@ -24,6 +26,24 @@ namespace Player
             t.Prefabs["SelectMap/Notifice"] = "NotificeController";
             t.Values["SelectMap/Notifice|NotificeController.type"] = "0";
             t.HeldWith["NotificeController.Board"] = "Image";
+            // The reward popups, the material info dialog, and a reward's icon (a button), for each reward id that
+            // GameManager grants (GrantReward) and the info dialog's icon1000.
+            t.Prefabs["NotificeReward"] = "NotificeReward";
+            t.Prefabs["NotificeRewardEvent"] = "NotificeRewardGeneral";
+            t.Prefabs["_MaterialShow/DialogInfo"] = "DialogInfoMaterial";
+            var ids = new List<int> { 0, 1, 2, 6, 7, 8, 9, 14, 15, 1000, 3006, 3007, 4000 };
+            ids.AddRange(Enumerable.Range(3, GameManager.MaterialCondition.Length));
+            ids.AddRange(Enumerable.Range(100, GameManager.MaterialUpgrade.Length));
+            ids.AddRange(Enumerable.Range(150, GameManager.MaterialFragment.Length));
+            ids.AddRange(Enumerable.Range(200, GameManager.NumberMaterial.Length));
+            ids.AddRange(Enumerable.Range(300, GameManager.levelHero.Length));
+            ids.AddRange(Enumerable.Range(500, GameManager.levelHero.Length));
+            ids.AddRange(Enumerable.Range(3000, GameManager.numberItemEvent.Length));
+            foreach (var id in ids)
+                t.Prefabs["_MaterialShow/icon" + id] = "Button+IconMaterial";
+            // The name dialog: whoever opens it (the profile, the Chaos Gate, the Arena) sets its link back.
+            t.Prefabs["EnterName"] = "EnterNameChaoGate";
+            t.SetByOpener.UnionWith(new[] { "EnterNameChaoGate._chaoGate", "EnterNameChaoGate._InfoChar", "EnterNameChaoGate._arenaCon" });
             // The waiting spinners.
             t.Prefabs["Loading"] = "";
             t.Prefabs["LoadingChaoGate"] = "";

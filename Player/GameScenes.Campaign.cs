@@ -17,6 +17,9 @@ namespace Player
             t.Shown.Add("SelectMapController.mapFreemanIsland");
             t.StartingAnimations["MapController.skeletonMap"] = "idle";
             t.StartingAnimations["MapController.skeletonCuon"] = "idle";
+            // The stage window, opened from a map (and from "where to get" of the craft panel).
+            t.Prefabs["SelectMap/WindowStage"] = "WindowStageController";
+            t.PrefabRefs["SelectMapController.WindowStage"] = "SelectMap/WindowStage";
             return t;
         }
     }

@@ -7,6 +7,7 @@ namespace Player
         {
             var t = new SceneTables();
             t.Prefabs["SelectMap/ChaoGate"] = "ChaoGateController";
+            t.PrefabRefs["DeadCityController.systemHero"] = "SelectMap/systemHero";
             // The battles the "Loading" scene opens by GameManager.indexLoading (LoadingController.GetSceneName).
             t.Scenes["ChaoGate"] = new[] { "UIChaoGateController", "SpawnEnemiesChaoGate" };
             t.Scenes["DeadCity"] = new[] { "DeadCityGamePlay", "SpawnEnemiesDeadCity" };

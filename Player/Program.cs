@@ -5,6 +5,8 @@
 //                            onClick would; Type#2.Method taps the second active object of that type.
 //   type Type.field text     types the text into that field (a Text or an InputField) of the active object.
 //   show                     prints what the screen shows: each active, non-empty text with its object's path.
+//   step seconds             how much simulated time runs after each later line (12 s at first), e.g. 1 to
+//                            read a notice before it fades.
 // The end of its input is the user closing the game: the quit is delivered (the game saves), then it stops. It
 // also stops at Application.Quit.
 using System;
@@ -39,6 +41,8 @@ namespace Player
                         continue;
                     if (line == "show")
                         Show();
+                    else if (line.StartsWith("step "))
+                        FramesPerStep = (int)Math.Round(float.Parse(line.Substring(5), System.Globalization.CultureInfo.InvariantCulture) / StandIn.Engine.FrameStep);
                     else if (line.StartsWith("type "))
                         Type(line.Substring(5));
                     else

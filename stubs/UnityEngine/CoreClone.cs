@@ -332,7 +332,8 @@ namespace UnityEngine
         }
 
         // ---------------- prefab assets built in code ----------------
-        internal static GameObject BuildAsset(Func<GameObject> build)
+        // built, when given, learns the asset before its fields are filled (a prefab that refers to itself).
+        internal static GameObject BuildAsset(Func<GameObject> build, Action<GameObject> built = null)
         {
             GameObject go;
             s_AssetBuildDepth++;
@@ -341,6 +342,7 @@ namespace UnityEngine
                 go = build();
                 if (go == null) return null;
                 MarkAsset(go);
+                if (built != null) built(go);
                 FillTree(go);
             }
             finally { s_AssetBuildDepth--; }

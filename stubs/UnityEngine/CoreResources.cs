@@ -51,9 +51,11 @@ namespace UnityEngine
             if (s_Prefabs.TryGetValue(path, out go) && go != null) return go;
             Func<GameObject> build;
             if (!s_PrefabBuilders.TryGetValue(path, out build)) return null;
-            go = BuildAsset(build);
-            if (go != null && string.IsNullOrEmpty(go.name)) go.name = LastSegment(path);
-            s_Prefabs[path] = go;
+            go = BuildAsset(build, built =>
+            {
+                if (string.IsNullOrEmpty(built.name)) built.name = LastSegment(path);
+                s_Prefabs[path] = built;
+            });
             return go;
         }
 
