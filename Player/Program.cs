@@ -167,6 +167,14 @@ namespace Player
         public static void Show()
         {
             Console.WriteLine($"[screen] scene {SceneManager.GetActiveScene().name}");
+            foreach (var line in Screen())
+                Console.WriteLine("[screen] " + line);
+        }
+
+        // "path/of/object: text" for each active, non-empty text.
+        public static string[] Screen()
+        {
+            var lines = new System.Collections.Generic.List<string>();
             foreach (var text in UnityEngine.Object.FindObjectsOfType<UnityEngine.UI.Text>())
             {
                 if (!text.enabled || string.IsNullOrEmpty(text.text))
@@ -174,8 +182,9 @@ namespace Player
                 string path = text.name;
                 for (var parent = text.transform.parent; parent != null; parent = parent.parent)
                     path = parent.name + "/" + path;
-                Console.WriteLine($"[screen] {path}: {text.text}");
+                lines.Add(path + ": " + text.text);
             }
+            return lines.ToArray();
         }
     }
 }

@@ -7,7 +7,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-    public class StartTests : ServerTest
+    public class StartTests : PlayerTest
     {
         // The game from its boot scene: the asset bundles come from the server, "Login" opens by itself, and the
         // Login screen's start leads through "Loading" to "Main" with the boot objects kept and a new player's data
@@ -15,8 +15,6 @@ namespace Game.Tests
         [Fact]
         public void BootReachesMainWithNewPlayerData()
         {
-            string log = RunLogged(() =>
-            {
                 BootToMain();
                 Assert.NotNull(UnityEngine.Object.FindObjectOfType<MainController>());
                 Assert.NotNull(UnityEngine.Object.FindObjectOfType<SaveGameController>());
@@ -34,8 +32,7 @@ namespace Game.Tests
                 }
                 Assert.Null(UnityEngine.Object.FindObjectOfType<SystemHeroController>());
                 Assert.Null(UnityEngine.Object.FindObjectOfType<SystemShopInventory>());
-            });
-            Assert.DoesNotContain("EXCEPTION", log);
+            Assert.DoesNotContain("EXCEPTION", Log);
         }
 
         // Each other job of the main screen opens its panel from its button, and the panel's own back/close button
@@ -44,8 +41,6 @@ namespace Game.Tests
         [Fact]
         public void MainScreenPanelsOpenAndClose()
         {
-            string log = RunLogged(() =>
-            {
                 BootToMain();
                 var panels = new[]
                 {
@@ -81,37 +76,41 @@ namespace Game.Tests
                 Assert.True(Player.Program.Tap("SelectMapController.OnclickBack"));
                 Assert.True(StandIn.Engine.RunUntil(() => SceneManager.GetActiveScene().name == "Main", 1000));
                 StandIn.Engine.RunFrames(10);
-            });
-            Assert.DoesNotContain("EXCEPTION", log);
+            Assert.DoesNotContain("EXCEPTION", Log);
         }
 
-        // From the boot scene through Login's start to the main screen, with the Player's scenes and prefabs.
-        static void BootToMain()
+        // The login reward collected, the user closes the game and starts it again: the coins are kept.
+        [Fact]
+        public void LoginRewardIsKeptAfterRestart()
         {
-            Player.GameScenes.RegisterAll();
-            SceneManager.LoadScene("LoadingFirst");
-            Assert.True(StandIn.Engine.RunUntil(() => SceneManager.GetActiveScene().name == "Login", 3000));
-            Assert.Equal(1, ObscuredPrefs.GetInt("FirstGame"));
-            Assert.True(Player.Program.Tap("LoginController.OnClickStart"));
-            Assert.True(StandIn.Engine.RunUntil(() => SceneManager.GetActiveScene().name == "Main", 1000));
-            StandIn.Engine.RunFrames(10);
+            BootToMain();
+            Tap("MainController.OnclickDailyReward");
+            Tap("DailyRewards.OnclickCollect");
+            Restart();
+            BootToMain();
+            Tap("MainController.OnclickHero");
+            Assert.Equal("5.000", Shown("textCoin"));
         }
 
-        // What the game logs while it runs (its own log lines go to standard output).
-        static string RunLogged(Action run)
+        // A hero's level-up without soul stones is refused with the notice that says so.
+        [Fact]
+        public void LevelUpWithoutSoulStonesShowsItsNotice()
         {
-            var log = new StringWriter();
-            var console = Console.Out;
-            Console.SetOut(log);
-            try
-            {
-                run();
-            }
-            finally
-            {
-                Console.SetOut(console);
-            }
-            return log.ToString();
+            BootToMain();
+            Tap("MainController.OnclickHero");
+            Tap("SystemHeroController.OnclickUpgradeLevelHero", 10);
+            Assert.Equal("UIText/txt_dialog_noti_notEnoughSoul", Shown("textNotifice"));
+        }
+
+        // The first map of the map screen opens its stage window.
+        [Fact]
+        public void MapOpensItsStageWindow()
+        {
+            BootToMain();
+            Tap("MainController.OnclickStart");
+            Assert.True(StandIn.Engine.RunUntil(() => SceneManager.GetActiveScene().name == "SelectMap", 500));
+            Tap("SelectMapController.OnclickMap 0");
+            Assert.NotNull(UnityEngine.Object.FindObjectOfType<WindowStageController>());
         }
     }
 }
