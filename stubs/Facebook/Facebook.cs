@@ -1,6 +1,7 @@
-// Stand-in for the Facebook SDK for Unity (Facebook.Unity): FB.Init succeeds and calls back; nobody can log in
-// (the login callback gets an error result, no access token), app requests and shares fail the same way, and app
-// events are dropped.
+// Stand-in for the Facebook SDK for Unity (Facebook.Unity): FB.Init succeeds and calls back; logging in signs in the
+// local account (the engine stand-in's, whose id is kept in the data folder): the login callback gets a result with
+// no error, not cancelled, and AccessToken.CurrentAccessToken holds that id. App requests and shares fail through
+// their callbacks (there is no one to reach), and app events are dropped.
 using System;
 using System.Collections.Generic;
 
@@ -19,7 +20,6 @@ namespace Facebook.Unity
 
     public interface ILoginResult : IResult
     {
-        AccessToken AccessToken { get; }
     }
 
     public interface IAppRequestResult : IResult
@@ -32,8 +32,13 @@ namespace Facebook.Unity
 
     public class AccessToken
     {
-        // Null: nobody is logged in.
-        public static AccessToken CurrentAccessToken { get; private set; }
+        internal AccessToken(string userId)
+        {
+            UserId = userId;
+        }
+
+        // Null until someone logs in.
+        public static AccessToken CurrentAccessToken { get; internal set; }
 
         public string UserId { get; private set; }
     }
@@ -49,23 +54,23 @@ namespace Facebook.Unity
         public const string Success = "fb_success";
     }
 
-    internal class FailedResult : ILoginResult, IAppRequestResult, IShareResult
+    // Error set: a failure, its raw result the error; no error: a success, its raw result the given JSON.
+    internal class Result : ILoginResult, IAppRequestResult, IShareResult
     {
-        public FailedResult(string error)
+        public Result(string error, string rawResult)
         {
             Error = error;
-            RawResult = "{\"error\":\"" + error + "\"}";
+            RawResult = error != null ? "{\"error\":\"" + error + "\"}" : rawResult;
         }
 
         public string Error { get; private set; }
         public bool Cancelled { get { return false; } }
         public string RawResult { get; private set; }
-        public AccessToken AccessToken { get { return null; } }
     }
 
     public static class FB
     {
-        private const string Unavailable = "Facebook is not available";
+        private const string Unavailable = "Facebook requests and sharing are not available";
 
         public static bool IsInitialized { get; private set; }
 
@@ -96,9 +101,10 @@ namespace Facebook.Unity
         public static void LogInWithReadPermissions(IEnumerable<string> permissions = null,
             FacebookDelegate<ILoginResult> callback = null)
         {
+            AccessToken.CurrentAccessToken = new AccessToken(UnityEngine.LocalAccount.Id);
             if (callback != null)
             {
-                callback(new FailedResult(Unavailable));
+                callback(new Result(null, "{\"user_id\":\"" + AccessToken.CurrentAccessToken.UserId + "\"}"));
             }
         }
 
@@ -108,7 +114,7 @@ namespace Facebook.Unity
         {
             if (callback != null)
             {
-                callback(new FailedResult(Unavailable));
+                callback(new Result(Unavailable, null));
             }
         }
 
@@ -117,7 +123,7 @@ namespace Facebook.Unity
         {
             if (callback != null)
             {
-                callback(new FailedResult(Unavailable));
+                callback(new Result(Unavailable, null));
             }
         }
     }

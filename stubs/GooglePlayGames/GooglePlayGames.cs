@@ -1,5 +1,5 @@
 // Stand-in for Google Play Games plugin (GooglePlayGames, GooglePlayGames.BasicApi): configuration and activation
-// are accepted; signing in goes through UnityEngine.Social (the engine stand-in), where it fails.
+// are accepted; signing in goes through UnityEngine.Social (the engine stand-in), which signs in the local account.
 namespace GooglePlayGames.BasicApi
 {
     public struct PlayGamesClientConfiguration

@@ -1,9 +1,37 @@
 // Stand-in for the platform services in the UnityEngine namespaces: Social / UnityEngine.SocialPlatforms
-// (sign-in fails through its callback), UnityEngine.Purchasing (a store that initializes but answers every
-// purchase unpaid), UnityEngine.Advertisements and UnityEngine.Monetization (ads are never ready; showing one
-// reports ShowResult.Failed through the callback).
+// (sign-in signs in the local account, whose id is made once and kept in the data folder), UnityEngine.Purchasing
+// (a store that initializes but answers every purchase unpaid), UnityEngine.Advertisements and
+// UnityEngine.Monetization (ads are always ready; showing one finishes at once and reports ShowResult.Finished
+// through the callback).
 using System;
 using System.Collections.Generic;
+using System.IO;
+
+namespace UnityEngine
+{
+    // The one account of this device, shared by every sign-in service: its id is made on the first sign-in and kept
+    // in a file under Application.persistentDataPath, so each data folder is one player.
+    internal static class LocalAccount
+    {
+        private const string FileName = "LocalAccount.txt";
+
+        internal static string Id
+        {
+            get
+            {
+                string path = Path.Combine(Application.persistentDataPath, FileName);
+                string id = File.Exists(path) ? File.ReadAllText(path).Trim() : "";
+                if (id.Length == 0)
+                {
+                    id = Guid.NewGuid().ToString("N");
+                    Directory.CreateDirectory(Application.persistentDataPath);
+                    File.WriteAllText(path, id);
+                }
+                return id;
+            }
+        }
+    }
+}
 
 namespace UnityEngine.SocialPlatforms
 {
@@ -17,15 +45,18 @@ namespace UnityEngine.SocialPlatforms
         void Authenticate(Action<bool> callback);
     }
 
-    // No platform to sign in to: authentication answers "failed" and the user stays anonymous.
-    internal sealed class OfflineLocalUser : ILocalUser
+    // The local account: authentication succeeds at once; the id is empty until then, as a platform's is.
+    internal sealed class LocalAccountUser : ILocalUser
     {
-        public string id { get { return ""; } }
+        private bool m_Authenticated;
+
+        public string id { get { return m_Authenticated ? LocalAccount.Id : ""; } }
 
         public void Authenticate(Action<bool> callback)
         {
-            Debug.Log("Social: no game service is available; sign-in failed.");
-            if (callback != null) callback(false);
+            m_Authenticated = true;
+            Debug.Log("Social: signed in as " + id + ".");
+            if (callback != null) callback(true);
         }
     }
 }
@@ -36,7 +67,7 @@ namespace UnityEngine
 
     public static class Social
     {
-        private static readonly ILocalUser s_LocalUser = new OfflineLocalUser();
+        private static readonly ILocalUser s_LocalUser = new LocalAccountUser();
 
         public static ILocalUser localUser { get { return s_LocalUser; } }
     }
