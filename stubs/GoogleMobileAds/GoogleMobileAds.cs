@@ -1,5 +1,6 @@
-// Stand-in for the Google Mobile Ads SDK (GoogleMobileAds.Api, RewardBasedVideoAd era): no ad ever loads. Each
-// LoadAd raises OnAdFailedToLoad (no fill); IsLoaded stays false, Show does nothing.
+// Stand-in for the Google Mobile Ads SDK (GoogleMobileAds.Api, RewardBasedVideoAd era): every request fills. LoadAd
+// loads the ad and raises OnAdLoaded on the calling thread; Show plays a loaded ad to its end at once (a rewarded
+// video raises OnAdRewarded) and uses it up: IsLoaded is false until the next LoadAd, as the SDK's ads are shown once.
 using System;
 
 namespace GoogleMobileAds.Api
@@ -35,14 +36,10 @@ namespace GoogleMobileAds.Api
         }
     }
 
-    internal static class NoFill
-    {
-        public const string Message = "No fill: ads are not available";
-    }
-
     public class RewardBasedVideoAd
     {
         private static readonly RewardBasedVideoAd instance = new RewardBasedVideoAd();
+        private bool loaded;
 
         public static RewardBasedVideoAd Instance
         {
@@ -50,8 +47,14 @@ namespace GoogleMobileAds.Api
         }
 
         public event EventHandler<EventArgs> OnAdLoaded;
-        public event EventHandler<AdFailedToLoadEventArgs> OnAdFailedToLoad;
         public event EventHandler<Reward> OnAdRewarded;
+
+        // Every request fills, so no load ever fails: handlers are accepted and never called.
+        public event EventHandler<AdFailedToLoadEventArgs> OnAdFailedToLoad
+        {
+            add { }
+            remove { }
+        }
 
         private RewardBasedVideoAd()
         {
@@ -59,26 +62,38 @@ namespace GoogleMobileAds.Api
 
         public void LoadAd(AdRequest request, string adUnitId)
         {
-            var handler = OnAdFailedToLoad;
+            loaded = true;
+            var handler = OnAdLoaded;
             if (handler != null)
             {
-                handler(this, new AdFailedToLoadEventArgs { Message = NoFill.Message });
+                handler(this, EventArgs.Empty);
             }
         }
 
         public bool IsLoaded()
         {
-            return false;
+            return loaded;
         }
 
+        /// <summary>Watched to the end at once: the reward is given; the ad is used up.</summary>
         public void Show()
         {
+            if (!loaded)
+            {
+                return;
+            }
+            loaded = false;
+            var handler = OnAdRewarded;
+            if (handler != null)
+            {
+                handler(this, new Reward());
+            }
         }
     }
 
     public class InterstitialAd
     {
-        public event EventHandler<AdFailedToLoadEventArgs> OnAdFailedToLoad;
+        private bool loaded;
 
         public InterstitialAd(string adUnitId)
         {
@@ -86,20 +101,18 @@ namespace GoogleMobileAds.Api
 
         public void LoadAd(AdRequest request)
         {
-            var handler = OnAdFailedToLoad;
-            if (handler != null)
-            {
-                handler(this, new AdFailedToLoadEventArgs { Message = NoFill.Message });
-            }
+            loaded = true;
         }
 
         public bool IsLoaded()
         {
-            return false;
+            return loaded;
         }
 
+        /// <summary>Shown and closed at once; the ad is used up.</summary>
         public void Show()
         {
+            loaded = false;
         }
     }
 }

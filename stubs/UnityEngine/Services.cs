@@ -212,7 +212,7 @@ namespace UnityEngine.Advertisements
 {
     public static class Advertisement
     {
-        public static bool IsReady(string placementId) { return false; }
+        public static bool IsReady(string placementId) { return true; }
     }
 }
 
@@ -233,10 +233,10 @@ namespace UnityEngine.Monetization
 
         public void Show() { Show((ShowAdFinishCallback)null); }
 
-        // No ad can be shown: the callback hears Failed.
+        // The ad plays to its end at once: the callback hears Finished.
         public void Show(ShowAdFinishCallback finishCallback)
         {
-            if (finishCallback != null) finishCallback(ShowResult.Failed);
+            if (finishCallback != null) finishCallback(ShowResult.Finished);
         }
     }
 
@@ -244,7 +244,7 @@ namespace UnityEngine.Monetization
     {
         public static void Initialize(string gameId, bool testMode) { }
 
-        public static bool IsReady(string placementId) { return false; }
+        public static bool IsReady(string placementId) { return true; }
 
         public static PlacementContent GetPlacementContent(string placementId)
         {
