@@ -1,9 +1,41 @@
 // Stand-in for the Spine runtime (spine-csharp, namespace Spine): a blank skeleton. Its data holds whatever
 // animation, skin or bone is asked for (made on first request; animations last SkeletonData.PlaceholderDuration
-// seconds) and no events. Public lower-case fields (TrackEntry.animation, Animation.name, Event.data, ...) are
-// the ones the game's scripts read.
+// seconds) and the keyed events that the host's table StandIn.SpineEvents gives its animations, which an
+// AnimationState raises while they play. Public lower-case fields (TrackEntry.animation, Animation.name,
+// Event.data, ...) are the ones the game's scripts read.
 using System.Collections;
 using System.Collections.Generic;
+
+namespace StandIn
+{
+    /// <summary>Host API: the keyed events of the skeletons, as their data files would hold them.</summary>
+    public static class SpineEvents
+    {
+        /// <summary>
+        /// Animation name -> the names of the events keyed in it, in time order (every skeleton's animation of that
+        /// name carries them). Playing, the animation raises them spread evenly over one pass, before Complete.
+        /// </summary>
+        public static readonly Dictionary<string, string[]> ByAnimation = new Dictionary<string, string[]>();
+
+        internal static string[] Of(string animationName)
+        {
+            string[] names;
+            return animationName != null && ByAnimation.TryGetValue(animationName, out names) && names != null ? names : new string[0];
+        }
+
+        internal static bool Carried(string eventName)
+        {
+            foreach (string[] names in ByAnimation.Values)
+            {
+                if (names != null && System.Array.IndexOf(names, eventName) >= 0)
+                {
+                    return true;
+                }
+            }
+            return false;
+        }
+    }
+}
 
 namespace Spine
 {
@@ -67,7 +99,7 @@ namespace Spine
         }
     }
 
-    /// <summary>A keyed event fired by an animation (the blank skeleton's animations fire none).</summary>
+    /// <summary>A keyed event fired by an animation.</summary>
     public class Event
     {
         public EventData data;
@@ -131,7 +163,8 @@ namespace Spine
 
     /// <summary>
     /// The setup data of a skeleton. Blank: FindAnimation and FindSkin make what is asked for (an animation of
-    /// PlaceholderDuration seconds, an empty skin) and keep it; FindEvent finds nothing.
+    /// PlaceholderDuration seconds, an empty skin) and keep it; FindEvent finds the events that StandIn.SpineEvents
+    /// keys in some animation (one EventData per name, the one raised events carry).
     /// </summary>
     public class SkeletonData
     {
@@ -140,6 +173,7 @@ namespace Spine
 
         public ExposedList<Animation> animations = new ExposedList<Animation>();
         internal readonly Dictionary<string, Skin> skins = new Dictionary<string, Skin>();
+        private readonly Dictionary<string, EventData> events = new Dictionary<string, EventData>();
         internal readonly string name;
 
         internal SkeletonData(string name)
@@ -165,10 +199,21 @@ namespace Spine
             return made;
         }
 
-        /// <summary>The blank skeleton has no events: always null.</summary>
+        /// <summary>The event of that name, or null when no animation carries it.</summary>
         public EventData FindEvent(string eventDataName)
         {
-            return null;
+            return eventDataName != null && StandIn.SpineEvents.Carried(eventDataName) ? EventOf(eventDataName) : null;
+        }
+
+        internal EventData EventOf(string eventDataName)
+        {
+            EventData made;
+            if (!events.TryGetValue(eventDataName, out made))
+            {
+                made = new EventData(eventDataName);
+                events[eventDataName] = made;
+            }
+            return made;
         }
 
         public Skin FindSkin(string skinName)
@@ -304,8 +349,9 @@ namespace Spine
 
     /// <summary>
     /// Plays animations on tracks. SetAnimation replaces a track's entry (End for the old one, Start for the new);
-    /// Update advances the entries and raises Complete at the end of each pass (a non-looping entry once, then
-    /// holds its last pose and stays current until replaced or cleared).
+    /// Update advances the entries, raises the animation's keyed events as their times pass and Complete at the
+    /// end of each pass (a non-looping entry once, then holds its last pose and stays current until replaced or
+    /// cleared).
     /// </summary>
     public class AnimationState
     {
@@ -320,7 +366,7 @@ namespace Spine
 
         private readonly SkeletonData data;
         private readonly List<TrackEntry> tracks = new List<TrackEntry>();
-        private readonly Queue<KeyValuePair<Kind, TrackEntry>> queue = new Queue<KeyValuePair<Kind, TrackEntry>>();
+        private readonly Queue<Pending> queue = new Queue<Pending>();
         private bool draining;
         private float timeScale = 1f;
 
@@ -396,27 +442,71 @@ namespace Spine
                 float duration = entry.animation.duration;
                 if (entry.loop)
                 {
-                    // once per update at most, when a pass boundary is crossed (every update for a 0-length one)
-                    bool wrapped = duration <= 0f || System.Math.Floor((entry.trackTime + Slack) / duration) > System.Math.Floor((last + Slack) / duration);
-                    if (wrapped && entry.trackTime > last)
+                    // Complete once per update at most, when a pass boundary is crossed (every update for a 0-length
+                    // one), after the events of the pass it ends
+                    if (duration <= 0f)
                     {
-                        Raise(Kind.Complete, entry);
+                        if (entry.trackTime > last)
+                        {
+                            RaiseEvents(entry, 0f, last);
+                            Raise(Kind.Complete, entry);
+                        }
+                        continue;
+                    }
+                    double firstPass = System.Math.Floor((last + Slack) / duration);
+                    double lastPass = System.Math.Floor((entry.trackTime + Slack) / duration);
+                    for (double pass = firstPass; pass <= lastPass; pass++)
+                    {
+                        RaiseEvents(entry, (float)(pass * duration), last);
+                        if (pass == firstPass && pass < lastPass)
+                        {
+                            Raise(Kind.Complete, entry);
+                        }
                     }
                 }
-                else if (!entry.completedOnce && entry.trackTime + Slack >= duration)
+                else if (!entry.completedOnce)
                 {
-                    entry.completedOnce = true;
-                    Raise(Kind.Complete, entry);
+                    RaiseEvents(entry, 0f, last);
+                    if (entry.trackTime + Slack >= duration)
+                    {
+                        entry.completedOnce = true;
+                        Raise(Kind.Complete, entry);
+                    }
                 }
             }
             Drain();
         }
 
-        private enum Kind { Start, End, Complete }
+        private enum Kind { Start, End, Complete, Event }
 
-        private void Raise(Kind kind, TrackEntry entry)
+        private struct Pending
         {
-            queue.Enqueue(new KeyValuePair<Kind, TrackEntry>(kind, entry));
+            public Kind kind;
+            public TrackEntry entry;
+            public Event e;
+        }
+
+        private void Raise(Kind kind, TrackEntry entry, Event e = null)
+        {
+            queue.Enqueue(new Pending { kind = kind, entry = entry, e = e });
+        }
+
+        /// <summary>
+        /// Queues the entry's keyed events of the pass starting at passStart whose times lie after last and up to the
+        /// entry's time: the i-th of n at passStart + duration * (i + 1) / (n + 1) (all at once for a 0-length pass).
+        /// </summary>
+        private void RaiseEvents(TrackEntry entry, float passStart, float last)
+        {
+            string[] names = StandIn.SpineEvents.Of(entry.animation.name);
+            float duration = entry.animation.duration;
+            for (int i = 0; i < names.Length; i++)
+            {
+                float at = passStart + duration * (i + 1) / (names.Length + 1);
+                if (duration <= 0f || (at > last + Slack && at <= entry.trackTime + Slack))
+                {
+                    Raise(Kind.Event, entry, new Event(data.EventOf(names[i])));
+                }
+            }
         }
 
         /// <summary>
@@ -434,11 +524,19 @@ namespace Spine
             {
                 while (queue.Count > 0)
                 {
-                    KeyValuePair<Kind, TrackEntry> e = queue.Dequeue();
-                    TrackEntryDelegate handler = e.Key == Kind.Start ? Start : e.Key == Kind.End ? End : Complete;
+                    Pending p = queue.Dequeue();
+                    if (p.kind == Kind.Event)
+                    {
+                        if (Event != null)
+                        {
+                            Event(p.entry, p.e);
+                        }
+                        continue;
+                    }
+                    TrackEntryDelegate handler = p.kind == Kind.Start ? Start : p.kind == Kind.End ? End : Complete;
                     if (handler != null)
                     {
-                        handler(e.Value);
+                        handler(p.entry);
                     }
                 }
             }
