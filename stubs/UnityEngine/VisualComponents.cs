@@ -1,7 +1,8 @@
 // Stand-in for UnityEngine's rendering, audio, animation and camera components and the screen/quality/input
 // statics (Renderer, SpriteRenderer, LineRenderer, MeshRenderer, MeshFilter, AudioSource, Animator, Camera, Canvas,
 // ParticleSystem, Grid, Screen, SleepTimeout, QualitySettings, Input): they hold their values and answer from
-// them; nothing is drawn or heard, and there is no pointer (no mouse button is ever down).
+// them (a renderer without a material answers a blank one of its own); nothing is drawn or heard, and there is no
+// pointer (no mouse button is ever down).
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -13,7 +14,17 @@ namespace UnityEngine
 
         public bool enabled { get { return m_Enabled; } set { m_Enabled = value; } }
         public int sortingOrder { get; set; }
-        public Material sharedMaterial { get; set; }
+        private Material m_SharedMaterial;
+
+        // A renderer whose material the scene does not give holds a blank one of its own, made when first asked.
+        public Material sharedMaterial
+        {
+            get
+            {
+                if (m_SharedMaterial == null) m_SharedMaterial = new Material();
+                return m_SharedMaterial;
+            }
+        }
 
         public void GetPropertyBlock(MaterialPropertyBlock dest)
         {
