@@ -41,6 +41,8 @@ namespace Player
         public readonly Dictionary<string, string> StartingAnimations = new Dictionary<string, string>();
         // Resources folders of assets of one type, which the code loads without naming the type.
         public readonly Dictionary<string, Type> AssetFolders = new Dictionary<string, Type>();
+        // The keyed events a Spine animation carries, as the skeleton data holds them: animation -> event names.
+        public readonly Dictionary<string, string[]> SpineEvents = new Dictionary<string, string[]>();
     }
 
     public static partial class GameScenes
@@ -73,6 +75,8 @@ namespace Player
                 var name = scene.Key;
                 StandIn.Scenes.Register(name, () => Build(name, scene.Value));
             }
+            foreach (var events in All.SpineEvents)
+                StandIn.SpineEvents.ByAnimation[events.Key] = events.Value;
             foreach (var folder in All.AssetFolders)
                 StandIn.Assets.RegisterAssetFolder(folder.Key, folder.Value);
             foreach (var prefab in All.Prefabs)

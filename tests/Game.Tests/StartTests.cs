@@ -112,5 +112,27 @@ namespace Game.Tests
             Tap("SelectMapController.OnclickMap 0");
             Assert.NotNull(UnityEngine.Object.FindObjectOfType<WindowStageController>());
         }
+
+        // The online gifts' video is watched to its end and its gift granted (the coins shown on the reward).
+        [Fact]
+        public void OnlineGiftVideoGrantsItsGift()
+        {
+            BootToMain();
+            Tap("MainController.OpenDialogCollect");
+            Tap("DailyCollectDialog.WatchVideo");
+            Assert.Equal("x200", Shown("_countTxt"));
+            Assert.Equal(200, (int)GameManager.totalCoin);
+        }
+
+        // Signed in on the Login screen (the local account), the server is asked for that player's save: a new
+        // player is registered there and the screen shows the server's copy under the account's id.
+        [Fact]
+        public void SignInOnLoginShowsTheServersAnswer()
+        {
+            Boot();
+            Tap("LoginMenuDialog.ClickChoiceGoogleLoad");
+            Assert.Equal("ID: " + UnityEngine.Social.localUser.id, Shown("_idServer"));
+            Assert.Equal("Lv:1", Shown("_levelServer"));
+        }
     }
 }

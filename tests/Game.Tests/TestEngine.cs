@@ -30,6 +30,10 @@ namespace Game.Tests
             foreach (Type type in typeof(GameManager).Assembly.GetTypes())
                 if (!type.ContainsGenericParameters)
                     RerunTypeInitializer(type);
+            // and the ad and sign-in services' (the engine's own state is cleared by Reset)
+            foreach (Type type in typeof(UnityEngine.Social).Assembly.GetTypes())
+                if (type == typeof(UnityEngine.Social) || new[] { "GoogleMobileAds.Api", "Facebook.Unity" }.Contains(type.Namespace))
+                    RerunTypeInitializer(type);
         }
 
         // Clears a class's static fields and runs its static field initializers again. (TypeInitializer.Invoke does
