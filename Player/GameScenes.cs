@@ -53,17 +53,22 @@ namespace Player
         public static readonly SceneTables All = Merge(Boot(), Account(), Battle(), Campaign(), Heroes(), Modes(), Shops(),
             Tutorial());
 
+        // A scene that several areas fill holds the objects of each.
         static SceneTables Merge(params SceneTables[] areas)
         {
             var all = new SceneTables();
             foreach (var area in areas)
-                foreach (var table in typeof(SceneTables).GetFields())
+            {
+                foreach (var scene in area.Scenes)
+                    all.Scenes[scene.Key] = all.Scenes.TryGetValue(scene.Key, out var held) ? held.Concat(scene.Value).ToArray() : scene.Value;
+                foreach (var table in typeof(SceneTables).GetFields().Where(f => f.Name != "Scenes"))
                 {
                     var into = table.GetValue(all);
                     foreach (var entry in (IEnumerable)table.GetValue(area))
                         into.GetType().GetMethod("Add").Invoke(into, entry is string ? new[] { entry }
                             : new[] { entry.GetType().GetProperty("Key").GetValue(entry), entry.GetType().GetProperty("Value").GetValue(entry) });
                 }
+            }
             return all;
         }
 
