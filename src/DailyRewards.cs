@@ -5,7 +5,7 @@ using UnityEngine.UI;
 /// <summary>
 /// The seven-day login rewards (opened by MainController.OnclickDailyReward). Each new day makes
 /// the next day's reward collectable (GameManager.BonusDailyRewards: 0 not yet, 1 collectable,
-/// 2 collected); GameManager.countDailyReward is the day reached. A rewarded ad doubles the reward
+/// 2 collected); the day reached is the first one not collected. A rewarded ad doubles the reward
 /// (AdsVideoController calls CollectX2Success once the ad has been watched).
 /// </summary>
 public class DailyRewards : MonoBehaviour
@@ -61,7 +61,8 @@ public class DailyRewards : MonoBehaviour
 
     static int DayIndex()
     {
-        return (int)GameManager.countDailyReward % GameManager.BonusDailyRewards.Length;
+        int day = Array.FindIndex(GameManager.BonusDailyRewards, state => (int)state != 2);
+        return day < 0 ? 0 : day;
     }
 
     /// <summary>True when today's reward is waiting (the main screen's red point).</summary>
@@ -96,7 +97,6 @@ public class DailyRewards : MonoBehaviour
         }
         int day = DayIndex();
         GameManager.BonusDailyRewards[day] = 2;
-        GameManager.countDailyReward += 1;
         GameManager.GetYourReward(new int[] { idRewards[day] }, new int[] { numberRewards[day] * times }, transform);
         Refresh();
     }
