@@ -507,11 +507,6 @@ public static class GameManager
     public static void ShowNotification(string message, Transform parent)
     {
         GameObject prefab = Resources.Load("SelectMap/NotificeToast") as GameObject;
-        if (prefab == null)
-        {
-            Debug.Log(message);
-            return;
-        }
         GameObject noti = Object.Instantiate(prefab);
         noti.transform.SetParent(parent);
         noti.transform.localScale = Vector3.one;
@@ -534,11 +529,6 @@ public static class GameManager
     public static void ShowInfoMode(string title, string description, Transform parent)
     {
         GameObject prefab = Resources.Load("_UI/Dialog/DialogInfoMode") as GameObject;
-        if (prefab == null)
-        {
-            Debug.Log(title + ": " + description);
-            return;
-        }
         GameObject dialog = Object.Instantiate(prefab, parent);
         dialog.transform.localScale = Vector3.one;
         RectTransform rect = dialog.GetComponent<RectTransform>();
