@@ -84,14 +84,51 @@ namespace GameServer
                     return Text("1");
                 }
                 case "mailReward":
-                    // Nothing the game posts puts mail in a mailbox: every mailbox is empty.
-                    return Json(new { emailReward = new object[0] });
+                    // The mails not claimed yet (the game keeps the claimed ones in its own save).
+                    return Json(new { emailReward = Mailbox(userID).Where(m => m.isRewarded == 0).ToList() });
                 case "POSTMailReward":
-                    return Text("0");
+                {
+                    Mail mail = Mailbox(userID).FirstOrDefault(m => m.id == f.Int("id") && m.isRewarded == 0);
+                    if (mail == null) return Text("0");
+                    mail.isRewarded = 1;
+                    return Text("1");
+                }
                 case "AssetBundle":
                     return Binary(BlankBundle, "application/octet-stream");
             }
             return Text("unknown action", 400);
+        }
+
+        // Each user's mailbox: the mails the server sends (the arena's season reward), kept with their claim.
+        sealed class Mail
+        {
+            public int id;
+            public int type;
+            public string _title = "";
+            public string _time = "";
+            public string _content = "";
+            public int[] idReward;
+            public int[] countReward;
+            public int isRewarded;
+        }
+
+        readonly Dictionary<string, List<Mail>> _mail = new Dictionary<string, List<Mail>>();
+        int _nextMailId = 1;
+
+        List<Mail> Mailbox(string userID)
+        {
+            List<Mail> box;
+            if (!_mail.TryGetValue(userID, out box)) _mail[userID] = box = new List<Mail>();
+            return box;
+        }
+
+        void SendMail(string userID, string title, string content, int[] ids, int[] counts)
+        {
+            Mailbox(userID).Add(new Mail
+            {
+                id = _nextMailId++, _title = title, _content = content, idReward = ids, countReward = counts,
+                _time = DateTime.Now.ToString("MM-dd-yyyy", CultureInfo.InvariantCulture),
+            });
         }
 
         // ---------------------------------------------------------------- PVPMode.php (arena)
@@ -261,6 +298,9 @@ namespace GameServer
                 }
                 case "GetRewardSeasonFix":
                     if (me == null) return Text("0");
+                    // The season's reward (the stars' energy, starReward) goes to the mailbox once a season.
+                    if (me.currentSeason != f.Int("currentSeason"))
+                        SendMail(userID, "Arena season reward", "The reward for your stars of the last season.", new[] { 8 }, new[] { f.Int("starReward") });
                     me.currentSeason = f.Int("currentSeason");
                     return Text("1");
             }
