@@ -19,7 +19,8 @@ namespace Player
         public readonly Dictionary<string, string[]> Scenes = new Dictionary<string, string[]>();
         // Prefabs loaded from Resources by path -> the scripts of their root object ("" for a plain object).
         public readonly Dictionary<string, string> Prefabs = new Dictionary<string, string>();
-        // Values that a scene's or a prefab's root objects hold: "scene or path|Type.field" -> the value.
+        // Values that a scene's or a prefab's root objects hold: "scene or path|Type.field" -> the value (a text
+        // array's elements one a line).
         public readonly Dictionary<string, string> Values = new Dictionary<string, string>();
         // Fields holding a prefab that the code instantiates or opens -> its Resources path.
         public readonly Dictionary<string, string> PrefabRefs = new Dictionary<string, string>();
@@ -166,7 +167,8 @@ namespace Player
                 var type = FindType(key.Substring(0, key.LastIndexOf('.')));
                 var field = type.GetField(key.Substring(key.LastIndexOf('.') + 1), BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
                 foreach (var component in go.GetComponents<Component>().Where(type.IsInstanceOfType))
-                    field.SetValue(component, field.FieldType.IsEnum ? Enum.Parse(field.FieldType, value.Value)
+                    field.SetValue(component, field.FieldType == typeof(string[]) ? value.Value.Split('\n')
+                        : field.FieldType.IsEnum ? Enum.Parse(field.FieldType, value.Value)
                         : Convert.ChangeType(value.Value, field.FieldType, System.Globalization.CultureInfo.InvariantCulture));
             }
         }

@@ -3,7 +3,8 @@
 // one line a step:
 //   Type.Method [argument]   a tap: calls that public method on the active object of that type, as a button's
 //                            onClick would; Type#2.Method taps the second active object of that type.
-//   type Type.field text     types the text into that field (a Text or an InputField) of the active object.
+//   type Type.field text     types the text into that field (a Text or an InputField) of the active object, or
+//                            moves that Slider to the value.
 //   show                     prints what the screen shows: each active, non-empty text with its object's path.
 //   step seconds             how much simulated time runs after each later line (12 s at first), e.g. 1 to
 //                            read a notice before it fades.
@@ -140,7 +141,8 @@ namespace Player
             return instance;
         }
 
-        // `Type.field text`: the text typed into that field of the active object (its Text or InputField).
+        // `Type.field text`: the text typed into that field of the active object (its Text or InputField), or the
+        // value a Slider is moved to.
         public static bool Type(string line)
         {
             int space = line.IndexOf(' ');
@@ -152,13 +154,13 @@ namespace Player
                 return false;
             var field = instance.GetType().GetField(target.Substring(dot + 1), BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
             var input = field?.GetValue(instance);
-            var textProperty = input?.GetType().GetProperty("text");
+            var textProperty = input?.GetType().GetProperty("text") ?? input?.GetType().GetProperty("value");
             if (textProperty == null)
             {
                 Console.WriteLine($"[Player] type {line}: {instance.GetType().Name} has no text field {target.Substring(dot + 1)}");
                 return false;
             }
-            textProperty.SetValue(input, text);
+            textProperty.SetValue(input, Convert.ChangeType(text, textProperty.PropertyType, System.Globalization.CultureInfo.InvariantCulture));
             Console.WriteLine($"[Player] typed into {target}: {text}");
             return true;
         }
