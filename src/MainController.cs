@@ -44,6 +44,8 @@ public class MainController : MonoBehaviour
     // Panels that stay in the main scene (shown and hidden).
     public DailyCollectDialog dailyCollectDialog;
     public DailyRewards dailyRewards;
+    public SystemMailController systemMail;
+    public DialogSocial dialogSocial;
 
     // Panels without a prefab in Resources: the scene holds their template, a copy is opened (the
     // Chaos Gate has both: its prefab when Resources holds it, else the template).
@@ -56,6 +58,8 @@ public class MainController : MonoBehaviour
     public SystemMissionController prefabMission;
     public SystemEventController prefabEvent;
     public SystemSkillTreeController prefabSkillTree;
+    public InfoCharacterController prefabInfoCharacter;
+    public SystemSettingController prefabSetting;
 
     // Main missions the main screen keeps up to date (Mission.csv): the highest hero level, the heroes owned.
     public const int MISSION_LEVEL_HERO = 62;
@@ -309,6 +313,47 @@ public class MainController : MonoBehaviour
         {
             dailyCollectDialog._main = this;
             dailyCollectDialog.gameObject.SetActive(true);
+        }
+    }
+
+    /// <summary>The player's profile: avatar, name, arena medal, cloud save.</summary>
+    public void OnclickProfile()
+    {
+        GameObject panel = OpenPanel(null, prefabInfoCharacter);
+        if (panel != null)
+        {
+            panel.GetComponent<InfoCharacterController>()._Main = this;
+        }
+    }
+
+    public void OnclickMail()
+    {
+        if (systemMail != null)
+        {
+            systemMail._mainController = this;
+            systemMail.gameObject.SetActive(true);
+        }
+    }
+
+    /// <summary>The fan page and group rewards, sharing, inviting and the gift code.</summary>
+    public void OnclickSocial()
+    {
+        if (dialogSocial != null)
+        {
+            dialogSocial.gameObject.SetActive(true);
+        }
+    }
+
+    /// <summary>The settings as the main screen shows them (type 1: back and exit, no resume).</summary>
+    public void OnclickSetting()
+    {
+        GameObject panel = OpenPanel(null, prefabSetting);
+        if (panel != null)
+        {
+            SystemSettingController setting = panel.GetComponent<SystemSettingController>();
+            setting.type = 1;
+            setting._Main = this;
+            setting.pointMid = pointMid;
         }
     }
 

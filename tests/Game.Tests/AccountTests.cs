@@ -1,0 +1,189 @@
+using System.Collections.Generic;
+using System.Net.Http;
+using System.Text.RegularExpressions;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+namespace Game.Tests
+{
+    // The account's panels of the main screen, played as a user of the start does.
+    public class AccountTests : PlayerTest
+    {
+        // Signed in on the Login screen (the local account), then on to the main screen.
+        static void SignedInToMain()
+        {
+            Boot();
+            Tap("LoginMenuDialog.ClickChoiceGoogleLoad");
+            Tap("LoginController.OnClickStart");
+            Assert.True(StandIn.Engine.RunUntil(() => SceneManager.GetActiveScene().name == "Main", 1000));
+        }
+
+        // The name dialog (which the Chaos Gate opens for a player without a name) refuses an empty and a short name
+        // with their notices and takes a good one; the profile takes a new name and two avatars in turn.
+        [Fact]
+        public void ProfileTakesTwoAvatarsAndAName()
+        {
+            SignedInToMain();
+            Tap("MainController.OnclickChaoGate");
+            Tap("EnterNameChaoGate.OnclickAccept", 10);
+            Assert.Equal("UIText/txt_dialog_noti_nothingText", Shown("textNotifice"));
+            Tap("type EnterNameChaoGate.texhMeshName Ann");
+            Tap("EnterNameChaoGate.OnclickAccept", 10);
+            Assert.Equal("UIText/txt_dialog_noti_textError", Shown("textNotifice"));
+            Tap("type EnterNameChaoGate.texhMeshName Annie");
+            Tap("EnterNameChaoGate.OnclickAccept");
+            Assert.Equal("Annie", GameManager.userName);
+
+            Tap("MainController.OnclickProfile");
+            Tap("type InfoCharacterController._playerName Bella");
+            Tap("InfoCharacterController.ChangeName Bella");
+            foreach (int avatar in new[] { 1, 2 })
+            {
+                Tap("InfoCharacterController.OnclickChangeAvatar");
+                Tap("PickAvatar.OnclickAvatar " + avatar);
+                Assert.Equal(avatar, (int)GameManager.idAvatar);
+            }
+            Assert.Equal("Bella", Shown("textName"));
+        }
+
+        // Two arena seasons ended: the server's two reward mails are claimed one after the other, then one deleted.
+        [Fact]
+        public void MailClaimsTwoServerMailsAndDeletesOne()
+        {
+            Boot();
+            Tap("LoginMenuDialog.ClickChoiceGoogleLoad");
+            string id = Social.localUser.id;
+            Post("PVPMode.php", "InsertNewUser", "userID", id);
+            Post("PVPMode.php", "GetRewardSeasonFix", "userID", id, "currentSeason", "1", "starReward", "75");
+            Post("PVPMode.php", "GetRewardSeasonFix", "userID", id, "currentSeason", "2", "starReward", "145");
+            Restart();
+            BootToMain();
+            Tap("MainController.OnclickMail");
+            Tap("SystemMailController.GetRewardOrDelete");
+            Tap("MailButton#2.OnClickMailBtn");
+            Tap("SystemMailController.GetRewardOrDelete");
+            Assert.Equal(220, (int)GameManager.totalEnergy);
+            Tap("SystemMailController.GetRewardOrDelete");
+            Assert.Single(SystemMailController.listMail);
+            Assert.Equal(1, SystemMailController.listMail[0].isRewarded);
+            // The server sends the claimed mails no more: the next start shows the one kept.
+            Restart();
+            BootToMain();
+            Tap("MainController.OnclickMail");
+            Assert.Single(SystemMailController.listMail);
+        }
+
+        // A code made as MakeEventController makes one: a wrong code is refused (after the sign-in it asks for),
+        // the good one granted once, and refused the second time.
+        [Fact]
+        public void GiftCodeIsGrantedOnce()
+        {
+            BootToMain();
+            Player.GameScenes.Spawn("MakeEventController");
+            Assert.True(StandIn.Engine.RunUntil(() => Log.Contains("Success"), 200));
+            string code = Regex.Match(Log, @"Success(\S+)").Groups[1].Value;
+            Tap("MainController.OnclickSocial");
+            Tap("type DialogSocial._inputCode WRONG1");
+            Tap("DialogSocial.SubmitCode", 10);
+            Assert.Equal("Notification/required_Signin", Shown("textNotifice"));
+            Tap("LoginDialog.LoginWithGoogle", 200);
+            Tap("DialogSocial.SubmitCode", 10);
+            Assert.Equal("Notification/GiftCodeIncorrect", Shown("textNotifice"));
+            Tap("type DialogSocial._inputCode " + code);
+            Tap("DialogSocial.SubmitCode", 200);
+            Tap("type DialogSocial._inputCode " + code);
+            Tap("DialogSocial.SubmitCode", 10);
+            Assert.Equal("Notification/GiftCodeYourUsed", Shown("textNotifice"));
+            Assert.Equal(1001, (int)GameManager.totalCoin);
+        }
+
+        // The fan page's and the group's gems, each collected once.
+        [Fact]
+        public void FanPageAndGroupRewardOnce()
+        {
+            BootToMain();
+            Tap("MainController.OnclickSocial");
+            foreach (var tap in new[] { "CollectFanpage", "CollectFanpage", "CollectGroup", "CollectGroup" })
+                Tap("DialogSocial." + tap, 10);
+            Assert.Equal(150, (int)GameManager.totalGem);
+            Assert.Equal("UIText/txt_Collected", Shown("_txtCollectGroup"));
+        }
+
+        // Volumes, joystick and two languages set, Exit; on a new start the settings read them back.
+        [Fact]
+        public void SettingsAreReadBackAfterExit()
+        {
+            BootToMain();
+            Tap("MainController.OnclickSetting");
+            foreach (var tap in new[] { "type SystemSettingController.sliderMusic 0.3", "SystemSettingController.changeValueMusic",
+                "type SystemSettingController.sliderSound 0.6", "SystemSettingController.changeValueSound",
+                "SystemSettingController.SettingJoystick true", "SystemSettingController.OnlickLanguage",
+                "SystemLanguageController.OnclickPickLanguage 1", "SystemLanguageController.OnclickPickLanguage 9",
+                "SystemLanguageController.OnclickClose", "SystemSettingController.OnclickExitGame" })
+                Tap(tap, 10);
+            Assert.True(StandIn.Engine.QuitRequested);
+            Relaunch();
+            BootToMain();
+            Tap("MainController.OnclickSetting");
+            Tap("SystemSettingController.OnlickLanguage");
+            var setting = Object.FindObjectOfType<SystemSettingController>();
+            Assert.Equal(new[] { 0.3f, 0.6f }, new[] { setting.sliderMusic.value, setting.sliderSound.value });
+            Assert.True(setting._toggle.isOn);
+            var language = Object.FindObjectOfType<SystemLanguageController>();
+            Assert.Same(language.selectLanguage, language.btnLanguage[9].sprite);
+        }
+
+        // Day 1's login reward; on a new start a day later, day 2's.
+        [Fact]
+        public void LoginRewardOfTheNextDayComesOnANewStart()
+        {
+            BootToMain();
+            Tap("MainController.OnclickDailyReward");
+            Tap("DailyRewards.OnclickCollect");
+            Restart();
+            PlayerPrefs.SetInt("_saveDay", PlayerPrefs.GetInt("_saveDay") - 1);
+            BootToMain();
+            Tap("MainController.OnclickDailyReward");
+            Tap("DailyRewards.OnclickCollect");
+            Assert.Equal("x50", Shown("_countTxt"));
+            Assert.Equal(new[] { 5000, 50 }, new[] { (int)GameManager.totalCoin, (int)GameManager.totalGem });
+        }
+
+        // Once the seven days are collected, a new day starts the week again at day 1's reward.
+        [Fact]
+        public void LoginRewardsStartAgainAfterTheWeek()
+        {
+            BootToMain();
+            for (int i = 0; i < GameManager.BonusDailyRewards.Length; i++)
+                GameManager.BonusDailyRewards[i] = 2;
+            GameManager._saveDay = DailyRewards.Today() - 1;
+            Tap("MainController.OnclickDailyReward");
+            Tap("DailyRewards.OnclickCollect");
+            Assert.Equal(5000, (int)GameManager.totalCoin);
+        }
+
+        // The rating dialog, opened as the win screen opens it, in English; rating marks the game rated.
+        [Fact]
+        public void RatingDialogRatesTheGame()
+        {
+            BootToMain();
+            AdsVideoController.singleton.ShowRateProf(Object.FindObjectOfType<MainController>().pointMid);
+            StandIn.Engine.RunFrames(50);
+            Assert.Equal("Enjoying Game? Please rate it on the store.", Shown("_content"));
+            Tap("DialogRate.RateGame");
+            Assert.Equal(1, GameManager.isRate);
+            Assert.Null(Object.FindObjectOfType<DialogRate>());
+        }
+
+        // A form posted to the server, as the game posts it: the action's field, then names and values.
+        void Post(string script, string action, params string[] fields)
+        {
+            var form = new List<KeyValuePair<string, string>> { new KeyValuePair<string, string>(action, "") };
+            for (int i = 0; i < fields.Length; i += 2)
+                form.Add(new KeyValuePair<string, string>(fields[i], fields[i + 1]));
+            using (var http = new HttpClient())
+                Assert.Equal("1", http.PostAsync(Server.Url + "/" + script, new FormUrlEncodedContent(form)).Result.Content.ReadAsStringAsync().Result);
+        }
+    }
+}
