@@ -27,7 +27,8 @@ namespace Player
         public readonly Dictionary<string, int> ArrayLengths = new Dictionary<string, int>();
         // Referenced objects (or each element of an array) that hold other scripts beside the field's -> "A+B".
         public readonly Dictionary<string, string> HeldWith = new Dictionary<string, string>();
-        // Referenced objects that hold children with a script -> "Script*count".
+        // Referenced objects that hold children with scripts -> "A+B*count". An array's element, or a child, that differs
+        // from the others has its own entries under "Type.field<index>" (in Values too, as its owner).
         public readonly Dictionary<string, string> ChildrenOf = new Dictionary<string, string>();
         // Referenced game scripts that the file shows from the start (a game script's placeholder starts hidden).
         public readonly HashSet<string> Shown = new HashSet<string>();
@@ -35,7 +36,8 @@ namespace Player
         public readonly HashSet<string> Hidden = new HashSet<string>();
         // Fields a prefab leaves empty, because the code that opens it sets them.
         public readonly HashSet<string> SetByOpener = new HashSet<string>();
-        // Fields of a scene object linked to the object of the same scene that holds the named script.
+        // Fields linked to the object that holds the named script: the nearest above the field's object (in a prefab or
+        // a scene), else the scene's object holding it.
         public readonly Dictionary<string, string> Links = new Dictionary<string, string>();
         // Spine skeletons that the file sets playing -> the starting animation (looped; "name once" plays once).
         public readonly Dictionary<string, string> StartingAnimations = new Dictionary<string, string>();
@@ -188,8 +190,8 @@ namespace Player
                 var prefab = Resources.Load<GameObject>(value);
                 return type == typeof(GameObject) ? (object)prefab : prefab.GetComponent(type);
             }
-            if (inScene && All.Links.TryGetValue(key, out value))
-                return Linked(FindType(value), type);
+            if (All.Links.TryGetValue(key, out value))
+                return Above(owner, FindType(value), type) ?? (inScene ? Linked(FindType(value), type) : null);
             if (inScene && type.Assembly == GameAssembly && typeof(Component).IsAssignableFrom(type))
             {
                 var linked = Linked(type, type);
@@ -203,7 +205,8 @@ namespace Player
                 var list = type.IsArray ? (IList)Array.CreateInstance(elementType, length) : (IList)Activator.CreateInstance(type);
                 for (int i = 0; i < length; i++)
                 {
-                    var element = MakeHeld(key, elementType, field.Name + i, owner);
+                    var own = All.HeldWith.ContainsKey(key + i) || All.ChildrenOf.ContainsKey(key + i) ? key + i : key;
+                    var element = MakeHeld(own, elementType, field.Name + i, owner, key + i);
                     if (type.IsArray) list[i] = element; else list.Add(element);
                 }
                 return list;
@@ -223,8 +226,20 @@ namespace Player
             return fieldType == typeof(GameObject) ? (object)held.gameObject : held.GetComponent(fieldType);
         }
 
-        // A placeholder for the field (or one element of it), as the tables lay it out.
-        static object MakeHeld(string key, Type type, string name, GameObject owner)
+        // The nearest object from owner up that holds the script, as the field's type.
+        static object Above(GameObject owner, Type script, Type fieldType)
+        {
+            for (var at = owner.transform; at != null; at = at.parent)
+            {
+                var held = at.GetComponent(script);
+                if (held != null)
+                    return fieldType == typeof(GameObject) ? (object)held.gameObject : held.GetComponent(fieldType);
+            }
+            return null;
+        }
+
+        // A placeholder for the field (or one element of it, whose values are under valuesKey), as the tables lay it out.
+        static object MakeHeld(string key, Type type, string name, GameObject owner, string valuesKey = null)
         {
             string others, children, animation;
             All.HeldWith.TryGetValue(key, out others);
@@ -233,13 +248,18 @@ namespace Player
             var go = made as GameObject ?? (made as Component)?.gameObject;
             if (go == null)
                 return made;
+            SetValues(valuesKey ?? key, go);
             if (All.Hidden.Contains(key))
                 go.SetActive(false);
             if (All.ChildrenOf.TryGetValue(key, out children))
             {
                 var parts = children.Split('*');
                 for (int i = 0; i < int.Parse(parts[1]); i++)
-                    ((GameObject)StandIn.Placeholders.Make(typeof(GameObject), name + i, go, new[] { FindType(parts[0]) }, true)).SetActive(true);
+                {
+                    var child = (GameObject)StandIn.Placeholders.Make(typeof(GameObject), name + i, go, parts[0].Split('+').Select(FindType).ToArray(), true);
+                    SetValues(key + i, child);
+                    child.SetActive(true);
+                }
             }
             if (All.StartingAnimations.TryGetValue(key, out animation))
             {

@@ -204,6 +204,25 @@ public class InappController : MonoBehaviour, IStoreListener
                 pets.AfterBuySuccess();
             }
         }
+        else if (id == idStore + "bundle1" || id == idStore + "bundle2")
+        {
+            // The shop's material bundles: what ShopBundle.AfterBuyBundleMaterial grants for bundle 0 and 1.
+            ShopBundle shop = FindObjectOfType<ShopBundle>();
+            if (shop != null)
+            {
+                shop.AfterBuyBundleMaterial(id == idStore + "bundle1" ? 0 : 1);
+            }
+        }
+        else if (id.StartsWith(idStore + "event.pack"))
+        {
+            // An event pack is sold a limited number of times (BuyPackEvent shows the limit left).
+            GameManager.limitBuyEvent[int.Parse(id.Substring((idStore + "event.pack").Length)) - 1]--;
+            BuyPackEvent packs = FindObjectOfType<BuyPackEvent>();
+            if (packs != null)
+            {
+                packs.SetText();
+            }
+        }
         else
         {
             Debug.Log("InappController: no grant is known for " + id);

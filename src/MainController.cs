@@ -56,6 +56,7 @@ public class MainController : MonoBehaviour
     public SystemMissionController prefabMission;
     public SystemEventController prefabEvent;
     public SystemSkillTreeController prefabSkillTree;
+    public SystemPetController prefabPet;
 
     // Main missions the main screen keeps up to date (Mission.csv): the highest hero level, the heroes owned.
     public const int MISSION_LEVEL_HERO = 62;
@@ -282,6 +283,11 @@ public class MainController : MonoBehaviour
         }
     }
 
+    public void OnclickPet()
+    {
+        OpenPanel(null, prefabPet);
+    }
+
     public void OnclickLuckyWheel()
     {
         GameObject panel = OpenPanel("SelectMap/LuckyCircle", null);
@@ -387,10 +393,15 @@ public class MainController : MonoBehaviour
 
     /// <summary>
     /// Gives back every talent point spent (GameManager.totalPointTeam) and clears the three talent
-    /// trees, e.g. when a save of a version whose talents are no longer valid is loaded.
+    /// trees, once (GameManager._saveResetTalent), e.g. when a save of a version whose talents are
+    /// no longer valid is loaded.
     /// </summary>
     public void ResetTalent()
     {
+        if (GameManager._saveResetTalent == 1)
+        {
+            return;
+        }
         int points = RefundTalents(GameManager.levelTalentAtk) + RefundTalents(GameManager.levelTalentDef)
             + RefundTalents(GameManager.levelTalentSupport);
         GameManager.totalPointTeam += points;

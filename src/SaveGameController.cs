@@ -342,6 +342,11 @@ public class SaveGameController : MonoBehaviour
             GameManager.numberSnowman = ObscuredPrefs.GetInt("numberSnowman");
         }
 
+        if (ObscuredPrefs.HasKey("key_KillBossEvent"))
+        {
+            GameManager.key_KillBossEvent = ObscuredPrefs.GetInt("key_KillBossEvent");
+        }
+
         if (ObscuredPrefs.HasKey("pointEvent"))
         {
             GameManager.pointEvent = ObscuredPrefs.GetInt("pointEvent");
@@ -1243,6 +1248,7 @@ public class SaveGameController : MonoBehaviour
         ObscuredPrefs.SetFloat("countDailyCollect", GameManager.countDailyCollect);
         ObscuredPrefs.SetInt("countMonth", GameManager.countMonth);
         ObscuredPrefs.SetInt("numberSnowman", GameManager.numberSnowman);
+        ObscuredPrefs.SetInt("key_KillBossEvent", GameManager.key_KillBossEvent);
         ObscuredPrefs.SetInt("pointEvent", GameManager.pointEvent);
         ObscuredPrefs.SetInt("isEvent", GameManager.isEvent);
         ObscuredPrefs.SetInt("ItemOpenInvenEvent", GameManager.ItemOpenInvenEvent);

@@ -1,0 +1,266 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Text.Json.Nodes;
+using UnityEngine.Purchasing;
+using Xunit;
+using Object = UnityEngine.Object;
+
+namespace Game.Tests
+{
+    // The shops, pets, missions, events, the lucky wheel and talents, played from the main screen.
+    public class ShopsTests : PlayerTest
+    {
+        // The user closes the game; the time of the save's stamp passes (moved back), and the game starts again.
+        void Later(TimeSpan span, params string[] stamps)
+        {
+            Restart();
+            string file = Path.Combine(DataPath, "PlayerPrefs.json");
+            var save = JsonNode.Parse(File.ReadAllText(file));
+            foreach (var stamp in stamps)
+            {
+                if (stamp == "_saveDay")
+                    save[stamp]["v"] = (int)save[stamp]["v"] - span.Days;
+                else
+                    save[stamp]["v"] = DateTime.FromBinary(long.Parse((string)save[stamp]["v"])).Subtract(span).ToBinary().ToString();
+            }
+            File.WriteAllText(file, save.ToJsonString());
+            // a new process reads the file afresh
+            typeof(UnityEngine.PlayerPrefs).GetField("s_LoadedPath", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
+            BootToMain();
+        }
+
+        // The store answers paid from now on (a test's store, driving the game's listener as the real one does).
+        static void PayStore()
+        {
+            InappController.m_StoreController = new PaidStore(InappController.m_StoreController.products);
+        }
+
+        class PaidStore : IStoreController
+        {
+            public PaidStore(ProductCollection products) { this.products = products; }
+            public ProductCollection products { get; private set; }
+            public void InitiatePurchase(Product product)
+            {
+                var args = (PurchaseEventArgs)Activator.CreateInstance(typeof(PurchaseEventArgs),
+                    BindingFlags.Instance | BindingFlags.NonPublic, null, new object[] { product }, null);
+                Object.FindObjectOfType<InappController>().ProcessPurchase(args);
+            }
+        }
+
+        // The n (from 1) of the active script whose field holds the value, as a Type#n tap names it.
+        static int Nth<T>(string field, Func<object, bool> match) where T : Object
+        {
+            var f = typeof(T).GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+            return Array.FindIndex(Object.FindObjectsOfType<T>(), o => match(f.GetValue(o))) + 1;
+        }
+
+        // Two items of the 4-hour list bought with the login reward's gold, a gem-priced one refused, and energy.
+        [Fact]
+        public void ShopSellsItemsAndEnergy()
+        {
+            BootToMain();
+            Tap("MainController.OnclickDailyReward");
+            Tap("DailyRewards.OnclickCollect");
+            Tap("MainController.ShowShop 0");
+            while (DataController.ListItemRefresh.Count(i => (int)i.idPrice == 0) < 2)
+                Tap("SystemShopController.Onclickrefresh");
+            var gold = DataController.ListItemRefresh.Where(i => (int)i.idPrice == 0).OrderBy(i => (int)i.valuePrice).Take(2).ToList();
+            foreach (var item in gold)
+            {
+                Tap("ItemShop#" + Nth<ItemShop>("ItemRf", r => r == item) + ".OnclickMySefl");
+                Tap("InfoBuyItem.OnclickOk");
+                Assert.Equal(1, (int)item.soldOut);
+            }
+            Assert.Equal(5000 - gold.Sum(i => (int)i.valuePrice), (int)GameManager.totalCoin);
+            var gem = DataController.ListItemRefresh[6];
+            Tap("ItemShop#" + Nth<ItemShop>("ItemRf", r => r == gem) + ".OnclickMySefl");
+            Tap("InfoBuyItem.OnclickOk", 10);
+            Assert.Equal("UIText/txt_dialog_noti_notEnoughGem", Shown("textNotifice"));
+            Assert.Equal(0, (int)gem.soldOut);
+            Tap("InfoBuyItem.OnclickNo");
+            Tap("SystemShopController.OnclickBuyEnergy 0");
+            Tap("SystemShopController.OnclickOKBuyEnergy");
+            Assert.Equal("x 1", Shown("_textEnergy"));
+            Assert.Equal(1, (int)GameManager.totalEnergy);
+        }
+
+        // The chest of gems refuses a player without gems; the free chest opens ten cards, their items in the bag.
+        [Fact]
+        public void ChestPutsItsItemsInTheBag()
+        {
+            BootToMain();
+            Tap("MainController.ShowShop 1");
+            Tap("ShopChest.OnclickOpenChest 1");
+            Tap("ShopChest.OnclickOpenOne", 10);
+            Assert.Equal("UIText/txt_dialog_noti_notEnoughGem", Shown("textNotifice"));
+            Tap("ShopChest.OnclickOpenChest 0");
+            Tap("ShopChest.OnclickOpenTen", 300);
+            Assert.Equal(10, DataController.ItemBags.Count(i => (int)i.isUse == -1));
+            Tap("OpenChest.OnclickOk");
+            Restart();
+            BootToMain();
+            Assert.Equal(10, DataController.ItemBags.Count);
+        }
+
+        // The gold mine gives nothing before its four hours, then its gold; the energy mine its energy.
+        [Fact]
+        public void MinesGiveAfterTheirTime()
+        {
+            BootToMain();
+            Tap("MainController.ShowShop 5");
+            Tap("ShopFacility.OnclickReceiveGold");
+            Assert.Equal(0, (int)GameManager.totalCoin);
+            Later(TimeSpan.FromHours(4), "_saveTimeGoldMine", "_saveTimeEnergyMine");
+            Tap("MainController.ShowShop 5");
+            Tap("ShopFacility.OnclickReceiveGold");
+            Tap("NotificeReward.OnclickOk");
+            Tap("ShopFacility.OnclickReceiveEnergy");
+            Assert.Equal(1000, (int)GameManager.totalCoin);
+            Assert.Equal(4, (int)GameManager.totalEnergy);
+        }
+
+        // The gem pet is refused without gems, a paid pet declined by the store; paid, two pets are bought and one equipped.
+        [Fact]
+        public void PetsAreBoughtAndEquipped()
+        {
+            BootToMain();
+            Tap("MainController.OnclickPet");
+            Tap("InfoPerPet#2.OnclickBuy");
+            Tap("SystemPetController.OnclickOk");
+            Tap("InfoPerPet#3.OnclickBuy");
+            Assert.Equal(0, (int)GameManager.levelPet[1] + (int)GameManager.levelPet[2]);
+            PayStore();
+            Tap("InfoPerPet#3.OnclickBuy");
+            Tap("InfoPerPet#4.OnclickBuy");
+            Tap("InfoPerPet#4.OnclickEquip");
+            Assert.Equal(2, (int)GameManager.levelPet[2] + (int)GameManager.levelPet[3]);
+            Assert.Equal(3, (int)GameManager.idPet);
+            Assert.Equal("UIText/txt_Button_Equiped", Shown("textEquip"));
+        }
+
+        // The daily mission "open a chest" is claimed once done; the others show no claim.
+        [Fact]
+        public void DailyMissionIsClaimed()
+        {
+            BootToMain();
+            Tap("MainController.ShowShop 1");
+            Tap("ShopChest.OnclickOpenChest 0");
+            Tap("ShopChest.OnclickOpenOne", 300);
+            Tap("OpenChest.OnclickOk");
+            Tap("SystemShopController.OnclickBack");
+            Tap("MainController.OnclickMission");
+            Tap("SystemMissionController.OnclickBtnAll 1");
+            int chest = Nth<MissionController>("_Mission", m => (int)((MissionMain)m).idMission == 1002);
+            Assert.Equal(2, Object.FindObjectsOfType<MissionController>().Count(m => m.btnReceive.activeSelf) + 1);
+            Tap("MissionController#" + chest + ".OnclickReceive", 200);
+            Assert.Equal(200, (int)GameManager.totalStone);
+            Assert.Equal("200", Shown("textSoulStone"));
+        }
+
+        // The first online gift, after five minutes online, is claimed through its video.
+        [Fact]
+        public void OnlineGiftIsClaimed()
+        {
+            BootToMain();
+            Tap("MainController.OpenDialogCollect");
+            StandIn.Engine.RunFrames((int)(300 / StandIn.Engine.FrameStep));
+            Tap("DailyCollectDialog.CollectItem 0");
+            Assert.Equal((int)DailyCollectItem.Receive, GameManager.dailyCollect[0]);
+        }
+
+        // The login event opens a day each day: today's is collected, tomorrow's not yet, then on the next day.
+        [Fact]
+        public void LoginEventDaysOpenDayByDay()
+        {
+            BootToMain();
+            Tap("MainController.OnclickEvent");
+            Tap("LoginEvent.OnclickCollect 0");
+            Tap("LoginEvent.OnclickCollect 1");
+            Assert.Equal(10000, (int)GameManager.totalCoin);
+            Assert.Equal(0, (int)GameManager.totalEnergy);
+            Later(TimeSpan.FromDays(1), "_saveDay");
+            Tap("MainController.OnclickEvent");
+            Tap("LoginEvent.OnclickCollect 1");
+            Assert.Equal(50, (int)GameManager.totalEnergy);
+        }
+
+        // An event pack is declined by the store and grants nothing; 500 gems spent open the first spending milestone.
+        [Fact]
+        public void EventPackDeclinedAndSpendingMilestoneClaimed()
+        {
+            BootToMain();
+            Tap("MainController.OnclickEvent");
+            Tap("SystemEventController.OnclickBtnAll 3");
+            Tap("BuyPackEvent.OnclickBuy 0");
+            Assert.Equal(1, GameManager.limitBuyEvent[0]);
+            Assert.Equal(0, (int)GameManager.numberSnowman);
+            Tap("SystemEventController.OnclickClose");
+            PayStore();
+            Tap("MainController.ShowShop 4");
+            Tap("SystemShopController.OnclickBuyGem 1");
+            Tap("SystemShopController.OnclickBtnAllShop 1");
+            Tap("ShopChest.OnclickOpenChest 3");
+            Tap("ShopChest.OnclickOpenTen", 300);
+            Tap("OpenChest.OnclickOk");
+            Tap("SystemShopController.OnclickBack");
+            Tap("MainController.OnclickEvent");
+            Tap("SystemEventController.OnclickBtnAll 2");
+            Tap("SpendingGemEvent.OnclickCollect 0");
+            Assert.Equal(100, (int)GameManager.totalBlackPearl);
+            Assert.Equal(10, (int)GameManager.totalTicketRaid);
+        }
+
+        // Keys of the Kill-Boss event are refused without gems, bought with them, kept after a restart, and one
+        // starts the battle.
+        [Fact]
+        public void KillBossKeysAreKeptAndStartTheBattle()
+        {
+            BootToMain();
+            PayStore();
+            Tap("MainController.ShowShop 4");
+            Tap("SystemShopController.OnclickBuyGem 0");
+            Tap("SystemShopController.OnclickBack");
+            Tap("MainController.OnclickEvent");
+            Tap("SystemEventController.OnclickBtnAll 4");
+            Tap("KillBossEvent.OnclickAddKey");
+            foreach (var plus in Enumerable.Range(0, 5))
+                Tap("BuyKeyBossEvent.OnclickPlus", 1);
+            Assert.Equal("200/200", Shown("textPrice"));
+            Tap("BuyKeyBossEvent.OnclickBuy");
+            Assert.Equal("4", Shown("_textKey"));
+            Restart();
+            BootToMain();
+            Tap("MainController.OnclickEvent");
+            Tap("SystemEventController.OnclickBtnAll 4");
+            Tap("KillBossEvent.OnclickBattle 0");
+            Tap("WindowKillBoss.OnclickStart");
+            Assert.True(StandIn.Engine.RunUntil(() => UnityEngine.SceneManagement.SceneManager.GetActiveScene().name == "BossEvent", 500));
+            Assert.Equal(3, (int)GameManager.key_KillBossEvent);
+        }
+
+        // The lucky wheel refuses a spin without a ticket; the login event's tickets spin it twice.
+        [Fact]
+        public void LuckyWheelSpinsTwice()
+        {
+            BootToMain();
+            Tap("MainController.OnclickLuckyWheel");
+            Tap("LuckyCircle.onClickSpinNow");
+            Assert.Equal(0, (int)GameManager.totalTicket);
+            foreach (var day in Enumerable.Range(0, 3))
+                Later(TimeSpan.FromDays(1), "_saveDay");
+            Tap("MainController.OnclickEvent");
+            Tap("LoginEvent.OnclickCollect 3");
+            Tap("SystemEventController.OnclickClose");
+            Tap("MainController.OnclickLuckyWheel");
+            foreach (var spin in Enumerable.Range(0, 2))
+            {
+                Tap("LuckyCircle.onClickSpinNow", 600);
+                Tap("LuckyCircle.OnclickCloseNoti");
+            }
+            Assert.Equal(28, (int)GameManager.totalTicket);
+            Assert.Equal("x28", Shown("textTicket"));
+        }
+    }
+}
