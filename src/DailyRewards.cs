@@ -58,7 +58,8 @@ public class DailyRewards : MonoBehaviour
             GameManager.BonusDailyRewards[day] = 1;
         }
         // The event runs from its date (GameManager._saveTimeEvent); each new day opens its next login day.
-        GameManager.isEvent = DateTime.Now >= DateTime.FromBinary(Convert.ToInt64(GameManager._saveTimeEvent)) ? 1 : 0;
+        long start;
+        GameManager.isEvent = long.TryParse(GameManager._saveTimeEvent, out start) && DateTime.Now >= DateTime.FromBinary(start) ? 1 : 0;
         if (GameManager.isEvent == 1 && GameManager._saveLoginEvent < GameManager.BonusLoginEvent.Length)
         {
             GameManager.BonusLoginEvent[GameManager._saveLoginEvent] = 1;

@@ -262,5 +262,56 @@ namespace Game.Tests
             Assert.Equal(28, (int)GameManager.totalTicket);
             Assert.Equal("x28", Shown("textTicket"));
         }
+    
+        // The week's wheel refuses a spin without event tickets.
+        [Fact]
+        public void WeeklyWheelRefusesWithoutTickets()
+        {
+            BootToMain();
+            Tap("MainController.OnclickEvent");
+            Tap("SystemEventController.OnclickBtnAll 1");
+            Tap("SpineWheelEvent.onClickSpinNow", 10);
+            Assert.Equal("Notification/notEnougn_Ticket", Shown("textNotifice"));
+            Assert.False(Object.FindObjectOfType<Obreria.SpineWheelEvent>().spinning);
+        }
+
+        // A talent is refused without points; with two team levels' points two are learnt, then reset once.
+        [Fact]
+        public void TalentsAreLearntAndReset()
+        {
+            BootToMain();
+            Tap("MainController.OnclickTalent");
+            Tap("TalentController#1.OnclickMySefl");
+            Tap("SystemSkillTreeController.OnclickUpgrade");
+            Assert.Equal(0, (int)GameManager.levelTalentAtk[0]);
+            GameManager.totalPointTeam = 2;
+            Tap("SystemSkillTreeController.OnclickUpgrade");
+            Tap("TalentController#2.OnclickMySefl");
+            Tap("SystemSkillTreeController.OnclickUpgrade");
+            Assert.Equal("1 / 3", Shown("textLevelTalent"));
+            Assert.Equal(2, (int)GameManager.levelTalentAtk[0] + (int)GameManager.levelTalentAtk[1]);
+            Tap("SystemSkillTreeController.OnclickBack");
+            Tap("MainController.ResetTalent");
+            Tap("MainController.OnclickTalent");
+            Assert.Equal("2", Shown("textPoint"));
+            Tap("TalentController#1.OnclickMySefl");
+            Tap("SystemSkillTreeController.OnclickUpgrade");
+            Tap("MainController.ResetTalent");
+            Assert.Equal(1, GameManager.totalPointTeam);
+            Assert.Equal(1, (int)GameManager.levelTalentAtk[0]);
+        }
+
+        // Paid, the shop's material bundles grant their materials.
+        [Fact]
+        public void PaidMaterialBundlesGrantTheirMaterials()
+        {
+            BootToMain();
+            PayStore();
+            Tap("MainController.ShowShop 2");
+            Tap("ShopBundle.OnclickBuyMaterial 2");
+            Tap("ShopBundle.OnclickBuyMaterial 3");
+            Assert.Equal(new[] { 5, 5, 5, 5, 5, 5 }, GameManager.MaterialUpgrade.Take(6).Select(m => (int)m));
+            Assert.Equal(5000, (int)GameManager.totalCoin);
+        }
     }
 }
