@@ -153,7 +153,7 @@ namespace Game.Tests
             Tap("MainController.OnclickMission");
             Tap("SystemMissionController.OnclickBtnAll 1");
             int chest = Nth<MissionController>("_Mission", m => (int)((MissionMain)m).idMission == 1002);
-            Assert.Equal(2, Object.FindObjectsOfType<MissionController>().Count(m => m.btnReceive.activeSelf) + 1);
+            Assert.Equal(1, Object.FindObjectsOfType<MissionController>().Count(m => m.btnReceive.activeSelf));
             Tap("MissionController#" + chest + ".OnclickReceive", 200);
             Assert.Equal(200, (int)GameManager.totalStone);
             Assert.Equal("200", Shown("textSoulStone"));
