@@ -6,8 +6,83 @@ namespace Player
         static SceneTables Modes()
         {
             var t = new SceneTables();
+            // The sign-in dialog that the online lobbies open first for a player without an account id.
+            t.Prefabs["_UI/Dialog/DialogLogin"] = "LoginDialog";
             t.Prefabs["SelectMap/ChaoGate"] = "ChaoGateController";
             t.PrefabRefs["DeadCityController.systemHero"] = "SelectMap/systemHero";
+            t.SetByOpener.UnionWith(new[] { "ChaoGateController._Main", "DeadCityController._Main" });
+            // The main screen's templates of the other lobbies, built as prefabs (under Main/, a path no code loads).
+            foreach (var lobby in new[] { "Arena:ArenaController", "WorldBoss:WorldBossController", "GoldDungeon:GoldDungeon",
+                "DeadCity:DeadCityController", "ArshaTower:ArshaTower" })
+            {
+                var parts = lobby.Split(':');
+                t.Prefabs["Main/" + parts[0]] = parts[1];
+                t.PrefabRefs["MainController.prefab" + parts[0]] = "Main/" + parts[0];
+                t.Shown.Add(parts[1] + "._pickHero");
+            }
+            t.Shown.Add("ChaoGateController._pickHero");
+
+            // The team picker of the lobbies: a box and a picked mark for each hero, three places of the team (each a
+            // skeleton that plays the picked hero).
+            Lengths(t, "PickHero", "boxHero:15 iconPicked:15 textEnergyHero:15 clipEnergyHero:15 heroAnim:3 skeletonHr:3");
+            t.HeldWith["PickHero.skeletonHr"] = "AnimHeroPicked";
+            Lengths(t, "BoxHeroController", "stars:5");
+
+            // The Arena lobby: three tabs (battle, ranking, history) with their boards, the medal and its five stars, the
+            // shop's three kinds of item; the defence picker, the medal's info and its change.
+            Lengths(t, "ArenaController", "allButton:3 systemAll:3 spriteBtnAll:2 ImageStar:5 spriteStars:4 spriteMedal:7 "
+                + "spriteIconBattle:2 spriteBg:2 allOther:3 _boardBattle:3 _boardRanking:10 _boardHistory:10");
+            foreach (var boards in new[] { "_boardBattle", "_boardRanking", "_boardHistory" })
+                t.Rows["ArenaController." + boards] = boards;
+            t.Hidden.UnionWith(new[] { "ArenaController.NotificeBuyKey", "ArenaController.UIShop", "ArenaController.InfoBuy" });
+            Lengths(t, "BoardHistory", "bgHero:3 iconHero:3 starHr1:5 starHr2:5 starHr3:5 ImageStar:5");
+            t.Links["BoardHistory._arena"] = "ArenaController";
+            t.Prefabs["SelectMap/PickDefensive"] = "PickHero";
+            t.Values["SelectMap/PickDefensive|PickHero.typeBoard"] = "2";
+            t.SetByOpener.Add("PickHero._arena");
+            t.Prefabs["SelectMap/InfoMedal"] = "InfoMedal";
+            t.Prefabs["SelectMap/UpdownMedalArena"] = "UpdownMedalArena";
+            t.StartingAnimations["UpdownMedalArena.skeleton"] = "idle1";
+
+            // The Chaos Gate lobby: the top ten's rows, the shop of eight items (its panel and the rank's and reward's
+            // start hidden).
+            Lengths(t, "ChaoGateController", "_UITOP:10");
+            t.Rows["ChaoGateController._UITOP"] = "_UITOP";
+            t.Shown.Add("ChaoGateController._UITOP");
+            Lengths(t, "UITopChaoGate", "bgHero:3 iconHero:3");
+            t.HeldWith["ChaoGateController.UIShop"] = "ShopChaoGateController";
+            t.Hidden.UnionWith(new[] { "ChaoGateController.UIRank", "ChaoGateController.UIReward", "ShopChaoGateController.InfoBuy",
+                "ShopChaoGateController.NotificeRefresh" });
+            t.Links["ShopChaoGateController._chaoGate"] = "ChaoGateController";
+            Lengths(t, "ShopChaoGateController", "itemS:8 SpriteFragment:3");
+            t.Shown.Add("ShopChaoGateController.itemS");
+            t.Links["ItemShop._shopChaoGate"] = "ShopChaoGateController";
+            Lengths(t, "ItemShop", "AllItem:5 textNumberShop:4");
+
+            // The World Boss lobby: three bosses (their keys, pictures, places, health bars), the hero picker (one hero;
+            // a lock on each hero not of the boss's medal), the rank board of each boss; the bosses' health and the
+            // season come from the server's data, which the scene holds (Resources/ServerWorldBoss.json).
+            Lengths(t, "WorldBossController", "textKey:3 ImageBoss:3 textBoss:3 posBoss:3 healthBarObjects:3 healthBars:3 healthPercent:3");
+            t.Values["Main/WorldBoss|WorldBossController._dataServer"] = "ServerWorldBoss";
+            Lengths(t, "PickHeroWorldBoss", "iconPicked:15 boxHero:15 LockHero:15");
+            t.HeldWith["PickHeroWorldBoss.skeletonHr"] = "AnimHeroPicked";
+            t.HeldWith["BoxHeroController.BtnClick"] = "Image";
+            t.Prefabs["SelectMap/RankWorldBoss"] = "RankWorldBoss";
+            Lengths(t, "RankWorldBoss", "_playerRankBoss1:10 _playerRankBoss2:10 _playerRankBoss3:10 rankTabs:3 btnTabs:3 statusBtn:2");
+            foreach (var board in new[] { "_playerRankBoss1", "_playerRankBoss2", "_playerRankBoss3" })
+                t.Rows["RankWorldBoss." + board] = board;
+            t.Hidden.Add("RankWorldBoss.rewardBoard");
+
+            // Gold Dungeon and Dead City: three difficulties; Dead City's seven days and the three materials of the day.
+            Lengths(t, "GoldDungeon", "btnNormalHardHell:3 spriteBtn:2");
+            Lengths(t, "DeadCityController", "btnNormalHardHell:3 spriteBtn:2 imageBgDay:7 spriteBtnDay:2 imageMaterial:3 "
+                + "bonusMaterial:3 _textNumberMaterial:3");
+
+            // Arsha Tower: the next three floors (numbers, elites' skeletons, clouds over the floors not reached), the next
+            // floor's rewards.
+            Lengths(t, "ArshaTower", "_allCloud:3 _textStage:3");
+            t.Shown.Add("ArshaTower._setBonus");
+
             // The battles the "Loading" scene opens by GameManager.indexLoading (LoadingController.GetSceneName).
             t.Scenes["ChaoGate"] = new[] { "UIChaoGateController", "SpawnEnemiesChaoGate" };
             t.Scenes["DeadCity"] = new[] { "DeadCityGamePlay", "SpawnEnemiesDeadCity" };
@@ -17,6 +92,13 @@ namespace Player
             t.Scenes["WorldBoss"] = new[] { "UIWorldBoss", "SpawnEnemiesWorldBoss" };
             t.Scenes["BossEvent"] = new[] { "UIBossEvent" };
             return t;
+        }
+
+        // The lengths of a script's arrays: "field:length field:length ...".
+        static void Lengths(SceneTables t, string type, string fields)
+        {
+            foreach (var field in fields.Split(' '))
+                t.ArrayLengths[type + "." + field.Split(':')[0]] = int.Parse(field.Split(':')[1]);
         }
     }
 }

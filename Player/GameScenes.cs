@@ -25,6 +25,9 @@ namespace Player
         public readonly Dictionary<string, string> PrefabRefs = new Dictionary<string, string>();
         // Serialized arrays and lists of a fixed number of elements (the code indexes them) -> the length.
         public readonly Dictionary<string, int> ArrayLengths = new Dictionary<string, int>();
+        // Arrays whose elements are the rows of one list: a plain child object of that name holds them alone, so a
+        // row's place among its siblings is its index.
+        public readonly Dictionary<string, string> Rows = new Dictionary<string, string>();
         // Referenced objects (or each element of an array) that hold other scripts beside the field's -> "A+B".
         public readonly Dictionary<string, string> HeldWith = new Dictionary<string, string>();
         // Referenced objects that hold children with a script -> "Script*count".
@@ -35,7 +38,8 @@ namespace Player
         public readonly HashSet<string> Hidden = new HashSet<string>();
         // Fields a prefab leaves empty, because the code that opens it sets them.
         public readonly HashSet<string> SetByOpener = new HashSet<string>();
-        // Fields of a scene object linked to the object of the same scene that holds the named script.
+        // Fields linked to the object that holds the named script: the enclosing one (a row's link to its panel), else
+        // the object of the same scene.
         public readonly Dictionary<string, string> Links = new Dictionary<string, string>();
         // Spine skeletons that the file sets playing -> the starting animation (looped; "name once" plays once).
         public readonly Dictionary<string, string> StartingAnimations = new Dictionary<string, string>();
@@ -53,7 +57,7 @@ namespace Player
         public static readonly SceneTables All = Merge(Boot(), Account(), Battle(), Campaign(), Heroes(), Modes(), Shops(),
             Tutorial());
 
-        // A scene that several areas fill holds the objects of each.
+        // A scene that several areas fill holds the objects of each; an entry that two areas give alike is one entry.
         static SceneTables Merge(params SceneTables[] areas)
         {
             var all = new SceneTables();
@@ -65,8 +69,12 @@ namespace Player
                 {
                     var into = table.GetValue(all);
                     foreach (var entry in (IEnumerable)table.GetValue(area))
-                        into.GetType().GetMethod("Add").Invoke(into, entry is string ? new[] { entry }
-                            : new[] { entry.GetType().GetProperty("Key").GetValue(entry), entry.GetType().GetProperty("Value").GetValue(entry) });
+                    {
+                        var pair = entry is string ? new[] { entry }
+                            : new[] { entry.GetType().GetProperty("Key").GetValue(entry), entry.GetType().GetProperty("Value").GetValue(entry) };
+                        if (!(into is IDictionary held && held.Contains(pair[0]) && Equals(held[pair[0]], pair[1])))
+                            into.GetType().GetMethod("Add").Invoke(into, pair);
+                    }
                 }
             }
             return all;
@@ -165,9 +173,12 @@ namespace Player
                 var key = value.Key.Substring(owner.Length + 1);
                 var type = FindType(key.Substring(0, key.LastIndexOf('.')));
                 var field = type.GetField(key.Substring(key.LastIndexOf('.') + 1), BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+                // A serialized data object is given by a text asset that holds its JSON.
                 foreach (var component in go.GetComponents<Component>().Where(type.IsInstanceOfType))
                     field.SetValue(component, field.FieldType.IsEnum ? Enum.Parse(field.FieldType, value.Value)
-                        : Convert.ChangeType(value.Value, field.FieldType, System.Globalization.CultureInfo.InvariantCulture));
+                        : field.FieldType.IsPrimitive || field.FieldType == typeof(string)
+                        ? Convert.ChangeType(value.Value, field.FieldType, System.Globalization.CultureInfo.InvariantCulture)
+                        : JsonUtility.FromJson(Resources.Load<TextAsset>(value.Value).text, field.FieldType));
             }
         }
 
@@ -188,8 +199,8 @@ namespace Player
                 var prefab = Resources.Load<GameObject>(value);
                 return type == typeof(GameObject) ? (object)prefab : prefab.GetComponent(type);
             }
-            if (inScene && All.Links.TryGetValue(key, out value))
-                return Linked(FindType(value), type);
+            if (All.Links.TryGetValue(key, out value))
+                return Enclosing(owner, FindType(value), type) ?? (inScene ? Linked(FindType(value), type) : null);
             if (inScene && type.Assembly == GameAssembly && typeof(Component).IsAssignableFrom(type))
             {
                 var linked = Linked(type, type);
@@ -201,9 +212,10 @@ namespace Player
             {
                 var elementType = type.IsArray ? type.GetElementType() : type.GetGenericArguments()[0];
                 var list = type.IsArray ? (IList)Array.CreateInstance(elementType, length) : (IList)Activator.CreateInstance(type);
-                for (int i = 0; i < length; i++)
+                var parent = All.Rows.TryGetValue(key, out value) ? StandIn.Placeholders.Make(typeof(GameObject), value, owner, null, true) as GameObject : owner;
+                for (int i = 0; i < length && parent != null; i++)
                 {
-                    var element = MakeHeld(key, elementType, field.Name + i, owner);
+                    var element = MakeHeld(key, elementType, field.Name + i, parent);
                     if (type.IsArray) list[i] = element; else list.Add(element);
                 }
                 return list;
@@ -221,6 +233,15 @@ namespace Player
             if (held == null)
                 return null;
             return fieldType == typeof(GameObject) ? (object)held.gameObject : held.GetComponent(fieldType);
+        }
+
+        // The object enclosing owner (or owner itself) that holds the script, as the field's type.
+        static object Enclosing(GameObject owner, Type script, Type fieldType)
+        {
+            for (var at = owner.transform; at != null; at = at.parent)
+                if (at.GetComponent(script) != null)
+                    return fieldType == typeof(GameObject) ? (object)at.gameObject : at.GetComponent(fieldType);
+            return null;
         }
 
         // A placeholder for the field (or one element of it), as the tables lay it out.

@@ -35,7 +35,10 @@ public class DailyRewards : MonoBehaviour
         return (int)(DateTime.Now.Date - new DateTime(2000, 1, 1)).TotalDays;
     }
 
-    /// <summary>On the first look of a new day, that day's reward becomes collectable.</summary>
+    /// <summary>
+    /// On the first look of a new day, that day's reward becomes collectable and the modes' keys are refilled to
+    /// what a new player starts with.
+    /// </summary>
     public static void CheckNewDay()
     {
         int today = Today();
@@ -44,6 +47,13 @@ public class DailyRewards : MonoBehaviour
             return;
         }
         GameManager._saveDay = today;
+        GameManager.key_goldDungeon = 1;
+        GameManager.key_dailyDungeon = 2;
+        GameManager.countResetKeyArena = 1;
+        for (int i = 0; i < GameManager.key_worldBoss.Length; i++)
+        {
+            GameManager.key_worldBoss[i] = 1;
+        }
         int day = DayIndex();
         if (day == 0 && (int)GameManager.BonusDailyRewards[GameManager.BonusDailyRewards.Length - 1] == 2)
         {

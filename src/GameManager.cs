@@ -134,7 +134,7 @@ public static class GameManager
     #region Profile: arena
 
     public static ObscuredInt countStarArena = 0;
-    public static int countResetKeyArena;
+    public static int countResetKeyArena = 1;
     public static int rankArena;
     public static int starMedalArena;
     public static int winStreakArena;

@@ -195,6 +195,10 @@ public class MainController : MonoBehaviour
 
     public void OnclickChaoGate()
     {
+        if (ShowLoginFirst(1))
+        {
+            return;
+        }
         GameObject panel = OpenPanel("SelectMap/ChaoGate", prefabChaoGate);
         if (panel != null)
         {
@@ -217,6 +221,10 @@ public class MainController : MonoBehaviour
 
     public void OnclickArena()
     {
+        if (ShowLoginFirst(0))
+        {
+            return;
+        }
         GameObject panel = OpenPanel(null, prefabArena);
         if (panel != null)
         {
@@ -310,6 +318,25 @@ public class MainController : MonoBehaviour
             dailyCollectDialog._main = this;
             dailyCollectDialog.gameObject.SetActive(true);
         }
+    }
+
+    // The online lobbies need an account: without an id the sign-in dialog comes first (typeLogin 1 opens the Chaos
+    // Gate once signed in).
+    bool ShowLoginFirst(int typeLogin)
+    {
+        if (GameManager.userId != string.Empty)
+        {
+            return false;
+        }
+        GameObject dialog = OpenPanel("_UI/Dialog/DialogLogin", null);
+        if (dialog != null)
+        {
+            LoginDialog login = dialog.GetComponent<LoginDialog>();
+            login._parent = gameObject;
+            login._main = this;
+            login.typeLogin = typeLogin;
+        }
+        return true;
     }
 
     // A copy of the panel: the prefab at resourcesPath when there is one, else the scene's template.

@@ -244,19 +244,35 @@ namespace GameServer
                     return Text("1");
                 case "EnterBattle":
                 case "UpdatePlayer":
-                    if (me == null) return Text("0");
+                    if (me == null || action == "EnterBattle" && me.keyEnergy <= 0) return Text("0");
+                    if (action == "EnterBattle") me.keyEnergy--;
                     ArenaSnapshot(me, f);
                     return Text("1");
                 case "BuyShop":
                     return Text(me == null ? "0" : "1");
                 case "SendResult":
                 {
-                    // The battle goes into both players' histories as posted; stars, coins and tallies stay as stored.
+                    // As the result screen counts it: the winner gains a star (two when it had more than 4 fewer)
+                    // and 3 coins, the loser loses one (two when it had more than 4 more; never below 0); the battle
+                    // goes into both players' histories.
                     DataUserArena other = ArenaUser(f.Str("comperitID"));
                     if (me == null || other == null) return Text("0");
                     int victory = f.Int("victory") == 1 ? 1 : 0;
-                    AddBattle(me.userID, other, victory, 1);
-                    AddBattle(other.userID, me, 1 - victory, 0);
+                    DataUserArena winner = victory == 1 ? me : other, loser = victory == 1 ? other : me;
+                    int gain = 1 + (winner.star < loser.star - 4 ? 1 : 0);
+                    int loss = Math.Min(loser.star, 1 + (loser.star > winner.star + 4 ? 1 : 0));
+                    winner.star += gain;
+                    winner.coinPVP += 3;
+                    winner.winCurrent++;
+                    winner.winTotal++;
+                    winner.winStreak++;
+                    winner.topWinStreak = Math.Max(winner.topWinStreak, winner.winStreak);
+                    loser.star -= loss;
+                    loser.loseCurrent++;
+                    loser.loseTotal++;
+                    loser.winStreak = 0;
+                    AddBattle(me.userID, other, victory, 1, victory == 1 ? gain : -loss);
+                    AddBattle(other.userID, me, 1 - victory, 0, victory == 1 ? -loss : gain);
                     return Text("1");
                 }
                 case "GetRewardSeasonFix":
@@ -267,13 +283,13 @@ namespace GameServer
             return Text("unknown action", 400);
         }
 
-        void AddBattle(string owner, DataUserArena opponent, int victory, int isAttack)
+        void AddBattle(string owner, DataUserArena opponent, int victory, int isAttack, int pointChange)
         {
             List<Battle> list;
             if (!_history.TryGetValue(owner, out list)) _history[owner] = list = new List<Battle>();
             list.Add(new Battle
             {
-                idBattle = _nextBattleId++, idComperit = opponent.userID, name = opponent.userName,
+                idBattle = _nextBattleId++, idComperit = opponent.userID, name = opponent.userName, pointChange = pointChange,
                 star = opponent.star, levelTeam = opponent.levelTeam, power = opponent.power,
                 teamInfo = opponent.teamInfo, country = opponent.country, avatar = opponent.avatar,
                 victory = victory, isAttack = isAttack,
@@ -308,6 +324,37 @@ namespace GameServer
         }
 
         readonly List<DataUserChaoGate> _endless = new List<DataUserChaoGate>();
+        int _endlessWeek = -1;
+
+        /// <summary>How far the server's clock runs ahead of this machine's (time passing on the server).</summary>
+        public TimeSpan Ahead { get; set; }
+
+        // The weeks begin on Monday (2001-01-01 was one).
+        int Week() { return (int)((DateTime.Now + Ahead).Date - new DateTime(2001, 1, 1)).TotalDays / 7; }
+
+        // When a week has ended, each user who cleared a round is owed its rank, and everyone starts the new week
+        // (UserRefresh) with an empty board.
+        void EndlessWeekEnd()
+        {
+            int week = Week();
+            if (_endlessWeek == week) return;
+            if (_endlessWeek >= 0)
+            {
+                List<DataUserChaoGate> ranking = EndlessRanking();
+                for (int i = 0; i < ranking.Count; i++)
+                {
+                    if (ranking[i].roundClear > 0)
+                    {
+                        ranking[i].rankReward = i + 1;
+                        ranking[i].isReward = 1;
+                    }
+                    ranking[i].isRefresh = 1;
+                    ranking[i].roundClear = 0;
+                    ranking[i].timeClear = 0;
+                }
+            }
+            _endlessWeek = week;
+        }
 
         // Users by rounds cleared (most first), then the shorter time, then in the order they registered.
         List<DataUserChaoGate> EndlessRanking()
@@ -319,6 +366,7 @@ namespace GameServer
         {
             string userID = f.Str("userID");
             DataUserChaoGate me = _endless.FirstOrDefault(u => u.userID == userID);
+            EndlessWeekEnd();
             switch (action)
             {
                 case "GetUserDataEndless":
@@ -344,19 +392,26 @@ namespace GameServer
                     me.isRefresh = 0;
                     return Text("1");
                 case "UserGetReward":
-                    // Nothing posted grants a rank reward: there is never one to claim.
-                    return Text(me == null ? "0" : "-1");
+                    if (me == null) return Text("0");
+                    if (me.isReward != 1) return Text("-1");
+                    me.isReward = 0;
+                    return Text(me.rankReward.ToString(CultureInfo.InvariantCulture));
                 case "DecreaseEnergy":
                     if (me == null) return Text("0");
                     me.goldKey = Math.Max(0, me.goldKey - 1);
                     return Text("1");
                 case "SetUserDataEndless":
                 {
+                    // The best run of the week stays: more rounds, or as many in less time.
                     if (me == null) return Text("0");
+                    int round = f.Int("roundClear"), time = f.Int("timeClear");
                     me.userName = f.Str("userName", me.userName);
-                    me.roundClear = f.Int("roundClear", me.roundClear);
-                    me.timeClear = f.Int("timeClear", me.timeClear);
-                    me.formation = f.Str("formation", me.formation);
+                    if (round > me.roundClear || round == me.roundClear && time < me.timeClear)
+                    {
+                        me.roundClear = round;
+                        me.timeClear = time;
+                        me.formation = f.Str("formation", me.formation);
+                    }
                     return Text("1");
                 }
                 case "GetTopRankEndless":
@@ -601,21 +656,24 @@ namespace GameServer
         // ---------------------------------------------------------------- geo-IP lookup (ipstack /check)
 
         // The fields the code reads: country_code, and time_zone, whose id is cut out of the object's text (it must
-        // come first in that object).
+        // come first in that object). The answer is this machine's region and time zone.
         static Reply GeoIp()
         {
+            RegionInfo region = RegionInfo.CurrentRegion;
+            TimeZoneInfo zone = TimeZoneInfo.Local;
+            DateTimeOffset now = DateTimeOffset.Now;
             return Json(new
             {
                 ip = "127.0.0.1",
-                country_code = "US",
-                country_name = "United States",
+                country_code = region.TwoLetterISORegionName,
+                country_name = region.EnglishName,
                 time_zone = new
                 {
-                    id = "UTC",
-                    current_time = DateTime.UtcNow.ToString("yyyy-MM-dd'T'HH:mm:ss'+00:00'", CultureInfo.InvariantCulture),
-                    gmt_offset = 0,
-                    code = "UTC",
-                    is_daylight_saving = false,
+                    id = zone.Id,
+                    current_time = now.ToString("yyyy-MM-dd'T'HH:mm:sszzz", CultureInfo.InvariantCulture),
+                    gmt_offset = (int)now.Offset.TotalSeconds,
+                    code = zone.StandardName,
+                    is_daylight_saving = zone.IsDaylightSavingTime(now),
                 },
             });
         }

@@ -1,5 +1,6 @@
 // Stand-in for the game's PHP server: the console program. Usage: GameServer [port] (default 5080). Prints the URL
-// (the value for the GAME_SERVER setting), logs each request, and runs until standard input closes or Ctrl-C.
+// (the value for the GAME_SERVER setting), logs each request, and runs until standard input closes or Ctrl-C; a line
+// "ahead <days>" on its input runs its clock that many days ahead.
 using System;
 using System.Threading;
 
@@ -23,7 +24,14 @@ namespace GameServer
                 AppDomain.CurrentDomain.ProcessExit += (s, e) => { try { stop.Set(); } catch (ObjectDisposedException) { } };
                 var stdin = new Thread(() =>
                 {
-                    try { while (Console.In.ReadLine() != null) { } } catch (Exception) { }
+                    // A line "ahead <days>" runs the server's clock that many days ahead (time passing on it).
+                    try
+                    {
+                        string line;
+                        while ((line = Console.In.ReadLine()) != null)
+                            if (line.StartsWith("ahead ")) server.Ahead = TimeSpan.FromDays(double.Parse(line.Substring(6)));
+                    }
+                    catch (Exception) { }
                     stop.Set();
                 }) { IsBackground = true };
                 stdin.Start();

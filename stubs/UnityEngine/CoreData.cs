@@ -141,7 +141,7 @@ namespace UnityEngine
 
         public static T FromJson<T>(string json) { return (T)FromJson(json, typeof(T)); }
 
-        static object FromJson(string json, Type type)
+        public static object FromJson(string json, Type type)
         {
             if (string.IsNullOrEmpty(json)) return null;
             if (type.IsArray || typeof(IList).IsAssignableFrom(type) || type.IsPrimitive || type == typeof(string))

@@ -28,8 +28,8 @@ namespace Game.Tests
             Assert.True(StandIn.Engine.RunUntil(() => SceneManager.GetActiveScene().name == scene, 200));
         }
 
-        // Back from a mode, the main screen reopens the lobby GameManager.indexMain names, under pointMid; its bar
-        // shows the team's share of experience to the next level.
+        // Back from a mode (played signed in), the main screen reopens the lobby GameManager.indexMain names, under
+        // pointMid; its bar shows the team's share of experience to the next level.
         [Theory]
         [InlineData(1, typeof(ChaoGateController))]
         [InlineData(2, typeof(DeadCityController))]
@@ -41,6 +41,7 @@ namespace Game.Tests
         {
             Player.GameScenes.RegisterAll();
             GameManager.indexMain = indexMain;
+            GameManager.userId = "player";
             GameManager.expTeam = 100;
             SceneManager.LoadScene("Main");
             StandIn.Engine.RunFrames(3);

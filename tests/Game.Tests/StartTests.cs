@@ -35,13 +35,15 @@ namespace Game.Tests
             Assert.DoesNotContain("EXCEPTION", Log);
         }
 
-        // Each other job of the main screen opens its panel from its button, and the panel's own back/close button
-        // closes it again; the start button leads to the map screen, whose back button leads to the main screen.
-        // Nothing on the way throws.
+        // Each other job of the main screen opens its panel from its button (the online ones once signed in), and the
+        // panel's own back/close button closes it again; the start button leads to the map screen, whose back button
+        // leads to the main screen. Nothing on the way throws.
         [Fact]
         public void MainScreenPanelsOpenAndClose()
         {
                 BootToMain();
+                Tap("MainController.OnclickArena");
+                Tap("LoginDialog.LoginWithGoogle");
                 var panels = new[]
                 {
                     Tuple.Create("MainController.OnclickSummoner", "SummonController.OnclickBack", typeof(SummonController)),
