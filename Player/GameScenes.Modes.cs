@@ -6,8 +6,6 @@ namespace Player
         static SceneTables Modes()
         {
             var t = new SceneTables();
-            // The sign-in dialog that the online lobbies open first for a player without an account id.
-            t.Prefabs["_UI/Dialog/DialogLogin"] = "LoginDialog";
             t.Prefabs["SelectMap/ChaoGate"] = "ChaoGateController";
             t.PrefabRefs["DeadCityController.systemHero"] = "SelectMap/systemHero";
             t.SetByOpener.UnionWith(new[] { "ChaoGateController._Main", "DeadCityController._Main" });
