@@ -81,6 +81,22 @@ namespace Player
             Lengths(t, "ArshaTower", "_allCloud:3 _textStage:3");
             t.Shown.Add("ArshaTower._setBonus");
 
+            // The result screens of the modes' battles: a Victory/Defeat skeleton (idle at first), then the board.
+            foreach (var clear in new[] { "Arena", "ChaoGate", "DeadCity", "GoldDungeon", "ArshaTower", "WorldBoss", "BossEvent" })
+            {
+                t.Prefabs["UIGP/systemClear" + clear] = "SystemClear" + clear;
+                t.StartingAnimations["SystemClear" + clear + ".skeletonWin"] = "idle";
+            }
+            Lengths(t, "SystemClearArena", "_bgMyHero:3 _bgYourHero:3 title:2 starsMyHero:3 starsYourHero:3 ImageMyHero:3 "
+                + "ImageYourHero:3 ImageMyStar:5 ImageYouStar:5 spriteStar:4 spriteMedal:7");
+            Lengths(t, "StarsHeroesArena", "starsHero:5");
+            Lengths(t, "SystemClearDeadCity", "textNumberMaterial:3 bonusMaterial:3 ImageMaterial:3");
+            Lengths(t, "SystemClearWorldBoss", "spriteMaterial:3");
+            Lengths(t, "SystemClearBossEvent", "title:2");
+            t.Hidden.UnionWith(new[] { "SystemClearArena.Noti", "SystemClearWorldBoss.Noti" });
+            t.SetByOpener.UnionWith(new[] { "SystemClearArena.pointParent", "SystemClearWorldBoss.pointParent",
+                "SystemClearBossEvent.pointParent", "SystemClearChaoGate._UIGamePlay" });
+
             // The battles the "Loading" scene opens by GameManager.indexLoading (LoadingController.GetSceneName).
             t.Scenes["ChaoGate"] = new[] { "UIChaoGateController", "SpawnEnemiesChaoGate" };
             t.Scenes["DeadCity"] = new[] { "DeadCityGamePlay", "SpawnEnemiesDeadCity" };
