@@ -24,7 +24,8 @@ namespace Game.Tests
             BootToMain();
         }
 
-        // A new player signs in, takes a name (an empty one refused) and a one-hero defence, in the Arena lobby.
+        // A new player signs in, takes a name (an empty one refused) and a one-hero defence (in the defence picker,
+        // the second beside the lobby's own), in the Arena lobby.
         static void EnterArena(string name, int hero)
         {
             Tap("MainController.OnclickArena");
@@ -36,8 +37,8 @@ namespace Game.Tests
             Tap("type EnterNameChaoGate.texhMeshName " + name);
             Tap("EnterNameChaoGate.OnclickAccept");
             Tap("ArenaController.OnclickStart");
-            Tap("PickHero.OnclickHeroDefensive " + hero);
-            Tap("PickHero.OnclickConfirm");
+            Tap("PickHero#2.OnclickHeroDefensive " + hero);
+            Tap("PickHero#2.OnclickConfirm");
         }
 
         // Two players: the Arena asks each to sign in first, registers them under their names, keeps their defences,
@@ -52,7 +53,9 @@ namespace Game.Tests
             int mark = Log.Length;
             EnterArena("Bruno", 0);
             Assert.Equal("Bruno", Shown("_textName"));
+            Assert.Equal("394", Shown("_textForceBattle"));
             Assert.Equal("Anna", Shown("_boardBattle0/textName"));
+            Assert.Equal("416", Shown("_boardBattle0/textBattleForce"));
             Tap("ArenaController.OnclickRanking");
             Assert.Equal("Bruno", Shown("_boardRanking1/textName"));
             Assert.Equal("2", Shown("_boardRanking1/textStt"));
