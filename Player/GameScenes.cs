@@ -26,6 +26,9 @@ namespace Player
         public readonly Dictionary<string, string> PrefabRefs = new Dictionary<string, string>();
         // Serialized arrays and lists of a fixed number of elements (the code indexes them) -> the length.
         public readonly Dictionary<string, int> ArrayLengths = new Dictionary<string, int>();
+        // Arrays whose elements are the rows of one list: a plain child object of that name holds them alone, so a
+        // row's place among its siblings is its index.
+        public readonly Dictionary<string, string> Rows = new Dictionary<string, string>();
         // Referenced objects (or each element of an array) that hold other scripts beside the field's -> "A+B".
         public readonly Dictionary<string, string> HeldWith = new Dictionary<string, string>();
         // Referenced objects that hold children with scripts -> "A+B*count". An array's element, or a child, that differs
@@ -56,7 +59,7 @@ namespace Player
         public static readonly SceneTables All = Merge(Boot(), Account(), Battle(), Campaign(), Heroes(), Modes(), Shops(),
             Tutorial());
 
-        // A scene that several areas fill holds the objects of each.
+        // A scene that several areas fill holds the objects of each; an entry that two areas give alike is one entry.
         static SceneTables Merge(params SceneTables[] areas)
         {
             var all = new SceneTables();
@@ -68,8 +71,12 @@ namespace Player
                 {
                     var into = table.GetValue(all);
                     foreach (var entry in (IEnumerable)table.GetValue(area))
-                        into.GetType().GetMethod("Add").Invoke(into, entry is string ? new[] { entry }
-                            : new[] { entry.GetType().GetProperty("Key").GetValue(entry), entry.GetType().GetProperty("Value").GetValue(entry) });
+                    {
+                        var pair = entry is string ? new[] { entry }
+                            : new[] { entry.GetType().GetProperty("Key").GetValue(entry), entry.GetType().GetProperty("Value").GetValue(entry) };
+                        if (!(into is IDictionary held && held.Contains(pair[0]) && Equals(held[pair[0]], pair[1])))
+                            into.GetType().GetMethod("Add").Invoke(into, pair);
+                    }
                 }
             }
             return all;
@@ -168,10 +175,13 @@ namespace Player
                 var key = value.Key.Substring(owner.Length + 1);
                 var type = FindType(key.Substring(0, key.LastIndexOf('.')));
                 var field = type.GetField(key.Substring(key.LastIndexOf('.') + 1), BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+                // A serialized data object is given by a text asset that holds its JSON.
                 foreach (var component in go.GetComponents<Component>().Where(type.IsInstanceOfType))
                     field.SetValue(component, field.FieldType == typeof(string[]) ? value.Value.Split('\n')
                         : field.FieldType.IsEnum ? Enum.Parse(field.FieldType, value.Value)
-                        : Convert.ChangeType(value.Value, field.FieldType, System.Globalization.CultureInfo.InvariantCulture));
+                        : field.FieldType.IsPrimitive || field.FieldType == typeof(string)
+                        ? Convert.ChangeType(value.Value, field.FieldType, System.Globalization.CultureInfo.InvariantCulture)
+                        : JsonUtility.FromJson(Resources.Load<TextAsset>(value.Value).text, field.FieldType));
             }
         }
 
@@ -205,10 +215,11 @@ namespace Player
             {
                 var elementType = type.IsArray ? type.GetElementType() : type.GetGenericArguments()[0];
                 var list = type.IsArray ? (IList)Array.CreateInstance(elementType, length) : (IList)Activator.CreateInstance(type);
-                for (int i = 0; i < length; i++)
+                var parent = All.Rows.TryGetValue(key, out value) ? StandIn.Placeholders.Make(typeof(GameObject), value, owner, null, true) as GameObject : owner;
+                for (int i = 0; i < length && parent != null; i++)
                 {
                     var own = All.HeldWith.ContainsKey(key + i) || All.ChildrenOf.ContainsKey(key + i) ? key + i : key;
-                    var element = MakeHeld(own, elementType, field.Name + i, owner, key + i);
+                    var element = MakeHeld(own, elementType, field.Name + i, parent, key + i);
                     if (type.IsArray) list[i] = element; else list.Add(element);
                 }
                 return list;

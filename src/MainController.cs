@@ -200,6 +200,10 @@ public class MainController : MonoBehaviour
 
     public void OnclickChaoGate()
     {
+        if (ShowLoginFirst(1))
+        {
+            return;
+        }
         GameObject panel = OpenPanel("SelectMap/ChaoGate", prefabChaoGate);
         if (panel != null)
         {
@@ -222,6 +226,10 @@ public class MainController : MonoBehaviour
 
     public void OnclickArena()
     {
+        if (ShowLoginFirst(0))
+        {
+            return;
+        }
         GameObject panel = OpenPanel(null, prefabArena);
         if (panel != null)
         {
@@ -361,6 +369,25 @@ public class MainController : MonoBehaviour
             setting._Main = this;
             setting.pointMid = pointMid;
         }
+    }
+
+    // The online lobbies need an account: without an id the sign-in dialog comes first (typeLogin 1 opens the Chaos
+    // Gate once signed in).
+    bool ShowLoginFirst(int typeLogin)
+    {
+        if (GameManager.userId != string.Empty)
+        {
+            return false;
+        }
+        GameObject dialog = OpenPanel("_UI/Dialog/DialogLogin", null);
+        if (dialog != null)
+        {
+            LoginDialog login = dialog.GetComponent<LoginDialog>();
+            login._parent = gameObject;
+            login._main = this;
+            login.typeLogin = typeLogin;
+        }
+        return true;
     }
 
     // A copy of the panel: the prefab at resourcesPath when there is one, else the scene's template.
