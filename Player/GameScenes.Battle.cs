@@ -1,14 +1,326 @@
 // The battles: the GamePlay scene, its fighters and its result screens, and the demo scene.
+using System;
+using System.Linq;
+using System.Reflection;
+using Framework.AI;
+using Framework.Attributes;
+using Framework.Character;
+using Framework.Damage;
+using Framework.Skill;
+using Framework.Status;
+using Framework.Tasks;
+using TelraNor.AI;
+using UnityEngine;
+
 namespace Player
 {
     public static partial class GameScenes
     {
+        const string HeroFolder = "BaseFramework/Prefabs/Heroes-Fixed/";
+        const string MonsterFolder = "BaseFramework/Prefabs/Monsters_Story/";
+
         static SceneTables Battle()
         {
             var t = new SceneTables();
-            t.Scenes["GamePlay"] = new[] { "UIGamePlayTest", "SpawnEnemiesTest" };
+            t.Scenes["GamePlay"] = new[] { "ShowUI+UIGamePlayTest", "SetDataEnemiesGamePlay+SpawnEnemiesTest", "DropAllGamePlay",
+                "GlobalTargetFinder+BoxCollider2D", "GridManager", "PetManager", "ItemManager", "TalentManager", "LootJobManager" };
             t.Scenes["scene_demo"] = new[] { "Framework.DemoGameplay", "Framework.SystemClearDemo" };
+
+            // The fighters: one composition for every hero (by its id) and one for every monster (by its id in the
+            // spawner's list; the elites 100.., the ghosts 200).
+            for (int id = 0; id < GameManager.nameLoadResourceHeroes.Length; id++)
+            {
+                int hero = id;
+                t.Built[HeroFolder + GameManager.nameLoadResourceHeroes[id]] = go => Fighter(go, hero, true);
+            }
+            var spawner = new SpawnEnemiesTest();
+            var monsters = (string[])Field(spawner, "_nameResourcePrefabs").GetValue(spawner);
+            var elites = (string[])Field(spawner, "_nameResourceElte").GetValue(spawner);
+            for (int id = 0; id < monsters.Length; id++)
+            {
+                int monster = id;
+                t.Built[MonsterFolder + monsters[id]] = go => Fighter(go, monster, false);
+            }
+            for (int id = 0; id < elites.Length; id++)
+            {
+                int elite = 100 + id;
+                t.Built[MonsterFolder + elites[id]] = go => Fighter(go, elite, false);
+            }
+            foreach (var other in new[] { "Ghost", "GhostWhite", "HeroEnemy", "MonsterPig" })
+                t.Built[MonsterFolder + other] = go => Fighter(go, 200, false);
+            // The least of the stage window that its start needs (the campaign's content): the maps' pictures.
+            t.ArrayLengths["WindowStageController.spriteMap"] = 6;
+            t.Built["GamePlay|SpawnEnemiesTest"] = go =>
+            {
+                var spawn = go.GetComponent<SpawnEnemiesTest>();
+                spawn.AllPrefab = new GameObject[monsters.Length];
+                spawn.AllGhost = Enumerable.Repeat(Resources.Load<GameObject>(MonsterFolder + "Ghost"), 6).ToArray();
+                spawn.AllGhostWhite = Enumerable.Repeat(Resources.Load<GameObject>(MonsterFolder + "GhostWhite"), 4).ToArray();
+                spawn.AllHeroEnemies = Enumerable.Repeat(Resources.Load<GameObject>(MonsterFolder + "HeroEnemy"), 20).ToArray();
+                spawn.MonsterPig = Resources.Load<GameObject>(MonsterFolder + "MonsterPig");
+            };
+            // What a fighter's prefab leaves empty: a monster's input, the actor's own health bar, skill costs, hit effects.
+            t.Empty.UnionWith(new[] { "Actor._playerInput", "Actor._healthBarTrans", "BaseSkill._skillCost", "MeleeTask._hitEffect",
+                "MeleeTask._lastHitEffect", "MeleeTask._critHitEffect", "RunningToTargetTask._aimPoint", "CollectAllItems._UIGamePlay",
+                "CollectAllItems._UIGoldDungeon" });
+            // The attack animation strikes once, at its "attack" event.
+            t.SpineEvents["attack"] = new[] { "attack" };
+            // The heroes' upgrader sets the soul guardian's stun.
+            t.HeldWith["StatusDamageEffect._statusPrefab"] = "Stun";
+
+            // The battle field: every fighter inside the target finder's trigger, on a grid of the same size.
+            t.Built["GamePlay|GlobalTargetFinder"] = go =>
+            {
+                var trigger = go.GetComponent<BoxCollider2D>();
+                trigger.isTrigger = true;
+                trigger.size = new Vector2(60f, 20f);
+                Set(go.GetComponent<GlobalTargetFinder>(), "_actorMask", (LayerMask)LayerMask.GetMask("Unit", "Enemy"));
+            };
+            t.Built["GamePlay|GridManager"] = go =>
+            {
+                var grid = new GameObject("Grid").AddComponent<Framework.PathFinding.GridContainer>();
+                grid.transform.position = new Vector3(-10f, -5f, 0f);
+                grid.GetComponent<Grid>().cellSize = new Vector3(0.5f, 0.5f, 0f);
+                Set(grid, "_agentLayers", new[] { Framework.PathFinding.AgentLayer.Ground });
+                Set(grid, "_widthCellNumber", 120);
+                Set(grid, "_heightCellNumber", 20);
+                Set(grid, "_cellSize", 0.5f);
+                Set(go.GetComponent<Framework.PathFinding.GridManager>(), "_grids", new[] { grid });
+            };
+            // The background of each stage (the stages from 60 on share the last one).
+            for (int n = 0; n <= 60; n++)
+                t.Prefabs["BgGP/" + n] = "BackgroundGP";
+            // The HUD: for each of the three heroes an icon, a health and a status bar, a level and an exp bar; three
+            // skill buttons; the auto modes' sprites (off, on).
+            foreach (var perHero in new[] { "UIGamePlayTest.bgIconHero", "UIGamePlayTest.clipExpHero", "PrefabGamePlay.TextLevelHero",
+                "PrefabGamePlay._healthBars", "PrefabGamePlay._statusBars", "SetSkillGamePlay._allBtnSkill", "SetSkillGamePlay.ImageSkill",
+                "SetSkillGamePlay.clipCoolDown", "SetSkillGamePlay.TextTimeSkill", "SetSkillGamePlay._actors" })
+                t.ArrayLengths[perHero] = 3;
+            t.HeldWith["UIGamePlayTest.bgIconHero"] = "BgHeroesGamePlay";
+            t.HeldWith["SetSkillGamePlay._btnAttack"] = "Image+HoldEventTrigger";
+            // Ready, then Go, before the first wave.
+            t.HeldWith["RunReadyGo.Ready"] = "Image";
+            t.HeldWith["RunReadyGo.Go"] = "Image";
+            t.Hidden.Add("RunReadyGo.Go");
+            // The stage's missions and challenges.
+            t.HeldWith["UIGamePlayTest._MissionGP"] = "TextMissionGamePlay+UIMissionChallenge";
+            t.ArrayLengths["TextMissionGamePlay.textMission"] = 3;
+            t.ArrayLengths["PrefabGamePlay.spriteAutoModeAttack"] = 2;
+            t.ArrayLengths["PrefabGamePlay.spriteAutoModeSkill"] = 2;
+            // The numbers that fly up from a fighter (damage, healing, a miss, gold, gem and soul picked up).
+            t.Prefabs["UIGP/TextFly"] = "TextmeshBlood";
+            foreach (var text in new[] { "PrefabGamePlay.textDmgPlayerFly", "PrefabGamePlay.textDmgEnemiesFly", "PrefabGamePlay.textDmgEnemiesCritFly",
+                "PrefabGamePlay.textHpFly", "RuneController.textRune" })
+                t.PrefabRefs[text] = "UIGP/TextFly";
+            t.Prefabs["UIGP/TextMiss"] = "ParticleAutoDestruct";
+            t.Values["UIGP/TextMiss|ParticleAutoDestruct._duration"] = "0.5";
+            t.PrefabRefs["PrefabGamePlay.textMiss"] = "UIGP/TextMiss";
+            t.PrefabRefs["PrefabGamePlay.textEvade"] = "UIGP/TextMiss";
+            t.Built["GamePlay|UIGamePlayTest"] = go =>
+                go.GetComponent<UIGamePlayTest>().textGoldGemSoul = Enumerable.Repeat(Resources.Load<GameObject>("UIGP/TextFly"), 3).ToArray();
+            // A monster seen for the first time (the game stops the clock until it is closed), a hero's level-up.
+            t.Prefabs["UIGP/NewMonster"] = "NewMonster";
+            t.Prefabs["UIGP/LevelUp"] = "";
+            // The drops: each a trigger on the Item layer that a hero picks up, jumping out of the fighter that dropped it.
+            foreach (var drop in new[] { "GoldDrop GoldDrop", "goldSmallDrop GoldSmallDrop", "gemDrop GemDrop", "soulDrop SoulDrop",
+                "materialDrop MaterialDrop MaterialDrop", "materialUpDrop MaterialUpDrop MaterialDrop",
+                "materialSpecialDrop MaterialSpecialDrop MaterialDrop", "ancientTokenDrop AncientToken MaterialDrop", "ItemDrop ItemDrop ItemDrop", "EventCandy CandyEvent",
+                "EventSnowball SnowballEvent", "EventHat HatEvent", "EventOpenInven OpenEvent", "EventChangeItem ChangeItem",
+                "EventKeyBoss KeyBossEvent" })
+            {
+                var parts = drop.Split(' ');
+                t.Built["UIGP/" + parts[0]] = go => Drop(go, parts[1], "AllDrop" + (parts.Length > 2 ? "+" + parts[2] : ""));
+            }
+            // The runes a black ghost drops: picked up, each raises the heroes' attack for a while.
+            for (int i = 0; i < 6; i++)
+                t.Built["Rune/Rune" + i] = go =>
+                {
+                    Drop(go, "Untagged", "RuneController");
+                    go.GetComponent<RuneController>().Status = Resources.Load<GameObject>("Status/Status_RuneAttack");
+                };
+            t.Built["Status/Status_RuneAttack"] = go =>
+            {
+                var mod = new ModifierData();
+                Set(mod, "_attributeName", (TelraNor.Inspector.Keyword)"attack");
+                Set(mod, "_mod", new TelraNor.Attributes.AttributeModifier(0.2f, TelraNor.Attributes.AttributeModType.PercentAdd));
+                Set(go.AddComponent<AttributeStatus>(), "_mod", mod);
+            };
+            // The pause panel, opened by ShowUI on the battle's object (whoever opens it sets its links back).
+            t.Prefabs["UIGP/systemSetting"] = "SystemSettingController";
+            t.HeldWith["SystemSettingController.bgMo"] = "Button";
+            foreach (var opener in new[] { "_UIGamePlay", "_UIChaoGate", "_UIDeadCity", "_UIArshaTower", "_UIArena", "_UIGoldDungeon",
+                "_UIWorldBoss", "_UIBossEvent", "_Main", "pointMid" })
+                t.SetByOpener.Add("SystemSettingController." + opener);
+            // The results: the win board (team exp is added when its skeleton's animation completes; five stars, the
+            // three missions, the drops shown) and the lose board.
+            t.Prefabs["UIGP/systemWin"] = "SystemWinController";
+            t.Prefabs["UIGP/systemLose"] = "SystemLoseController";
+            t.Prefabs["UIGP/ItemDropShowWin"] = "ItemDropShowWin";
+            t.Prefabs["UIGP/MaterialDropShowWin"] = "MaterialDropShowWin";
+            foreach (var board in new[] { "SystemWinController", "SystemLoseController" })
+            {
+                t.SetByOpener.Add(board + "._UIGamePlay");
+                t.PrefabRefs[board + ".ItemDropShow"] = "UIGP/ItemDropShowWin";
+                t.PrefabRefs[board + ".MaterialDropShow"] = "UIGP/MaterialDropShowWin";
+                t.ArrayLengths[board + ".checkMission"] = 3;
+                t.ArrayLengths[board + ".imgMission"] = 2;
+            }
+            foreach (var stars in new[] { "SystemWinController.stars", "SystemWinController.starsBoard", "SystemWinController.pointStars" })
+                t.ArrayLengths[stars] = 5;
+            t.StartingAnimations["SystemWinController.skeletonWin"] = "win once";
+            t.StartingAnimations["SystemLoseController.skeletonLose"] = "lose once";
             return t;
+        }
+
+        // The animations every fighter's skeleton holds.
+        static readonly string[] FighterAnimations = { "idle", "run", "attack", "hit1", "hit2", "die", "win" };
+
+        // The attributes the game's code sets or reads on a fighter, with their values before the code sets them.
+        static readonly (string, float)[] FighterAttributes =
+        {
+            ("hp", 100f), ("attack", 10f), ("armor", 0f), ("speed", 1f), ("add_speed", 0f), ("attack speed", 1f), ("time cd", 1f),
+            ("cd mod", 0f), ("crit", 0f), ("crit mul", 1.5f), ("evasion", 0f), ("antimagic", 0f), ("armor pen", 0f),
+            ("hurt chance", 0f), ("moving_chance", 0f), ("life steal", 0f), ("backstab mul", 1f), ("healing mul", 1f),
+            ("scale_speed", 1f), ("scale_atk", 1f), ("dmg receive mul", 1f), ("boss dmg receive mul", 1f),
+            ("crit dmg receive mul", 1f), ("melee dmg receive mul", 1f), ("range dmg receive mul", 1f),
+            ("physical dmg mul", 1f), ("magical dmg mul", 1f)
+        };
+
+        // A fighter as its prefab holds it, built from the framework's components (blank art): an actor with its
+        // engines, states and brain, a melee attack (skill -1) and a locked skill 6, which the game unlocks after
+        // each wave. Heroes are also driven by the player's input, pick up drops and level up their skills.
+        public static void Fighter(GameObject go, int id, bool hero)
+        {
+            if (hero)
+                go.tag = "Hero";
+            go.layer = LayerMask.NameToLayer(hero ? "Unit" : "Enemy");
+            var graphic = new GameObject("Graphic");
+            graphic.transform.SetParent(go.transform);
+            graphic.AddComponent<MeshRenderer>();
+            var skeleton = graphic.AddComponent<Spine.Unity.SkeletonAnimation>();
+            skeleton.skeletonDataAsset = new Spine.Unity.SkeletonDataAsset();
+            foreach (var animation in FighterAnimations)
+                skeleton.skeletonDataAsset.GetSkeletonData(false).FindAnimation(animation);
+            graphic.AddComponent<EquipmentController>();
+
+            var attributes = go.AddComponent<AttributeGroup>();
+            Set(attributes, "_attributes", FighterAttributes.Select(a => new AttributeData(a.Item1, a.Item2)).ToArray());
+            var health = go.AddComponent<Health>();
+            var status = go.AddComponent<StatusEngine>();
+            var damage = go.AddComponent<DamageCalculator>();
+            var movement = go.AddComponent<MovementEngine>();
+            go.AddComponent<PathFinder>();
+            go.AddComponent<DynamicSkillEngine>();
+            var animations = go.AddComponent<AnimationEngine>();
+            var targets = go.AddComponent<TargetFinder>();
+            go.AddComponent<LockedTargetQuery>();
+            var collider = go.AddComponent<BoxCollider2D>();
+            collider.size = new Vector2(1f, 1.5f);
+            collider.offset = new Vector2(0f, 0.75f);
+            var body = go.AddComponent<Rigidbody2D>();
+            body.isKinematic = true;
+            go.AddComponent<ActorAttributeUpdater>();
+            go.AddComponent<MissionGPInMonster>();
+
+            var actor = go.AddComponent<Actor>();
+            Set(actor, "_id", id);
+            Set(actor, "_teamId", hero ? 0 : ActorTeam.Enemy);
+            Set(actor, "_enemyLayerMask", (LayerMask)LayerMask.GetMask(hero ? "Enemy" : "Unit"));
+            Set(actor, "_width", 1f);
+            Set(actor, "_height", 1.5f);
+            Set(actor, "_health", health);
+            Set(actor, "_movementEngine", movement);
+            Set(actor, "_statusEngine", status);
+            Set(actor, "_animationEngine", animations);
+            Set(actor, "_targetFinder", targets);
+            Set(actor, "_damageCalculator", damage);
+            Set(actor, "_rigidBody", body);
+            Set(actor, "_collider", collider);
+            Set(actor, "_attribute", attributes);
+            Set(actor, "_graphicTrans", graphic.transform);
+            Set(actor, "_defaultState", new TypeReferences.ClassTypeReference(typeof(ActorIdleState).AssemblyQualifiedName));
+            go.AddComponent<ActorIdleState>();
+            go.AddComponent<ActorCastSkillState>();
+            go.AddComponent<ActorHurtState>();
+            Set(go.AddComponent<ActorWinState>(), "_animation", "win");
+            go.AddComponent<ActorDeathState>();
+            if (hero)
+            {
+                Set(actor, "_playerInput", go.AddComponent<PlayerInput>());
+                go.AddComponent<CollectAllItems>();
+                go.AddComponent<HeroSwordUpgrade>();
+                go.AddComponent<ActorLootState>();
+            }
+            go.AddComponent<ActorPooling>();
+            Set(actor, "_brain", Brain(hero));
+
+            var attack = new GameObject("Attack");
+            attack.transform.SetParent(go.transform);
+            var skill = attack.AddComponent<MultiTaskSkill>();
+            Set(skill, "_id", -1);
+            Set(skill, "_cooldown", new TelraNor.Attributes.Attribute { BaseValue = 1f });
+            Set(attack.AddComponent<RunningToTargetTask>(), "_range", 0.8f);
+            var melee = attack.AddComponent<MeleeTask>();
+            Set(melee, "_animations", new[] { "attack" });
+            Set(melee, "_eventName", "attack");
+            Set(melee, "_hitRange", 1.2f);
+            var dealer = attack.AddComponent<DamageDealer>();
+            Set(dealer, "_baseDamage", attributes);
+            Set(melee, "_damageDealer", dealer);
+            var locked = new GameObject("Skill6");
+            locked.transform.SetParent(go.transform);
+            var skill6 = locked.AddComponent<BaseSkill>();
+            Set(skill6, "_id", 6);
+            Set(skill6, "_isLocked", true);
+        }
+
+        // A drop: a trigger that a hero's collider meets, shown once it has landed.
+        static void Drop(GameObject go, string tag, string scripts)
+        {
+            go.tag = tag;
+            go.layer = LayerMask.NameToLayer("Item");
+            var trigger = go.AddComponent<BoxCollider2D>();
+            trigger.isTrigger = true;
+            trigger.enabled = !scripts.StartsWith("AllDrop");
+            go.AddComponent<Rigidbody2D>().isKinematic = true;
+            AddScripts(go, scripts);
+        }
+
+        // The fighter's brain: dead -> death, won -> win; with its AI on: loot (heroes), hurt, no target -> idle,
+        // else cast a skill.
+        static MachineBrain Brain(bool hero)
+        {
+            var brain = new MachineBrain();
+            Set(brain, "_coreTransitions", new[] { Transition<AIDead, ActorDeathState>(true), Transition<AIWin, ActorWinState>(true) });
+            var global = new[] { Transition<AIIsHurt, ActorHurtState>(true), Transition<AIHasCurrentTarget, ActorIdleState>(false),
+                Transition<AISkillBrain, ActorCastSkillState>(true) };
+            Set(brain, "_globalTransitions", hero ? new[] { Transition<AILootItem, ActorLootState>(true) }.Concat(global).ToArray() : global);
+            return brain;
+        }
+
+        static BrainTransition Transition<TDecision, TState>(bool when) where TDecision : BrainDecision, new()
+        {
+            var transition = new BrainTransition();
+            Set(transition, "_decision", new TDecision());
+            Set(transition, when ? "_trueState" : "_falseState", new TypeReferences.ClassTypeReference(typeof(TState).AssemblyQualifiedName));
+            return transition;
+        }
+
+        // A serialized field as the file holds it (declared on the type or one of its bases).
+        static void Set(object target, string name, object value)
+        {
+            Field(target, name).SetValue(target, value);
+        }
+
+        static FieldInfo Field(object target, string name)
+        {
+            for (var type = target.GetType(); type != null; type = type.BaseType)
+            {
+                var field = type.GetField(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
+                if (field != null)
+                    return field;
+            }
+            throw new MissingFieldException(target.GetType().Name, name);
         }
     }
 }

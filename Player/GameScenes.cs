@@ -43,6 +43,11 @@ namespace Player
         public readonly Dictionary<string, Type> AssetFolders = new Dictionary<string, Type>();
         // The keyed events a Spine animation carries, as the skeleton data holds them: animation -> event names.
         public readonly Dictionary<string, string[]> SpineEvents = new Dictionary<string, string[]>();
+        // Fields that a prefab or a scene holds empty (no blank placeholder), though no code sets them.
+        public readonly HashSet<string> Empty = new HashSet<string>();
+        // What is built in code beyond the other tables: a Resources path -> the builder of a prefab that is not a UI
+        // object (the battles' fighters), given its root; "scene|Type" -> what that scene's object holds.
+        public readonly Dictionary<string, Action<GameObject>> Built = new Dictionary<string, Action<GameObject>>();
     }
 
     public static partial class GameScenes
@@ -84,6 +89,16 @@ namespace Player
                 StandIn.SpineEvents.ByAnimation[events.Key] = events.Value;
             foreach (var folder in All.AssetFolders)
                 StandIn.Assets.RegisterAssetFolder(folder.Key, folder.Value);
+            foreach (var built in All.Built.Where(b => !b.Key.Contains("|")))
+            {
+                var path = built.Key;
+                StandIn.Assets.RegisterPrefab(path, () =>
+                {
+                    var root = new GameObject(path.Substring(path.LastIndexOf('/') + 1));
+                    built.Value(root);
+                    return root;
+                });
+            }
             foreach (var prefab in All.Prefabs)
             {
                 var path = prefab.Key;
@@ -160,6 +175,8 @@ namespace Player
 
         static void SetValues(string owner, GameObject go)
         {
+            foreach (var built in All.Built.Where(b => b.Key.StartsWith(owner + "|") && go.GetComponent(FindType(b.Key.Substring(owner.Length + 1))) != null))
+                built.Value(go);
             foreach (var value in All.Values.Where(v => v.Key.StartsWith(owner + "|")))
             {
                 var key = value.Key.Substring(owner.Length + 1);
@@ -179,7 +196,7 @@ namespace Player
             var owner = component.gameObject;
             bool inScene = !StandIn.Placeholders.IsAsset(owner);
             string value;
-            if (All.SetByOpener.Contains(key))
+            if (All.SetByOpener.Contains(key) || All.Empty.Contains(key))
                 return StandIn.Placeholders.Empty;
             if (type == typeof(TextAsset) && field.Name.StartsWith("csvData"))
                 return Resources.Load<TextAsset>(field.Name.Substring("csvData".Length));

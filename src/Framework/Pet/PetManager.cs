@@ -68,18 +68,21 @@ namespace Framework.Pet
 
         private void OnResult(bool win)
         {
+            // A team without a pet (no pet equipped: SpawnPet spawns none) has nothing to tell.
             if (win)
             {
-                _teams[0].CurrentPet.Win = true;
-                if (_teams.ContainsKey(1))
+                if (_teams[0].CurrentPet != null)
+                    _teams[0].CurrentPet.Win = true;
+                if (_teams.ContainsKey(1) && _teams[1].CurrentPet != null)
                 {
                      _teams[1].CurrentPet.ChangeState<ActorIdleState>();
                 }
             }
             else
             {
-                _teams[0].CurrentPet.ChangeState<ActorIdleState>();
-                if (_teams.ContainsKey(1))
+                if (_teams[0].CurrentPet != null)
+                    _teams[0].CurrentPet.ChangeState<ActorIdleState>();
+                if (_teams.ContainsKey(1) && _teams[1].CurrentPet != null)
                 {
                     _teams[1].CurrentPet.Win = true;
                 }
