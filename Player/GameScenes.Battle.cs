@@ -46,8 +46,16 @@ namespace Player
                 int elite = 100 + id;
                 t.Built[MonsterFolder + elites[id]] = go => Fighter(go, elite, false);
             }
-            foreach (var other in new[] { "Ghost", "GhostWhite", "HeroEnemy", "MonsterPig" })
+            foreach (var other in new[] { "Ghost", "HeroEnemy", "MonsterPig" })
                 t.Built[MonsterFolder + other] = go => Fighter(go, 200, false);
+            // The white ghost dies as it touches a hero, leaving gold, gems or soul stones.
+            t.Built[MonsterFolder + "GhostWhite"] = go =>
+            {
+                Fighter(go, 200, false);
+                var touch = go.AddComponent<ActorDieOnCollide>();
+                Set(touch, "_mask", (LayerMask)LayerMask.GetMask("Unit"));
+                Set(touch, "_tag", "Hero");
+            };
             // The least of the stage window that its start needs (the campaign's content): the maps' pictures.
             t.ArrayLengths["WindowStageController.spriteMap"] = 6;
             t.Built["GamePlay|SpawnEnemiesTest"] = go =>
@@ -75,6 +83,12 @@ namespace Player
                 trigger.isTrigger = true;
                 trigger.size = new Vector2(60f, 20f);
                 Set(go.GetComponent<GlobalTargetFinder>(), "_actorMask", (LayerMask)LayerMask.GetMask("Unit", "Enemy"));
+            };
+            // At the end of a wave the heroes walk to the drops on the field.
+            t.Built["GamePlay|LootJobManager"] = go =>
+            {
+                Set(go.GetComponent<Framework.LootJobManager>(), "_itemMask", (LayerMask)LayerMask.GetMask("Item"));
+                Set(go.GetComponent<Framework.LootJobManager>(), "_lootDistance", 20f);
             };
             t.Built["GamePlay|GridManager"] = go =>
             {

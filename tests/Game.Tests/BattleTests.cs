@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -8,10 +9,12 @@ namespace Game.Tests
     public class BattleTests : PlayerTest
     {
         // From the main screen to stage `stage` of the first map: the window's first tap shows the team, the second starts.
-        static void StartStage()
+        static void StartStage(int stage = 0, float energy = 100f)
         {
             BootToMain();
             GameManager.Tutorial = 8;
+            GameManager.key_stageEasy = stage;
+            DataController.GetHeroByID(0).energy = energy;
             Tap("MainController.OnclickStart", 600);
             Tap("SelectMapController.OnclickMap 0", 600);
             Tap("WindowStageController.OnclickStart");
@@ -19,18 +22,28 @@ namespace Game.Tests
             Tap("UIGamePlayTest.OnclickAutoMode");
         }
 
-        // The battle runs to its result board; each monster seen for the first time is closed with its OK.
-        void FightTo(string board)
+        // The battle runs until `done`; each monster seen for the first time is closed with its OK.
+        static bool Play(System.Func<bool> done, int frames = 15000)
         {
-            bool ok = StandIn.Engine.RunUntil(() =>
+            return StandIn.Engine.RunUntil(() =>
             {
                 if (Object.FindObjectOfType<NewMonster>() != null)
-                    Tap("NewMonster.OnclickOK", 1);
-                return Shown(board) != null;
-            }, 15000);
-            System.IO.File.WriteAllText("/tmp/battle/testlog.txt", Log + string.Join("\n", Player.Program.Screen()));
-            Assert.True(ok, board);
+                    Tap("NewMonster.OnclickOK", 50);
+                return done();
+            }, frames);
+        }
+
+        // The battle runs to its result board.
+        static void FightTo(string board)
+        {
+            Assert.True(Play(() => Shown(board) != null), board);
             StandIn.Engine.RunFrames(500);
+        }
+
+        // The board's coins: the stage's bonus, the gold picked up in the battle and 30% more of it.
+        static string Coins(int bonus)
+        {
+            return (bonus + GameManager.coinStage + GameManager.coinStage * 3 / 10).ToString();
         }
 
         // Stage 0 and then stage 1 (the win's Next) are won: the board shows the stage's coins, soul stones and team
@@ -42,14 +55,14 @@ namespace Game.Tests
             StartStage();
             GameManager.expTeam = 195;
             FightTo("textExpStage");
-            Assert.Equal("200", Shown("textCoin"));
+            Assert.Equal(Coins(200), Shown("textCoin"));
             Assert.Equal("10", Shown("textSoulStone"));
             Assert.Equal("+9", Shown("textExpStage"));
             Assert.Equal("UIText/txt_AUI_Level2", Shown("textLevelTeam"));
 
             Tap("SystemWinController.OnclickNext", 600);
             FightTo("textExpStage");
-            Assert.Equal("400", Shown("textCoin"));
+            Assert.Equal(Coins(400), Shown("textCoin"));
             Restart();
             Boot();
 
@@ -59,7 +72,58 @@ namespace Game.Tests
             Assert.Equal(2, (int)GameManager.levelTeam);
             Assert.Equal(1, (int)GameManager.totalPointTeam);
             Assert.Equal(13, (int)GameManager.expTeam);
-            Assert.Equal(30, (int)GameManager.totalStone);
+            Assert.True(GameManager.totalStone >= 30);
+        }
+
+        // The map's boss stage is too strong for a new team: the battle is lost to the lose board, and its Replay,
+        // with the heroes' energy spent on that try, is refused with a notice; the battle's scene stays.
+        [Fact]
+        public void StrongStageIsLostAndReplayNeedsEnergy()
+        {
+            StartStage(11, 6f);
+            FightTo("systemLose(Clone)/textTimeDuration");
+            Assert.Empty(GameManager.AllHeroes);
+            Assert.Equal(0f, (float)DataController.GetHeroByID(0).energy);
+
+            Tap("SystemLoseController.OnclickReplay", 10);
+            Assert.Equal("UIText/txt_dialog_noti_HeroesnotEnoughEnergy", Shown("textNotifice"));
+            Assert.Equal("GamePlay", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
+        }
+    
+        // The pause stops the battle's clock under its panel until Resume; paused again, Retreat loses the stage.
+        [Fact]
+        public void PauseResumesOrRetreats()
+        {
+            StartStage();
+            var battle = Object.FindObjectOfType<UIGamePlayTest>();
+            Tap("UIGamePlayTest.OnclickPause");
+            float clock = battle.curTimeBattle;
+            StandIn.Engine.RunFrames(100);
+            Assert.Equal(clock, battle.curTimeBattle);
+            Tap("SystemSettingController.OnclickResume");
+            Assert.Null(Object.FindObjectOfType<SystemSettingController>());
+            Assert.True(battle.curTimeBattle < clock);
+
+            Tap("UIGamePlayTest.OnclickPause");
+            Tap("SystemSettingController.OnclickRetreat");
+            FightTo("systemLose(Clone)/textTimeDuration");
+        }
+    
+        // A rune dropped where the heroes fight (a black ghost's drop) is picked up by a hero: after its effect every
+        // hero's attack rises by the rune's share, for the rune's time.
+        [Fact]
+        public void RunePickedUpRaisesTheHeroesAttack()
+        {
+            StartStage();
+            var heroes = Object.FindObjectsOfType<Framework.Character.Actor>().Where(a => a.TeamId == 0).ToArray();
+            var attack = heroes.Select(a => (int)a.Attribute.GetAttributeValue("attack")).ToArray();
+            PoolFactory.Spawn(Resources.Load<GameObject>("Rune/Rune3"), heroes[0].transform.position, Quaternion.identity);
+            System.Func<int[]> now = () => heroes.Select(a => (int)a.Attribute.GetAttributeValue("attack")).ToArray();
+
+            Assert.True(Play(() => now()[0] > attack[0], 200));
+            Assert.Equal(attack.Select(a => a * 6 / 5), now());
+            Assert.True(Play(() => now()[0] == attack[0], 1000));
+            Assert.Equal(attack, now());
         }
     }
 }
