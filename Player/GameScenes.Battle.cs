@@ -22,9 +22,9 @@ namespace Player
         static SceneTables Battle()
         {
             var t = new SceneTables();
-            t.Scenes["GamePlay"] = new[] { "ShowUI+UIGamePlayTest", "SetDataEnemiesGamePlay+SpawnEnemiesTest", "DropAllGamePlay",
-                "GlobalTargetFinder+BoxCollider2D", "GridManager", "PetManager", "ItemManager", "TalentManager", "LootJobManager" };
-            t.Scenes["scene_demo"] = new[] { "Framework.DemoGameplay", "Framework.SystemClearDemo" };
+            t.Scenes["GamePlay"] = BattleManagers.Concat(new[] { "ShowUI+UIGamePlayTest", "SetDataEnemiesGamePlay+SpawnEnemiesTest",
+                "DropAllGamePlay" }).ToArray();
+            BattleField(t, "GamePlay");
 
             // The fighters: one composition for every hero (by its id) and one for every monster (by its id in the
             // spawner's list; the elites 100.., the ghosts 200).
@@ -76,31 +76,36 @@ namespace Player
             // The heroes' upgrader sets the soul guardian's stun.
             t.HeldWith["StatusDamageEffect._statusPrefab"] = "Stun";
 
-            // The battle field: every fighter inside the target finder's trigger, on a grid of the same size.
-            t.Built["GamePlay|GlobalTargetFinder"] = go =>
+            // The demo battle ("scene_demo", the first scene when the start is given its name): three heroes on the field
+            // against waves of two monsters from spawn points at its edges, then the boss; its clear screen at the end.
+            t.Scenes["scene_demo"] = new[] { "EventManager" }.Concat(BattleManagers).Concat(new[] { "Framework.DemoGameplay" }).ToArray();
+            BattleField(t, "scene_demo");
+            t.Built["scene_demo|DemoGameplay"] = go =>
             {
-                var trigger = go.GetComponent<BoxCollider2D>();
-                trigger.isTrigger = true;
-                trigger.size = new Vector2(60f, 20f);
-                Set(go.GetComponent<GlobalTargetFinder>(), "_actorMask", (LayerMask)LayerMask.GetMask("Unit", "Enemy"));
+                var demo = go.GetComponent<Framework.DemoGameplay>();
+                Set(demo, "_heroes", Enumerable.Range(0, 3).Select(i => UnityEngine.Object.Instantiate(
+                    Resources.Load<GameObject>(HeroFolder + GameManager.nameLoadResourceHeroes[i]), new Vector3(-3f, 1f - 1.5f * i, 0f),
+                    Quaternion.identity).GetComponent<Actor>()).ToArray());
+                Set(demo, "_spawnPoints", new[] { -5f, 5f }.SelectMany(x => new[] { 1f, -2f }.Select(y =>
+                {
+                    var point = new GameObject("SpawnPoint").transform;
+                    point.position = new Vector3(x, y, 0f);
+                    return point;
+                })).ToArray());
+                Set(demo, "_spawnPeriodRange", new Vector2(4f, 8f));
+                Set(demo, "_normalMonsterDuration", 20f);
+                Set(demo, "_monsterPrefabs", new[] { 0, 1 }.Select(i => Resources.Load<GameObject>(MonsterFolder + monsters[i])).ToArray());
+                Set(demo, "_monsterWeights", new[] { 1f, 1f });
+                Set(demo, "_bossPrefab", Resources.Load<GameObject>(MonsterFolder + monsters[80]));
             };
-            // At the end of a wave the heroes walk to the drops on the field.
-            t.Built["GamePlay|LootJobManager"] = go =>
-            {
-                Set(go.GetComponent<Framework.LootJobManager>(), "_itemMask", (LayerMask)LayerMask.GetMask("Item"));
-                Set(go.GetComponent<Framework.LootJobManager>(), "_lootDistance", 20f);
-            };
-            t.Built["GamePlay|GridManager"] = go =>
-            {
-                var grid = new GameObject("Grid").AddComponent<Framework.PathFinding.GridContainer>();
-                grid.transform.position = new Vector3(-10f, -5f, 0f);
-                grid.GetComponent<Grid>().cellSize = new Vector3(0.5f, 0.5f, 0f);
-                Set(grid, "_agentLayers", new[] { Framework.PathFinding.AgentLayer.Ground });
-                Set(grid, "_widthCellNumber", 120);
-                Set(grid, "_heightCellNumber", 20);
-                Set(grid, "_cellSize", 0.5f);
-                Set(go.GetComponent<Framework.PathFinding.GridManager>(), "_grids", new[] { grid });
-            };
+            t.ArrayLengths["DemoGameplay._statusBars"] = 3;
+            t.ArrayLengths["DemoGameplay._hpBars"] = 3;
+            t.ArrayLengths["DemoGameplay._autoModes"] = 2;
+            t.Prefabs["UIGP/systemClearDemo"] = "Framework.SystemClearDemo";
+            t.PrefabRefs["DemoGameplay._clearDemo"] = "UIGP/systemClearDemo";
+            t.StartingAnimations["SystemClearDemo.skeletonWin"] = "idle";
+            t.StartingAnimations["SystemClearDemo.skeletonBoard"] = "idle";
+
             // The background of each stage (the stages from 60 on share the last one).
             for (int n = 0; n <= 60; n++)
                 t.Prefabs["BgGP/" + n] = "BackgroundGP";
@@ -186,13 +191,47 @@ namespace Player
             return t;
         }
 
+        // The managers every battle scene holds: the target finder, the path grid, pets, items, talents and loot.
+        public static readonly string[] BattleManagers = { "BoxCollider2D+GlobalTargetFinder", "GridManager", "PetManager", "ItemManager",
+            "TalentManager", "LootJobManager" };
+
+        // The battle field of a scene holding BattleManagers: every fighter inside the target finder's trigger, on a path
+        // grid of the same size; at the end of a wave the heroes walk to the drops on the field.
+        public static void BattleField(SceneTables t, string scene)
+        {
+            t.Built[scene + "|GlobalTargetFinder"] = go =>
+            {
+                var trigger = go.GetComponent<BoxCollider2D>();
+                trigger.isTrigger = true;
+                trigger.size = new Vector2(60f, 20f);
+                Set(go.GetComponent<GlobalTargetFinder>(), "_actorMask", (LayerMask)LayerMask.GetMask("Unit", "Enemy"));
+            };
+            t.Built[scene + "|LootJobManager"] = go =>
+            {
+                Set(go.GetComponent<Framework.LootJobManager>(), "_itemMask", (LayerMask)LayerMask.GetMask("Item"));
+                Set(go.GetComponent<Framework.LootJobManager>(), "_lootDistance", 20f);
+            };
+            t.Built[scene + "|GridManager"] = go =>
+            {
+                var grid = new GameObject("Grid").AddComponent<Framework.PathFinding.GridContainer>();
+                grid.transform.position = new Vector3(-10f, -5f, 0f);
+                grid.GetComponent<Grid>().cellSize = new Vector3(0.5f, 0.5f, 0f);
+                Set(grid, "_agentLayers", new[] { Framework.PathFinding.AgentLayer.Ground });
+                Set(grid, "_widthCellNumber", 120);
+                Set(grid, "_heightCellNumber", 20);
+                Set(grid, "_cellSize", 0.5f);
+                Set(go.GetComponent<Framework.PathFinding.GridManager>(), "_grids", new[] { grid });
+            };
+        }
+
         // The animations every fighter's skeleton holds.
         static readonly string[] FighterAnimations = { "idle", "run", "attack", "hit1", "hit2", "die", "win" };
 
-        // The attributes the game's code sets or reads on a fighter, with their values before the code sets them.
+        // The attributes the game's code sets or reads on a fighter, with their values before the code sets them (a hero's
+        // health and attack, as a new Knight's, a monster's as the first monster's: what the demo battle fights with).
         static readonly (string, float)[] FighterAttributes =
         {
-            ("hp", 100f), ("attack", 10f), ("armor", 0f), ("speed", 1f), ("add_speed", 0f), ("attack speed", 1f), ("time cd", 1f),
+            ("armor", 0f), ("speed", 1f), ("add_speed", 0f), ("attack speed", 1f), ("time cd", 1f),
             ("cd mod", 0f), ("crit", 0f), ("crit mul", 1.5f), ("evasion", 0f), ("antimagic", 0f), ("armor pen", 0f),
             ("hurt chance", 0f), ("moving_chance", 0f), ("life steal", 0f), ("backstab mul", 1f), ("healing mul", 1f),
             ("scale_speed", 1f), ("scale_atk", 1f), ("dmg receive mul", 1f), ("boss dmg receive mul", 1f),
@@ -218,12 +257,20 @@ namespace Player
             graphic.AddComponent<EquipmentController>();
 
             var attributes = go.AddComponent<AttributeGroup>();
-            Set(attributes, "_attributes", FighterAttributes.Select(a => new AttributeData(a.Item1, a.Item2)).ToArray());
+            Set(attributes, "_attributes", new[] { ("hp", hero ? 500f : 300f), ("attack", hero ? 50f : 40f) }.Concat(FighterAttributes)
+                .Select(a => new AttributeData(a.Item1, a.Item2)).ToArray());
             var health = go.AddComponent<Health>();
             var status = go.AddComponent<StatusEngine>();
             var damage = go.AddComponent<DamageCalculator>();
             var movement = go.AddComponent<MovementEngine>();
             go.AddComponent<PathFinder>();
+            // Both movement engines keep the fighter on the battle field.
+            foreach (var engine in go.GetComponents<BaseMovementEngine>())
+            {
+                var bound = new TelraNor.Util.Bound2D();
+                bound.Set(Constants.X_LOW, Constants.X_HIGH, Constants.Y_LOW, Constants.Y_HIGH);
+                Set(engine, "_movementBound", bound);
+            }
             go.AddComponent<DynamicSkillEngine>();
             var animations = go.AddComponent<AnimationEngine>();
             var targets = go.AddComponent<TargetFinder>();

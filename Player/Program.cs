@@ -1,6 +1,6 @@
 // The start: does the engine's part and no more. It starts the game-server stand-in (unless GAME_SERVER names
-// one), registers the scenes, loads the boot scene "LoadingFirst", runs the frame loop, and reads standard input,
-// one line a step:
+// one), registers the scenes, loads the boot scene "LoadingFirst" (or the scene its argument names, as a build made
+// with that scene first), runs the frame loop, and reads standard input, one line a step:
 //   Type.Method [argument]   a tap: calls that public method on the active object of that type, as a button's
 //                            onClick would; Type#2.Method taps the second active object of that type.
 //   type Type.field text     types the text into that field (a Text or an InputField) of the active object.
@@ -32,7 +32,7 @@ namespace Player
             }
             try
             {
-                Boot();
+                Boot(args.Length > 0 ? args[0] : "LoadingFirst");
                 string line;
                 while (!StandIn.Engine.QuitRequested && (line = Console.In.ReadLine()) != null)
                 {
@@ -63,10 +63,11 @@ namespace Player
             }
         }
 
-        public static void Boot()
+        // Opens the first scene: the boot scene, or the one the start is given (a build made with that scene first).
+        public static void Boot(string scene)
         {
             GameScenes.RegisterAll();
-            SceneManager.LoadScene("LoadingFirst");
+            SceneManager.LoadScene(scene);
             Settle();
         }
 

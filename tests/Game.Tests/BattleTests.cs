@@ -125,5 +125,18 @@ namespace Game.Tests
             Assert.True(Play(() => now()[0] == attack[0], 1000));
             Assert.Equal(attack, now());
         }
+    
+        // The start opened at the demo scene: three heroes fight its waves, then its boss; the last monster dead, they
+        // win and the clear screen shows its board.
+        [Fact]
+        public void DemoIsFoughtToItsClearScreen()
+        {
+            Player.Program.Boot("scene_demo");
+            var heroes = Object.FindObjectsOfType<Framework.Character.Actor>().Where(a => a.TeamId == 0).ToArray();
+            Assert.True(StandIn.Engine.RunUntil(() => Object.FindObjectOfType<Framework.SystemClearDemo>()?.Board.gameObject.activeSelf == true, 5000));
+            Assert.Equal(3, heroes.Length);
+            Assert.Contains(heroes, h => h.Win && !h.Die);
+            Assert.DoesNotContain(Object.FindObjectsOfType<Framework.Character.Actor>(), a => a.TeamId == 1);
+        }
     }
 }
