@@ -58,6 +58,7 @@ namespace Player
             };
             // The least of the stage window that its start needs (the campaign's content): the maps' pictures.
             t.ArrayLengths["WindowStageController.spriteMap"] = 6;
+            // The spawner's slots: a slot for each monster it loads by name, its ghosts, heroes turned enemy and the pig.
             t.Built["GamePlay|SpawnEnemiesTest"] = go =>
             {
                 var spawn = go.GetComponent<SpawnEnemiesTest>();
