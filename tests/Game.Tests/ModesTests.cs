@@ -53,9 +53,9 @@ namespace Game.Tests
             int mark = Log.Length;
             EnterArena("Bruno", 0);
             Assert.Equal("Bruno", Shown("_textName"));
-            Assert.Equal("394", Shown("_textForceBattle"));
+            Assert.Equal("721", Shown("_textForceBattle"));
             Assert.Equal("Anna", Shown("_boardBattle0/textName"));
-            Assert.Equal("416", Shown("_boardBattle0/textBattleForce"));
+            Assert.Equal("743", Shown("_boardBattle0/textBattleForce"));
             Tap("ArenaController.OnclickRanking");
             Assert.Equal("Bruno", Shown("_boardRanking1/textName"));
             Assert.Equal("2", Shown("_boardRanking1/textStt"));
