@@ -21,7 +21,7 @@ namespace Player
         public readonly Dictionary<string, string> Prefabs = new Dictionary<string, string>();
         // Values that a scene's or a prefab's root objects hold: "scene or path|Type.field" -> the value.
         public readonly Dictionary<string, string> Values = new Dictionary<string, string>();
-        // Fields holding a prefab that the code instantiates or opens -> its Resources path.
+        // Fields holding a prefab that the code instantiates or opens -> its Resources path (an array: that one prefab).
         public readonly Dictionary<string, string> PrefabRefs = new Dictionary<string, string>();
         // Serialized arrays and lists of a fixed number of elements (the code indexes them) -> the length.
         public readonly Dictionary<string, int> ArrayLengths = new Dictionary<string, int>();
@@ -186,7 +186,7 @@ namespace Player
             if (All.PrefabRefs.TryGetValue(key, out value))
             {
                 var prefab = Resources.Load<GameObject>(value);
-                return type == typeof(GameObject) ? (object)prefab : prefab.GetComponent(type);
+                return type == typeof(GameObject) ? prefab : type == typeof(GameObject[]) ? new[] { prefab } : (object)prefab.GetComponent(type);
             }
             if (inScene && All.Links.TryGetValue(key, out value))
                 return Linked(FindType(value), type);

@@ -306,12 +306,12 @@ public class DataController : MonoBehaviour
 		}
 	}
 
-	// BonusData JSON of a stage tier (1 easy, 2 hard, 3 hell): gold and soul stones for 1, 2 and 3 stars.
+	// BonusData JSON of a stage tier (1 easy, 2 hard, 3 hell): gold and soul stones for 1 to 5 stars.
 	static string StageBonusJson (int idStage, int tier)
 	{
 		BonusData data = new BonusData ();
-		data.bonus = new BonusInfo[3];
-		for (int star = 1; star <= 3; star++) {
+		data.bonus = new BonusInfo[5];
+		for (int star = 1; star <= 5; star++) {
 			BonusInfo info = new BonusInfo ();
 			info.gold = 100 * (idStage + 1) * star * tier;
 			info.soul = 5 * (idStage + 1) * star * tier;

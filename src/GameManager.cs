@@ -200,11 +200,12 @@ public static class GameManager
     #region Profile: arrays (saved with PlayerPrefsX)
 
     // Per hero (15 heroes, ids 0..14). A level of 0 means the hero is not owned. A new player has
-    // the three starting heroes (Knight, Archer, Tanker) in the team for the first tutorial fight.
+    // the three starting heroes (Knight, Archer, Tanker); the first tutorial fight adds the Archer and
+    // the Tanker to the Knight's team.
     public static ObscuredInt[] levelHero = { 1, 1, 1, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0 };
     public static ObscuredInt[] expHero = new ObscuredInt[15];
-    // Team slots: hero ids, -1 for an empty slot.
-    public static int[] heroesBattle = { 0, 1, 2 };
+    // Team slots: hero ids, -1 for an empty slot (no more than maxHeroBattle are filled).
+    public static int[] heroesBattle = { 0, -1, -1 };
     public static int[] heroesDefArena = { -1, -1, -1 };
 
     public static ObscuredInt[] levelPet = new ObscuredInt[6];
@@ -276,7 +277,7 @@ public static class GameManager
     public static ObscuredInt indexLoading = 0;
     public static int indexMain;
     public static ObscuredInt stage = 0;
-    public static ObscuredInt indexPickStage = 0;
+    public static ObscuredInt indexPickStage = -1;
     public static ObscuredInt key_EasyHardHelll = 0;
     public static ObscuredInt key_EasyHardHelllOtherMode = 0;
     public static ObscuredInt idDay = 0;

@@ -1,6 +1,6 @@
 /*
  * Confirms spending energy bottles on a hero. Start caps the bottle count at what the player owns.
- * OK spends the bottles, adds three energy per bottle on top of the hero's current stat, clamps
+ * OK spends the bottles, adds three energy per bottle to the hero's energy, clamps
  * the result to a level-based maximum, and refreshes the stage window. Both buttons shrink the
  * board and then destroy the dialog.
  */
@@ -58,9 +58,9 @@ public class NotificeEnergy : MonoBehaviour
         GameManager.totalEnergy -= numberBottleTrust;
         // Reports the number of bottles spent to mission 3.
         EventManager.TriggerEvent("MissionEvent", 3, numberBottleTrust);
-        // With curEnergy 10 and 3 bottles this gives 19; with iEnergy 2 at hero level 4 the cap is
-        // 10 + 2 × 3 = 16, so energy becomes 16.
-        _hrInfo.energy = _hrStat.curEnergy + numberBottleTrust * 3;
+        // With energy 4 and 3 bottles this gives 13; with curEnergy 10 and iEnergy 2 at hero level 4 the
+        // cap is 10 + 2 × 3 = 16, so 5 bottles give 16.
+        _hrInfo.energy = _hrInfo.energy + numberBottleTrust * 3;
         if (_hrInfo.energy > _hrStat.curEnergy + _hrStat.iEnergy * (GameManager.levelHero[idHr] - 1))
         {
             _hrInfo.energy = _hrStat.curEnergy + _hrStat.iEnergy * (GameManager.levelHero[idHr] - 1);
