@@ -1,0 +1,218 @@
+using System.Linq;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+using Xunit;
+
+namespace Game.Tests
+{
+    // The campaign as a new player meets it: the map screen, the stage window, the team, potions and energy.
+    public class CampaignTests : PlayerTest
+    {
+        // From the main screen to the first map's stage window.
+        static WindowStageController FirstMap()
+        {
+            Tap("MainController.OnclickStart");
+            Assert.True(StandIn.Engine.RunUntil(() => SceneManager.GetActiveScene().name == "SelectMap", 500));
+            Tap("SelectMapController.OnclickMap 0");
+            return Object.FindObjectOfType<WindowStageController>();
+        }
+
+        // The first day's login reward: 5.000 coins.
+        static void CollectLoginReward()
+        {
+            Tap("MainController.OnclickDailyReward");
+            Tap("DailyRewards.OnclickCollect");
+            Tap("DailyRewards.OnclickClose");
+        }
+
+        // The first map's window shows its first stage: the energy it costs, its two enemies with their level, the
+        // icons of what they drop and the map's equipment, and no cup chest before five stars.
+        [Fact]
+        public void StageWindowShowsEnergyEnemiesAndDrops()
+        {
+            BootToMain();
+            var window = FirstMap();
+            Assert.Equal("6", Shown("textNumberEnergy"));
+            Assert.Equal("UIText/txt_AUI_Level1", Shown("Enemies1/textLevel"));
+            Assert.Null(Shown("Enemies2/textLevel"));
+            Assert.Equal(new[] { 200, 201 }, window._infoStage.pointMaterial.GetComponentsInChildren<MaterialDropShowWin>().Select(d => d._idMat));
+            Assert.Equal("UIText/txt_AUI_ItemDrop: <color=blue>UIText/txt_InfoStage_ItemDrop_0</color>", Shown("textDropItem"));
+            Assert.Equal("UIText/txt_AUI_Stage 1", Shown("textStage"));
+            Assert.False(window.CupWin.activeSelf);
+            Assert.True(window.NotCollect.activeSelf);
+            Assert.DoesNotContain("EXCEPTION", Log);
+        }
+
+        // A new player's second stage is locked (its button takes no tap), so is the second map; the hard and hell
+        // modes are refused with their notices and the window stays on easy; Freeman Island is for a next version.
+        [Fact]
+        public void LockedStageModeAndMapAreRefused()
+        {
+            BootToMain();
+            var window = FirstMap();
+            var second = window.content.GetComponentsInChildren<StageController>()[1];
+            Assert.False(second.GetComponent<Image>().raycastTarget);
+            Assert.True(second.Lock.activeSelf);
+            Assert.False(Object.FindObjectOfType<SelectMapController>().map[1].GetComponent<Button>().interactable);
+            Tap("WindowStageController.OnclickChangeMode 1");
+            Assert.Equal("UIText/txt_dialog_noti_hard", Shown("textNotifice"));
+            Tap("WindowStageController.OnclickChangeMode 2");
+            Assert.Equal("UIText/txt_dialog_noti_hell", Shown("textNotifice"));
+            Assert.Equal(0, (int)GameManager.key_EasyHardHelll);
+            Tap("SelectMapController.OnclickFreemanIsland", 10);
+            Assert.Equal("UIText/txt_dialog_nextVersion", Shown("textNotifice"));
+        }
+
+        // The Knight leads alone at first; a second hero joins, a third takes the second's place while only two may
+        // go (the third place opens at stage 24); the leader leaves and comes back last, so the other leads.
+        [Fact]
+        public void TeamOfTwoAndItsLeader()
+        {
+            BootToMain();
+            FirstMap();
+            Assert.Equal(new[] { 0, -1, -1 }, GameManager.heroesBattle);
+            string knightAlone = Shown("textPowerTeam");
+            Tap("PickHero.OnclickHero 1");
+            Assert.Equal(new[] { 0, 1, -1 }, GameManager.heroesBattle);
+            Tap("PickHero.OnclickHero 2");
+            Assert.Equal(new[] { 0, 2, -1 }, GameManager.heroesBattle);
+            Assert.False(Object.FindObjectOfType<PickHero>().pick3.activeSelf);
+            Tap("PickHero.OnclickHero 0");
+            Tap("PickHero.OnclickHero 0");
+            Assert.Equal(new[] { 2, 0, -1 }, GameManager.heroesBattle);
+            Assert.NotEqual(knightAlone, Shown("textPowerTeam"));
+        }
+
+        // Without potions or gems, a potion and the potion shop refuse; with 100 gems (the second day's login reward
+        // with its video, once that day is kept) two potions are bought (two each), ticked and spent by the start.
+        [Fact]
+        public void SupportPotionsBoughtAndUsed()
+        {
+            BootToMain();
+            var window = FirstMap();
+            Tap("PotionSupport.UsePotion 0", 10);
+            Assert.Equal("UIText/txt_dialog_noti_notEnoughMaterial", Shown("textNotifice"));
+            Tap("WindowStageController.OnclickShopPotion");
+            Tap("ShopPotion.OnclickBuyPotion 0", 10);
+            Assert.Equal("UIText/txt_dialog_noti_notEnoughGem", Shown("textNotifice"));
+            GameManager.totalGem = 100;
+            foreach (var potion in new[] { "0", "1" })
+            {
+                Tap("ShopPotion.OnclickBuyPotion " + potion);
+                Tap("ShopPotion.OnclickOK");
+            }
+            Tap("ShopPotion.OnclickClose");
+            Assert.Equal("x2", Shown("number1"));
+            Assert.Equal(0, (int)GameManager.totalGem);
+            Tap("PotionSupport.UsePotion 0");
+            Tap("PotionSupport.UsePotion 1");
+            Assert.True(window._potionSup.ticked[1].activeSelf);
+            Tap("WindowStageController.OnclickStart");
+            Assert.Equal(new[] { 1, 1, 0, 0, 0 }, GameManager.numberPotionSupport.Select(n => (int)n));
+        }
+
+        // A team of two starts the first stage: each of the two spends the stage's 6 energy, the third hero none.
+        [Fact]
+        public void StartSpendsEachHeroesEnergy()
+        {
+            BootToMain();
+            FirstMap();
+            Tap("PickHero.OnclickHero 1");
+            Tap("WindowStageController.OnclickStart", 5);
+            Assert.Equal("Loading", SceneManager.GetActiveScene().name);
+            Assert.Equal(new[] { 94f, 94f, 100f }, Enumerable.Range(0, 3).Select(i => (float)DataController.GetHeroByID(i).energy));
+        }
+
+        // A start with the Knight short of energy (4 left, as sixteen starts leave it) and no energy potion offers
+        // the shop; there the first day's coins buy a potion, and the next start asks to drink it: 3 energy more, and
+        // the stage starts.
+        [Fact]
+        public void LowEnergyOffersTheShopWhosePotionFeedsTheHero()
+        {
+            BootToMain();
+            CollectLoginReward();
+            var window = FirstMap();
+            DataController.GetHeroByID(0).energy = 4;
+            Tap("WindowStageController.OnclickStart");
+            Assert.True(window.NotiShop.activeSelf);
+            Tap("WindowStageController.OnclickOkGoShop");
+            Tap("SystemShopController.OnclickBuyEnergy 0");
+            Tap("SystemShopController.OnclickOKBuyEnergy");
+            Tap("SystemShopController.OnclickBack");
+            Tap("WindowStageController.OnclickStart");
+            Assert.Equal("1", Shown("textNumberUse"));
+            Tap("NotificeEnergy.OnclickOK");
+            Assert.Equal("7/100", Shown("textEnergyHero0"));
+            Tap("WindowStageController.OnclickStart", 5);
+            Assert.Equal("Loading", SceneManager.GetActiveScene().name);
+        }
+
+        // With three stages won (as battles leave it) the map screen opens the window on the fourth, the current one.
+        [Fact]
+        public void WindowOpensOnTheCurrentStage()
+        {
+            BootToMain();
+            GameManager.key_stageEasy = 3;
+            FirstMap();
+            Assert.Equal(3, (int)GameManager.stage);
+            Assert.Contains("UIText/txt_AUI_Stage 4", Player.Program.Screen().Select(l => l.Split(new[] { ": " }, 2, System.StringSplitOptions.None)[1]));
+        }
+
+        // A raid needs a ticket first, then five stars on the stage.
+        [Fact]
+        public void RaidRefusedWithoutTicketOrFiveStars()
+        {
+            BootToMain();
+            FirstMap();
+            Tap("WindowStageController.OnclickRaid", 10);
+            Assert.Equal("UIText/txt_dialog_noti_notEnoughChaoKey", Shown("textNotifice"));
+            GameManager.totalTicketRaid = 1;
+            Tap("WindowStageController.OnclickRaid", 10);
+            Assert.Equal("Notification/RuleRaidStage", Shown("textNotifice"));
+        }
+
+        // Five stars on the first stage (as a won battle leaves them) and two raid tickets: each raid spends a ticket
+        // and the team's energy and pays the five-star bonus (500 gold, 25 soul stones); the third finds no ticket.
+        [Fact]
+        public void FiveStarStageRaidedTwice()
+        {
+            BootToMain();
+            GameManager.key_starEasy[0] = 5;
+            GameManager.totalTicketRaid = 2;
+            FirstMap();
+            for (int raid = 1; raid <= 2; raid++)
+            {
+                Tap("WindowStageController.OnclickRaid", 300);
+                Assert.Equal((2 - raid).ToString(), Shown("textTicketRaid"));
+                Assert.True(int.Parse(Shown("textCoin")) >= 500);
+                Assert.True(Object.FindObjectOfType<SystemWinRaidController>().Board.activeSelf);
+                Tap("SystemWinRaidController.OnclickClose");
+                Assert.Equal((100 - 6 * raid) + "/100", Shown("textEnergyHero0"));
+            }
+            Tap("WindowStageController.OnclickRaid", 10);
+            Assert.Equal("UIText/txt_dialog_noti_notEnoughChaoKey", Shown("textNotifice"));
+            Assert.DoesNotContain("EXCEPTION", Log);
+        }
+
+        // Five stars on the first stage (as a won battle leaves them): the window shows its cup to collect; the chest
+        // breaks open, two of its three cards are opened and paid, and the cup is collected for good.
+        [Fact]
+        public void FiveStarStageCupChest()
+        {
+            BootToMain();
+            GameManager.key_starEasy[0] = 5;
+            var window = FirstMap();
+            Assert.True(window.Collect.activeSelf);
+            Tap("WindowStageController.OnclickReceiveBonusStage", 150);
+            Tap("CollectCup.OnclickOpenCard 0");
+            Tap("CollectCup.OnclickOpenCard 2");
+            Assert.Equal(2, Enumerable.Range(0, 3).Count(i => Shown("textBonus" + i) != null));
+            Assert.Equal(1, (int)GameManager.bonusEasy[0]);
+            Tap("CollectCup.OnclickOk");
+            Assert.False(window.Collect.activeSelf);
+            Assert.Equal(new Vector2(-8, 40), window.CupWin.GetComponent<RectTransform>().anchoredPosition);
+            Assert.DoesNotContain("EXCEPTION", Log);
+        }
+    }
+}
