@@ -22,7 +22,7 @@ namespace Player
         // Values that a scene's or a prefab's root objects hold: "scene or path|Type.field" -> the value (a text
         // array's elements one a line).
         public readonly Dictionary<string, string> Values = new Dictionary<string, string>();
-        // Fields holding a prefab that the code instantiates or opens -> its Resources path.
+        // Fields holding a prefab that the code instantiates or opens -> its Resources path (an array: that one prefab).
         public readonly Dictionary<string, string> PrefabRefs = new Dictionary<string, string>();
         // Serialized arrays and lists of a fixed number of elements (the code indexes them) -> the length.
         public readonly Dictionary<string, int> ArrayLengths = new Dictionary<string, int>();
@@ -217,7 +217,7 @@ namespace Player
             if (All.PrefabRefs.TryGetValue(key, out value))
             {
                 var prefab = Resources.Load<GameObject>(value);
-                return type == typeof(GameObject) ? (object)prefab : prefab.GetComponent(type);
+                return type == typeof(GameObject) ? prefab : type == typeof(GameObject[]) ? new[] { prefab } : (object)prefab.GetComponent(type);
             }
             if (All.Links.TryGetValue(key, out value))
                 return Above(owner, FindType(value), type) ?? (inScene ? Linked(FindType(value), type) : null);
