@@ -36,6 +36,34 @@ namespace Player
                 t.SetByOpener.Add("SystemHeroController." + opener);
             t.SetByOpener.Add("SystemShopInventory._Main");
             t.SetByOpener.Add("SystemShopInventory._systemHr");
+
+            // Summon: the map skeleton idles, its "bombom" carries the "end" that shows the cards; the stone to break
+            // (a prefab of its own) raises an event as it breaks; ten cards at the end, each with three stars.
+            t.StartingAnimations["SummonController._mapHide"] = "idle";
+            t.SpineEvents["bombom"] = new[] { "end" };
+            t.PrefabRefs["SummonController.stoneSpecial"] = "SelectMap/SummonManager/StoneSpecial";
+            t.Prefabs["SelectMap/SummonManager/StoneSpecial"] = "SkeletonGraphic+StoneSpecial";
+            t.Values["SelectMap/SummonManager/StoneSpecial|SkeletonGraphic.startingAnimation"] = "idle";
+            t.SpineEvents["attack"] = new[] { "break" };
+            t.ArrayLengths["SummonController._allCardEnd"] = 10;
+            t.ArrayLengths["SummonController.allStone"] = 3;
+            t.ArrayLengths["SummonController.PointMidEff"] = 4;
+            t.ArrayLengths["SummonController.PointEndEff"] = 4;
+            t.HeldWith["SummonController.CardSummon"] = "CardSummon";
+            t.Shown.Add("SummonController.CardSummon");
+            t.ArrayLengths["CardSummon.stars"] = 3;
+            t.ArrayLengths["CardSummon.spriteMedal"] = 3;
+            // The odds: names and three rates of fourteen heroes.
+            t.HeldWith["SummonController.summonChance"] = "SummonChance";
+            foreach (var texts in new[] { "_textNameHero", "_textpercentNormal", "_textpercentRare", "_textpercentMythical" })
+                t.ArrayLengths["SummonChance." + texts] = 14;
+            // The library: a card for each hero, which opens that hero's panel.
+            t.ArrayLengths["LibraryHeroes._allCard"] = 15;
+            t.Shown.Add("LibraryHeroes._allCard");
+            t.ElementIndex["LibraryHeroes._allCard"] = "CardLibrary.idHero";
+            t.Links["CardLibrary._libHeroes"] = "LibraryHeroes";
+            t.ArrayLengths["LibraryHeroes.spriteMedal"] = 3;
+            t.ArrayLengths["CardLibrary.stars"] = 3;
             return t;
         }
     }

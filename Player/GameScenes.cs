@@ -35,8 +35,11 @@ namespace Player
         public readonly HashSet<string> Hidden = new HashSet<string>();
         // Fields a prefab leaves empty, because the code that opens it sets them.
         public readonly HashSet<string> SetByOpener = new HashSet<string>();
-        // Fields of a scene object linked to the object of the same scene that holds the named script.
+        // Fields of a scene object linked to the object of the same scene that holds the named script; in a prefab, to
+        // the object above it that holds that script.
         public readonly Dictionary<string, string> Links = new Dictionary<string, string>();
+        // Arrays whose each element holds its index in a field of its script: "Type.array" -> "Script.field".
+        public readonly Dictionary<string, string> ElementIndex = new Dictionary<string, string>();
         // Spine skeletons that the file sets playing -> the starting animation (looped; "name once" plays once).
         public readonly Dictionary<string, string> StartingAnimations = new Dictionary<string, string>();
         // Resources folders of assets of one type, which the code loads without naming the type.
@@ -161,14 +164,17 @@ namespace Player
         static void SetValues(string owner, GameObject go)
         {
             foreach (var value in All.Values.Where(v => v.Key.StartsWith(owner + "|")))
-            {
-                var key = value.Key.Substring(owner.Length + 1);
-                var type = FindType(key.Substring(0, key.LastIndexOf('.')));
-                var field = type.GetField(key.Substring(key.LastIndexOf('.') + 1), BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-                foreach (var component in go.GetComponents<Component>().Where(type.IsInstanceOfType))
-                    field.SetValue(component, field.FieldType.IsEnum ? Enum.Parse(field.FieldType, value.Value)
-                        : Convert.ChangeType(value.Value, field.FieldType, System.Globalization.CultureInfo.InvariantCulture));
-            }
+                SetField(go, value.Key.Substring(owner.Length + 1), value.Value);
+        }
+
+        // "Type.field" of each script of that type on the object set to the value.
+        static void SetField(GameObject go, string key, object value)
+        {
+            var type = FindType(key.Substring(0, key.LastIndexOf('.')));
+            var field = type.GetField(key.Substring(key.LastIndexOf('.') + 1), BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+            foreach (var component in go.GetComponents<Component>().Where(type.IsInstanceOfType))
+                field.SetValue(component, field.FieldType.IsEnum ? Enum.Parse(field.FieldType, value.ToString())
+                    : Convert.ChangeType(value, field.FieldType, System.Globalization.CultureInfo.InvariantCulture));
         }
 
         // What the scene or prefab file holds in a field that the engine is filling (null: a blank placeholder).
@@ -188,8 +194,8 @@ namespace Player
                 var prefab = Resources.Load<GameObject>(value);
                 return type == typeof(GameObject) ? (object)prefab : prefab.GetComponent(type);
             }
-            if (inScene && All.Links.TryGetValue(key, out value))
-                return Linked(FindType(value), type);
+            if (All.Links.TryGetValue(key, out value))
+                return inScene ? Linked(FindType(value), type) : Above(owner, FindType(value), type);
             if (inScene && type.Assembly == GameAssembly && typeof(Component).IsAssignableFrom(type))
             {
                 var linked = Linked(type, type);
@@ -204,6 +210,8 @@ namespace Player
                 for (int i = 0; i < length; i++)
                 {
                     var element = MakeHeld(key, elementType, field.Name + i, owner);
+                    if (All.ElementIndex.TryGetValue(key, out value))
+                        SetField(((Component)element).gameObject, value, i);
                     if (type.IsArray) list[i] = element; else list.Add(element);
                 }
                 return list;
@@ -221,6 +229,15 @@ namespace Player
             if (held == null)
                 return null;
             return fieldType == typeof(GameObject) ? (object)held.gameObject : held.GetComponent(fieldType);
+        }
+
+        // The object above owner (or owner) that holds the script, as the field's type.
+        static object Above(GameObject owner, Type script, Type fieldType)
+        {
+            for (var at = owner.transform; at != null; at = at.parent)
+                if (at.GetComponent(script) != null)
+                    return fieldType == typeof(GameObject) ? (object)at.gameObject : at.GetComponent(fieldType);
+            return null;
         }
 
         // A placeholder for the field (or one element of it), as the tables lay it out.

@@ -5,7 +5,7 @@ using UnityEngine.UI;
 /// <summary>
 /// The seven-day login rewards (opened by MainController.OnclickDailyReward). Each new day makes
 /// the next day's reward collectable (GameManager.BonusDailyRewards: 0 not yet, 1 collectable,
-/// 2 collected); GameManager.countDailyReward is the day reached. A rewarded ad doubles the reward
+/// 2 collected); the day reached is the first not collected, as the save keeps. A rewarded ad doubles the reward
 /// (AdsVideoController calls CollectX2Success once the ad has been watched).
 /// </summary>
 public class DailyRewards : MonoBehaviour
@@ -44,8 +44,7 @@ public class DailyRewards : MonoBehaviour
             return;
         }
         GameManager._saveDay = today;
-        int day = DayIndex();
-        if (day == 0 && (int)GameManager.BonusDailyRewards[GameManager.BonusDailyRewards.Length - 1] == 2)
+        if ((int)GameManager.BonusDailyRewards[GameManager.BonusDailyRewards.Length - 1] == 2)
         {
             // A new week of rewards.
             for (int i = 0; i < GameManager.BonusDailyRewards.Length; i++)
@@ -53,6 +52,7 @@ public class DailyRewards : MonoBehaviour
                 GameManager.BonusDailyRewards[i] = 0;
             }
         }
+        int day = DayIndex();
         if ((int)GameManager.BonusDailyRewards[day] == 0)
         {
             GameManager.BonusDailyRewards[day] = 1;
@@ -61,7 +61,12 @@ public class DailyRewards : MonoBehaviour
 
     static int DayIndex()
     {
-        return (int)GameManager.countDailyReward % GameManager.BonusDailyRewards.Length;
+        int day = 0;
+        while (day < GameManager.BonusDailyRewards.Length - 1 && (int)GameManager.BonusDailyRewards[day] == 2)
+        {
+            day++;
+        }
+        return day;
     }
 
     /// <summary>True when today's reward is waiting (the main screen's red point).</summary>
@@ -96,7 +101,6 @@ public class DailyRewards : MonoBehaviour
         }
         int day = DayIndex();
         GameManager.BonusDailyRewards[day] = 2;
-        GameManager.countDailyReward += 1;
         GameManager.GetYourReward(new int[] { idRewards[day] }, new int[] { numberRewards[day] * times }, transform);
         Refresh();
     }

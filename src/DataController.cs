@@ -337,8 +337,8 @@ public class DataController : MonoBehaviour
 	}
 
 	// What a new player starts with, added where it is missing (a save from an older version keeps what it has):
-	// a HeroInfo for every hero (the owned ones at full energy), the skins, and every mission the game counts
-	// (main missions by id 0.., daily ones 1000.., the event and the special missions).
+	// a HeroInfo for every hero at full energy (one not yet owned as at level 1, ready for a summon), the skins, and
+	// every mission the game counts (main missions by id 0.., daily ones 1000.., the event and the special missions).
 	public static void SeedNewPlayer ()
 	{
 		for (int id = 0; id < GameManager.levelHero.Length; id++) {
@@ -346,8 +346,8 @@ public class DataController : MonoBehaviour
 				int level = GameManager.levelHero [id];
 				HeroStat stat = GetStatHeroByID (id);
 				float energy = 0f;
-				if (stat != null && level > 0) {
-					energy = stat.curEnergy + stat.iEnergy * (level - 1);
+				if (stat != null) {
+					energy = stat.curEnergy + stat.iEnergy * Mathf.Max (0, level - 1);
 				}
 				ListHeroInfo.Add (HeroInfo.Create (id, level, energy, 0, 0, 0, new int[6], new int[6], new int[3], new int[3], new int[3], 0));
 			}
