@@ -26,6 +26,13 @@ namespace Player
             t.ArrayLengths["SystemHeroController.TexhMeshInfoPlayer"] = 9;
             t.HeldWith["SystemHeroController.skeletonHr"] = "AnimHeroPicked";
             t.HeldWith["SystemHeroController.UIShowComment"] = "CommentListController";
+            // A skill's info, its rise's effect, and the detailed stats (nine).
+            t.HeldWith["SystemHeroController.InfoSkill"] = "InfoSkillHeroController";
+            t.Links["InfoSkillHeroController._systemHero"] = "SystemHeroController";
+            t.Prefabs["SelectMap/EffUpSkill"] = "";
+            t.Prefabs["SelectMap/DetailStat"] = "DetailStatHero";
+            t.ArrayLengths["DetailStatHero._textTitleStat"] = 9;
+            t.ArrayLengths["DetailStatHero._textStat"] = 9;
             // Its awakening tab: four materials, three hero medals, ten stats.
             t.ArrayLengths["AwekeningHeroes.textNumberMaterial"] = 4;
             t.ArrayLengths["AwekeningHeroes.spriteFragment"] = 3;

@@ -58,5 +58,41 @@ namespace Game.Tests
             Assert.StartsWith("HeroDescription/Hero_name2 ", Shown("NameHero"));
             Assert.DoesNotContain("EXCEPTION", Log);
         }
+
+        // Two heroes levelled up with soul stones (the first to level 3), the stats read, two skills raised with
+        // the level's points and reset for 50 gems; refused at first without the gems.
+        [Fact]
+        public void HeroesLevelUpAndSkillsRiseAndReset()
+        {
+            BootToMain();
+            Tap("MainController.OnclickHero");
+            Tap("SystemHeroController.OnclickResetSkill", 10);
+            Assert.Equal("UIText/txt_dialog_noti_notEnoughGem", Shown("textNotifice"));
+            Tap("SystemHeroController.OnclickBack");
+            LoginRewards(3);
+            Tap("MainController.OnclickHero");
+            for (int i = 0; i < 3; i++)
+                Tap("SystemHeroController.OnclickUpgradeLevelHero", 50);
+            Assert.Equal("UIText/txt_AUI_Level3", Shown("levelHero"));
+            Tap("SystemHeroController.OnclickDetailStat");
+            Assert.Equal(Shown("TexhMeshInfoPlayer1"), Shown("_textStat1"));
+            for (int skill = 0; skill < 2; skill++)
+            {
+                Tap("SystemHeroController.OnclickSkillHero " + skill);
+                Tap("SystemHeroController.OnclickUpgradeSkillHero");
+            }
+            HeroInfo knight = DataController.GetHeroByID(0);
+            Assert.Equal(new[] { 1, 1, 0, 0, 0, 0 }, knight.lvlSk.Select(l => (int)l));
+            Assert.Equal("1", Shown("pointLevel"));
+            Assert.Equal(2f, (float)DataController.ListMissionSystem[61].progress);
+            Tap("SystemHeroController.OnclickResetSkill");
+            Tap("SystemHeroController.OnclickOKReset");
+            Assert.All(knight.lvlSk, l => Assert.Equal(0, (int)l));
+            Assert.Equal("3", Shown("pointLevel"));
+            Tap("SystemHeroController.OnclickHero 1");
+            Tap("SystemHeroController.OnclickUpgradeLevelHero", 50);
+            Assert.Equal("UIText/txt_AUI_Level2", Shown("levelHero"));
+            Assert.DoesNotContain("EXCEPTION", Log);
+        }
     }
 }
