@@ -37,6 +37,14 @@ namespace Player
             t.ArrayLengths["AwekeningHeroes.textNumberMaterial"] = 4;
             t.ArrayLengths["AwekeningHeroes.spriteFragment"] = 3;
             t.ArrayLengths["InfoStatAwakening.allText"] = 10;
+            t.Shown.Add("SystemHeroController._Awaken");
+            t.Links["AwekeningHeroes._systemHero"] = "SystemHeroController";
+            t.Shown.Add("AwekeningHeroes._infoStat");
+            // A skill's awakening: three skills of a 1-star hero awaken (the 3rd, 4th and 5th star).
+            t.Prefabs["SelectMap/AwakenSkill"] = "SystemAwakenSkill";
+            foreach (var skills in new[] { "nameSkill", "ImageSkill", "FrameSkill", "posSkill", "LockAwaken" })
+                t.ArrayLengths["SystemAwakenSkill." + skills] = 3;
+            t.SetByOpener.Add("SystemAwakenSkill._systemHero");
             // The panel goes back to whichever screen opened it.
             foreach (var opener in new[] { "_Main", "_windowStage", "_goldDungeon", "_deadCity", "_chaoGate", "_arshaTower",
                 "_worldBoss", "_wdKillBoss" })
@@ -67,7 +75,7 @@ namespace Player
             // The library: a card for each hero, which opens that hero's panel.
             t.ArrayLengths["LibraryHeroes._allCard"] = 15;
             t.Shown.Add("LibraryHeroes._allCard");
-            t.ElementIndex["LibraryHeroes._allCard"] = "CardLibrary.idHero";
+            t.ElementIndex["LibraryHeroes._allCard"] = "idHero";
             t.Links["CardLibrary._libHeroes"] = "LibraryHeroes";
             t.ArrayLengths["LibraryHeroes.spriteMedal"] = 3;
             t.ArrayLengths["CardLibrary.stars"] = 3;

@@ -38,7 +38,7 @@ namespace Player
         // Fields of a scene object linked to the object of the same scene that holds the named script; in a prefab, to
         // the object above it that holds that script.
         public readonly Dictionary<string, string> Links = new Dictionary<string, string>();
-        // Arrays whose each element holds its index in a field of its script: "Type.array" -> "Script.field".
+        // Arrays of a script whose each element holds its index in a field of that script -> the field.
         public readonly Dictionary<string, string> ElementIndex = new Dictionary<string, string>();
         // Spine skeletons that the file sets playing -> the starting animation (looped; "name once" plays once).
         public readonly Dictionary<string, string> StartingAnimations = new Dictionary<string, string>();
@@ -164,17 +164,14 @@ namespace Player
         static void SetValues(string owner, GameObject go)
         {
             foreach (var value in All.Values.Where(v => v.Key.StartsWith(owner + "|")))
-                SetField(go, value.Key.Substring(owner.Length + 1), value.Value);
-        }
-
-        // "Type.field" of each script of that type on the object set to the value.
-        static void SetField(GameObject go, string key, object value)
-        {
-            var type = FindType(key.Substring(0, key.LastIndexOf('.')));
-            var field = type.GetField(key.Substring(key.LastIndexOf('.') + 1), BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-            foreach (var component in go.GetComponents<Component>().Where(type.IsInstanceOfType))
-                field.SetValue(component, field.FieldType.IsEnum ? Enum.Parse(field.FieldType, value.ToString())
-                    : Convert.ChangeType(value, field.FieldType, System.Globalization.CultureInfo.InvariantCulture));
+            {
+                var key = value.Key.Substring(owner.Length + 1);
+                var type = FindType(key.Substring(0, key.LastIndexOf('.')));
+                var field = type.GetField(key.Substring(key.LastIndexOf('.') + 1), BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+                foreach (var component in go.GetComponents<Component>().Where(type.IsInstanceOfType))
+                    field.SetValue(component, field.FieldType.IsEnum ? Enum.Parse(field.FieldType, value.Value)
+                        : Convert.ChangeType(value.Value, field.FieldType, System.Globalization.CultureInfo.InvariantCulture));
+            }
         }
 
         // What the scene or prefab file holds in a field that the engine is filling (null: a blank placeholder).
@@ -211,7 +208,7 @@ namespace Player
                 {
                     var element = MakeHeld(key, elementType, field.Name + i, owner);
                     if (All.ElementIndex.TryGetValue(key, out value))
-                        SetField(((Component)element).gameObject, value, i);
+                        elementType.GetField(value).SetValue(element, i);
                     if (type.IsArray) list[i] = element; else list.Add(element);
                 }
                 return list;

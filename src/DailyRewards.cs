@@ -5,7 +5,7 @@ using UnityEngine.UI;
 /// <summary>
 /// The seven-day login rewards (opened by MainController.OnclickDailyReward). Each new day makes
 /// the next day's reward collectable (GameManager.BonusDailyRewards: 0 not yet, 1 collectable,
-/// 2 collected); the day reached is the first not collected, as the save keeps. A rewarded ad doubles the reward
+/// 2 collected); the day reached is the first one not collected. A rewarded ad doubles the reward
 /// (AdsVideoController calls CollectX2Success once the ad has been watched).
 /// </summary>
 public class DailyRewards : MonoBehaviour
@@ -44,7 +44,8 @@ public class DailyRewards : MonoBehaviour
             return;
         }
         GameManager._saveDay = today;
-        if ((int)GameManager.BonusDailyRewards[GameManager.BonusDailyRewards.Length - 1] == 2)
+        int day = DayIndex();
+        if (day == 0 && (int)GameManager.BonusDailyRewards[GameManager.BonusDailyRewards.Length - 1] == 2)
         {
             // A new week of rewards.
             for (int i = 0; i < GameManager.BonusDailyRewards.Length; i++)
@@ -52,7 +53,6 @@ public class DailyRewards : MonoBehaviour
                 GameManager.BonusDailyRewards[i] = 0;
             }
         }
-        int day = DayIndex();
         if ((int)GameManager.BonusDailyRewards[day] == 0)
         {
             GameManager.BonusDailyRewards[day] = 1;
@@ -61,12 +61,8 @@ public class DailyRewards : MonoBehaviour
 
     static int DayIndex()
     {
-        int day = 0;
-        while (day < GameManager.BonusDailyRewards.Length - 1 && (int)GameManager.BonusDailyRewards[day] == 2)
-        {
-            day++;
-        }
-        return day;
+        int day = Array.FindIndex(GameManager.BonusDailyRewards, state => (int)state != 2);
+        return day < 0 ? 0 : day;
     }
 
     /// <summary>True when today's reward is waiting (the main screen's red point).</summary>

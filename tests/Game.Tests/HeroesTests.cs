@@ -20,6 +20,18 @@ namespace Game.Tests
             }
         }
 
+        // On the hero panel, the Knight levelled up to 3 with soul stones and its first two skills learnt.
+        static void KnightToLevel3WithTwoSkills()
+        {
+            for (int i = 0; i < 3; i++)
+                Tap("SystemHeroController.OnclickUpgradeLevelHero", 50);
+            for (int skill = 0; skill < 2; skill++)
+            {
+                Tap("SystemHeroController.OnclickSkillHero " + skill);
+                Tap("SystemHeroController.OnclickUpgradeSkillHero");
+            }
+        }
+
         // The free summon (its 48 hours passed, the save's stamp moved back) shows its card on the stone's break;
         // a second one, not free, without 150 gems is refused with the notice that says so.
         [Fact]
@@ -71,16 +83,10 @@ namespace Game.Tests
             Tap("SystemHeroController.OnclickBack");
             LoginRewards(3);
             Tap("MainController.OnclickHero");
-            for (int i = 0; i < 3; i++)
-                Tap("SystemHeroController.OnclickUpgradeLevelHero", 50);
+            KnightToLevel3WithTwoSkills();
             Assert.Equal("UIText/txt_AUI_Level3", Shown("levelHero"));
             Tap("SystemHeroController.OnclickDetailStat");
             Assert.Equal(Shown("TexhMeshInfoPlayer1"), Shown("_textStat1"));
-            for (int skill = 0; skill < 2; skill++)
-            {
-                Tap("SystemHeroController.OnclickSkillHero " + skill);
-                Tap("SystemHeroController.OnclickUpgradeSkillHero");
-            }
             HeroInfo knight = DataController.GetHeroByID(0);
             Assert.Equal(new[] { 1, 1, 0, 0, 0, 0 }, knight.lvlSk.Select(l => (int)l));
             Assert.Equal("1", Shown("pointLevel"));
@@ -92,6 +98,61 @@ namespace Game.Tests
             Tap("SystemHeroController.OnclickHero 1");
             Tap("SystemHeroController.OnclickUpgradeLevelHero", 50);
             Assert.Equal("UIText/txt_AUI_Level2", Shown("levelHero"));
+            Assert.DoesNotContain("EXCEPTION", Log);
+        }
+
+        // Two heroes' awakening rises a step each for coins, soul stones, medal fragments and the hero's souls;
+        // refused at first without the fragments and souls. (Those come only from battles, the shop's hero bundle
+        // and summoned duplicates: given here as the precondition.)
+        [Fact]
+        public void TwoHeroesAwaken()
+        {
+            BootToMain();
+            LoginRewards(3);
+            Tap("MainController.OnclickHero");
+            Tap("AwekeningHeroes.OnclickTransform", 10);
+            Assert.Equal("UIText/txt_dialog_noti_notEnoughMaterial", Shown("textNotifice"));
+            for (int hero = 0; hero < 2; hero++)
+            {
+                GameManager.MaterialFragment[GameManager.idMedalHeroes[hero]] += 5;
+                DataController.GetHeroByID(hero).soul += 5;
+                Tap("SystemHeroController.OnclickHero " + hero);
+                Assert.Equal("<color=white>5</color>/5", Shown("textNumberMaterial2"));
+                Tap("AwekeningHeroes.OnclickTransform");
+                Assert.Equal("HeroDescription/Hero_name" + (hero + 1) + " <color=#47FF3D>+1</color>", Shown("NameHero"));
+            }
+            Assert.Equal(8000, (int)GameManager.totalCoin);
+            Assert.Equal(300, (int)GameManager.totalStone);
+            Assert.Equal("2000", Shown("textGold"));
+            Assert.DoesNotContain("EXCEPTION", Log);
+        }
+
+        // A skill's awakening needs a hero of three stars and the skill learnt: refused below; a 3-star Knight
+        // (reached only through awakenings fed by battles: the precondition here) awakens two skills for coins
+        // and black pearls.
+        [Fact]
+        public void TwoSkillsAwaken()
+        {
+            BootToMain();
+            LoginRewards(21);
+            Tap("MainController.OnclickHero");
+            KnightToLevel3WithTwoSkills();
+            Tap("SystemHeroController.OnclickAwakenSkillHero");
+            Tap("SystemAwakenSkill.OnclickAwaken", 10);
+            Assert.Equal("UIText/txt_dialog_noti_levelStar", Shown("textNotifice"));
+            Tap("SystemAwakenSkill.OnclickBack");
+            HeroInfo knight = DataController.GetHeroByID(0);
+            knight.quality = 3;
+            GameManager.totalBlackPearl += 240 + 622;
+            Tap("SystemHeroController.OnclickAwakenSkillHero");
+            for (int skill = 0; skill < 2; skill++)
+            {
+                Tap("SystemAwakenSkill.OnclickSkill " + skill);
+                Tap("SystemAwakenSkill.OnclickAwaken");
+            }
+            Assert.Equal(new[] { 1, 1, 0 }, knight.heSk.Take(3).Select(h => (int)h));
+            Assert.Equal("0", Shown("textBlackPearl"));
+            Assert.Equal(150000 - 10800 - 98200, (int)GameManager.totalCoin);
             Assert.DoesNotContain("EXCEPTION", Log);
         }
     }
