@@ -45,6 +45,12 @@ namespace Player
             foreach (var skills in new[] { "nameSkill", "ImageSkill", "FrameSkill", "posSkill", "LockAwaken" })
                 t.ArrayLengths["SystemAwakenSkill." + skills] = 3;
             t.SetByOpener.Add("SystemAwakenSkill._systemHero");
+            // Skins: the view of a hero in its skin, and the event shop's seven skins and a pet, for leaves.
+            t.Prefabs["SelectMap/ViewSkin"] = "ViewSkinHero";
+            t.Prefabs["SelectMap/ShopEvent"] = "ShopEventController";
+            foreach (var goods in new[] { "soldOut", "btnBuySmall", "btnBuyBig", "spriteBuy" })
+                t.ArrayLengths["ShopEventController." + goods] = 8;
+            t.Hidden.Add("ShopEventController.NotiBuy");
             // The panel goes back to whichever screen opened it.
             foreach (var opener in new[] { "_Main", "_windowStage", "_goldDungeon", "_deadCity", "_chaoGate", "_arshaTower",
                 "_worldBoss", "_wdKillBoss" })

@@ -155,5 +155,45 @@ namespace Game.Tests
             Assert.Equal(150000 - 10800 - 98200, (int)GameManager.totalCoin);
             Assert.DoesNotContain("EXCEPTION", Log);
         }
+
+        // The event shop shows a skin and sells two skins for 30 leaves each, refused at first without them (the
+        // events pay leaves for 100 summons or 5000 gems spent: given here as the precondition); the hero panel
+        // shows a skin, equips both and takes one off.
+        [Fact]
+        public void SkinsViewBuyAndEquip()
+        {
+            BootToMain();
+            Tap("MainController.OnclickEvent");
+            Tap("SystemEventController.OnclickShopEvent");
+            Tap("ShopEventController.OnclickViewSkin 0");
+            Assert.Equal("HeroDescription/Skin_Knight_0", Shown("textNameSkin"));
+            Tap("ViewSkinHero.OnclickClose");
+            Tap("ShopEventController.OnclickBuyShopEvent 0");
+            Tap("ShopEventController.OnclickOKBoard", 10);
+            Assert.Equal("UIText/txt_dialog_noti_notEnoughMaterial", Shown("textNotifice"));
+            GameManager.totalLeafSpecial += 60;
+            for (int skin = 0; skin < 2; skin++)
+            {
+                Tap("ShopEventController.OnclickBuyShopEvent " + skin);
+                Tap("ShopEventController.OnclickOKBoard");
+            }
+            Assert.Equal("0", Shown("textLeaf"));
+            Tap("ShopEventController.OnclickBack");
+            Tap("SystemEventController.OnclickClose");
+            Tap("MainController.OnclickHero");
+            Tap("SystemHeroController.OnclickViewSkin");
+            Assert.Equal("HeroDescription/Skin_Knight_0", Shown("textNameSkin"));
+            Tap("ViewSkinHero.OnclickClose");
+            var panel = UnityEngine.Object.FindObjectOfType<SystemHeroController>();
+            for (int hero = 0; hero < 2; hero++)
+            {
+                Tap("SystemHeroController.OnclickHero " + hero);
+                Tap("SystemHeroController.OnclickEquipSkin");
+                Assert.Equal("set 4", panel.skeletonHr.initialSkinName);
+            }
+            Tap("SystemHeroController.OnclickUnequipSkin");
+            Assert.Equal(new[] { 1, 0 }, new[] { 0, 1 }.Select(h => (int)DataController.GetHeroByID(h).skin));
+            Assert.DoesNotContain("EXCEPTION", Log);
+        }
     }
 }
