@@ -51,6 +51,20 @@ namespace Player
             foreach (var goods in new[] { "soldOut", "btnBuySmall", "btnBuyBig", "spriteBuy" })
                 t.ArrayLengths["ShopEventController." + goods] = 8;
             t.Hidden.Add("ShopEventController.NotiBuy");
+            // A hero's comments: each comment made from its prefab (two like sprites, an avatar for each hero), the
+            // writing board's input field with its image, the hot and new tabs' buttons.
+            t.Links["CommentListController._systemHero"] = "SystemHeroController";
+            t.PrefabRefs["CommentListController.ObjComment"] = "SelectMap/systemHero/ObjComment";
+            t.Prefabs["SelectMap/systemHero/ObjComment"] = "CommentController";
+            t.SetByOpener.Add("CommentController._listComment");
+            t.Hidden.Add("CommentController._labelHot");
+            t.HeldWith["CommentListController._contentInputField"] = "Image";
+            t.ArrayLengths["CommentListController.imageHotNew"] = 2;
+            t.HeldWith["CommentListController.imageHotNew"] = "Button";
+            foreach (var sprites in new[] { "CommentListController.btnSprite", "CommentListController.SpriteBtn", "CommentController.btnSprite" })
+                t.ArrayLengths[sprites] = 2;
+            t.ArrayLengths["CommentListController._spriteAvatar"] = GameManager.levelHero.Length;
+            t.ArrayLengths["CommentController._spriteAvatar"] = GameManager.levelHero.Length;
             // The panel goes back to whichever screen opened it.
             foreach (var opener in new[] { "_Main", "_windowStage", "_goldDungeon", "_deadCity", "_chaoGate", "_arshaTower",
                 "_worldBoss", "_wdKillBoss" })

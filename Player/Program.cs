@@ -2,7 +2,9 @@
 // one), registers the scenes, loads the boot scene "LoadingFirst", runs the frame loop, and reads standard input,
 // one line a step:
 //   Type.Method [argument]   a tap: calls that public method on the active object of that type, as a button's
-//                            onClick would; Type#2.Method taps the second active object of that type.
+//                            onClick would; Type#2.Method taps the second active object of that type. An argument
+//                            "x,y" is a position (a scroll's); a pointer's handler (OnDrop) without one gets the
+//                            gesture's event.
 //   type Type.field text     types the text into that field (a Text or an InputField) of the active object.
 //   show                     prints what the screen shows: each active, non-empty text with its object's path.
 //   step seconds             how much simulated time runs after each later line (12 s at first), e.g. 1 to
@@ -94,15 +96,20 @@ namespace Player
             var type = instance.GetType();
             string methodName = target.Substring(dot + 1);
             var method = type.GetMethods(BindingFlags.Public | BindingFlags.Instance)
-                .Where(m => m.Name == methodName && m.GetParameters().Length == (argument == null ? 0 : 1))
+                .Where(m => m.Name == methodName && (m.GetParameters().Length == (argument == null ? 0 : 1) || argument == null
+                    && m.GetParameters().Length == 1 && m.GetParameters()[0].ParameterType == typeof(UnityEngine.EventSystems.PointerEventData)))
                 .FirstOrDefault();
             if (method == null)
             {
                 Console.WriteLine($"[Player] tap {line}: {type.Name} has no public {methodName} for that argument");
                 return false;
             }
-            object[] values = argument == null ? new object[0]
-                : new[] { Convert.ChangeType(argument, method.GetParameters()[0].ParameterType) };
+            var parameters = method.GetParameters();
+            object[] values = parameters.Length == 0 ? new object[0]
+                : argument == null ? new object[] { new UnityEngine.EventSystems.PointerEventData(null) }
+                : parameters[0].ParameterType == typeof(Vector2) ? new object[] { new Vector2(float.Parse(argument.Split(',')[0],
+                    System.Globalization.CultureInfo.InvariantCulture), float.Parse(argument.Split(',')[1], System.Globalization.CultureInfo.InvariantCulture)) }
+                : new[] { Convert.ChangeType(argument, parameters[0].ParameterType) };
             Console.WriteLine($"[Player] tap {line}");
             try
             {

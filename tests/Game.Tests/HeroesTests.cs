@@ -195,5 +195,66 @@ namespace Game.Tests
             Assert.Equal(new[] { 1, 0 }, new[] { 0, 1 }.Select(h => (int)DataController.GetHeroByID(h).skin));
             Assert.DoesNotContain("EXCEPTION", Log);
         }
+
+        // A player signed in on the Login screen (a data folder of its own under this test's) opens the Knight's
+        // comments, takes a name if it has none, and posts its text.
+        void PostAs(string player, string name, string text)
+        {
+            UnityEngine.Application.Quit();
+            StandIn.Engine.Frame();
+            Environment.SetEnvironmentVariable("UNITY_DATA_PATH", System.IO.Path.Combine(DataPath, player));
+            Relaunch();
+            Boot();
+            Tap("LoginMenuDialog.ClickChoiceGoogleLoad");
+            Tap("LoginController.OnClickStart", 300);
+            Tap("MainController.OnclickHero");
+            Ask("SystemHeroController.OnclickBtnShowComment");
+            Ask("CommentListController.OnclickWriteComment");
+            if (name != null)
+            {
+                Tap("type EnterNameChaoGate.texhMeshName " + name, 1);
+                Tap("EnterNameChaoGate.OnclickAccept", 1);
+                Ask("CommentListController.OnclickWriteComment");
+            }
+            Tap("type CommentListController.contentFull " + text, 1);
+            Ask("CommentListController.SendComment");
+        }
+
+        // A tap that asks the server: the frames until its answer came (the waiting spinner gone).
+        static void Ask(string line)
+        {
+            Tap(line, 2);
+            Assert.True(StandIn.Engine.RunUntil(() => !UnityEngine.Object.FindObjectsOfType<UnityEngine.Transform>().Any(t => t.name == "Loading(Clone)"), 500));
+        }
+
+        // Through the server stand-in: Anne posts on the Knight; Bobby posts, likes Anne's comment (sent on the
+        // tab's change) and is refused on a hero he lacks; Anne edits hers, reads the like, and pulls for a next page.
+        [Fact]
+        public void CommentsPostEditLikeAndPage()
+        {
+            PostAs("anne", "Anne", "Great knight");
+            PostAs("bobby", "Bobby", "Knight is slow");
+            Assert.Equal(new[] { "Knight is slow 0", "Great knight 0" }, Comments());
+            Tap("CommentController#2.OnclickLike", 1);
+            Ask("CommentListController.OnclickNewComment");
+            Ask("SystemHeroController.OnclickHero 5");
+            Tap("CommentListController.OnclickWriteComment", 10);
+            Assert.Equal("UIText/txt_dialog_noti_UnlockHeroes", Shown("textNotifice"));
+            PostAs("anne", null, "Great knight, strong shield");
+            Assert.Equal(new[] { "Great knight, strong shield 1", "Knight is slow 0" }, Comments());
+            Tap("CommentListController.OnMaxScroll 0,-0.2", 1);
+            Ask("CommentListController.OnDrop");
+            Assert.Equal("UIText/txt_labelRelease", Shown("BottomLabel"));
+            Assert.Equal(2, Comments().Length);
+            Assert.DoesNotContain("EXCEPTION", Log);
+        }
+
+        // The comments shown, each "text likes".
+        static string[] Comments()
+        {
+            Func<string, string[]> texts = field => Player.Program.Screen().Where(l => l.Contains("/ObjComment(Clone)/" + field + ": "))
+                .Select(l => l.Substring(l.IndexOf(": ") + 2)).ToArray();
+            return texts("textComment").Zip(texts("textNumberLike"), (text, likes) => text + " " + likes).ToArray();
+        }
     }
 }
