@@ -65,6 +65,54 @@ namespace Player
                 t.ArrayLengths[sprites] = 2;
             t.ArrayLengths["CommentListController._spriteAvatar"] = GameManager.levelHero.Length;
             t.ArrayLengths["CommentController._spriteAvatar"] = GameManager.levelHero.Length;
+
+            // Craft and enhance: two tabs, the craft part and the enhance part; a background and a frame for "no item"
+            // and each of three colours; "where to get" lists up to five stages.
+            t.ArrayLengths["SystemCraftAndUpgrade.btnAll"] = 2;
+            t.HeldWith["SystemCraftAndUpgrade.btnAll"] = "Image";
+            t.ArrayLengths["SystemCraftAndUpgrade.systemAll"] = 2;
+            t.HeldWith["SystemCraftAndUpgrade.systemAll[0]"] = "SystemCraftItem";
+            t.HeldWith["SystemCraftAndUpgrade.systemAll[1]"] = "EnhanceController";
+            t.ArrayLengths["SystemCraftAndUpgrade.spriteBtn"] = 2;
+            t.ArrayLengths["SystemCraftAndUpgrade.SpriteBg"] = 4;
+            t.ArrayLengths["SystemCraftAndUpgrade.SpriteFrame"] = 4;
+            t.ArrayLengths["SystemCraftAndUpgrade.buttonWayGain"] = 5;
+            t.Links["BtnWayGainMaterial._systemCraft"] = "SystemCraftAndUpgrade";
+            t.Hidden.Add("SystemCraftAndUpgrade.Info");
+            // The craft part: 24 items of a kind (seven kinds, three colours), their two materials and soul lamp,
+            // four sub stats and three set bonuses, its two tabs (item, info).
+            t.Links["SystemCraftItem._systemCraftAndUpgrade"] = "SystemCraftAndUpgrade";
+            t.ArrayLengths["SystemCraftItem.allItemCraft"] = 24;
+            t.Links["ItemCraft._SystemCraft"] = "SystemCraftItem";
+            t.ArrayLengths["SystemCraftItem.CategoryTypeItem"] = 7;
+            t.ArrayLengths["SystemCraftItem.iconCategoryType"] = 7;
+            t.ArrayLengths["SystemCraftItem.btnCategoryTypeItem"] = 2;
+            t.ArrayLengths["SystemCraftItem.btnColor"] = 3;
+            foreach (var parts in new[] { "MaterialCondition", "textNumberMaterial", "CsSet", "textCsSet" })
+                t.ArrayLengths["SystemCraftItem." + parts] = 3;
+            t.ArrayLengths["SystemCraftItem.CSSub"] = 4;
+            t.ArrayLengths["SystemCraftItem.textSubStat"] = 4;
+            t.ArrayLengths["SystemCraftItem.SpriteIconCs"] = 16;
+            foreach (var tabs in new[] { "systemAllInfoCraftAndItem", "btnOn", "btnOFF" })
+                t.ArrayLengths["SystemCraftItem." + tabs] = 2;
+            // The crafted item's reward popup: a background and a frame for each colour.
+            t.ArrayLengths["NotificeReward.spriteBGItem"] = 3;
+            t.ArrayLengths["NotificeReward.spriteFrameItem"] = 3;
+            // The enhance part: each item of the bag made from its prefab, the picked item's details.
+            t.Links["EnhanceController._systemCraftAndUpgrade"] = "SystemCraftAndUpgrade";
+            t.PrefabRefs["EnhanceController.ItemEnhance"] = "SelectMap/systemCraftAndUpgrade/ItemEnhance";
+            t.Prefabs["SelectMap/systemCraftAndUpgrade/ItemEnhance"] = "ItemEnhance";
+            t.SetByOpener.Add("ItemEnhance._EnhanceCon");
+            t.HeldWith["EnhanceController.DetailItem"] = "DetailItemController";
+            // An item's details (in the inventory, enhance and item awakening): three set bonuses, the stat icons,
+            // the upgrade materials' sprites; the panel it belongs to.
+            t.Links["DetailItemController._enhance"] = "EnhanceController";
+            t.Links["DetailItemController._Inventory"] = "SystemInventoryController";
+            t.Links["DetailItemController._systemAwakenItem"] = "SystemAwakenItem";
+            t.ArrayLengths["DetailItemController.CsSet"] = 3;
+            t.ArrayLengths["DetailItemController.textCsSet"] = 3;
+            t.ArrayLengths["DetailItemController.SpriteIconCs"] = 16;
+            t.ArrayLengths["DetailItemController.spriteMaterial"] = GameManager.MaterialUpgrade.Length;
             // The panel goes back to whichever screen opened it.
             foreach (var opener in new[] { "_Main", "_windowStage", "_goldDungeon", "_deadCity", "_chaoGate", "_arshaTower",
                 "_worldBoss", "_wdKillBoss" })

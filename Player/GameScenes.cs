@@ -25,7 +25,8 @@ namespace Player
         public readonly Dictionary<string, string> PrefabRefs = new Dictionary<string, string>();
         // Serialized arrays and lists of a fixed number of elements (the code indexes them) -> the length.
         public readonly Dictionary<string, int> ArrayLengths = new Dictionary<string, int>();
-        // Referenced objects (or each element of an array) that hold other scripts beside the field's -> "A+B".
+        // Referenced objects (or each element of an array; "Type.field[i]" the i-th alone) that hold other scripts
+        // beside the field's -> "A+B".
         public readonly Dictionary<string, string> HeldWith = new Dictionary<string, string>();
         // Referenced objects that hold children with a script -> "Script*count".
         public readonly Dictionary<string, string> ChildrenOf = new Dictionary<string, string>();
@@ -206,7 +207,7 @@ namespace Player
                 var list = type.IsArray ? (IList)Array.CreateInstance(elementType, length) : (IList)Activator.CreateInstance(type);
                 for (int i = 0; i < length; i++)
                 {
-                    var element = MakeHeld(key, elementType, field.Name + i, owner);
+                    var element = MakeHeld(key, elementType, field.Name + i, owner, i);
                     if (All.ElementIndex.TryGetValue(key, out value))
                         elementType.GetField(value).SetValue(element, i);
                     if (type.IsArray) list[i] = element; else list.Add(element);
@@ -238,10 +239,11 @@ namespace Player
         }
 
         // A placeholder for the field (or one element of it), as the tables lay it out.
-        static object MakeHeld(string key, Type type, string name, GameObject owner)
+        static object MakeHeld(string key, Type type, string name, GameObject owner, int index = -1)
         {
             string others, children, animation;
-            All.HeldWith.TryGetValue(key, out others);
+            if (!All.HeldWith.TryGetValue(key + "[" + index + "]", out others))
+                All.HeldWith.TryGetValue(key, out others);
             var otherTypes = (others ?? "").Split(new[] { '+' }, StringSplitOptions.RemoveEmptyEntries).Select(FindType).ToArray();
             var made = StandIn.Placeholders.Make(type, name, owner, otherTypes, All.Shown.Contains(key));
             var go = made as GameObject ?? (made as Component)?.gameObject;

@@ -256,5 +256,36 @@ namespace Game.Tests
                 .Select(l => l.Substring(l.IndexOf(": ") + 2)).ToArray();
             return texts("textComment").Zip(texts("textNumberLike"), (text, likes) => text + " " + likes).ToArray();
         }
+
+        // Craft materials as enemies drop them (battles, or a gift code an admin makes): the precondition of
+        // the crafts below, which no battle-free path gives a new player.
+        static void CraftMaterials(int items)
+        {
+            GameManager.NumberMaterial[0] += 2 * items;
+            GameManager.NumberMaterial[10] += items;
+        }
+
+        // The Knight's and the Archer's first weapons crafted for coins and materials, refused at first without
+        // the materials; each arrives in the bag.
+        [Fact]
+        public void TwoWeaponsCrafted()
+        {
+            BootToMain();
+            LoginRewards(1);
+            Tap("MainController.ShowCraft 0");
+            Tap("ItemCraft.OnclickMyseft");
+            Tap("SystemCraftItem.OnclickCraft", 10);
+            Assert.Equal("UIText/txt_dialog_noti_notEnoughMaterial", Shown("textNotifice"));
+            CraftMaterials(2);
+            for (int hero = 1; hero <= 2; hero++)
+            {
+                Tap("ItemCraft#" + hero + ".OnclickMyseft");
+                Assert.Equal("InfoItem/Weapon_0_name_" + hero, Shown("nameItem"));
+                Tap("SystemCraftItem.OnclickCraft", 300);
+            }
+            Assert.Equal(new[] { "Weapon_0_0_0", "Weapon_1_0_0" }, DataController.ItemBags.Select(i => i.nameImage));
+            Assert.Equal(9000, (int)GameManager.totalCoin);
+            Assert.DoesNotContain("EXCEPTION", Log);
+        }
     }
 }
