@@ -37,7 +37,7 @@ namespace Player
         // Fields a prefab leaves empty, because the code that opens it sets them.
         public readonly HashSet<string> SetByOpener = new HashSet<string>();
         // Fields of a scene object linked to the object of the same scene that holds the named script; in a prefab, to
-        // the object above it that holds that script.
+        // the object above it that holds that script (none: left empty).
         public readonly Dictionary<string, string> Links = new Dictionary<string, string>();
         // Arrays of a script whose each element holds its index in a field of that script -> the field.
         public readonly Dictionary<string, string> ElementIndex = new Dictionary<string, string>();
@@ -193,7 +193,7 @@ namespace Player
                 return type == typeof(GameObject) ? (object)prefab : prefab.GetComponent(type);
             }
             if (All.Links.TryGetValue(key, out value))
-                return inScene ? Linked(FindType(value), type) : Above(owner, FindType(value), type);
+                return inScene ? Linked(FindType(value), type) : Above(owner, FindType(value), type) ?? StandIn.Placeholders.Empty;
             if (inScene && type.Assembly == GameAssembly && typeof(Component).IsAssignableFrom(type))
             {
                 var linked = Linked(type, type);

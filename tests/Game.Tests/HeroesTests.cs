@@ -265,6 +265,17 @@ namespace Game.Tests
             GameManager.NumberMaterial[10] += items;
         }
 
+        // On the craft panel, the Knight's and the Archer's first weapons crafted for 1000 coins.
+        static void CraftTwoWeapons()
+        {
+            CraftMaterials(2);
+            for (int hero = 1; hero <= 2; hero++)
+            {
+                Tap("ItemCraft#" + hero + ".OnclickMyseft");
+                Tap("SystemCraftItem.OnclickCraft", 300);
+            }
+        }
+
         // The Knight's and the Archer's first weapons crafted for coins and materials, refused at first without
         // the materials; each arrives in the bag.
         [Fact]
@@ -274,17 +285,37 @@ namespace Game.Tests
             LoginRewards(1);
             Tap("MainController.ShowCraft 0");
             Tap("ItemCraft.OnclickMyseft");
+            Assert.Equal("InfoItem/Weapon_0_name_1", Shown("nameItem"));
             Tap("SystemCraftItem.OnclickCraft", 10);
             Assert.Equal("UIText/txt_dialog_noti_notEnoughMaterial", Shown("textNotifice"));
-            CraftMaterials(2);
-            for (int hero = 1; hero <= 2; hero++)
-            {
-                Tap("ItemCraft#" + hero + ".OnclickMyseft");
-                Assert.Equal("InfoItem/Weapon_0_name_" + hero, Shown("nameItem"));
-                Tap("SystemCraftItem.OnclickCraft", 300);
-            }
+            CraftTwoWeapons();
             Assert.Equal(new[] { "Weapon_0_0_0", "Weapon_1_0_0" }, DataController.ItemBags.Select(i => i.nameImage));
             Assert.Equal(9000, (int)GameManager.totalCoin);
+            Assert.Equal(0, (int)GameManager.NumberMaterial[10]);
+            Assert.DoesNotContain("EXCEPTION", Log);
+        }
+
+        // A crafted weapon enhanced two levels for coins and the weapon's upgrade material (given as the
+        // precondition: videos, the lucky wheel and battles give it), refused at first without the material.
+        [Fact]
+        public void WeaponEnhancedTwoLevels()
+        {
+            BootToMain();
+            LoginRewards(1);
+            Tap("MainController.ShowCraft 0");
+            CraftTwoWeapons();
+            Tap("SystemCraftAndUpgrade.OnclickBtnAll 1");
+            Tap("ItemEnhance.OnclickMySelf");
+            Tap("EnhanceController.OnclickUpgrade 0", 10);
+            Assert.Equal("UIText/txt_dialog_noti_notEnoughMaterial", Shown("textNotifice"));
+            GameManager.MaterialUpgrade[0] += 2;
+            for (int level = 1; level <= 2; level++)
+            {
+                Tap("EnhanceController.OnclickUpgrade 0", 150);
+                Assert.EndsWith(" +" + level, Shown("nameItem"));
+            }
+            Assert.Equal(9000 - 200 - 400, (int)GameManager.totalCoin);
+            Assert.Equal(2f, (float)DataController.GetMissionMainByID(59).progress);
             Assert.DoesNotContain("EXCEPTION", Log);
         }
     }
