@@ -14,6 +14,8 @@ namespace Player
 
             // The hero panel: a box and a red point for each hero, two tabs (info, skills), six skills, nine stats.
             t.ArrayLengths["SystemHeroController.boxHero"] = 15;
+            t.ElementIndex["SystemHeroController.boxHero"] = "idHr";
+            t.Links["BoxHeroController._systemHero"] = "SystemHeroController";
             t.ArrayLengths["SystemHeroController.pointRedHero"] = 15;
             t.ArrayLengths["SystemHeroController.systemAllTab"] = 2;
             t.ArrayLengths["SystemHeroController.btnOn"] = 2;
@@ -119,6 +121,33 @@ namespace Player
                 t.SetByOpener.Add("SystemHeroController." + opener);
             t.SetByOpener.Add("SystemShopInventory._Main");
             t.SetByOpener.Add("SystemShopInventory._systemHr");
+            // The inventory: its bag part, with a box for each hero, a slot for each of nine kinds of item worn, up
+            // to 80 bag slots, each item of the bag made from its prefab, the picked item's details and the worn one's
+            // to compare; a background and a frame for "no item" and each colour.
+            t.Shown.Add("SystemShopInventory._systemInven");
+            t.Links["SystemInventoryController._ShopInventory"] = "SystemShopInventory";
+            t.ArrayLengths["SystemInventoryController.boxHero"] = 15;
+            t.ElementIndex["SystemInventoryController.boxHero"] = "idHr";
+            t.ArrayLengths["SystemInventoryController.itemEquiped"] = 9;
+            t.HeldWith["SystemInventoryController.itemEquiped"] = "ItemEquiped";
+            t.Links["ItemEquiped.SystemInventory"] = "SystemInventoryController";
+            t.ArrayLengths["SystemInventoryController.Bg_IndexEquiped"] = 9;
+            t.HeldWith["SystemInventoryController.Bg_IndexEquiped"] = "IndexItem";
+            t.ArrayLengths["SystemInventoryController.boxItemNotEquip"] = BuySlotBag.maxSlotBag;
+            t.ArrayLengths["SystemInventoryController.BG_itemNotEquip"] = BuySlotBag.maxSlotBag;
+            t.PrefabRefs["SystemInventoryController.Item"] = "SelectMap/systemInventory/Item";
+            t.Prefabs["SelectMap/systemInventory/Item"] = "ItemNotEquip";
+            t.SetByOpener.Add("ItemNotEquip._Inventory");
+            t.Hidden.Add("ItemNotEquip.imgTick");
+            t.HeldWith["SystemInventoryController.DetailItem"] = "DetailItemController";
+            t.HeldWith["SystemInventoryController.DetailItemEquipped"] = "DetailItemController";
+            t.ArrayLengths["SystemInventoryController.spriteBgItem"] = 4;
+            t.ArrayLengths["SystemInventoryController.spiteFrameItem"] = 4;
+            t.ArrayLengths["SystemInventoryController.TexhMeshInfoPlayer"] = 9;
+            t.HeldWith["SystemInventoryController.skeletonHr"] = "AnimHeroPicked";
+            t.HeldWith["SystemInventoryController._effectCraftBG2"] = "Image";
+            t.Prefabs["SelectMap/BuySlotBag"] = "BuySlotBag";
+            t.SetByOpener.Add("BuySlotBag._Inventory");
 
             // Summon: the map skeleton idles, its "bombom" carries the "end" that shows the cards; the stone to break
             // (a prefab of its own) raises an event as it breaks; ten cards at the end, each with three stars.

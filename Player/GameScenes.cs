@@ -208,7 +208,7 @@ namespace Player
                 for (int i = 0; i < length; i++)
                 {
                     var element = MakeHeld(key, elementType, field.Name + i, owner, i);
-                    if (All.ElementIndex.TryGetValue(key, out value))
+                    if (element != null && All.ElementIndex.TryGetValue(key, out value))
                         elementType.GetField(value).SetValue(element, i);
                     if (type.IsArray) list[i] = element; else list.Add(element);
                 }

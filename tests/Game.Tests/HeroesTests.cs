@@ -257,18 +257,12 @@ namespace Game.Tests
             return texts("textComment").Zip(texts("textNumberLike"), (text, likes) => text + " " + likes).ToArray();
         }
 
-        // Craft materials as enemies drop them (battles, or a gift code an admin makes): the precondition of
-        // the crafts below, which no battle-free path gives a new player.
-        static void CraftMaterials(int items)
-        {
-            GameManager.NumberMaterial[0] += 2 * items;
-            GameManager.NumberMaterial[10] += items;
-        }
-
-        // On the craft panel, the Knight's and the Archer's first weapons crafted for 1000 coins.
+        // On the craft panel, the Knight's and the Archer's first weapons crafted for 1000 coins. Their materials
+        // are given as enemies drop them (battles, or a gift code an admin makes): no battle-free path gives them.
         static void CraftTwoWeapons()
         {
-            CraftMaterials(2);
+            GameManager.NumberMaterial[0] += 4;
+            GameManager.NumberMaterial[10] += 2;
             for (int hero = 1; hero <= 2; hero++)
             {
                 Tap("ItemCraft#" + hero + ".OnclickMyseft");
@@ -316,6 +310,62 @@ namespace Game.Tests
             }
             Assert.Equal(9000 - 200 - 400, (int)GameManager.totalCoin);
             Assert.Equal(2f, (float)DataController.GetMissionMainByID(59).progress);
+            Assert.DoesNotContain("EXCEPTION", Log);
+        }
+
+        // The bag from the main screen, with the two weapons and an armour (the first of the armour kind)
+        // crafted: two items worn by the Knight (a third compared with the worn weapon) and taken off, the bag
+        // sorted, one item sold and two quick-sold for coins, five slots bought for 100 gems and a second five
+        // refused without them.
+        [Fact]
+        public void BagEquipSellSortAndSlots()
+        {
+            BootToMain();
+            LoginRewards(2);
+            Tap("MainController.ShowCraft 0");
+            CraftTwoWeapons();
+            GameManager.NumberMaterial[3] += 2;
+            GameManager.NumberMaterial[13] += 1;
+            Tap("SystemCraftItem.OnclickCategoryTypeItem 1");
+            Tap("ItemCraft.OnclickMyseft");
+            Tap("SystemCraftItem.OnclickCraft", 300);
+            Tap("SystemCraftAndUpgrade.OnclickBack");
+            Tap("MainController.OnclickInventory");
+            Assert.Equal("3/40", Shown("textMeshNumberItem"));
+            foreach (var item in new[] { "ItemNotEquip#1", "ItemNotEquip#2" })
+            {
+                Tap(item + ".OnclickMyseft");
+                Tap("SystemInventoryController.OnclickEquip");
+            }
+            Assert.Equal(new[] { 0, -1, 0 }, DataController.ItemBags.Select(i => (int)i.isUse));
+            Tap("ItemNotEquip.OnclickMyseft");
+            Assert.Equal("InfoItem/Weapon_0_name_1", Shown("DetailItemEquipped/nameItem"));
+            Assert.Equal("InfoItem/Weapon_0_name_2", Shown("DetailItem/nameItem"));
+            Tap("SystemInventoryController.OnclickHide");
+            for (int worn = 0; worn < 2; worn++)
+            {
+                Tap("ItemEquiped.OnclickMyseft");
+                Tap("SystemInventoryController.OnclickUnEquip");
+            }
+            Assert.Equal("3/40", Shown("textMeshNumberItem"));
+            Tap("SystemInventoryController.SapXep");
+            Tap("ItemNotEquip.OnclickMyseft");
+            Tap("SystemInventoryController.OnclickSell");
+            Tap("NotificeController.OnclickYes");
+            Tap("SystemInventoryController.OnclickQuickSell");
+            Tap("ItemNotEquip#1.OnclickMyseft");
+            Tap("ItemNotEquip#2.OnclickMyseft");
+            Tap("SystemInventoryController.OnclickConfirmQuickSell");
+            Tap("NotificeController.OnclickYes");
+            Assert.Equal("0/40", Shown("textMeshNumberItem"));
+            Assert.Equal(10000 - 1500 + 3 * 5, (int)GameManager.totalCoin);
+            for (int buy = 0; buy < 2; buy++)
+            {
+                Tap("SystemInventoryController.OnclickBuySlotBag");
+                Tap("BuySlotBag.OnclickBuy", 10);
+            }
+            Assert.Equal("Notification/notEnoughGem", Shown("textNotifice"));
+            Assert.Equal("0/45", Shown("textMeshNumberItem"));
             Assert.DoesNotContain("EXCEPTION", Log);
         }
     }
