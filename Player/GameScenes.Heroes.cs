@@ -68,16 +68,13 @@ namespace Player
             t.ArrayLengths["CommentListController._spriteAvatar"] = GameManager.levelHero.Length;
             t.ArrayLengths["CommentController._spriteAvatar"] = GameManager.levelHero.Length;
 
-            // Craft and enhance: two tabs, the craft part and the enhance part; a background and a frame for "no item"
-            // and each of three colours; "where to get" lists up to five stages.
+            // Craft and enhance: two tabs, the craft part and the enhance part; "where to get" lists up to five stages.
             t.ArrayLengths["SystemCraftAndUpgrade.btnAll"] = 2;
             t.HeldWith["SystemCraftAndUpgrade.btnAll"] = "Image";
             t.ArrayLengths["SystemCraftAndUpgrade.systemAll"] = 2;
             t.HeldWith["SystemCraftAndUpgrade.systemAll[0]"] = "SystemCraftItem";
             t.HeldWith["SystemCraftAndUpgrade.systemAll[1]"] = "EnhanceController";
             t.ArrayLengths["SystemCraftAndUpgrade.spriteBtn"] = 2;
-            t.ArrayLengths["SystemCraftAndUpgrade.SpriteBg"] = 4;
-            t.ArrayLengths["SystemCraftAndUpgrade.SpriteFrame"] = 4;
             t.ArrayLengths["SystemCraftAndUpgrade.buttonWayGain"] = 5;
             t.Links["BtnWayGainMaterial._systemCraft"] = "SystemCraftAndUpgrade";
             t.Hidden.Add("SystemCraftAndUpgrade.Info");
@@ -123,7 +120,7 @@ namespace Player
             t.SetByOpener.Add("SystemShopInventory._systemHr");
             // The inventory: its bag part, with a box for each hero, a slot for each of nine kinds of item worn, up
             // to 80 bag slots, each item of the bag made from its prefab, the picked item's details and the worn one's
-            // to compare; a background and a frame for "no item" and each colour.
+            // to compare.
             t.Shown.Add("SystemShopInventory._systemInven");
             t.Links["SystemInventoryController._ShopInventory"] = "SystemShopInventory";
             t.ArrayLengths["SystemInventoryController.boxHero"] = 15;
@@ -141,13 +138,28 @@ namespace Player
             t.Hidden.Add("ItemNotEquip.imgTick");
             t.HeldWith["SystemInventoryController.DetailItem"] = "DetailItemController";
             t.HeldWith["SystemInventoryController.DetailItemEquipped"] = "DetailItemController";
-            t.ArrayLengths["SystemInventoryController.spriteBgItem"] = 4;
-            t.ArrayLengths["SystemInventoryController.spiteFrameItem"] = 4;
             t.ArrayLengths["SystemInventoryController.TexhMeshInfoPlayer"] = 9;
             t.HeldWith["SystemInventoryController.skeletonHr"] = "AnimHeroPicked";
             t.HeldWith["SystemInventoryController._effectCraftBG2"] = "Image";
             t.Prefabs["SelectMap/BuySlotBag"] = "BuySlotBag";
             t.SetByOpener.Add("BuySlotBag._Inventory");
+            // An item's awakening: the bag's other items and the six fed to it made from one prefab, the item before
+            // and after, the picked item's details.
+            t.Prefabs["SelectMap/SystemAwakenItem"] = "SystemAwakenItem";
+            t.SetByOpener.Add("SystemAwakenItem._Inventory");
+            t.PrefabRefs["SystemAwakenItem._ItemAwaken"] = "SelectMap/SystemAwakenItem/ItemAwaken";
+            t.PrefabRefs["SystemAwakenItem._ItemToAwaken"] = "SelectMap/SystemAwakenItem/ItemAwaken";
+            t.Prefabs["SelectMap/SystemAwakenItem/ItemAwaken"] = "ItemAwaken";
+            t.SetByOpener.Add("ItemAwaken._systemAwakenItem");
+            t.ArrayLengths["SystemAwakenItem.cotentItemAwaken"] = 6;
+            foreach (var beforeAfter in new[] { "imageItem", "ImageBgItem", "ImageFrameItem", "textlevel", "textLevelAwaken", "textCsAwaken" })
+                t.ArrayLengths["SystemAwakenItem." + beforeAfter] = 2;
+            t.HeldWith["SystemAwakenItem._detailItem"] = "DetailItemController";
+            t.HeldWith["SystemAwakenItem.bgAfter"] = "UIShiny";
+            // The item panels' backgrounds and frames: for "no item" and each of three colours.
+            foreach (var sprites in new[] { "SystemCraftAndUpgrade.SpriteBg", "SystemCraftAndUpgrade.SpriteFrame", "SystemInventoryController.spriteBgItem",
+                "SystemInventoryController.spiteFrameItem", "SystemAwakenItem.spriteBgItem", "SystemAwakenItem.spriteFrameItem" })
+                t.ArrayLengths[sprites] = 4;
 
             // Summon: the map skeleton idles, its "bombom" carries the "end" that shows the cards; the stone to break
             // (a prefab of its own) raises an event as it breaks; ten cards at the end, each with three stars.

@@ -313,15 +313,9 @@ namespace Game.Tests
             Assert.DoesNotContain("EXCEPTION", Log);
         }
 
-        // The bag from the main screen, with the two weapons and an armour (the first of the armour kind)
-        // crafted: two items worn by the Knight (a third compared with the worn weapon) and taken off, the bag
-        // sorted, one item sold and two quick-sold for coins, five slots bought for 100 gems and a second five
-        // refused without them.
-        [Fact]
-        public void BagEquipSellSortAndSlots()
+        // The two weapons and the first of the armour kind crafted (1500 coins), then the bag opened.
+        static void CraftWeaponsAndArmour()
         {
-            BootToMain();
-            LoginRewards(2);
             Tap("MainController.ShowCraft 0");
             CraftTwoWeapons();
             GameManager.NumberMaterial[3] += 2;
@@ -331,6 +325,18 @@ namespace Game.Tests
             Tap("SystemCraftItem.OnclickCraft", 300);
             Tap("SystemCraftAndUpgrade.OnclickBack");
             Tap("MainController.OnclickInventory");
+        }
+
+        // The bag from the main screen, with the two weapons and an armour (the first of the armour kind)
+        // crafted: two items worn by the Knight (a third compared with the worn weapon) and taken off, the bag
+        // sorted, one item sold and two quick-sold for coins, five slots bought for 100 gems and a second five
+        // refused without them.
+        [Fact]
+        public void BagEquipSellSortAndSlots()
+        {
+            BootToMain();
+            LoginRewards(2);
+            CraftWeaponsAndArmour();
             Assert.Equal("3/40", Shown("textMeshNumberItem"));
             foreach (var item in new[] { "ItemNotEquip#1", "ItemNotEquip#2" })
             {
@@ -366,6 +372,31 @@ namespace Game.Tests
             }
             Assert.Equal("Notification/notEnoughGem", Shown("textNotifice"));
             Assert.Equal("0/45", Shown("textMeshNumberItem"));
+            Assert.DoesNotContain("EXCEPTION", Log);
+        }
+
+        // The Knight's weapon awakened by the two other crafted items fed to it for their coins (its experience
+        // shown), refused at first with nothing fed.
+        [Fact]
+        public void ItemAwakenedByTwoItems()
+        {
+            BootToMain();
+            LoginRewards(1);
+            CraftWeaponsAndArmour();
+            Tap("ItemNotEquip.OnclickMyseft");
+            Tap("SystemInventoryController.OnclickAwakenItem");
+            Tap("SystemAwakenItem.OnclickAwaken", 10);
+            Assert.Equal("Notification/NoSlotAwakenItem", Shown("textNotifice"));
+            for (int fed = 0; fed < 2; fed++)
+            {
+                Tap("ItemAwaken.OnclickMySelf");
+                Tap("SystemAwakenItem.OnclickUseToAwaken");
+            }
+            Assert.Equal("200", Shown("textGold"));
+            Tap("SystemAwakenItem.OnclickAwaken");
+            Assert.Equal("20/100", Shown("textProgressAwaken"));
+            Assert.Equal(20, (int)DataController.ItemBags.Single().expAwaken);
+            Assert.Equal(10000 - 1500 - 200, (int)GameManager.totalCoin);
             Assert.DoesNotContain("EXCEPTION", Log);
         }
     }
