@@ -30,6 +30,7 @@ namespace Player
             // GameManager grants (GrantReward) and the info dialog's icon1000.
             t.Prefabs["NotificeReward"] = "NotificeReward";
             t.Prefabs["NotificeRewardEvent"] = "NotificeRewardGeneral";
+            t.ArrayLengths["NotificeRewardGeneral.spriteBonus"] = 20; // by reward type, 0..19
             t.Prefabs["_MaterialShow/DialogInfo"] = "DialogInfoMaterial";
             var ids = new List<int> { 0, 1, 2, 6, 7, 8, 9, 14, 15, 1000, 3006, 3007, 4000 };
             ids.AddRange(Enumerable.Range(3, GameManager.MaterialCondition.Length));

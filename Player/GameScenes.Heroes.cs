@@ -156,6 +156,21 @@ namespace Player
                 t.ArrayLengths["SystemAwakenItem." + beforeAfter] = 2;
             t.HeldWith["SystemAwakenItem._detailItem"] = "DetailItemController";
             t.HeldWith["SystemAwakenItem.bgAfter"] = "UIShiny";
+            // The warehouse (its template in the main scene): three tabs, each material from one prefab, the two
+            // confirmations (open a gift box, use an energy potion); the potion's panel, a box for each hero.
+            t.ArrayLengths["WareHouseController.btnAll"] = 3;
+            t.ArrayLengths["WareHouseController.spriteBtn"] = 2;
+            foreach (var material in new[] { "_materalWare", "_materialOpenInven", "_materialShowEnergy" })
+                t.PrefabRefs["WareHouseController." + material] = "SelectMap/WareHouse/Material";
+            t.Prefabs["SelectMap/WareHouse/Material"] = "MaterialWareHouse";
+            t.SetByOpener.Add("MaterialWareHouse._wareHouse");
+            t.SetByOpener.Add("WareHouseController.pointParent");
+            t.Hidden.Add("WareHouseController.notiOpenInven");
+            t.Hidden.Add("WareHouseController.notiOpenEnergy");
+            t.Prefabs["SelectMap/EatEnergy"] = "EatEnergy";
+            foreach (var heroes in new[] { "textEnergyHero", "clipEnergyHero", "boxHero" })
+                t.ArrayLengths["EatEnergy." + heroes] = GameManager.levelHero.Length;
+            t.ElementIndex["EatEnergy.boxHero"] = "idHr";
             // The item panels' backgrounds and frames: for "no item" and each of three colours.
             foreach (var sprites in new[] { "SystemCraftAndUpgrade.SpriteBg", "SystemCraftAndUpgrade.SpriteFrame", "SystemInventoryController.spriteBgItem",
                 "SystemInventoryController.spiteFrameItem", "SystemAwakenItem.spriteBgItem", "SystemAwakenItem.spriteFrameItem" })

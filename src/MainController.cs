@@ -53,6 +53,7 @@ public class MainController : MonoBehaviour
     public GoldDungeon prefabGoldDungeon;
     public WorldBossController prefabWorldBoss;
     public ArshaTower prefabArshaTower;
+    public WareHouseController prefabWareHouse;
     public SystemMissionController prefabMission;
     public SystemEventController prefabEvent;
     public SystemSkillTreeController prefabSkillTree;
@@ -164,6 +165,16 @@ public class MainController : MonoBehaviour
             {
                 library.pointParent = pointMid;
             }
+        }
+    }
+
+    /// <summary>The warehouse: materials, consumables and the event's gift boxes.</summary>
+    public void OnclickWareHouse()
+    {
+        GameObject panel = OpenPanel(null, prefabWareHouse);
+        if (panel != null)
+        {
+            panel.GetComponent<WareHouseController>().pointParent = pointMid;
         }
     }
 

@@ -399,5 +399,40 @@ namespace Game.Tests
             Assert.Equal(10000 - 1500 - 200, (int)GameManager.totalCoin);
             Assert.DoesNotContain("EXCEPTION", Log);
         }
+
+        // The warehouse lists the login rewards' ten energy potions: one refused on the Archer at full energy,
+        // two used on him once a stage spent six (battles spend it: given as the precondition); two gift boxes of
+        // an event (dropped in its battles: given as the precondition) opened for coins.
+        [Fact]
+        public void WarehousePotionsAndGiftBoxes()
+        {
+            BootToMain();
+            LoginRewards(4);
+            Tap("MainController.OnclickWareHouse");
+            Assert.Equal("10", Shown("_textNumber"));
+            Tap("MaterialWareHouse.OnclickShowUseEnergy");
+            Tap("WareHouseController.OnclickUseEnergy");
+            Tap("EatEnergy.OnclickHero 1");
+            Tap("EatEnergy.OnclickUse");
+            Assert.Equal("10", Shown("textEnergy"));
+            DataController.GetHeroByID(1).energy -= 6;
+            for (int potion = 0; potion < 2; potion++)
+                Tap("EatEnergy.OnclickUse");
+            Assert.Equal("8", Shown("textEnergy"));
+            Assert.Equal("100/100", Shown("textEnergyHero1"));
+            Tap("EatEnergy.OnclickClose");
+            GameManager.isEvent = 1;
+            GameManager.ItemOpenInvenEvent = 2;
+            int coins = GameManager.totalCoin;
+            Tap("MainController.OnclickWareHouse");
+            for (int box = 0; box < 2; box++)
+            {
+                Tap("MaterialWareHouse#2.OnclickOpenInven");
+                Tap("WareHouseController.OnclickOpen");
+            }
+            Assert.Equal(0, (int)GameManager.ItemOpenInvenEvent);
+            Assert.InRange(GameManager.totalCoin - coins, 2000, 1000000);
+            Assert.DoesNotContain("EXCEPTION", Log);
+        }
     }
 }
