@@ -1,4 +1,5 @@
-// Heroes and equipment: the hero panel, summon, the library, inventory, enhance and craft.
+// Heroes and equipment: the hero panel (skills, awakening, skins, comments), summon, the library, inventory, enhance,
+// craft, item awakening and the warehouse.
 namespace Player
 {
     public static partial class GameScenes
@@ -177,7 +178,8 @@ namespace Player
                 t.ArrayLengths[sprites] = 4;
 
             // Summon: the map skeleton idles, its "bombom" carries the "end" that shows the cards; the stone to break
-            // (a prefab of its own) raises an event as it breaks; ten cards at the end, each with three stars.
+            // (a prefab of its own) raises an event as it breaks; the card it shows, and ten cards at the end, each with
+            // three stars.
             t.StartingAnimations["SummonController._mapHide"] = "idle";
             t.SpineEvents["bombom"] = new[] { "end" };
             t.PrefabRefs["SummonController.stoneSpecial"] = "SelectMap/SummonManager/StoneSpecial";
