@@ -187,6 +187,7 @@ namespace Player
             t.Values["SelectMap/SummonManager/StoneSpecial|SkeletonGraphic.startingAnimation"] = "idle";
             t.SpineEvents["attack"] = new[] { "break" };
             t.ArrayLengths["SummonController._allCardEnd"] = 10;
+            t.Under["SummonController._allCardEnd"] = "AllCard";
             t.ArrayLengths["SummonController.allStone"] = 3;
             t.ArrayLengths["SummonController.PointMidEff"] = 4;
             t.ArrayLengths["SummonController.PointEndEff"] = 4;

@@ -39,6 +39,8 @@ namespace Player
         // Fields of a scene object linked to the object of the same scene that holds the named script; in a prefab, to
         // the object above it that holds that script (none: left empty).
         public readonly Dictionary<string, string> Links = new Dictionary<string, string>();
+        // Fields whose placeholders lie under the object that another field of the same script holds -> that field.
+        public readonly Dictionary<string, string> Under = new Dictionary<string, string>();
         // Arrays of a script whose each element holds its index in a field of that script -> the field.
         public readonly Dictionary<string, string> ElementIndex = new Dictionary<string, string>();
         // Spine skeletons that the file sets playing -> the starting animation (looped; "name once" plays once).
@@ -181,6 +183,12 @@ namespace Player
             string key = field.DeclaringType.Name + "." + field.Name;
             var type = field.FieldType;
             var owner = component.gameObject;
+            string under;
+            if (All.Under.TryGetValue(key, out under))
+            {
+                var parent = field.DeclaringType.GetField(under, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).GetValue(component);
+                owner = parent as GameObject ?? ((Component)parent).gameObject;
+            }
             bool inScene = !StandIn.Placeholders.IsAsset(owner);
             string value;
             if (All.SetByOpener.Contains(key))
