@@ -2,13 +2,12 @@
 // one), registers the scenes, loads the boot scene "LoadingFirst", runs the frame loop, and reads standard input,
 // one line a step:
 //   Type.Method [argument]   a tap: calls that public method on the active object of that type, as a button's
-//                            onClick would; Type#2.Method taps the second active object of that type. An argument
-//                            "x,y" is a position (a scroll's); a pointer's handler (OnDrop) without one gets the
-//                            gesture's event.
+//                            onClick would; Type#2.Method taps the second active object of that type.
 //   type Type.field text     types the text into that field (a Text or an InputField) of the active object.
 //   show                     prints what the screen shows: each active, non-empty text with its object's path.
 //   step seconds             how much simulated time runs after each later line (12 s at first), e.g. 1 to
 //                            read a notice before it fades.
+// A tap's argument "x,y" is a position (a scroll's); a pointer's handler (OnDrop) tapped without one gets the gesture.
 // The end of its input is the user closing the game: the quit is delivered (the game saves), then it stops. It
 // also stops at Application.Quit.
 using System;
