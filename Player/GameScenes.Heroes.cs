@@ -73,8 +73,8 @@ namespace Player
             t.ArrayLengths["SystemCraftAndUpgrade.btnAll"] = 2;
             t.HeldWith["SystemCraftAndUpgrade.btnAll"] = "Image";
             t.ArrayLengths["SystemCraftAndUpgrade.systemAll"] = 2;
-            t.HeldWith["SystemCraftAndUpgrade.systemAll[0]"] = "SystemCraftItem";
-            t.HeldWith["SystemCraftAndUpgrade.systemAll[1]"] = "EnhanceController";
+            t.HeldWith["SystemCraftAndUpgrade.systemAll0"] = "SystemCraftItem";
+            t.HeldWith["SystemCraftAndUpgrade.systemAll1"] = "EnhanceController";
             t.ArrayLengths["SystemCraftAndUpgrade.spriteBtn"] = 2;
             t.ArrayLengths["SystemCraftAndUpgrade.buttonWayGain"] = 5;
             t.Links["BtnWayGainMaterial._systemCraft"] = "SystemCraftAndUpgrade";

@@ -25,8 +25,8 @@ namespace Player
         public readonly Dictionary<string, string> PrefabRefs = new Dictionary<string, string>();
         // Serialized arrays and lists of a fixed number of elements (the code indexes them) -> the length.
         public readonly Dictionary<string, int> ArrayLengths = new Dictionary<string, int>();
-        // Referenced objects (or each element of an array; "Type.field[i]" the i-th alone) that hold other scripts
-        // beside the field's -> "A+B".
+        // Referenced objects (or each element of an array; "Type.field<index>" one element alone) that hold other
+        // scripts beside the field's -> "A+B".
         public readonly Dictionary<string, string> HeldWith = new Dictionary<string, string>();
         // Referenced objects that hold children with a script -> "Script*count".
         public readonly Dictionary<string, string> ChildrenOf = new Dictionary<string, string>();
@@ -36,8 +36,8 @@ namespace Player
         public readonly HashSet<string> Hidden = new HashSet<string>();
         // Fields a prefab leaves empty, because the code that opens it sets them.
         public readonly HashSet<string> SetByOpener = new HashSet<string>();
-        // Fields of a scene object linked to the object of the same scene that holds the named script; in a prefab, to
-        // the object above it that holds that script (none: left empty).
+        // Fields linked to the object that holds the named script: the nearest above the field's object (in a prefab or
+        // a scene), else the scene's object holding it; a prefab's field with none is left empty.
         public readonly Dictionary<string, string> Links = new Dictionary<string, string>();
         // Fields whose placeholders lie under the object that another field of the same script holds -> that field.
         public readonly Dictionary<string, string> Under = new Dictionary<string, string>();
@@ -201,7 +201,7 @@ namespace Player
                 return type == typeof(GameObject) ? (object)prefab : prefab.GetComponent(type);
             }
             if (All.Links.TryGetValue(key, out value))
-                return inScene ? Linked(FindType(value), type) : Above(owner, FindType(value), type) ?? StandIn.Placeholders.Empty;
+                return Above(owner, FindType(value), type) ?? (inScene ? Linked(FindType(value), type) : StandIn.Placeholders.Empty);
             if (inScene && type.Assembly == GameAssembly && typeof(Component).IsAssignableFrom(type))
             {
                 var linked = Linked(type, type);
@@ -215,7 +215,7 @@ namespace Player
                 var list = type.IsArray ? (IList)Array.CreateInstance(elementType, length) : (IList)Activator.CreateInstance(type);
                 for (int i = 0; i < length; i++)
                 {
-                    var element = MakeHeld(key, elementType, field.Name + i, owner, i);
+                    var element = MakeHeld(All.HeldWith.ContainsKey(key + i) ? key + i : key, elementType, field.Name + i, owner);
                     if (element != null && All.ElementIndex.TryGetValue(key, out value))
                         elementType.GetField(value).SetValue(element, i);
                     if (type.IsArray) list[i] = element; else list.Add(element);
@@ -237,21 +237,23 @@ namespace Player
             return fieldType == typeof(GameObject) ? (object)held.gameObject : held.GetComponent(fieldType);
         }
 
-        // The object above owner (or owner) that holds the script, as the field's type.
+        // The nearest object from owner up that holds the script, as the field's type.
         static object Above(GameObject owner, Type script, Type fieldType)
         {
             for (var at = owner.transform; at != null; at = at.parent)
-                if (at.GetComponent(script) != null)
-                    return fieldType == typeof(GameObject) ? (object)at.gameObject : at.GetComponent(fieldType);
+            {
+                var held = at.GetComponent(script);
+                if (held != null)
+                    return fieldType == typeof(GameObject) ? (object)held.gameObject : held.GetComponent(fieldType);
+            }
             return null;
         }
 
         // A placeholder for the field (or one element of it), as the tables lay it out.
-        static object MakeHeld(string key, Type type, string name, GameObject owner, int index = -1)
+        static object MakeHeld(string key, Type type, string name, GameObject owner)
         {
             string others, children, animation;
-            if (!All.HeldWith.TryGetValue(key + "[" + index + "]", out others))
-                All.HeldWith.TryGetValue(key, out others);
+            All.HeldWith.TryGetValue(key, out others);
             var otherTypes = (others ?? "").Split(new[] { '+' }, StringSplitOptions.RemoveEmptyEntries).Select(FindType).ToArray();
             var made = StandIn.Placeholders.Make(type, name, owner, otherTypes, All.Shown.Contains(key));
             var go = made as GameObject ?? (made as Component)?.gameObject;
