@@ -29,7 +29,8 @@ namespace Player
         // Arrays whose elements are the rows of one list: a plain child object of that name holds them alone, so a
         // row's place among its siblings is its index.
         public readonly Dictionary<string, string> Rows = new Dictionary<string, string>();
-        // Referenced objects (or each element of an array) that hold other scripts beside the field's -> "A+B".
+        // Referenced objects (or each element of an array; "Type.field<index>" one element alone) that hold other
+        // scripts beside the field's -> "A+B".
         public readonly Dictionary<string, string> HeldWith = new Dictionary<string, string>();
         // Referenced objects that hold children with scripts -> "A+B*count". An array's element, or a child, that differs
         // from the others has its own entries under "Type.field<index>" (in Values too, as its owner).
@@ -41,8 +42,12 @@ namespace Player
         // Fields a prefab leaves empty, because the code that opens it sets them.
         public readonly HashSet<string> SetByOpener = new HashSet<string>();
         // Fields linked to the object that holds the named script: the nearest above the field's object (in a prefab or
-        // a scene), else the scene's object holding it.
+        // a scene), else the scene's object holding it; a prefab's field with none is left empty.
         public readonly Dictionary<string, string> Links = new Dictionary<string, string>();
+        // Fields whose placeholders lie under the object that another field of the same script holds -> that field.
+        public readonly Dictionary<string, string> Under = new Dictionary<string, string>();
+        // Arrays of a script whose each element holds its index in a field of that script -> the field.
+        public readonly Dictionary<string, string> ElementIndex = new Dictionary<string, string>();
         // Spine skeletons that the file sets playing -> the starting animation (looped; "name once" plays once).
         public readonly Dictionary<string, string> StartingAnimations = new Dictionary<string, string>();
         // Resources folders of assets of one type, which the code loads without naming the type.
@@ -208,6 +213,12 @@ namespace Player
             string key = field.DeclaringType.Name + "." + field.Name;
             var type = field.FieldType;
             var owner = component.gameObject;
+            string under;
+            if (All.Under.TryGetValue(key, out under))
+            {
+                var parent = field.DeclaringType.GetField(under, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).GetValue(component);
+                owner = parent as GameObject ?? ((Component)parent).gameObject;
+            }
             bool inScene = !StandIn.Placeholders.IsAsset(owner);
             string value;
             if (All.SetByOpener.Contains(key) || All.Empty.Contains(key))
@@ -220,7 +231,7 @@ namespace Player
                 return type == typeof(GameObject) ? prefab : type == typeof(GameObject[]) ? new[] { prefab } : (object)prefab.GetComponent(type);
             }
             if (All.Links.TryGetValue(key, out value))
-                return Above(owner, FindType(value), type) ?? (inScene ? Linked(FindType(value), type) : null);
+                return Above(owner, FindType(value), type) ?? (inScene ? Linked(FindType(value), type) : StandIn.Placeholders.Empty);
             if (inScene && type.Assembly == GameAssembly && typeof(Component).IsAssignableFrom(type))
             {
                 var linked = Linked(type, type);
@@ -237,6 +248,8 @@ namespace Player
                 {
                     var own = All.HeldWith.ContainsKey(key + i) || All.ChildrenOf.ContainsKey(key + i) ? key + i : key;
                     var element = MakeHeld(own, elementType, field.Name + i, parent, key + i);
+                    if (element != null && All.ElementIndex.TryGetValue(key, out value))
+                        elementType.GetField(value).SetValue(element, i);
                     if (type.IsArray) list[i] = element; else list.Add(element);
                 }
                 return list;

@@ -8,6 +8,7 @@
 //   show                     prints what the screen shows: each active, non-empty text with its object's path.
 //   step seconds             how much simulated time runs after each later line (12 s at first), e.g. 1 to
 //                            read a notice before it fades.
+// A tap's argument "x,y" is a position (a scroll's); a pointer's handler (OnDrop) tapped without one gets the gesture.
 // The end of its input is the user closing the game: the quit is delivered (the game saves), then it stops. It
 // also stops at Application.Quit.
 using System;
@@ -96,15 +97,20 @@ namespace Player
             var type = instance.GetType();
             string methodName = target.Substring(dot + 1);
             var method = type.GetMethods(BindingFlags.Public | BindingFlags.Instance)
-                .Where(m => m.Name == methodName && m.GetParameters().Length == (argument == null ? 0 : 1))
+                .Where(m => m.Name == methodName && (m.GetParameters().Length == (argument == null ? 0 : 1) || argument == null
+                    && m.GetParameters().Length == 1 && m.GetParameters()[0].ParameterType == typeof(UnityEngine.EventSystems.PointerEventData)))
                 .FirstOrDefault();
             if (method == null)
             {
                 Console.WriteLine($"[Player] tap {line}: {type.Name} has no public {methodName} for that argument");
                 return false;
             }
-            object[] values = argument == null ? new object[0]
-                : new[] { Convert.ChangeType(argument, method.GetParameters()[0].ParameterType) };
+            var parameters = method.GetParameters();
+            object[] values = parameters.Length == 0 ? new object[0]
+                : argument == null ? new object[] { new UnityEngine.EventSystems.PointerEventData(null) }
+                : parameters[0].ParameterType == typeof(Vector2) ? new object[] { new Vector2(float.Parse(argument.Split(',')[0],
+                    System.Globalization.CultureInfo.InvariantCulture), float.Parse(argument.Split(',')[1], System.Globalization.CultureInfo.InvariantCulture)) }
+                : new[] { Convert.ChangeType(argument, parameters[0].ParameterType) };
             Console.WriteLine($"[Player] tap {line}");
             try
             {
