@@ -2,10 +2,15 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 
 /// <summary>
-/// The Login screen's start button: leaves Login for the game, through "Loading" to the main screen.
+/// The Login screen's start button: leaves Login for the game. A new player (tutorial not begun)
+/// first sees the story intro, which goes on to the tutorial battle; everyone else goes through
+/// "Loading" to the main screen.
 /// </summary>
 public class LoginController : MonoBehaviour
 {
+    /// <summary>The scene of the story intro (ShowCotTruyen), shown once before the tutorial battle.</summary>
+    public const string SceneStoryIntro = "StoryIntro";
+
     private bool isStarting;
 
     public void OnClickStart()
@@ -15,8 +20,15 @@ public class LoginController : MonoBehaviour
             return;
         }
         isStarting = true;
-        GameManager.indexLoading = 0;
-        GameManager.indexMain = 0;
-        SceneManager.LoadScene("Loading");
+        if ((int)GameManager.Tutorial == 0)
+        {
+            SceneManager.LoadScene(SceneStoryIntro);
+        }
+        else
+        {
+            GameManager.indexLoading = 0;
+            GameManager.indexMain = 0;
+            SceneManager.LoadScene("Loading");
+        }
     }
 }

@@ -62,6 +62,7 @@ public class MainController : MonoBehaviour
     public InfoCharacterController prefabInfoCharacter;
     public SystemSettingController prefabSetting;
     public SystemPetController prefabPet;
+    public TutorialMainController prefabGuide;
 
     // Main missions the main screen keeps up to date (Mission.csv): the highest hero level, the heroes owned.
     public const int MISSION_LEVEL_HERO = 62;
@@ -309,6 +310,16 @@ public class MainController : MonoBehaviour
     public void OnclickPet()
     {
         OpenPanel(null, prefabPet);
+    }
+
+    /// <summary>The guide book: a page for each of the game's features, each with a way to go there.</summary>
+    public void OnclickGuide()
+    {
+        GameObject panel = OpenPanel(null, prefabGuide);
+        if (panel != null)
+        {
+            panel.GetComponent<TutorialMainController>()._main = this;
+        }
     }
 
     public void OnclickLuckyWheel()

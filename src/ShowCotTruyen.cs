@@ -78,6 +78,7 @@ public class ShowCotTruyen : MonoBehaviour
 			textHT.DOColor (new Color (1f, 1f, 1f, 1), 1.5f).SetEase (Ease.Linear).OnComplete (FinishText).SetDelay (0.2f);
 		} else {
 			GameManager.indexLoading = 1;
+			GameManager.stage = -1;
 			SceneManager.LoadScene ("Loading");
 		}
 	}

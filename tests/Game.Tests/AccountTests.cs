@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Net.Http;
 using System.Text.RegularExpressions;
 using UnityEngine;
-using UnityEngine.SceneManagement;
 using Xunit;
 
 namespace Game.Tests
@@ -10,21 +9,12 @@ namespace Game.Tests
     // The account's panels of the main screen, played as a user of the start does.
     public class AccountTests : PlayerTest
     {
-        // Signed in on the Login screen (the local account), then on to the main screen.
-        static void SignedInToMain()
-        {
-            Boot();
-            Tap("LoginMenuDialog.ClickChoiceGoogleLoad");
-            Tap("LoginController.OnClickStart");
-            Assert.True(StandIn.Engine.RunUntil(() => SceneManager.GetActiveScene().name == "Main", 1000));
-        }
-
         // The name dialog (which the Chaos Gate opens for a player without a name) refuses an empty and a short name
         // with their notices and takes a good one; the profile takes a new name and two avatars in turn.
         [Fact]
         public void ProfileTakesTwoAvatarsAndAName()
         {
-            SignedInToMain();
+            BootToMain("LoginMenuDialog.ClickChoiceGoogleLoad");
             Tap("MainController.OnclickChaoGate");
             Tap("EnterNameChaoGate.OnclickAccept", 10);
             Assert.Equal("UIText/txt_dialog_noti_nothingText", Shown("textNotifice"));

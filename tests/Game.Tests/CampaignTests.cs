@@ -70,6 +70,7 @@ namespace Game.Tests
         public void TeamOfTwoAndItsLeader()
         {
             BootToMain();
+            ArcherAndTankSummoned();
             FirstMap();
             Assert.Equal(new[] { 0, -1, -1 }, GameManager.heroesBattle);
             string knightAlone = Shown("textPowerTeam");
@@ -117,6 +118,7 @@ namespace Game.Tests
         public void StartSpendsEachHeroesEnergy()
         {
             BootToMain();
+            ArcherAndTankSummoned();
             FirstMap();
             Tap("PickHero.OnclickHero 1");
             Tap("WindowStageController.OnclickStart", 5);

@@ -77,6 +77,7 @@ namespace Game.Tests
         public void HeroesLevelUpAndSkillsRiseAndReset()
         {
             BootToMain();
+            ArcherAndTankSummoned();
             Tap("MainController.OnclickHero");
             Tap("SystemHeroController.OnclickResetSkill", 10);
             Assert.Equal("UIText/txt_dialog_noti_notEnoughGem", Shown("textNotifice"));
@@ -108,6 +109,7 @@ namespace Game.Tests
         public void TwoHeroesAwaken()
         {
             BootToMain();
+            ArcherAndTankSummoned();
             LoginRewards(3);
             Tap("MainController.OnclickHero");
             Tap("AwekeningHeroes.OnclickTransform", 10);
@@ -163,6 +165,7 @@ namespace Game.Tests
         public void SkinsViewBuyAndEquip()
         {
             BootToMain();
+            ArcherAndTankSummoned();
             Tap("MainController.OnclickEvent");
             Tap("SystemEventController.OnclickShopEvent");
             Tap("ShopEventController.OnclickViewSkin 0");
@@ -204,9 +207,7 @@ namespace Game.Tests
             StandIn.Engine.Frame();
             Environment.SetEnvironmentVariable("UNITY_DATA_PATH", System.IO.Path.Combine(DataPath, player));
             Relaunch();
-            Boot();
-            Tap("LoginMenuDialog.ClickChoiceGoogleLoad");
-            Tap("LoginController.OnClickStart", 300);
+            BootToMain("LoginMenuDialog.ClickChoiceGoogleLoad");
             Tap("MainController.OnclickHero");
             Ask("SystemHeroController.OnclickBtnShowComment");
             Ask("CommentListController.OnclickWriteComment");
@@ -407,6 +408,7 @@ namespace Game.Tests
         public void WarehousePotionsAndGiftBoxes()
         {
             BootToMain();
+            ArcherAndTankSummoned();
             LoginRewards(4);
             Tap("MainController.OnclickWareHouse");
             Assert.Equal("10", Shown("_textNumber"));

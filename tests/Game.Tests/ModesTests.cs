@@ -47,6 +47,7 @@ namespace Game.Tests
         public void ArenaPlayersRegisterSetDefencesAndMeet()
         {
             BootToMain();
+            ArcherAndTankSummoned();
             EnterArena("Anna", 1);
             Assert.Equal(new[] { 1, -1, -1 }, GameManager.heroesDefArena);
             AsOtherPlayer("b");

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -92,13 +93,83 @@ namespace Game.Tests
 
         protected string Log { get { return log.ToString(); } }
 
-        // From the boot scene through Login's start to the main screen.
-        protected static void BootToMain()
+        // The save (PlayerPrefs.json) that the game wrote once a new player's start was played to the main screen.
+        static string savedAfterStart;
+
+        // From the boot scene through Login's start to the main screen, as a player who has been through the story intro
+        // and the tutorial battle: a player who has not (Tutorial 0) plays that start first, and is started again. The
+        // first test with a fresh data folder keeps the save the game wrote then; a later fresh folder starts from it (not
+        // from the account's id: each test is its own player). `onLogin` is a tap on the Login screen before its start.
+        protected static void BootToMain(string onLogin = null)
         {
+            var save = Path.Combine(UnityEngine.Application.persistentDataPath, "PlayerPrefs.json");
+            bool fresh = !File.Exists(save);
+            if (fresh && savedAfterStart != null)
+            {
+                Directory.CreateDirectory(Path.GetDirectoryName(save));
+                File.WriteAllText(save, savedAfterStart);
+            }
             Boot();
+            if ((int)GameManager.Tutorial == 0)
+            {
+                PlayNewPlayerStart();
+                Restart();
+                if (fresh)
+                    savedAfterStart = File.ReadAllText(save);
+                Boot();
+            }
+            if (onLogin != null)
+                Tap(onLogin);
             Tap("LoginController.OnClickStart");
-            Assert.True(StandIn.Engine.RunUntil(() => UnityEngine.SceneManagement.SceneManager.GetActiveScene().name == "Main", 1000));
+            Assert.True(StandIn.Engine.RunUntil(() => Scene() == "Main", 1000));
             StandIn.Engine.RunFrames(10);
+        }
+
+        // A new player's start as a user plays it, from the Login screen: its start, the story intro, the tutorial
+        // battle's talk answered (OK to each text, or `answer`), the battle fought on auto to its end, and the talk that
+        // follows, to the main screen. Returns the texts that the intro and the talks showed, in order (a text being typed
+        // out counts once).
+        protected static List<string> PlayNewPlayerStart(string answer = "TutorialTalking.OnclickOk")
+        {
+            var texts = new List<string>();
+            Action read = () =>
+            {
+                var text = Shown("textHT") ?? Shown("textTalking");
+                if (texts.Count > 0 && text != null && text.StartsWith(texts[texts.Count - 1]))
+                    texts[texts.Count - 1] = text;
+                else if (text != null && text.Length > 0)
+                    texts.Add(text);
+            };
+            // A talk comes within `frames`; each of its texts is read and answered until it closes.
+            void Talk(int frames)
+            {
+                Assert.True(StandIn.Engine.RunUntil(() =>
+                {
+                    read();
+                    return UnityEngine.Object.FindObjectOfType<TutorialTalking>() != null;
+                }, frames));
+                for (; UnityEngine.Object.FindObjectOfType<TutorialTalking>() != null && Scene() == "GamePlay"; read())
+                    Tap(answer, 50);
+            }
+            Tap("LoginController.OnClickStart", 0);
+            Talk(3000);
+            Tap("UIGamePlayTest.OnclickAutoMode", 0);
+            Talk(15000);
+            Assert.True(StandIn.Engine.RunUntil(() => Scene() == "Main", 1000));
+            return texts;
+        }
+
+        // The Archer and the Tank, who leave the team after the tutorial battle, summoned again: the precondition of a
+        // job that needs a second or third hero (which hero a summon brings is random).
+        protected static void ArcherAndTankSummoned()
+        {
+            GameManager.levelHero[1] = 1;
+            GameManager.levelHero[2] = 1;
+        }
+
+        static string Scene()
+        {
+            return UnityEngine.SceneManagement.SceneManager.GetActiveScene().name;
         }
 
         protected static void Boot()
