@@ -72,6 +72,8 @@ namespace Game.Tests
                     Assert.Null(UnityEngine.Object.FindObjectOfType(panel.Item3));
                 }
 
+                // (a player past the main screen's guided steps: at the first, the map screen shows no way back)
+                GameManager.Tutorial = 8;
                 Assert.True(Player.Program.Tap("MainController.OnclickStart"));
                 Assert.True(StandIn.Engine.RunUntil(() => SceneManager.GetActiveScene().name == "SelectMap", 500));
                 StandIn.Engine.RunFrames(100);
