@@ -18,6 +18,8 @@ namespace Player
             t.Scenes["Login"] = new[] { "LoginController", "LoginMenuDialog" };
             t.Scenes["Loading"] = new[] { "LoadingController" };
             t.Scenes["Main"] = new[] { "MainController" };
+            // The main screen's buttons, by the index its tutorial steps use (MainController.BTN_*).
+            t.ArrayLengths["MainController.btnMain"] = 8;
             t.ArrayLengths["LoginMenuDialog.btnGG_GC"] = 2;
 
             // The notices: the toast (type 2) and the dialog (type 0); a notice's board is an image that fades in.
