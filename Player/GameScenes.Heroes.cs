@@ -172,6 +172,8 @@ namespace Player
             foreach (var heroes in new[] { "textEnergyHero", "clipEnergyHero", "boxHero" })
                 t.ArrayLengths["EatEnergy." + heroes] = GameManager.levelHero.Length;
             t.ElementIndex["EatEnergy.boxHero"] = "idHr";
+            // The gift box's icon, as a gift code's reward popup shows it.
+            t.Prefabs["_MaterialShow/icon3007"] = "Button+IconMaterial";
             // The item panels' backgrounds and frames: for "no item" and each of three colours.
             foreach (var sprites in new[] { "SystemCraftAndUpgrade.SpriteBg", "SystemCraftAndUpgrade.SpriteFrame", "SystemInventoryController.spriteBgItem",
                 "SystemInventoryController.spiteFrameItem", "SystemAwakenItem.spriteBgItem", "SystemAwakenItem.spriteFrameItem" })

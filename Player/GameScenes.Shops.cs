@@ -93,17 +93,18 @@ namespace Player
             t.ArrayLengths["DailyCollectDialog._itemRandom"] = 8;
             t.ArrayLengths["DailyCollectDialog.materialSprite"] = 4;
 
-            // Events: the login event, the week's (its wheel), the month's (its spending milestones), the packs and
-            // the Kill-Boss event, each a tab; red points: two for the week, three for the month.
+            // Events: the login event, the week's (its wheel), the month's (its spending milestones), the packs, the
+            // Kill-Boss event and the event's missions, each a tab; red points: two for the week, three for the month.
             t.PrefabRefs["MainController.prefabEvent"] = "SelectMap/systemEvent";
             t.Prefabs["SelectMap/systemEvent"] = "SystemEventController";
-            t.ArrayLengths["SystemEventController.systemAll"] = 5;
+            t.ArrayLengths["SystemEventController.systemAll"] = 6;
             t.HeldWith["SystemEventController.systemAll0"] = "LoginEvent";
             t.HeldWith["SystemEventController.systemAll1"] = "WeeklyEvent+Obreria.SpineWheelEvent";
             t.HeldWith["SystemEventController.systemAll2"] = "MonthlyEvent+SpendingGemEvent";
             t.HeldWith["SystemEventController.systemAll3"] = "BuyPackEvent";
             t.HeldWith["SystemEventController.systemAll4"] = "KillBossEvent";
-            t.ArrayLengths["SystemEventController.btnOff"] = 5;
+            t.HeldWith["SystemEventController.systemAll5"] = "ChallengeEventController";
+            t.ArrayLengths["SystemEventController.btnOff"] = 6;
             t.ArrayLengths["SystemEventController.spriteBtn"] = 2;
             t.ArrayLengths["SystemEventController.bgAll"] = 2;
             t.ArrayLengths["SystemEventController.pointRedWeek"] = 2;
@@ -120,6 +121,10 @@ namespace Player
                 t.ArrayLengths["BuyPackEvent." + array] = 6;
             t.HeldWith["BuyPackEvent._button"] = "Image";
             t.ArrayLengths["KillBossEvent.btnBattle"] = 3;
+            // The event's thirteen missions (GameManager.idMissionEvent), each claimed for a ticket of the week's wheel.
+            t.ArrayLengths["ChallengeEventController._missionEvent"] = GameManager.idMissionEvent.Length;
+            t.Shown.Add("ChallengeEventController._missionEvent");
+            t.Links["MissionEvent._systemEvent"] = "SystemEventController";
             t.Prefabs["SelectMap/WindowKillBoss"] = "WindowKillBoss";
             t.SetByOpener.Add("WindowKillBoss.pointParent");
             t.Prefabs["SelectMap/BuyKeyBossEvent"] = "BuyKeyBossEvent";

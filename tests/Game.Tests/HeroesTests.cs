@@ -9,7 +9,7 @@ namespace Game.Tests
     public class HeroesTests : PlayerTest
     {
         // Days of login rewards: 3 weeks give 1500 gems, 150.000 coins, 1200 soul stones and 30 energy potions.
-        static void LoginRewards(int days)
+        internal static void LoginRewards(int days)
         {
             for (int i = 0; i < days; i++)
             {
@@ -18,6 +18,34 @@ namespace Game.Tests
                 Tap("DailyRewards.OnclickCollectX2", 2);
                 Tap("DailyRewards.OnclickClose", 2);
             }
+        }
+
+        // From the main screen, the first stage won `times` over (the Replay of its win board) with the heroes picked
+        // beside the leader, then the board's menu back to the main screen. The tutorial counts as played (the
+        // battles' precondition); the leader fights by himself and each monster met first is closed.
+        internal static void WinFirstStage(int times, params int[] heroes)
+        {
+            GameManager.Tutorial = 8;
+            Tap("MainController.OnclickStart", 600);
+            Tap("SelectMapController.OnclickMap 0", 600);
+            Tap("WindowStageController.OnclickStart");
+            foreach (int hero in heroes)
+                Tap("PickHero.OnclickHero " + hero);
+            for (int win = 0; win < times; win++)
+            {
+                Tap(win == 0 ? "WindowStageController.OnclickStart" : "SystemWinController.OnclickReplay", 300);
+                if (!GameManager.isAuto)
+                    Tap("UIGamePlayTest.OnclickAutoMode");
+                Assert.True(StandIn.Engine.RunUntil(() =>
+                {
+                    if (UnityEngine.Object.FindObjectOfType<NewMonster>() != null)
+                        Tap("NewMonster.OnclickOK", 50);
+                    return Shown("textExpStage") != null;
+                }, 15000));
+                StandIn.Engine.RunFrames(200);
+            }
+            Tap("SystemWinController.OnclickMenu");
+            Assert.True(StandIn.Engine.RunUntil(() => UnityEngine.SceneManagement.SceneManager.GetActiveScene().name == "Main", 1000));
         }
 
         // On the hero panel, the Knight levelled up to 3 with soul stones and its first two skills learnt.
@@ -101,28 +129,56 @@ namespace Game.Tests
             Assert.DoesNotContain("EXCEPTION", Log);
         }
 
+        // A gift code for these rewards ({"_id":[..],"_count":[..]}), made as the game's MakeEventController makes one
+        // (posted to the server), then entered on the social dialog after the sign-in it asks for.
+        void RedeemGiftCode(string rewards)
+        {
+            var form = new System.Net.Http.FormUrlEncodedContent(new System.Collections.Generic.Dictionary<string, string> {
+                { "MakeNewGiftCode", "" }, { "EventID", "4" }, { "Count", "1" }, { "DayEnd", "7" }, { "Multiple", "1" }, { "ValueCode", rewards } });
+            string code = new System.Net.Http.HttpClient().PostAsync(Server.Url + "/GiftCode.php", form).Result.Content.ReadAsStringAsync().Result;
+            Tap("MainController.OnclickSocial");
+            Tap("type DialogSocial._inputCode " + code.Trim());
+            Tap("DialogSocial.SubmitCode", 10);
+            Tap("LoginDialog.LoginWithGoogle", 200);
+            Tap("DialogSocial.SubmitCode", 200);
+            Tap("NotificeRewardGeneral.OnclickOk");
+            Tap("DialogSocial.CloseDialog");
+        }
+
         // Two heroes' awakening rises a step each for coins, soul stones, medal fragments and the hero's souls;
-        // refused at first without the fragments and souls. (Those come only from battles, the shop's hero bundle
-        // and summoned duplicates: given here as the precondition.)
+        // refused at first without them. The week's login rewards pay two hero bundles of the shop (15 fragments of
+        // a medal each: the Archer's, the Knight's); the souls come from a gift code (their other sources, summoned
+        // duplicates and the daily special mission, are chance or a hundred kills with the hero).
         [Fact]
         public void TwoHeroesAwaken()
         {
             BootToMain();
-            LoginRewards(3);
+            LoginRewards(7);
             Tap("MainController.OnclickHero");
             Tap("AwekeningHeroes.OnclickTransform", 10);
             Assert.Equal("UIText/txt_dialog_noti_notEnoughMaterial", Shown("textNotifice"));
+            Tap("SystemHeroController.OnclickBack");
+            Tap("MainController.ShowShop 3");
+            for (int bundle = 0; bundle < 2; bundle++)
+            {
+                Tap("ShopBundleHero.OnclickBuyBundle " + bundle);
+                Tap("ShopBundleHero.OnclickOK");
+                Tap("NotificeReward.OnclickOk");
+            }
+            Tap("SystemShopController.OnclickBack");
+            RedeemGiftCode("{\"_id\":[300,301],\"_count\":[5,5]}");
+            Tap("MainController.OnclickHero");
             for (int hero = 0; hero < 2; hero++)
             {
-                GameManager.MaterialFragment[GameManager.idMedalHeroes[hero]] += 5;
-                DataController.GetHeroByID(hero).soul += 5;
                 Tap("SystemHeroController.OnclickHero " + hero);
-                Assert.Equal("<color=white>5</color>/5", Shown("textNumberMaterial2"));
+                Assert.Equal("<color=white>15</color>/5", Shown("textNumberMaterial2"));
+                Assert.Equal("<color=white>5</color>/5", Shown("textNumberMaterial3"));
                 Tap("AwekeningHeroes.OnclickTransform");
                 Assert.Equal("HeroDescription/Hero_name" + (hero + 1) + " <color=#47FF3D>+1</color>", Shown("NameHero"));
             }
-            Assert.Equal(8000, (int)GameManager.totalCoin);
-            Assert.Equal(300, (int)GameManager.totalStone);
+            Assert.Equal(50000 + 2 * 8000 - 2 * 1000, (int)GameManager.totalCoin);
+            Assert.Equal(400 - 2 * 50, (int)GameManager.totalStone);
+            Assert.Equal(new[] { 10, 10 }, new[] { 0, 1 }.Select(m => (int)GameManager.MaterialFragment[m]));
             Assert.Equal("2000", Shown("textGold"));
             Assert.DoesNotContain("EXCEPTION", Log);
         }
@@ -257,21 +313,26 @@ namespace Game.Tests
             return texts("textComment").Zip(texts("textNumberLike"), (text, likes) => text + " " + likes).ToArray();
         }
 
-        // On the craft panel, the Knight's and the Archer's first weapons crafted for 1000 coins. Their materials
-        // are given as enemies drop them (battles, or a gift code an admin makes): no battle-free path gives them.
-        static void CraftTwoWeapons()
+        // Bought from the shop's list, refreshed until a slot offers it for gold: two of a material (kind 4 the
+        // enemies' drops, 5 the upgrade materials), whose price is returned.
+        static int BuyFromShopList(int kind, int type)
         {
-            GameManager.NumberMaterial[0] += 4;
-            GameManager.NumberMaterial[10] += 2;
-            for (int hero = 1; hero <= 2; hero++)
-            {
-                Tap("ItemCraft#" + hero + ".OnclickMyseft");
-                Tap("SystemCraftItem.OnclickCraft", 300);
-            }
+            Tap("MainController.ShowShop 0");
+            Func<ItemsRefresh> offer = () => DataController.ListItemRefresh.FirstOrDefault(i => (int)i.typeShop == kind && (int)i.type == type
+                && (int)i.idPrice == 0 && (int)i.soldOut == 0);
+            while (offer() == null)
+                Tap("SystemShopController.Onclickrefresh", 1);
+            var item = offer();
+            Tap("ItemShop#" + ShopsTests.Nth<ItemShop>("ItemRf", r => r == item) + ".OnclickMySefl");
+            Tap("InfoBuyItem.OnclickOk");
+            Assert.Equal(1, (int)item.soldOut);
+            Tap("SystemShopController.OnclickBack");
+            return item.valuePrice;
         }
 
-        // The Knight's and the Archer's first weapons crafted for coins and materials, refused at first without
-        // the materials; each arrives in the bag.
+        // The Knight's and the Archer's first weapons crafted for coins and materials, refused at first without the
+        // materials (two of what the first stage's first monster drops, one of the sixth stage's first): the shop's
+        // list sells them, four and two. Each weapon arrives in the bag.
         [Fact]
         public void TwoWeaponsCrafted()
         {
@@ -282,79 +343,105 @@ namespace Game.Tests
             Assert.Equal("InfoItem/Weapon_0_name_1", Shown("nameItem"));
             Tap("SystemCraftItem.OnclickCraft", 10);
             Assert.Equal("UIText/txt_dialog_noti_notEnoughMaterial", Shown("textNotifice"));
-            CraftTwoWeapons();
+            Tap("SystemCraftAndUpgrade.OnclickBack");
+            int spent = BuyFromShopList(4, 0) + BuyFromShopList(4, 0) + BuyFromShopList(4, 10);
+            Tap("MainController.ShowCraft 0");
+            for (int hero = 1; hero <= 2; hero++)
+            {
+                Tap("ItemCraft#" + hero + ".OnclickMyseft");
+                Tap("SystemCraftItem.OnclickCraft", 300);
+            }
             Assert.Equal(new[] { "Weapon_0_0_0", "Weapon_1_0_0" }, DataController.ItemBags.Select(i => i.nameImage));
-            Assert.Equal(9000, (int)GameManager.totalCoin);
-            Assert.Equal(0, (int)GameManager.NumberMaterial[10]);
+            Assert.Equal(10000 - spent - 1000, (int)GameManager.totalCoin);
+            Assert.Equal(new[] { 0, 0 }, new[] { 0, 10 }.Select(m => (int)GameManager.NumberMaterial[m]));
             Assert.DoesNotContain("EXCEPTION", Log);
         }
 
-        // A crafted weapon enhanced two levels for coins and the weapon's upgrade material (given as the
-        // precondition: videos, the lucky wheel and battles give it), refused at first without the material.
+        // The n (from 1) of the first active item panel that matches, as a Type#n tap names it.
+        static int First<T>(Func<T, bool> match) where T : UnityEngine.Object
+        {
+            return Array.FindIndex(UnityEngine.Object.FindObjectsOfType<T>(), t => match(t)) + 1;
+        }
+
+        // The shop's free chest opened for ten items, `times` over (items of the first set for the heroes owned:
+        // weapons, armour pieces; each chest one of them rare or better, the others mostly common).
+        static void OpenFreeChest(int times)
+        {
+            Tap("MainController.ShowShop 1");
+            for (int chest = 0; chest < times; chest++)
+            {
+                Tap("ShopChest.OnclickOpenChest 0");
+                Tap("ShopChest.OnclickOpenTen", 300);
+                Tap("OpenChest.OnclickOk");
+            }
+            Tap("SystemShopController.OnclickBack");
+        }
+
+        // A common armour piece of the free chest enhanced two levels for coins and its upgrade material, refused at
+        // first without the material; the shop's list sells two of it.
         [Fact]
-        public void WeaponEnhancedTwoLevels()
+        public void ItemEnhancedTwoLevels()
         {
             BootToMain();
             LoginRewards(1);
-            Tap("MainController.ShowCraft 0");
-            CraftTwoWeapons();
-            Tap("SystemCraftAndUpgrade.OnclickBtnAll 1");
-            Tap("ItemEnhance.OnclickMySelf");
+            OpenFreeChest(1);
+            Func<ItemEnhance, bool> commonArmour = i => i.colorItem == 0 && i.typeOfItem > 0;
+            Tap("MainController.ShowCraft 1");
+            Tap("ItemEnhance#" + First(commonArmour) + ".OnclickMySelf");
             Tap("EnhanceController.OnclickUpgrade 0", 10);
             Assert.Equal("UIText/txt_dialog_noti_notEnoughMaterial", Shown("textNotifice"));
-            GameManager.MaterialUpgrade[0] += 2;
+            Tap("SystemCraftAndUpgrade.OnclickBack");
+            int spent = BuyFromShopList(5, 1);
+            Tap("MainController.ShowCraft 1");
+            Tap("ItemEnhance#" + First(commonArmour) + ".OnclickMySelf");
             for (int level = 1; level <= 2; level++)
             {
                 Tap("EnhanceController.OnclickUpgrade 0", 150);
                 Assert.EndsWith(" +" + level, Shown("nameItem"));
             }
-            Assert.Equal(9000 - 200 - 400, (int)GameManager.totalCoin);
+            Assert.Equal(10000 - spent - 200 - 400, (int)GameManager.totalCoin);
+            Assert.Equal(0, (int)GameManager.MaterialUpgrade[1]);
             Assert.Equal(2f, (float)DataController.GetMissionMainByID(59).progress);
             Assert.DoesNotContain("EXCEPTION", Log);
         }
 
-        // The two weapons and the first of the armour kind crafted (1500 coins), then the bag opened.
-        static void CraftWeaponsAndArmour()
-        {
-            Tap("MainController.ShowCraft 0");
-            CraftTwoWeapons();
-            GameManager.NumberMaterial[3] += 2;
-            GameManager.NumberMaterial[13] += 1;
-            Tap("SystemCraftItem.OnclickCategoryTypeItem 1");
-            Tap("ItemCraft.OnclickMyseft");
-            Tap("SystemCraftItem.OnclickCraft", 300);
-            Tap("SystemCraftAndUpgrade.OnclickBack");
-            Tap("MainController.OnclickInventory");
-        }
-
-        // The bag from the main screen, with the two weapons and an armour (the first of the armour kind)
-        // crafted: two items worn by the Knight (a third compared with the worn weapon) and taken off, the bag
-        // sorted, one item sold and two quick-sold for coins, five slots bought for 100 gems and a second five
-        // refused without them.
+        // The bag from the main screen with twenty items of the free chest: two armour pieces of two kinds worn by the
+        // Knight (a third of the first kind compared with the worn one) and taken off, the bag sorted (best colour
+        // first), one item sold and two quick-sold for coins (5 a common, 10 a rare, 34 an epic), five slots bought for
+        // 100 gems and a second five refused without them.
         [Fact]
         public void BagEquipSellSortAndSlots()
         {
             BootToMain();
             LoginRewards(2);
-            CraftWeaponsAndArmour();
-            Assert.Equal("3/40", Shown("textMeshNumberItem"));
-            foreach (var item in new[] { "ItemNotEquip#1", "ItemNotEquip#2" })
+            OpenFreeChest(2);
+            Tap("MainController.OnclickInventory");
+            Assert.Equal("20/40", Shown("textMeshNumberItem"));
+            var bag = UnityEngine.Object.FindObjectsOfType<ItemNotEquip>();
+            int first = bag.Where(i => i.typeOfItem > 0).GroupBy(i => i.typeOfItem).First(g => g.Count() > 1).Key;
+            int second = bag.First(i => i.typeOfItem > 0 && i.typeOfItem != first).typeOfItem;
+            foreach (int kind in new[] { first, second })
             {
-                Tap(item + ".OnclickMyseft");
+                Tap("ItemNotEquip#" + First<ItemNotEquip>(i => i.typeOfItem == kind) + ".OnclickMyseft");
                 Tap("SystemInventoryController.OnclickEquip");
             }
-            Assert.Equal(new[] { 0, -1, 0 }, DataController.ItemBags.Select(i => (int)i.isUse));
-            Tap("ItemNotEquip.OnclickMyseft");
-            Assert.Equal("InfoItem/Weapon_0_name_1", Shown("DetailItemEquipped/nameItem"));
-            Assert.Equal("InfoItem/Weapon_0_name_2", Shown("DetailItem/nameItem"));
+            Assert.Equal(2, DataController.ItemBags.Count(i => (int)i.isUse == 0));
+            Tap("ItemNotEquip#" + First<ItemNotEquip>(i => i.typeOfItem == first) + ".OnclickMyseft");
+            Assert.NotNull(Shown("DetailItemEquipped/nameItem"));
+            Assert.NotNull(Shown("DetailItem/nameItem"));
             Tap("SystemInventoryController.OnclickHide");
             for (int worn = 0; worn < 2; worn++)
             {
                 Tap("ItemEquiped.OnclickMyseft");
                 Tap("SystemInventoryController.OnclickUnEquip");
             }
-            Assert.Equal("3/40", Shown("textMeshNumberItem"));
+            Assert.Equal("20/40", Shown("textMeshNumberItem"));
             Tap("SystemInventoryController.SapXep");
+            var colours = UnityEngine.Object.FindObjectOfType<SystemInventoryController>().BG_itemNotEquip
+                .Select(slot => slot.GetComponentInChildren<ItemNotEquip>()).Where(i => i != null).Select(i => i.colorItem).ToList();
+            Assert.Equal(20, colours.Count);
+            Assert.Equal(colours.OrderByDescending(c => c), colours);
+            var before = DataController.ItemBags.ToList();
             Tap("ItemNotEquip.OnclickMyseft");
             Tap("SystemInventoryController.OnclickSell");
             Tap("NotificeController.OnclickYes");
@@ -363,46 +450,49 @@ namespace Game.Tests
             Tap("ItemNotEquip#2.OnclickMyseft");
             Tap("SystemInventoryController.OnclickConfirmQuickSell");
             Tap("NotificeController.OnclickYes");
-            Assert.Equal("0/40", Shown("textMeshNumberItem"));
-            Assert.Equal(10000 - 1500 + 3 * 5, (int)GameManager.totalCoin);
+            Assert.Equal("17/40", Shown("textMeshNumberItem"));
+            var sold = before.Except(DataController.ItemBags).Select(i => new[] { 5, 10, 34 }[(int)i.colour]);
+            Assert.Equal(10000 + sold.Sum(), (int)GameManager.totalCoin);
             for (int buy = 0; buy < 2; buy++)
             {
                 Tap("SystemInventoryController.OnclickBuySlotBag");
                 Tap("BuySlotBag.OnclickBuy", 10);
             }
             Assert.Equal("Notification/notEnoughGem", Shown("textNotifice"));
-            Assert.Equal("0/45", Shown("textMeshNumberItem"));
+            Assert.Equal("17/45", Shown("textMeshNumberItem"));
             Assert.DoesNotContain("EXCEPTION", Log);
         }
 
-        // The Knight's weapon awakened by the two other crafted items fed to it for their coins (its experience
+        // A common item of the free chest awakened by two other common ones fed to it for their coins (its experience
         // shown), refused at first with nothing fed.
         [Fact]
         public void ItemAwakenedByTwoItems()
         {
             BootToMain();
             LoginRewards(1);
-            CraftWeaponsAndArmour();
-            Tap("ItemNotEquip.OnclickMyseft");
+            OpenFreeChest(2);
+            Tap("MainController.OnclickInventory");
+            Tap("ItemNotEquip#" + First<ItemNotEquip>(i => i.colorItem == 0) + ".OnclickMyseft");
             Tap("SystemInventoryController.OnclickAwakenItem");
             Tap("SystemAwakenItem.OnclickAwaken", 10);
             Assert.Equal("Notification/NoSlotAwakenItem", Shown("textNotifice"));
             for (int fed = 0; fed < 2; fed++)
             {
-                Tap("ItemAwaken.OnclickMySelf");
+                Tap("ItemAwaken#" + First<ItemAwaken>(i => i.colorItem == 0) + ".OnclickMySelf");
                 Tap("SystemAwakenItem.OnclickUseToAwaken");
             }
             Assert.Equal("200", Shown("textGold"));
             Tap("SystemAwakenItem.OnclickAwaken");
             Assert.Equal("20/100", Shown("textProgressAwaken"));
-            Assert.Equal(20, (int)DataController.ItemBags.Single().expAwaken);
-            Assert.Equal(10000 - 1500 - 200, (int)GameManager.totalCoin);
+            Assert.Equal(18, DataController.ItemBags.Count);
+            Assert.Equal(20, DataController.ItemBags.Sum(i => (int)i.expAwaken));
+            Assert.Equal(10000 - 200, (int)GameManager.totalCoin);
             Assert.DoesNotContain("EXCEPTION", Log);
         }
 
-        // The warehouse lists the login rewards' ten energy potions: one refused on the Archer at full energy,
-        // two used on him once a stage spent six (battles spend it: given as the precondition); two gift boxes of
-        // an event (dropped in its battles: given as the precondition) opened for coins.
+        // The warehouse lists the login rewards' ten energy potions: one refused on the Archer at full energy, two used
+        // on him once a won stage spent six. The event runs from its date, so the warehouse shows its gift boxes, two
+        // of them from a gift code (nothing in a battle drops them: no monster of id 1000 comes), opened for coins.
         [Fact]
         public void WarehousePotionsAndGiftBoxes()
         {
@@ -415,14 +505,19 @@ namespace Game.Tests
             Tap("EatEnergy.OnclickHero 1");
             Tap("EatEnergy.OnclickUse");
             Assert.Equal("10", Shown("textEnergy"));
-            DataController.GetHeroByID(1).energy -= 6;
+            Tap("EatEnergy.OnclickClose");
+            WinFirstStage(1, 1);
+            Tap("MainController.OnclickWareHouse");
+            Tap("MaterialWareHouse.OnclickShowUseEnergy");
+            Tap("WareHouseController.OnclickUseEnergy");
+            Tap("EatEnergy.OnclickHero 1");
+            Assert.Equal("94/100", Shown("textEnergyHero1"));
             for (int potion = 0; potion < 2; potion++)
                 Tap("EatEnergy.OnclickUse");
             Assert.Equal("8", Shown("textEnergy"));
             Assert.Equal("100/100", Shown("textEnergyHero1"));
             Tap("EatEnergy.OnclickClose");
-            GameManager.isEvent = 1;
-            GameManager.ItemOpenInvenEvent = 2;
+            RedeemGiftCode("{\"_id\":[3007],\"_count\":[2]}");
             int coins = GameManager.totalCoin;
             Tap("MainController.OnclickWareHouse");
             for (int box = 0; box < 2; box++)

@@ -50,7 +50,7 @@ namespace Game.Tests
         }
 
         // The n (from 1) of the active script whose field holds the value, as a Type#n tap names it.
-        static int Nth<T>(string field, Func<object, bool> match) where T : Object
+        internal static int Nth<T>(string field, Func<object, bool> match) where T : Object
         {
             var f = typeof(T).GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
             return Array.FindIndex(Object.FindObjectsOfType<T>(), o => match(f.GetValue(o))) + 1;
@@ -263,19 +263,43 @@ namespace Game.Tests
             Assert.Equal("x28", Shown("textTicket"));
         }
     
-        // The week's wheel refuses a spin without event tickets.
+        // The week's wheel refuses a spin without tickets. The event's missions count from the start after the day
+        // that opened the event: two wins of the first stage kill ten enemies, ten heroes summoned with the login
+        // rewards' gems; each mission claimed on its tab gives a ticket, and the two tickets spin the wheel twice.
         [Fact]
-        public void WeeklyWheelRefusesWithoutTickets()
+        public void WeeklyWheelSpinsOnTheEventMissionsTickets()
         {
             BootToMain();
             Tap("MainController.OnclickEvent");
             Tap("SystemEventController.OnclickBtnAll 1");
             Tap("SpineWheelEvent.onClickSpinNow", 10);
             Assert.Equal("Notification/notEnougn_Ticket", Shown("textNotifice"));
-            Assert.False(Object.FindObjectOfType<Obreria.SpineWheelEvent>().spinning);
+            Restart();
+            BootToMain();
+            HeroesTests.WinFirstStage(2);
+            HeroesTests.LoginRewards(21);
+            Tap("MainController.OnclickSummoner");
+            Tap("SummonController.OnclickSummonHeroTen", 60);
+            Tap("StoneSpecial.OnclickMySefl", 100);
+            Tap("SummonController.OnclickSkipTenTime", 150);
+            Tap("SummonController.OnclickConfirm");
+            Tap("SummonController.OnclickBack");
+            Tap("MainController.OnclickEvent");
+            Tap("SystemEventController.OnclickBtnAll 5");
+            foreach (var mission in new[] { 0, 10 })
+                Tap("MissionEvent#" + Nth<MissionEvent>("_Mission", m => (int)((MissionMain)m).idMission == mission) + ".OnclickReceive");
+            Assert.Equal(2, (int)GameManager.numberSnowman);
+            Tap("SystemEventController.OnclickBtnAll 1");
+            foreach (var spin in Enumerable.Range(0, 2))
+                Tap("SpineWheelEvent.onClickSpinNow", 600);
+            Assert.Equal(0, (int)GameManager.numberSnowman);
+            Assert.Equal("x0", Shown("textTicket"));
+            Assert.DoesNotContain("EXCEPTION", Log);
         }
 
-        // A talent is refused without points; with two team levels' points two are learnt, then reset once.
+        // A talent is refused without points. A won stage fills the team's exp (9 for the first stage; 420 make the
+        // team's first two levels, so the team is given all but the last win's) and gives a point per level; with
+        // the two points two talents are learnt, then reset once.
         [Fact]
         public void TalentsAreLearntAndReset()
         {
@@ -284,7 +308,13 @@ namespace Game.Tests
             Tap("TalentController#1.OnclickMySefl");
             Tap("SystemSkillTreeController.OnclickUpgrade");
             Assert.Equal(0, (int)GameManager.levelTalentAtk[0]);
-            GameManager.totalPointTeam = 2;
+            Tap("SystemSkillTreeController.OnclickBack");
+            GameManager.expTeam = 200 + 220 - 9;
+            HeroesTests.WinFirstStage(1);
+            Assert.Equal("3", Shown("textLevelTeam"));
+            Tap("MainController.OnclickTalent");
+            Assert.Equal("2", Shown("textPoint"));
+            Tap("TalentController#1.OnclickMySefl");
             Tap("SystemSkillTreeController.OnclickUpgrade");
             Tap("TalentController#2.OnclickMySefl");
             Tap("SystemSkillTreeController.OnclickUpgrade");
