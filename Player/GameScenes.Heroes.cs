@@ -172,8 +172,9 @@ namespace Player
             foreach (var heroes in new[] { "textEnergyHero", "clipEnergyHero", "boxHero" })
                 t.ArrayLengths["EatEnergy." + heroes] = GameManager.levelHero.Length;
             t.ElementIndex["EatEnergy.boxHero"] = "idHr";
-            // The gift box's icon, as a gift code's reward popup shows it.
+            // The gift box's and the leaf's icons, as a gift code's reward popup shows them.
             t.Prefabs["_MaterialShow/icon3007"] = "Button+IconMaterial";
+            t.Prefabs["_MaterialShow/icon4000"] = "Button+IconMaterial";
             // The item panels' backgrounds and frames: for "no item" and each of three colours.
             foreach (var sprites in new[] { "SystemCraftAndUpgrade.SpriteBg", "SystemCraftAndUpgrade.SpriteFrame", "SystemInventoryController.spriteBgItem",
                 "SystemInventoryController.spiteFrameItem", "SystemAwakenItem.spriteBgItem", "SystemAwakenItem.spriteFrameItem" })

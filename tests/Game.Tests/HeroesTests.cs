@@ -5,7 +5,8 @@ using Xunit;
 namespace Game.Tests
 {
     // Heroes and equipment from the main screen, as a new player reaches them: the resources come from the login
-    // rewards (doubled by their video), a day passing as the start's data folder's day stamp moved back.
+    // rewards (doubled by their video; a day passing as the day stamp moved back), the shop (its list, chests and
+    // bundles), won stages and gift codes.
     public class HeroesTests : PlayerTest
     {
         // Days of login rewards: 3 weeks give 1500 gems, 150.000 coins, 1200 soul stones and 30 energy potions.
@@ -22,10 +23,12 @@ namespace Game.Tests
 
         // From the main screen, the first stage won `times` over (the Replay of its win board) with the heroes picked
         // beside the leader, then the board's menu back to the main screen. The tutorial counts as played (the
-        // battles' precondition); the leader fights by himself and each monster met first is closed.
+        // battles' precondition); the leader fights by himself (the auto mode is kept from one battle to the next) and
+        // each monster met first is closed.
         internal static void WinFirstStage(int times, params int[] heroes)
         {
-            GameManager.Tutorial = 8;
+            if ((int)GameManager.Tutorial < 8)
+                GameManager.Tutorial = 8;
             Tap("MainController.OnclickStart", 600);
             Tap("SelectMapController.OnclickMap 0", 600);
             Tap("WindowStageController.OnclickStart");
@@ -212,8 +215,8 @@ namespace Game.Tests
             Assert.DoesNotContain("EXCEPTION", Log);
         }
 
-        // The event shop shows a skin and sells two skins for 30 leaves each, refused at first without them (the
-        // events pay leaves for 100 summons or 5000 gems spent: given here as the precondition); the hero panel
+        // The event shop shows a skin and sells two skins for 30 leaves each, refused at first without them; the
+        // leaves come from a gift code (the events pay 15 for 5000 gems spent, 5 in a summon week); the hero panel
         // shows a skin, equips both and takes one off.
         [Fact]
         public void SkinsViewBuyAndEquip()
@@ -227,7 +230,11 @@ namespace Game.Tests
             Tap("ShopEventController.OnclickBuyShopEvent 0");
             Tap("ShopEventController.OnclickOKBoard", 10);
             Assert.Equal("UIText/txt_dialog_noti_notEnoughMaterial", Shown("textNotifice"));
-            GameManager.totalLeafSpecial += 60;
+            Tap("ShopEventController.OnclickBack");
+            Tap("SystemEventController.OnclickClose");
+            RedeemGiftCode("{\"_id\":[4000],\"_count\":[60]}");
+            Tap("MainController.OnclickEvent");
+            Tap("SystemEventController.OnclickShopEvent");
             for (int skin = 0; skin < 2; skin++)
             {
                 Tap("ShopEventController.OnclickBuyShopEvent " + skin);

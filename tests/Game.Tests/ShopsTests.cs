@@ -86,7 +86,8 @@ namespace Game.Tests
             Assert.Equal(1, (int)GameManager.totalEnergy);
         }
 
-        // The chest of gems refuses a player without gems; the free chest opens ten cards, their items in the bag.
+        // The chest of gems refuses a player without gems; the free chest opens ten cards, their items in the bag,
+        // which lists them (kept after a new start).
         [Fact]
         public void ChestPutsItsItemsInTheBag()
         {
@@ -101,7 +102,9 @@ namespace Game.Tests
             Tap("OpenChest.OnclickOk");
             Restart();
             BootToMain();
-            Assert.Equal(10, DataController.ItemBags.Count);
+            Tap("MainController.OnclickInventory");
+            Assert.Equal("10/40", Shown("textMeshNumberItem"));
+            Assert.Equal(10, Object.FindObjectsOfType<ItemNotEquip>().Length);
         }
 
         // The gold mine gives nothing before its four hours, then its gold; the energy mine its energy.
@@ -159,15 +162,20 @@ namespace Game.Tests
             Assert.Equal("200", Shown("textSoulStone"));
         }
 
-        // The first online gift, after five minutes online, is claimed through its video.
+        // The first online gift offers its claim after five minutes online (the time the game counts while it runs),
+        // and is claimed through its video: 100 coins and 5 soul stones.
         [Fact]
         public void OnlineGiftIsClaimed()
         {
             BootToMain();
             Tap("MainController.OpenDialogCollect");
+            var gifts = Object.FindObjectOfType<DailyCollectDialog>();
+            Assert.False(gifts._btnCollect[0].activeSelf);
             StandIn.Engine.RunFrames((int)(300 / StandIn.Engine.FrameStep));
+            Assert.True(gifts._btnCollect[0].activeSelf);
             Tap("DailyCollectDialog.CollectItem 0");
             Assert.Equal((int)DailyCollectItem.Receive, GameManager.dailyCollect[0]);
+            Assert.Equal(new[] { 100, 5 }, new[] { (int)GameManager.totalCoin, (int)GameManager.totalStone });
         }
 
         // The login event opens a day each day: today's is collected, tomorrow's not yet, then on the next day.
@@ -186,7 +194,8 @@ namespace Game.Tests
             Assert.Equal(50, (int)GameManager.totalEnergy);
         }
 
-        // An event pack is declined by the store and grants nothing; 500 gems spent open the first spending milestone.
+        // An event pack is declined by the store and grants nothing; paid, it is sold out (its one purchase). 500 gems
+        // spent open the first spending milestone.
         [Fact]
         public void EventPackDeclinedAndSpendingMilestoneClaimed()
         {
@@ -196,8 +205,11 @@ namespace Game.Tests
             Tap("BuyPackEvent.OnclickBuy 0");
             Assert.Equal(1, GameManager.limitBuyEvent[0]);
             Assert.Equal(0, (int)GameManager.numberSnowman);
-            Tap("SystemEventController.OnclickClose");
             PayStore();
+            Tap("BuyPackEvent.OnclickBuy 0");
+            Assert.Equal(0, GameManager.limitBuyEvent[0]);
+            Assert.False(Object.FindObjectOfType<BuyPackEvent>()._button[0].interactable);
+            Tap("SystemEventController.OnclickClose");
             Tap("MainController.ShowShop 4");
             Tap("SystemShopController.OnclickBuyGem 1");
             Tap("SystemShopController.OnclickBtnAllShop 1");
