@@ -12,6 +12,7 @@
 // The end of its input is the user closing the game: the quit is delivered (the game saves), then it stops. It
 // also stops at Application.Quit.
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 using UnityEngine;
@@ -140,12 +141,28 @@ namespace Player
                 Console.WriteLine($"[Player] {line}: no such type");
                 return null;
             }
-            var find = typeof(UnityEngine.Object).GetMethods()
-                .First(m => m.Name == "FindObjectsOfType" && m.IsGenericMethodDefinition).MakeGenericMethod(type);
-            var instance = ((Array)find.Invoke(null, null)).Cast<object>().Skip(n - 1).FirstOrDefault();
+            var instance = OnScreen(type).Skip(n - 1).FirstOrDefault();
             if (instance == null)
                 Console.WriteLine($"[Player] {line}: no active {type.Name}" + (n > 1 ? " #" + n : ""));
             return instance;
+        }
+
+        // The active objects of that script, in the order they stand on the screen (the order Type#n counts).
+        public static Component[] OnScreen(System.Type type)
+        {
+            var find = typeof(UnityEngine.Object).GetMethods()
+                .First(m => m.Name == "FindObjectsOfType" && m.IsGenericMethodDefinition).MakeGenericMethod(type);
+            return ((Array)find.Invoke(null, null)).Cast<Component>()
+                .OrderBy(c => ScreenOrder(c.transform), Comparer<string>.Create(string.CompareOrdinal)).ToArray();
+        }
+
+        // Where an object stands on the screen: the sibling indices from its root down, as a sortable key.
+        static string ScreenOrder(Transform t)
+        {
+            string key = "";
+            for (; t != null; t = t.parent)
+                key = t.GetSiblingIndex().ToString("D5") + "/" + key;
+            return key;
         }
 
         // `Type.field text`: the text typed into that field of the active object (its Text or InputField), or the

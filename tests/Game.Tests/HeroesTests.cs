@@ -366,9 +366,9 @@ namespace Game.Tests
         }
 
         // The n (from 1) of the first active item panel that matches, as a Type#n tap names it.
-        static int First<T>(Func<T, bool> match) where T : UnityEngine.Object
+        static int First<T>(Func<T, bool> match) where T : UnityEngine.Component
         {
-            return Array.FindIndex(UnityEngine.Object.FindObjectsOfType<T>(), t => match(t)) + 1;
+            return Array.FindIndex(Player.Program.OnScreen(typeof(T)), t => match((T)t)) + 1;
         }
 
         // The shop's free chest opened for ten items, `times` over (items of the first set for the heroes owned:

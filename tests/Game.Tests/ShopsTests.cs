@@ -50,10 +50,10 @@ namespace Game.Tests
         }
 
         // The n (from 1) of the active script whose field holds the value, as a Type#n tap names it.
-        internal static int Nth<T>(string field, Func<object, bool> match) where T : Object
+        internal static int Nth<T>(string field, Func<object, bool> match) where T : UnityEngine.Component
         {
             var f = typeof(T).GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-            return Array.FindIndex(Object.FindObjectsOfType<T>(), o => match(f.GetValue(o))) + 1;
+            return Array.FindIndex(Player.Program.OnScreen(typeof(T)), o => match(f.GetValue(o))) + 1;
         }
 
         // Two items of the 4-hour list bought with the login reward's gold, a gem-priced one refused, and energy.
