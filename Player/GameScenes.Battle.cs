@@ -125,6 +125,10 @@ namespace Player
             // The stage's missions and challenges.
             t.HeldWith["UIGamePlayTest._MissionGP"] = "TextMissionGamePlay+UIMissionChallenge";
             t.ArrayLengths["TextMissionGamePlay.textMission"] = 3;
+            // The three missions' judges, each of its place in the stage's missions, kept by the time and mission HUD.
+            t.ChildrenOf["UIGamePlayTest.TimeMission"] = "MissionGamePlayController*3";
+            for (int i = 0; i < 3; i++)
+                t.Values["UIGamePlayTest.TimeMission" + i + "|MissionGamePlayController.idPos"] = i.ToString();
             t.ArrayLengths["PrefabGamePlay.spriteAutoModeAttack"] = 2;
             t.ArrayLengths["PrefabGamePlay.spriteAutoModeSkill"] = 2;
             // The numbers that fly up from a fighter (damage, healing, a miss, gold, gem and soul picked up).
@@ -334,6 +338,19 @@ namespace Player
             var skill6 = locked.AddComponent<BaseSkill>();
             Set(skill6, "_id", 6);
             Set(skill6, "_isLocked", true);
+            // The dragon that supports a new team (hero 4) leaves the field by its locked skill 7: a jump up and away.
+            if (hero && id == 4)
+            {
+                var away = new GameObject("Skill7");
+                away.transform.SetParent(go.transform);
+                var leave = away.AddComponent<MultiTaskSkill>();
+                Set(leave, "_id", 7);
+                Set(leave, "_isLocked", true);
+                Set(leave, "_cooldown", new TelraNor.Attributes.Attribute { BaseValue = 1f });
+                var jump = away.AddComponent<Framework.Tasks.JumpToOffsetPosition>();
+                Set(jump, "_offset", new Vector3(-20f, 8f, 0f));
+                Set(jump, "_duration", 1f);
+            }
         }
 
         // A drop: a trigger that a hero's collider meets, shown once it has landed.

@@ -163,7 +163,9 @@ namespace Game.Tests
             Assert.Equal(5000, (int)GameManager.totalCoin);
         }
 
-        // The rating dialog, opened as the win screen opens it, in English; rating marks the game rated.
+        // The rating dialog, opened as the win screen opens it, in English; rating marks the game rated. (The win
+        // screen opens it on a session's fifth play once five stages are won: the fifth stage, after the support
+        // dragon's farewell, is more than a new team of two wins.)
         [Fact]
         public void RatingDialogRatesTheGame()
         {

@@ -23,7 +23,7 @@ namespace Game.Tests
         }
 
         // The battle runs until `done`; each monster seen for the first time is closed with its OK.
-        static bool Play(System.Func<bool> done, int frames = 15000)
+        internal static bool Play(System.Func<bool> done, int frames = 15000)
         {
             return StandIn.Engine.RunUntil(() =>
             {
@@ -34,7 +34,7 @@ namespace Game.Tests
         }
 
         // The battle runs to its result board.
-        static void FightTo(string board)
+        internal static void FightTo(string board)
         {
             Assert.True(Play(() => Shown(board) != null), board);
             StandIn.Engine.RunFrames(500);
@@ -46,28 +46,32 @@ namespace Game.Tests
             return (bonus + GameManager.coinStage + GameManager.coinStage * 3 / 10).ToString();
         }
 
-        // Stage 0 and then stage 1 (the win's Next) are won: the board shows the stage's coins, soul stones and team
-        // exp, the heroes pay the stages' energy, the next stage opens with its stars kept; the second win fills the
-        // team's level (a skill point with it). All of it is in the save after a restart.
+        // Stage 0 and then stage 1 (the win's Next) are won: the board shows the stage's coins and soul stones for the
+        // stars won (two, and one for each of the stage's missions done), and team exp, the heroes pay the stages'
+        // energy, the next stage opens with its stars kept; the second win fills the team's level (a skill point with
+        // it). All of it is in the save after a restart.
         [Fact]
         public void StagesAreWonOneAfterAnother()
         {
             StartStage();
             GameManager.expTeam = 195;
             FightTo("textExpStage");
-            Assert.Equal(Coins(200), Shown("textCoin"));
-            Assert.Equal("10", Shown("textSoulStone"));
+            int[] stars = { GameManager.key_starEasy[0], 0 };
+            Assert.Equal(Coins(100 * stars[0]), Shown("textCoin"));
+            Assert.Equal((5 * stars[0]).ToString(), Shown("textSoulStone"));
             Assert.Equal("+9", Shown("textExpStage"));
             Assert.Equal("UIText/txt_AUI_Level2", Shown("textLevelTeam"));
 
             Tap("SystemWinController.OnclickNext", 600);
             FightTo("textExpStage");
-            Assert.Equal(Coins(400), Shown("textCoin"));
+            stars[1] = GameManager.key_starEasy[1];
+            Assert.Equal(Coins(200 * stars[1]), Shown("textCoin"));
             Restart();
             Boot();
 
             Assert.Equal(2, (int)GameManager.key_stageEasy);
-            Assert.Equal(new[] { 2, 2, 0 }, new[] { (int)GameManager.key_starEasy[0], (int)GameManager.key_starEasy[1], (int)GameManager.key_starEasy[2] });
+            Assert.Equal(new[] { stars[0], stars[1], 0 }, new[] { (int)GameManager.key_starEasy[0], (int)GameManager.key_starEasy[1], (int)GameManager.key_starEasy[2] });
+            Assert.All(stars, n => Assert.InRange(n, 3, 5));
             Assert.Equal(88f, (float)DataController.GetHeroByID(0).energy);
             Assert.Equal(2, (int)GameManager.levelTeam);
             Assert.Equal(1, (int)GameManager.totalPointTeam);

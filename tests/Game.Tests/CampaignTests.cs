@@ -14,8 +14,39 @@ namespace Game.Tests
         {
             Tap("MainController.OnclickStart");
             Assert.True(StandIn.Engine.RunUntil(() => SceneManager.GetActiveScene().name == "SelectMap", 500));
+            return FirstMapWindow();
+        }
+
+        static WindowStageController FirstMapWindow()
+        {
             Tap("SelectMapController.OnclickMap 0");
             return Object.FindObjectOfType<WindowStageController>();
+        }
+
+        // The first stage won from its window by the Knight and the Archer on auto; all three of its missions done (no
+        // hero lost, few skills used, the leader's health kept) give five stars, which `fiveStars` replays the stage for
+        // when a win falls short (rarely: the leader's health). The player is past the main screen's tutorial steps
+        // (Tutorial 8, as BattleTests has it). The win board's map button leads back to the map's window.
+        static WindowStageController FirstStageWon(bool fiveStars)
+        {
+            BootToMain();
+            GameManager.Tutorial = 8;
+            FirstMap();
+            Tap("WindowStageController.OnclickStart");
+            Tap("PickHero.OnclickHero 1");
+            Tap("WindowStageController.OnclickStart", 300);
+            Tap("UIGamePlayTest.OnclickAutoMode");
+            for (int play = 1; ; play++)
+            {
+                BattleTests.FightTo("textExpStage");
+                if (!fiveStars || Object.FindObjectOfType<SystemWinController>().starsBoard.Count(s => s.activeSelf) == 5 || play == 3)
+                    break;
+                Tap("SystemWinController.OnclickReplay", 300);
+            }
+            if (fiveStars)
+                Assert.Equal(5, (int)GameManager.key_starEasy[0]);
+            Tap("SystemWinController.OnclickSelectMap", 300);
+            return FirstMapWindow();
         }
 
         // The first day's login reward: 5.000 coins.
@@ -84,19 +115,25 @@ namespace Game.Tests
             Assert.NotEqual(knightAlone, Shown("textPowerTeam"));
         }
 
-        // Without potions or gems, a potion and the potion shop refuse; with 100 gems (the second day's login reward
-        // with its video, once that day is kept) two potions are bought (two each), ticked and spent by the start.
+        // Without potions or gems, a potion and the potion shop refuse; with the group's 100 gems (the social dialog of
+        // the main screen) two potions are bought (two each), ticked and spent by the start.
         [Fact]
         public void SupportPotionsBoughtAndUsed()
         {
             BootToMain();
-            var window = FirstMap();
+            FirstMap();
             Tap("PotionSupport.UsePotion 0", 10);
             Assert.Equal("UIText/txt_dialog_noti_notEnoughMaterial", Shown("textNotifice"));
             Tap("WindowStageController.OnclickShopPotion");
             Tap("ShopPotion.OnclickBuyPotion 0", 10);
             Assert.Equal("UIText/txt_dialog_noti_notEnoughGem", Shown("textNotifice"));
-            GameManager.totalGem = 100;
+            Tap("ShopPotion.OnclickClose");
+            Tap("SelectMapController.OnclickBack", 300);
+            Tap("MainController.OnclickSocial");
+            Tap("DialogSocial.CollectGroup");
+            Tap("DialogSocial.CloseDialog");
+            var window = FirstMap();
+            Tap("WindowStageController.OnclickShopPotion");
             foreach (var potion in new[] { "0", "1" })
             {
                 Tap("ShopPotion.OnclickBuyPotion " + potion);
@@ -124,16 +161,30 @@ namespace Game.Tests
             Assert.Equal(new[] { 94f, 94f, 100f }, Enumerable.Range(0, 3).Select(i => (float)DataController.GetHeroByID(i).energy));
         }
 
-        // A start with the Knight short of energy (4 left, as sixteen starts leave it) and no energy potion offers
-        // the shop; there the first day's coins buy a potion, and the next start asks to drink it: 3 energy more, and
-        // the stage starts.
+        // Sixteen starts of the first stage, each retreated from (the lose board's Replay starts the next), leave the
+        // Knight 4 energy; back on the map, a start with too little energy and no energy potion offers the shop; there
+        // the first day's coins buy a potion, and the next start asks to drink it: 3 energy more, and the stage starts.
         [Fact]
         public void LowEnergyOffersTheShopWhosePotionFeedsTheHero()
         {
             BootToMain();
             CollectLoginReward();
-            var window = FirstMap();
-            DataController.GetHeroByID(0).energy = 4;
+            GameManager.Tutorial = 8;
+            FirstMap();
+            Tap("WindowStageController.OnclickStart");
+            Tap("WindowStageController.OnclickStart", 0);
+            for (int start = 1; start <= 16; start++)
+            {
+                Assert.True(StandIn.Engine.RunUntil(() => Object.FindObjectOfType<UIGamePlayTest>()?._prefab.btnSetting.activeSelf == true, 300));
+                Tap("UIGamePlayTest.OnclickPause", 1);
+                Tap("SystemSettingController.OnclickRetreat", 0);
+                Assert.True(StandIn.Engine.RunUntil(() => Object.FindObjectOfType<SystemLoseController>()?.Board.activeSelf == true, 300));
+                Tap(start < 16 ? "SystemLoseController.OnclickReplay" : "SystemLoseController.OnclickSelectMap", 0);
+            }
+            Assert.True(StandIn.Engine.RunUntil(() => SceneManager.GetActiveScene().name == "SelectMap", 300));
+            Assert.Equal(4f, (float)DataController.GetHeroByID(0).energy);
+            var window = FirstMapWindow();
+            Tap("WindowStageController.OnclickStart");
             Tap("WindowStageController.OnclickStart");
             Assert.True(window.NotiShop.activeSelf);
             Tap("WindowStageController.OnclickOkGoShop");
@@ -148,61 +199,64 @@ namespace Game.Tests
             Assert.Equal("Loading", SceneManager.GetActiveScene().name);
         }
 
-        // With three stages won (as battles leave it) the map screen opens the window on the fourth, the current one.
+        // The first stage won (three to five stars, as its missions went), the map opens the window on the second, the
+        // current one, now open: its energy and its enemies, a level higher.
         [Fact]
         public void WindowOpensOnTheCurrentStage()
         {
-            BootToMain();
-            GameManager.key_stageEasy = 3;
-            FirstMap();
-            Assert.Equal(3, (int)GameManager.stage);
-            Assert.Contains("UIText/txt_AUI_Stage 4", Player.Program.Screen().Select(l => l.Split(new[] { ": " }, 2, System.StringSplitOptions.None)[1]));
+            var window = FirstStageWon(false);
+            Assert.InRange((int)GameManager.key_starEasy[0], 3, 5);
+            Assert.Equal(1, (int)GameManager.stage);
+            Assert.Contains("UIText/txt_AUI_Stage 2", Player.Program.Screen().Select(l => l.Split(new[] { ": " }, 2, System.StringSplitOptions.None)[1]));
+            Assert.True(window.content.GetComponentsInChildren<StageController>()[1].GetComponent<Image>().raycastTarget);
+            Assert.Equal("6", Shown("textNumberEnergy"));
+            Assert.Equal("UIText/txt_AUI_Level2", Shown("Enemies1/textLevel"));
         }
 
-        // A raid needs a ticket first, then five stars on the stage.
-        [Fact]
-        public void RaidRefusedWithoutTicketOrFiveStars()
-        {
-            BootToMain();
-            FirstMap();
-            Tap("WindowStageController.OnclickRaid", 10);
-            Assert.Equal("UIText/txt_dialog_noti_notEnoughChaoKey", Shown("textNotifice"));
-            GameManager.totalTicketRaid = 1;
-            Tap("WindowStageController.OnclickRaid", 10);
-            Assert.Equal("Notification/RuleRaidStage", Shown("textNotifice"));
-        }
-
-        // Five stars on the first stage (as a won battle leaves them) and two raid tickets: each raid spends a ticket
-        // and the team's energy and pays the five-star bonus (500 gold, 25 soul stones); the third finds no ticket.
+        // After a five-star win of the first stage, a raid is refused without a ticket; with the ten tickets of the
+        // spending event it is refused on the second stage (no five stars), and on the first stage each of two raids
+        // spends a ticket and the team's energy and pays the five-star bonus (500 gold, 25 soul stones).
         [Fact]
         public void FiveStarStageRaidedTwice()
         {
-            BootToMain();
-            GameManager.key_starEasy[0] = 5;
-            GameManager.totalTicketRaid = 2;
+            FirstStageWon(true);
+            Tap("WindowStageController.OnclickRaid", 10);
+            Assert.Equal("UIText/txt_dialog_noti_notEnoughChaoKey", Shown("textNotifice"));
+            Tap("SelectMapController.OnclickBack", 300);
+            ShopsTests.PayStore();
+            foreach (var tap in new[] { "MainController.ShowShop 4", "SystemShopController.OnclickBuyGem 1", "SystemShopController.OnclickBtnAllShop 1",
+                "ShopChest.OnclickOpenChest 3", "ShopChest.OnclickOpenTen", "OpenChest.OnclickOk", "SystemShopController.OnclickBack",
+                "MainController.OnclickEvent", "SystemEventController.OnclickBtnAll 2", "SpendingGemEvent.OnclickCollect 0",
+                "SystemEventController.OnclickClose" })
+                Tap(tap, tap.Contains("Open") ? 300 : 50);
             FirstMap();
+            Tap("StageController#2.OnclickMySelf");
+            Tap("WindowStageController.OnclickRaid", 10);
+            Assert.Equal("Notification/RuleRaidStage", Shown("textNotifice"));
+            Tap("StageController.OnclickMySelf");
+            float energy = DataController.GetHeroByID(1).energy;
             for (int raid = 1; raid <= 2; raid++)
             {
                 Tap("WindowStageController.OnclickRaid", 300);
-                Assert.Equal((2 - raid).ToString(), Shown("textTicketRaid"));
-                Assert.True(int.Parse(Shown("textCoin")) >= 500);
+                Assert.Equal((10 - raid).ToString(), Shown("textTicketRaid"));
+                Assert.Equal("500", Shown("textCoin"));
+                Assert.Equal("25", Shown("textSoulStone"));
                 Assert.True(Object.FindObjectOfType<SystemWinRaidController>().Board.activeSelf);
                 Tap("SystemWinRaidController.OnclickClose");
-                Assert.Equal((100 - 6 * raid) + "/100", Shown("textEnergyHero0"));
+                Assert.Equal((energy - 6 * raid) + "/100", Shown("textEnergyHero1"));
             }
-            Tap("WindowStageController.OnclickRaid", 10);
-            Assert.Equal("UIText/txt_dialog_noti_notEnoughChaoKey", Shown("textNotifice"));
             Assert.DoesNotContain("EXCEPTION", Log);
         }
 
-        // Five stars on the first stage (as a won battle leaves them): the window shows its cup to collect; the chest
-        // breaks open, two of its three cards are opened and paid, and the cup is collected for good.
+        // After a five-star win of the first stage, the window shows its cup to collect on that stage, not the next; the
+        // chest breaks open, two of its three cards are opened and paid, and the cup is collected for good.
         [Fact]
         public void FiveStarStageCupChest()
         {
-            BootToMain();
-            GameManager.key_starEasy[0] = 5;
-            var window = FirstMap();
+            var window = FirstStageWon(true);
+            Tap("StageController#2.OnclickMySelf");
+            Assert.False(window.Collect.activeSelf);
+            Tap("StageController.OnclickMySelf");
             Assert.True(window.Collect.activeSelf);
             Tap("WindowStageController.OnclickReceiveBonusStage", 150);
             Tap("CollectCup.OnclickOpenCard 0");

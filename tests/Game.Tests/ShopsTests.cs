@@ -32,7 +32,7 @@ namespace Game.Tests
         }
 
         // The store answers paid from now on (a test's store, driving the game's listener as the real one does).
-        static void PayStore()
+        internal static void PayStore()
         {
             InappController.m_StoreController = new PaidStore(InappController.m_StoreController.products);
         }
