@@ -731,6 +731,7 @@ namespace UnityEngine
             s_QuitMessagePending = false;
             ResetPhysics();
             ResetAssets();
+            Random.Reseed();
             PlayerPrefs.FlushIfDirty();
         }
     }

@@ -71,7 +71,11 @@ namespace UnityEngine
 
     public static class Random
     {
-        private static System.Random s_Rng = new System.Random();
+        // One fixed seed, as the clock is simulated: a run is repeatable.
+        private const int Seed = 1;
+        private static System.Random s_Rng = new System.Random(Seed);
+
+        internal static void Reseed() { s_Rng = new System.Random(Seed); }
 
         // [0, 1], both ends included, as Unity's float range.
         private static float Unit() { return (float)(s_Rng.Next() / (double)(int.MaxValue - 1)); }

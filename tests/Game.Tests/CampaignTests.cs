@@ -31,6 +31,7 @@ namespace Game.Tests
         {
             BootToMain();
             GameManager.Tutorial = 8;
+            ArcherAndTankSummoned();
             FirstMap();
             Tap("WindowStageController.OnclickStart");
             Tap("PickHero.OnclickHero 1");
