@@ -333,9 +333,11 @@ public static class GameManager
         5010f, 5760f, 6620f, 7610f, 8750f, 10070f, 11580f, 13310f, 15310f, 17610f, 20250f, 23290f,
         26780f
     };
+    // The first levels come within the first stages (a stage gives 1.5 exp per energy): the tutorial's talent step
+    // (Tutorial 7, after a few won stages) has the team's first talent point to learn.
     public static int[] maxExpLevelTeam =
     {
-        200, 220, 240, 270, 290, 320, 350, 390, 430, 470, 520, 570, 630, 690, 760,
+        15, 30, 50, 80, 120, 170, 230, 300, 380, 470, 520, 570, 630, 690, 760,
         840, 920, 1010, 1110, 1220, 1350, 1480, 1630, 1790, 1970, 2170, 2380, 2620,
         2880, 3170, 3490, 3840, 4220, 4640, 5110, 5620, 6180, 6800, 7480, 8230, 9050,
         9960, 10950, 12050, 13250, 14580, 16040, 17640, 19400, 21340, 23480, 25830,

@@ -54,18 +54,17 @@ namespace Game.Tests
         public void StagesAreWonOneAfterAnother()
         {
             StartStage();
-            GameManager.expTeam = 195;
             FightTo("textExpStage");
             int[] stars = { GameManager.key_starEasy[0], 0 };
             Assert.Equal(Coins(100 * stars[0]), Shown("textCoin"));
             Assert.Equal((5 * stars[0]).ToString(), Shown("textSoulStone"));
             Assert.Equal("+9", Shown("textExpStage"));
-            Assert.Equal("UIText/txt_AUI_Level2", Shown("textLevelTeam"));
 
             Tap("SystemWinController.OnclickNext", 600);
             FightTo("textExpStage");
             stars[1] = GameManager.key_starEasy[1];
             Assert.Equal(Coins(200 * stars[1]), Shown("textCoin"));
+            Assert.Equal("UIText/txt_AUI_Level2", Shown("textLevelTeam"));
             Restart();
             Boot();
 
@@ -75,7 +74,7 @@ namespace Game.Tests
             Assert.Equal(88f, (float)DataController.GetHeroByID(0).energy);
             Assert.Equal(2, (int)GameManager.levelTeam);
             Assert.Equal(1, (int)GameManager.totalPointTeam);
-            Assert.Equal(13, (int)GameManager.expTeam);
+            Assert.Equal(3, (int)GameManager.expTeam);
             Assert.True(GameManager.totalStone >= 30);
         }
 

@@ -42,7 +42,7 @@ namespace Game.Tests
             Player.GameScenes.RegisterAll();
             GameManager.indexMain = indexMain;
             GameManager.userId = "player";
-            GameManager.expTeam = 100;
+            GameManager.expTeam = 5;
             SceneManager.LoadScene("Main");
             StandIn.Engine.RunFrames(3);
 
@@ -51,7 +51,7 @@ namespace Game.Tests
                 .Where(panel.IsInstanceOfType).ToList();
             Assert.Single(opened);
             Assert.Equal(0, GameManager.indexMain);
-            Assert.Equal(0.5f, main.clipExpTeam.fillAmount);
+            Assert.Equal(5f / 15, main.clipExpTeam.fillAmount);
         }
 
         // A purchase in the shop goes to the store through InappController; the store stand-in answers unpaid, so

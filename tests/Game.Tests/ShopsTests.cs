@@ -309,9 +309,9 @@ namespace Game.Tests
             Assert.DoesNotContain("EXCEPTION", Log);
         }
 
-        // A talent is refused without points. A won stage fills the team's exp (9 for the first stage; 420 make the
-        // team's first two levels, so the team is given all but the last win's) and gives a point per level; with
-        // the two points two talents are learnt, then reset once.
+        // A talent is refused without points. Won stages fill the team's exp (9 for the first stage; 45 make the
+        // team's first two levels, five wins) and give a point per level; with the two points two talents are
+        // learnt, then reset once.
         [Fact]
         public void TalentsAreLearntAndReset()
         {
@@ -321,8 +321,7 @@ namespace Game.Tests
             Tap("SystemSkillTreeController.OnclickUpgrade");
             Assert.Equal(0, (int)GameManager.levelTalentAtk[0]);
             Tap("SystemSkillTreeController.OnclickBack");
-            GameManager.expTeam = 200 + 220 - 9;
-            HeroesTests.WinFirstStage(1);
+            HeroesTests.WinFirstStage(5);
             Assert.Equal("3", Shown("textLevelTeam"));
             Tap("MainController.OnclickTalent");
             Assert.Equal("2", Shown("textPoint"));
