@@ -392,6 +392,21 @@ namespace UnityEngine
 
         static void ResetPhysics() { s_Contacts = new Dictionary<long, Contact>(); }
 
+        // A 2D collider disabled loses its contacts at once, with the exit messages of its triggers (as Unity's
+        // Physics2D.callbacksOnDisable); enabled again, it meets what it overlaps anew at the next step.
+        internal static void Collider2DDisabled(Collider2D col)
+        {
+            foreach (KeyValuePair<long, Contact> kv in new List<KeyValuePair<long, Contact>>(s_Contacts))
+            {
+                Contact c = kv.Value;
+                if (c.A != col && c.B != col) continue;
+                s_Contacts.Remove(kv.Key);
+                if (!c.Trigger) continue;
+                SendContact(c.A, "OnTriggerExit2D", c.B);
+                SendContact(c.B, "OnTriggerExit2D", c.A);
+            }
+        }
+
         static bool ColliderLive(Behaviour c)
         {
             return c != null && !c.m_Destroyed && c.m_Enabled && c.m_GameObject != null && !c.m_GameObject.m_IsAsset

@@ -236,6 +236,7 @@ namespace UnityEngine
 
         internal static void BehaviourEnabledChanged(Behaviour b)
         {
+            if (b is Collider2D col && !col.m_Enabled) Collider2DDisabled(col);
             MonoBehaviour mb = b as MonoBehaviour;
             if (mb == null || !Live(mb) || mb.m_GameObject.m_Deferred || !mb.m_GameObject.activeInHierarchy) return;
             if (mb.m_Enabled) ActivateBehaviour(mb);
