@@ -242,7 +242,8 @@ namespace Player
 
         // A fighter as its prefab holds it, built from the framework's components (blank art): an actor with its
         // engines, states and brain, a melee attack (skill -1) and a locked skill 6, which the game unlocks after
-        // each wave. Heroes are also driven by the player's input, pick up drops and level up their skills.
+        // each wave. Heroes also hold their three skills (0..2, locked: they deal nothing), are driven by the player's
+        // input, pick up drops and level up their skills.
         public static void Fighter(GameObject go, int id, bool hero)
         {
             if (hero)
@@ -329,11 +330,14 @@ namespace Player
             var dealer = attack.AddComponent<DamageDealer>();
             Set(dealer, "_baseDamage", attributes);
             Set(melee, "_damageDealer", dealer);
-            var locked = new GameObject("Skill6");
-            locked.transform.SetParent(go.transform);
-            var skill6 = locked.AddComponent<BaseSkill>();
-            Set(skill6, "_id", 6);
-            Set(skill6, "_isLocked", true);
+            foreach (int skillId in hero ? new[] { 0, 1, 2, 6 } : new[] { 6 })
+            {
+                var locked = new GameObject("Skill" + skillId);
+                locked.transform.SetParent(go.transform);
+                var lockedSkill = locked.AddComponent<BaseSkill>();
+                Set(lockedSkill, "_id", skillId);
+                Set(lockedSkill, "_isLocked", true);
+            }
         }
 
         // A drop: a trigger that a hero's collider meets, shown once it has landed.
