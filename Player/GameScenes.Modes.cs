@@ -1,4 +1,9 @@
 // The game modes: Arena, Chaos Gate, World Boss, Gold Dungeon, Dead City, Arsha Tower and the Kill-Boss event.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+
 namespace Player
 {
     public static partial class GameScenes
@@ -81,15 +86,17 @@ namespace Player
             Lengths(t, "ArshaTower", "_allCloud:3 _textStage:3");
             t.Shown.Add("ArshaTower._setBonus");
 
-            // The result screens of the modes' battles: a Victory/Defeat skeleton (idle at first), then the board.
+            // The result screens of the modes' battles: a Victory/Defeat skeleton (idle at first; the Chaos Gate's and the World
+            // Boss's have none), then the board.
             foreach (var clear in new[] { "Arena", "ChaoGate", "DeadCity", "GoldDungeon", "ArshaTower", "WorldBoss", "BossEvent" })
-            {
                 t.Prefabs["UIGP/systemClear" + clear] = "SystemClear" + clear;
+            foreach (var clear in new[] { "Arena", "DeadCity", "GoldDungeon", "ArshaTower", "BossEvent" })
                 t.StartingAnimations["SystemClear" + clear + ".skeletonWin"] = "idle";
-            }
             Lengths(t, "SystemClearArena", "_bgMyHero:3 _bgYourHero:3 title:2 starsMyHero:3 starsYourHero:3 ImageMyHero:3 "
                 + "ImageYourHero:3 ImageMyStar:5 ImageYouStar:5 spriteStar:4 spriteMedal:7");
             Lengths(t, "StarsHeroesArena", "starsHero:5");
+            t.Under["SystemClearArshaTower._setBonus"] = "Board";
+            t.Shown.Add("SystemClearArshaTower._setBonus");
             Lengths(t, "SystemClearDeadCity", "textNumberMaterial:3 bonusMaterial:3 ImageMaterial:3");
             Lengths(t, "SystemClearWorldBoss", "spriteMaterial:3");
             Lengths(t, "SystemClearBossEvent", "title:2");
@@ -98,14 +105,102 @@ namespace Player
                 "SystemClearBossEvent.pointParent", "SystemClearChaoGate._UIGamePlay" });
 
             // The battles the "Loading" scene opens by GameManager.indexLoading (LoadingController.GetSceneName).
-            t.Scenes["ChaoGate"] = new[] { "UIChaoGateController", "SpawnEnemiesChaoGate" };
-            t.Scenes["DeadCity"] = new[] { "DeadCityGamePlay", "SpawnEnemiesDeadCity" };
-            t.Scenes["Arena"] = new[] { "UIArena" };
-            t.Scenes["GoldDungeon"] = new[] { "UIGoldDungeon", "SpawnEnemiesGoldDungeon" };
-            t.Scenes["ArshaTower"] = new[] { "UIArshaTower", "SpawnEnemiesArshaTower" };
-            t.Scenes["WorldBoss"] = new[] { "UIWorldBoss", "SpawnEnemiesWorldBoss" };
-            t.Scenes["BossEvent"] = new[] { "UIBossEvent" };
+            t.Scenes["ChaoGate"] = BattleScene(t, "ChaoGate", "UIChaoGateController", "SpawnEnemiesChaoGate");
+            var campaign = new SpawnEnemiesTest();
+            var monsters = (string[])Field(campaign, "_nameResourcePrefabs").GetValue(campaign);
+            var battleElites = (string[])Field(campaign, "_nameResourceElte").GetValue(campaign);
+            // The Chaos Gate's rounds: the campaign's monsters, elites and black ghosts.
+            t.Built["ChaoGate|SpawnEnemiesChaoGate"] = go =>
+            {
+                var spawn = go.GetComponent<SpawnEnemiesChaoGate>();
+                spawn.AllPrefab = Story(monsters);
+                spawn.AllElite = Story(battleElites);
+                spawn.AllGhost = Story(Enumerable.Repeat("Ghost", 4));
+            };
+            t.Scenes["DeadCity"] = BattleScene(t, "DeadCity", "DeadCityGamePlay", "SpawnEnemiesDeadCity");
+            // Dead City: its four monsters (500..503) and its elite (504) come at the tower that the heroes keep.
+            var deadCity = Monsters(t, "DeadCity", 500, 5);
+            t.Built["DeadCity|SpawnEnemiesDeadCity"] = go =>
+            {
+                var spawn = go.GetComponent<SpawnEnemiesDeadCity>();
+                spawn.AllPrefab = deadCity().Take(4).ToArray();
+                spawn.Elite = deadCity()[4];
+            };
+            t.Built["DeadCity/Tower"] = go =>
+            {
+                Unarmed(go, 0);
+                Set(go.GetComponent<Framework.Character.Actor>(), "_teamId", 0);
+                go.layer = LayerMask.NameToLayer("Unit");
+            };
+            t.Built["DeadCity|DeadCityGamePlay"] = go => go.GetComponent<DeadCityGamePlay>().tower =
+                UnityEngine.Object.Instantiate(Resources.Load<GameObject>("DeadCity/Tower"), new Vector3(0f, -1f, 0f), Quaternion.identity);
+            t.Scenes["Arena"] = BattleScene(t, "Arena", "UIArena", null);
+            // The Arena: both teams from the heroes' fighters, which the scene holds by hero id.
+            t.Built["Arena|UIArena"] = go => go.GetComponent<UIArena>().AllPlayer =
+                GameManager.nameLoadResourceHeroes.Select(name => Resources.Load<GameObject>(HeroFolder + name)).ToArray();
+            t.Scenes["GoldDungeon"] = BattleScene(t, "GoldDungeon", "UIGoldDungeon", "SpawnEnemiesGoldDungeon");
+            // The Gold Dungeon's chests: a gold chest breaks into gold, another into one of three monsters (300..302).
+            t.Built["GoldDungeon/ChestGold"] = go =>
+            {
+                Unarmed(go, 300);
+                go.tag = "Chest";
+            };
+            t.PrefabRefs["SpawnEnemiesGoldDungeon.ChestGold"] = "GoldDungeon/ChestGold";
+            t.PrefabRefs["UIGoldDungeon.textGold"] = "UIGP/TextFly";
+            var goldDungeon = Monsters(t, "GoldDungeon", 300, 3);
+            t.Built["GoldDungeon|SpawnEnemiesGoldDungeon"] = go => go.GetComponent<SpawnEnemiesGoldDungeon>().ChestEnemies = goldDungeon();
+            t.Scenes["ArshaTower"] = BattleScene(t, "ArshaTower", "UIArshaTower", "SpawnEnemiesArshaTower");
+            // Arsha Tower: the elite of each floor (100 + the floor's number - 1), loaded by its name.
+            var tower = new SpawnEnemiesArshaTower();
+            var elites = (string[])Field(tower, "_nameResourceElte").GetValue(tower);
+            for (int i = 0; i < elites.Length; i++)
+            {
+                int elite = 100 + i;
+                t.Built[MonsterFolder + elites[i]] = go => Fighter(go, elite, false);
+            }
+            t.Scenes["WorldBoss"] = BattleScene(t, "WorldBoss", "UIWorldBoss", "SpawnEnemiesWorldBoss");
+            // The World Boss: each of the three bosses a fighter (its stats are the boss list's, 1000).
+            var bosses = Monsters(t, "WorldBoss", 1000, 3);
+            t.Built["WorldBoss|SpawnEnemiesWorldBoss"] = go => go.GetComponent<SpawnEnemiesWorldBoss>().Boss = bosses();
+            t.Scenes["BossEvent"] = BattleScene(t, "BossEvent", "UIBossEvent", null);
+            // The Kill-Boss event: its boss is a hero's fighter, one for each hero, loaded into the scene's slot of that hero.
+            t.ArrayLengths["UIBossEvent.BossEventHr"] = GameManager.nameLoadResourceHeroes.Length;
+            for (int id = 0; id < GameManager.nameLoadResourceHeroes.Length; id++)
+            {
+                int hero = id;
+                t.Built["BaseFramework/Prefabs/BossEvent/Boss_" + GameManager.nameLoadResourceHeroes[id]] = go => Fighter(go, hero, true);
+            }
             return t;
+        }
+
+        // A mode's battle scene: the managers and the battle field of every battle, its controller with the pause panel's
+        // opener, its spawner (if any) with the enemies' stats.
+        static string[] BattleScene(SceneTables t, string scene, string controller, string spawner)
+        {
+            BattleField(t, scene);
+            return BattleManagers.Concat(new[] { "ShowUI+" + controller }).Concat(spawner == null ? new string[0]
+                : new[] { "SetDataEnemiesGamePlay+" + spawner }).ToArray();
+        }
+
+        // A monster that does not fight (a chest, a tower): its attack locked.
+        static void Unarmed(GameObject go, int id)
+        {
+            Fighter(go, id, false);
+            Set(go.transform.Find("Attack").GetComponent<Framework.Skill.BaseSkill>(), "_isLocked", true);
+        }
+
+        // The campaign's fighters of those names.
+        static GameObject[] Story(IEnumerable<string> names)
+        {
+            return names.Select(name => Resources.Load<GameObject>(MonsterFolder + name)).ToArray();
+        }
+
+        // A mode's monsters (ids from first on), fighters that its spawner holds; they load by a path of the mode's.
+        static Func<GameObject[]> Monsters(SceneTables t, string mode, int first, int count)
+        {
+            foreach (int id in Enumerable.Range(first, count))
+                t.Built[mode + "/Monster" + id] = go => Fighter(go, id, false);
+            return () => Enumerable.Range(first, count).Select(id => Resources.Load<GameObject>(mode + "/Monster" + id)).ToArray();
         }
 
         // The lengths of a script's arrays: "field:length field:length ...".

@@ -24,6 +24,42 @@ namespace Game.Tests
             BootToMain();
         }
 
+        // The mode's battle, with its leader on auto, runs to its result screen (T) (retreating from the pause panel
+        // once retreat says so); then the board's frames.
+        static T FightTo<T>(string battle, Func<bool> retreat = null) where T : UnityEngine.Object
+        {
+            Assert.True(StandIn.Engine.RunUntil(() => SceneManager.GetActiveScene().name == battle, 500));
+            StandIn.Engine.RunFrames(10);
+            string controller = battle == "ChaoGate" ? "UIChaoGateController" : battle == "DeadCity" ? "DeadCityGamePlay" : "UI" + battle;
+            Tap(controller + ".OnclickAutoMode");
+            if (retreat != null)
+            {
+                Assert.True(StandIn.Engine.RunUntil(retreat, 16000));
+                Tap(controller + ".OnclickPause");
+                Tap("SystemSettingController.OnclickRetreat");
+            }
+            Assert.True(StandIn.Engine.RunUntil(() => UnityEngine.Object.FindObjectOfType<T>() != null, 16000), battle);
+            StandIn.Engine.RunFrames(200);
+            return UnityEngine.Object.FindObjectOfType<T>();
+        }
+
+        // Replay on the result screen reopens the mode's lobby on the main screen.
+        static void ReplayTo<T>(string result) where T : UnityEngine.Object
+        {
+            Tap(result + ".OnclickReplay", 600);
+            Assert.Equal("Main", SceneManager.GetActiveScene().name);
+            Assert.NotNull(UnityEngine.Object.FindObjectOfType<T>());
+        }
+
+        // Signed in on the Login screen (the local account), then on to the main screen.
+        static void SignedInToMain()
+        {
+            Boot();
+            Tap("LoginMenuDialog.ClickChoiceGoogleLoad");
+            Tap("LoginController.OnClickStart");
+            Assert.True(StandIn.Engine.RunUntil(() => SceneManager.GetActiveScene().name == "Main", 1000));
+        }
+
         // A new player signs in, takes a name (an empty one refused) and a one-hero defence (in the defence picker,
         // the second beside the lobby's own), in the Arena lobby.
         static void EnterArena(string name, int hero)
@@ -143,6 +179,164 @@ namespace Game.Tests
             Tap("MainController.OnclickGoldDungeon");
             Assert.Equal("1", Shown("TextKey"));
             Assert.Equal(1, GameManager.countResetKeyArena);
+        }
+    
+        // Bruno fights Anna's defence in the Arena and wins: the result screen posts it; the stars, coins and history
+        // move on both sides (each read in the player's own lobby).
+        [Fact]
+        public void ArenaBattleIsWonAndBothSidesReadIt()
+        {
+            BootToMain();
+            EnterArena("Anna", 1);
+            AsOtherPlayer("b");
+            int mark = Log.Length;
+            EnterArena("Bruno", 0);
+            Tap("ArenaController.OnclickStart");
+            Tap("ArenaController.OnclickStart");
+            Assert.True(FightTo<SystemClearArena>("Arena").isWin);
+            Assert.Equal("+3", Shown("textCoinPVP"));
+            ReplayTo<ArenaController>("SystemClearArena");
+            Assert.Equal("3", Shown("_textCoinPVP"));
+            Assert.Equal(1, (int)GameManager.starMedalArena);
+            Tap("ArenaController.OnclickHistory");
+            Assert.Equal("UIText/txt_AUI_titleWin", Shown("_boardHistory0/WinLose"));
+            Assert.DoesNotContain("EXCEPTION", Log.Substring(mark));
+
+            AsOtherPlayer(".");
+            Tap("MainController.OnclickArena");
+            Assert.Equal("1", Shown("_textTotalLose"));
+            Assert.Equal(0, (int)GameManager.starMedalArena);
+            Tap("ArenaController.OnclickHistory");
+            Assert.Equal("Bruno", Shown("_boardHistory0/textName"));
+            Assert.Equal("UIText/txt_AUI_titleLose", Shown("_boardHistory0/WinLose"));
+        }
+
+        // A grown team (three heroes of the top level, each wearing the top set's armour and weapons, as equipping
+        // does) spends the Chaos Gate's key, clears a round and retreats; its
+        // result screen posts the run, which the top list and the rank show; once the server's week has ended, the lobby
+        // offers the rank's reward, claimed once.
+        [Fact]
+        public void ChaosGateRunIsPostedRankedAndRewardedAfterTheWeek()
+        {
+            SignedInToMain();
+            GameManager.key_stageEasy = 24;
+            for (int hero = 0; hero < 3; hero++)
+            {
+                GameManager.levelHero[hero] = 60;
+                foreach (int type in new[] { 1, 3, 4, 6, 7 })
+                    CardChest.GiveItem(type, 10, 2, hero, null).isUse = hero;
+            }
+            Tap("MainController.OnclickChaoGate");
+            Tap("type EnterNameChaoGate.texhMeshName Anna");
+            Tap("EnterNameChaoGate.OnclickAccept");
+            Tap("PickHero.OnclickHero 1");
+            Tap("PickHero.OnclickHero 2");
+            Tap("ChaoGateController.OnclickStart");
+            FightTo<SystemClearChaoGate>("ChaoGate", () => UnityEngine.Object.FindObjectOfType<SpawnEnemiesChaoGate>().countWave == 1);
+            Assert.Equal("1", Shown("textCurRound"));
+            ReplayTo<ChaoGateController>("SystemClearChaoGate");
+            Assert.Equal("0", Shown("TextKey"));
+            Tap("ChaoGateController.OnclickRank");
+            Assert.Equal("Round 1", Shown("_UITOP0/textRound"));
+            Tap("ChaoGateController.OnclickViewReward");
+            Assert.Equal("1", Shown("textMyRankingNow"));
+
+            Server.Ahead = TimeSpan.FromDays(7);
+            Tap("ChaoGateController.OnclickBack");
+            Tap("MainController.OnclickChaoGate");
+            Assert.Equal("1", Shown("TextKey"));
+            Assert.True(UnityEngine.Object.FindObjectOfType<ChaoGateController>()._btnClaim.activeSelf);
+            Tap("ChaoGateController.OnclickClaimReward");
+            Assert.Equal("x 30", Shown("_textCoinChao"));
+            Assert.Equal(30, (int)GameManager.totalCoinChao);
+            Assert.False(UnityEngine.Object.FindObjectOfType<ChaoGateController>()._btnClaim.activeSelf);
+        }
+
+        // A World Boss battle posts the damage its result screen shows; the rank board shows it.
+        [Fact]
+        public void WorldBossBattlePostsItsDamageToTheRankBoard()
+        {
+            SignedInToMain();
+            Tap("MainController.OnclickWorldBoss");
+            Tap("PickHeroWorldBoss.OnclickHero 0");
+            Tap("WorldBossController.OnclickStart");
+            FightTo<SystemClearWorldBoss>("WorldBoss");
+            string damage = Shown("textDamage");
+            Assert.True(int.Parse(damage) > 0);
+            ReplayTo<WorldBossController>("SystemClearWorldBoss");
+            Assert.Equal("0/1", Shown("textKey0"));
+            Tap("WorldBossController.OnclickRankReward");
+            Assert.Equal(damage, Shown("_playerRankBoss10/_damage"));
+        }
+
+        // Gold Dungeon on Easy is fought to its result screen, whose gold is what was picked up and 10% more; Replay
+        // reopens the lobby, its key spent.
+        [Fact]
+        public void GoldDungeonIsFoughtToItsResultAndReplayed()
+        {
+            BootToMain();
+            Tap("MainController.OnclickGoldDungeon");
+            Tap("GoldDungeon.OnclickStart");
+            FightTo<SystemClearGoldDungeon>("GoldDungeon");
+            Assert.Equal((GameManager.coinStage + GameManager.coinStage / 10).ToString(), Shown("textGoldCollect"));
+            ReplayTo<GoldDungeon>("SystemClearGoldDungeon");
+            Assert.Equal("0", Shown("TextKey"));
+        }
+
+        // Dead City on Easy: the heroes keep the tower until time runs out or it falls; the result screen grants the
+        // day's material (two for a win, one for a loss) and Replay reopens the lobby, a key spent.
+        [Fact]
+        public void DeadCityIsFoughtToItsResultAndReplayed()
+        {
+            BootToMain();
+            Tap("MainController.OnclickDeadCity");
+            int materials = GameManager.MaterialUpgrade.Sum(m => (int)m);
+            Tap("DeadCityController.OnclickStart");
+            bool win = FightTo<SystemClearDeadCity>("DeadCity").isWin;
+            int days = GameManager.idDay == GameManager.ID_DAY.DAY7 ? 3 : 1;
+            Assert.Equal(materials + days * (win ? 2 : 1), GameManager.MaterialUpgrade.Sum(m => (int)m));
+            ReplayTo<DeadCityController>("SystemClearDeadCity");
+            Assert.Equal("1", Shown("TextKey"));
+        }
+
+        // Arsha Tower: the first floor's elite is beaten, its rewards granted and the next floor opened; Replay
+        // reopens the tower at floor 2, which is fought in turn.
+        [Fact]
+        public void ArshaTowerTwoFloorsAreFought()
+        {
+            BootToMain();
+            GameManager.levelHero[0] = 20;
+            int coins = GameManager.totalCoin;
+            Tap("MainController.OnclickArshaTower");
+            Tap("ArshaTower.OnclickStart");
+            Tap("ArshaTower.OnclickStart");
+            Assert.True(FightTo<SystemClearArshaTower>("ArshaTower").isWin);
+            StandIn.Engine.RunFrames(100);
+            Assert.Equal("1000", Shown("textGold"));
+            Assert.Equal(coins + 1000, (int)GameManager.totalCoin);
+            ReplayTo<ArshaTower>("SystemClearArshaTower");
+            Assert.Equal("UIText/txt_AUI_Floor 2", Shown("_textFloorNow"));
+            Tap("ArshaTower.OnclickStart");
+            Tap("ArshaTower.OnclickStart");
+            FightTo<SystemClearArshaTower>("ArshaTower");
+            ReplayTo<ArshaTower>("SystemClearArshaTower");
+        }
+
+        // The Kill-Boss event's battle, started with a key from its window, is fought to its result screen; the damage
+        // dealt stays off the boss's health.
+        [Fact]
+        public void KillBossBattleIsFoughtToItsResult()
+        {
+            BootToMain();
+            GameManager.key_KillBossEvent = 1;
+            int health = GameManager.HPBossEvent1[0];
+            Tap("MainController.OnclickEvent");
+            Tap("SystemEventController.OnclickBtnAll 4");
+            Tap("KillBossEvent.OnclickBattle 0");
+            Tap("WindowKillBoss.OnclickStart");
+            FightTo<SystemClearBossEvent>("BossEvent");
+            Assert.Equal(health - int.Parse(Shown("textDamage")), (int)GameManager.HPBossEvent1[0]);
+            Assert.DoesNotContain("EXCEPTION", Log);
         }
     }
 }
