@@ -122,12 +122,12 @@ namespace GameServer
             return box;
         }
 
-        void SendMail(string userID, string title, string content, int[] ids, int[] counts)
+        void SendMail(string userID, DateTime time, string title, string content, int[] ids, int[] counts)
         {
             Mailbox(userID).Add(new Mail
             {
                 id = _nextMailId++, _title = title, _content = content, idReward = ids, countReward = counts,
-                _time = DateTime.Now.ToString("MM-dd-yyyy", CultureInfo.InvariantCulture),
+                _time = time.ToString("MM-dd-yyyy", CultureInfo.InvariantCulture),
             });
         }
 
@@ -313,14 +313,33 @@ namespace GameServer
                     return Text("1");
                 }
                 case "GetRewardSeasonFix":
+                    // The season the game has shown the end of (its dialog and its own mail); the server's mail of the
+                    // reward went at the season's end.
                     if (me == null) return Text("0");
-                    // The season's reward (the stars' energy, starReward) goes to the mailbox once a season.
-                    if (me.currentSeason != f.Int("currentSeason"))
-                        SendMail(userID, "Arena season reward", "The reward for your stars of the last season.", new[] { 8 }, new[] { f.Int("starReward") });
                     me.currentSeason = f.Int("currentSeason");
                     return Text("1");
             }
             return Text("unknown action", 400);
+        }
+
+        int _arenaSeason = -1;
+
+        // The arena's seasons are the server's weeks (Monday to Sunday, as the Chaos Gate's). When one has ended, each
+        // arena player is sent the season's reward by mail, gems and energy as the arena computes them from the stars
+        // (ArenaController's end of season), and starts the next season with no stars, wins or losses.
+        void ArenaSeasonEnd()
+        {
+            int week = Week();
+            for (; _arenaSeason >= 0 && _arenaSeason < week; _arenaSeason++)
+                foreach (DataUserArena u in _arena)
+                {
+                    int star = u.starOldSeason = u.star, medal = star / 15 > 6 ? 6 : star / 15 + 1;
+                    SendMail(u.userID, new DateTime(2001, 1, 1).AddDays(7 * (_arenaSeason + 1)), "Arena season reward",
+                        "The reward for your stars of the last season.",
+                        new[] { 1, 8 }, new[] { 40 * medal + 3 * (star % 15), 70 * medal + 5 * (star % 15) });
+                    u.star = u.winCurrent = u.loseCurrent = 0;
+                }
+            _arenaSeason = week;
         }
 
         void AddBattle(string owner, DataUserArena opponent, int victory, int isAttack, int pointChange)

@@ -139,6 +139,7 @@ namespace GameServer
                 Fields f = ReadFields(req);
                 lock (_gate)
                 {
+                    ArenaSeasonEnd();
                     reply = Dispatch(path, f);
                 }
             }

@@ -1,5 +1,3 @@
-using System.Collections.Generic;
-using System.Net.Http;
 using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
@@ -37,27 +35,28 @@ namespace Game.Tests
             Assert.Equal("Bella", Shown("textName"));
         }
 
-        // Two arena seasons ended: the server's two reward mails are claimed one after the other, then one deleted.
+        // A player registered in the Arena (signed in, named); the server's clock passes two seasons' ends, and on the
+        // next start the mail panel holds the two season rewards (no stars: 40 gems and 70 energy each), claimed one
+        // after the other, then one deleted; the next start shows the one kept, the server sending claimed mails no more.
         [Fact]
         public void MailClaimsTwoServerMailsAndDeletesOne()
         {
-            Boot();
-            Tap("LoginMenuDialog.ClickChoiceGoogleLoad");
-            string id = Social.localUser.id;
-            Post("PVPMode.php", "InsertNewUser", "userID", id);
-            Post("PVPMode.php", "GetRewardSeasonFix", "userID", id, "currentSeason", "1", "starReward", "75");
-            Post("PVPMode.php", "GetRewardSeasonFix", "userID", id, "currentSeason", "2", "starReward", "145");
+            BootToMain();
+            foreach (var tap in new[] { "MainController.OnclickArena", "LoginDialog.LoginWithGoogle", "MainController.OnclickArena",
+                "type EnterNameChaoGate.texhMeshName Anna", "EnterNameChaoGate.OnclickAccept" })
+                Tap(tap, 15);
+            Server.Ahead = System.TimeSpan.FromDays(14);
             Restart();
             BootToMain();
+            int gem = GameManager.totalGem, energy = GameManager.totalEnergy;
             Tap("MainController.OnclickMail");
+            Assert.Equal(new[] { "x40", "x70" }, new[] { Shown("icon1(Clone)/_countTxt"), Shown("icon8(Clone)/_countTxt") });
             Tap("SystemMailController.GetRewardOrDelete");
             Tap("MailButton#2.OnClickMailBtn");
             Tap("SystemMailController.GetRewardOrDelete");
-            Assert.Equal(220, (int)GameManager.totalEnergy);
+            Assert.Equal(new[] { gem + 80, energy + 140 }, new[] { (int)GameManager.totalGem, (int)GameManager.totalEnergy });
             Tap("SystemMailController.GetRewardOrDelete");
-            Assert.Single(SystemMailController.listMail);
-            Assert.Equal(1, SystemMailController.listMail[0].isRewarded);
-            // The server sends the claimed mails no more: the next start shows the one kept.
+            Assert.Equal(1, Object.FindObjectOfType<SystemMailController>()._scrollMail.childCount);
             Restart();
             BootToMain();
             Tap("MainController.OnclickMail");
@@ -153,29 +152,49 @@ namespace Game.Tests
             Assert.Equal(5000, (int)GameManager.totalCoin);
         }
 
-        // The rating dialog, opened as the win screen opens it, in English; rating marks the game rated. (The win
-        // screen opens it on a session's fifth play once five stages are won: the fifth stage, after the support
-        // dragon's farewell, is more than a new team of two wins.)
+        // A new player wins the first map's stages 1..5 in one session, the Knight alone (the tutorial took the others
+        // away): the first from the map, home by the tutorial's hand, the next from the map and the two after by the win
+        // board's Next; home again, the Knight levelled on the hero panel with the wins' soul stones; the fifth from the
+        // map, after the witch's word. That win, the session's fifth play, brings the rating dialog (in English), the
+        // four before it none; rating marks the game rated.
         [Fact]
-        public void RatingDialogRatesTheGame()
+        public void RatingDialogAfterTheFifthStageWon()
         {
+            void FromTheMap()
+            {
+                Tap("MainController.OnclickStart", 600);
+                Tap("SelectMapController.OnclickMap 0", 600);
+                Tap("WindowStageController.OnclickStart", 300);
+            }
             BootToMain();
-            AdsVideoController.singleton.ShowRateProf(Object.FindObjectOfType<MainController>().pointMid);
-            StandIn.Engine.RunFrames(50);
+            FromTheMap();
+            Tap("UIGamePlayTest.OnclickAutoMode");
+            for (int stage = 1; stage <= 4; stage++)
+            {
+                BattleTests.FightTo("textExpStage");
+                Assert.Null(Object.FindObjectOfType<DialogRate>());
+                if (stage == 1)
+                {
+                    Tap("TutorialController.OnclickHandTutorial");
+                    Tap("SystemWinController.OnclickMenu", 600);
+                    FromTheMap();
+                }
+                else if (stage < 4)
+                    Tap("SystemWinController.OnclickNext", 300);
+            }
+            Tap("SystemWinController.OnclickMenu", 600);
+            Tap("MainController.OnclickHero");
+            for (int i = 0; i < 10; i++)
+                Tap("SystemHeroController.OnclickUpgradeLevelHero", 50);
+            Tap("SystemHeroController.OnclickBack");
+            FromTheMap();
+            Assert.Equal("Tutorial/Tutorial_HT_26", Shown("textTalking"));
+            Tap("TutorialTalking.OnclickOk");
+            BattleTests.FightTo("textExpStage");
             Assert.Equal("Enjoying Game? Please rate it on the store.", Shown("_content"));
             Tap("DialogRate.RateGame");
             Assert.Equal(1, GameManager.isRate);
             Assert.Null(Object.FindObjectOfType<DialogRate>());
-        }
-
-        // A form posted to the server, as the game posts it: the action's field, then names and values.
-        void Post(string script, string action, params string[] fields)
-        {
-            var form = new List<KeyValuePair<string, string>> { new KeyValuePair<string, string>(action, "") };
-            for (int i = 0; i < fields.Length; i += 2)
-                form.Add(new KeyValuePair<string, string>(fields[i], fields[i + 1]));
-            using (var http = new HttpClient())
-                Assert.Equal("1", http.PostAsync(Server.Url + "/" + script, new FormUrlEncodedContent(form)).Result.Content.ReadAsStringAsync().Result);
         }
     }
 }
