@@ -188,23 +188,24 @@ namespace Game.Tests
             Assert.DoesNotContain("EXCEPTION", Log);
         }
 
-        // A skill's awakening needs a hero of three stars and the skill learnt: refused below; a 3-star Knight
-        // (reached only through awakenings fed by battles: the precondition here) awakens two skills for coins
-        // and black pearls.
+        // A skill's awakening needs a hero of three stars and the skill learnt: refused below; the Knight awakened 23
+        // steps to three stars (6 + 6 + 11), then two skills awakened for coins and black pearls, all from a gift code
+        // that pays exactly these prices and the Knight's levels.
         [Fact]
         public void TwoSkillsAwaken()
         {
             BootToMain();
-            LoginRewards(21);
+            RedeemGiftCode("{\"_id\":[0,2,9,150,300,15],\"_count\":[465000,5230,445,690,705,862]}");
             Tap("MainController.OnclickHero");
             KnightToLevel3WithTwoSkills();
             Tap("SystemHeroController.OnclickAwakenSkillHero");
             Tap("SystemAwakenSkill.OnclickAwaken", 10);
             Assert.Equal("UIText/txt_dialog_noti_levelStar", Shown("textNotifice"));
             Tap("SystemAwakenSkill.OnclickBack");
+            for (int step = 0; step < 23; step++)
+                Tap("AwekeningHeroes.OnclickTransform", 10);
             HeroInfo knight = DataController.GetHeroByID(0);
-            knight.quality = 3;
-            GameManager.totalBlackPearl += 240 + 622;
+            Assert.Equal(3, (int)knight.quality);
             Tap("SystemHeroController.OnclickAwakenSkillHero");
             for (int skill = 0; skill < 2; skill++)
             {
@@ -213,7 +214,7 @@ namespace Game.Tests
             }
             Assert.Equal(new[] { 1, 1, 0 }, knight.heSk.Take(3).Select(h => (int)h));
             Assert.Equal("0", Shown("textBlackPearl"));
-            Assert.Equal(150000 - 10800 - 98200, (int)GameManager.totalCoin);
+            Assert.Equal(new[] { 0, 0, 0 }, new[] { (int)GameManager.totalCoin, (int)GameManager.totalStone, (int)knight.soul });
             Assert.DoesNotContain("EXCEPTION", Log);
         }
 
