@@ -251,6 +251,57 @@ namespace Game.Tests
             Assert.DoesNotContain("EXCEPTION", Log);
         }
 
+        // The current stage, a map's twelfth and fought against its boss, won by the Knight and the Archer on auto, then
+        // back on the map screen; the next map is locked until then. The stages before it won and the two heroes at
+        // `level` are set directly (winning them and levelling the heroes with their soul stones takes minutes of wall
+        // time, as the start does it); the window opens on that stage.
+        static void BossStageWon(int stagesWon, int level)
+        {
+            BootToMain();
+            GameManager.Tutorial = 8;
+            ArcherAndTankSummoned();
+            GameManager.key_stageEasy = stagesWon;
+            GameManager.levelHero[0] = GameManager.levelHero[1] = level;
+            Tap("MainController.OnclickStart", 300);
+            Assert.False(Object.FindObjectOfType<SelectMapController>().map[stagesWon / 12 + 1].GetComponent<Button>().interactable);
+            Tap("SelectMapController.OnclickMap " + stagesWon / 12);
+            Assert.Equal("UIText/txt_AUI_Level" + (stagesWon + 1), Shown("Enemies0/textLevel"));
+            Tap("WindowStageController.OnclickStart");
+            Tap("PickHero.OnclickHero 1");
+            Tap("WindowStageController.OnclickStart", 300);
+            Tap("UIGamePlayTest.OnclickAutoMode");
+            BattleTests.FightTo("textExpStage");
+            Tap("SystemWinController.OnclickSelectMap", 300);
+        }
+
+        // The second map is locked until the first map's boss stage, its twelfth, is won; then it opens on its first
+        // stage (the thirteenth): the forest, 7 energy, its enemies at level 13.
+        [Fact]
+        public void SecondMapOpensAfterTheFirstMapsBoss()
+        {
+            BossStageWon(11, 21);
+            Assert.Equal(12, (int)GameManager.key_stageEasy);
+            Assert.True(Object.FindObjectOfType<SelectMapController>().map[1].GetComponent<Button>().interactable);
+            Tap("SelectMapController.OnclickMap 1");
+            Assert.Equal("UIText/txt_AUI_MapForest", Shown("textNameMap"));
+            Assert.Equal("7", Shown("textNumberEnergy"));
+            Assert.Equal("UIText/txt_AUI_Level13", Shown("Enemies0/textLevel"));
+            Assert.DoesNotContain("EXCEPTION", Log);
+        }
+
+        // Stage 24, the second map's boss, won by a team of two; the team's third place opens and the Tank joins it.
+        [Fact]
+        public void TeamOfThreeAfterStage24()
+        {
+            BossStageWon(23, 40);
+            Tap("SelectMapController.OnclickMap 1");
+            string two = Shown("textPowerTeam");
+            Assert.True(Object.FindObjectOfType<PickHero>().pick3.activeSelf);
+            Tap("PickHero.OnclickHero 2");
+            Assert.Equal(new[] { 0, 1, 2 }, GameManager.heroesBattle);
+            Assert.NotEqual(two, Shown("textPowerTeam"));
+        }
+
         // After a five-star win of the first stage, the window shows its cup to collect on that stage, not the next; the
         // chest breaks open, two of its three cards are opened and paid, and the cup is collected for good.
         [Fact]
