@@ -17,6 +17,8 @@ namespace Player
             t.Shown.Add("SelectMapController.mapFreemanIsland");
             t.StartingAnimations["MapController.skeletonMap"] = "idle";
             t.StartingAnimations["MapController.skeletonCuon"] = "idle";
+            // The current map's rise ("born") opens its scroll halfway.
+            t.SpineEvents["born"] = new[] { "paper" };
             // The stage window, opened from a map (and from "where to get" of the craft panel).
             t.Prefabs["SelectMap/WindowStage"] = "WindowStageController";
             t.PrefabRefs["SelectMapController.WindowStage"] = "SelectMap/WindowStage";

@@ -31,8 +31,11 @@ namespace Player
             // The hand that points at what to tap, over a dark board; its opener is set by the screen that opens it.
             t.Prefabs["Tutorial"] = "TutorialController";
             t.SetByOpener.Add("TutorialController._Object");
-            // The buttons that the main screen's steps put under the hand: the stage window's start.
+            // The buttons that the main screen's steps put under the hand: the stage window's start and its cup, the
+            // win board's home.
             t.HeldWith["WindowStageController.btnStart"] = "Button";
+            t.HeldWith["WindowStageController.Collect"] = "Button";
+            t.HeldWith["SystemWinController.BtnHome"] = "Button";
             // The battle's end: the screen goes dark and comes back on the sword that lies where the fight was.
             t.Prefabs["BgTut"] = "Image";
             t.Built["PlayerGP/Sword"] = go => go.AddComponent<SpriteRenderer>();

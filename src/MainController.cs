@@ -79,6 +79,8 @@ public class MainController : MonoBehaviour
         SetAvatar();
         SetAboutLevelTeam();
         SetAllPointRed();
+        // The main screen's tutorial step begins anew here (where another screen left it is not kept).
+        GameManager.TutorialNoSave = 0;
         int reopen = GameManager.indexMain;
         GameManager.indexMain = 0;
         switch (reopen)

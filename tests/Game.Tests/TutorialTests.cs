@@ -59,5 +59,70 @@ namespace Game.Tests
             Assert.Null(UnityEngine.Object.FindObjectOfType<TutorialMainController>());
             Assert.Equal("HeroDescription/Hero_name1 <color=#47FF3D></color>", Shown("NameHero"));
         }
+        // The main screen's tutorial from its first step, each tap on what its hand holds (the button's own tap, then the
+        // hand's): the first stage won, the bag's first item upgraded, a skill learnt, the first stage's cup (its five
+        // stars), the second stage won, a talent, a free summon (the Tanker); then the team's places open (step 8 on).
+        [Fact]
+        public void MainScreenTutorialFollowedToTheSummon()
+        {
+            BootToMain();
+            void Held(string tap, int frames = 600)
+            {
+                if (tap != null)
+                    Tap(tap, 0);
+                Tap("TutorialController.OnclickHandTutorial", frames);
+            }
+            void Battle()
+            {
+                Tap("UIGamePlayTest.OnclickAutoMode", 0);
+                Assert.True(StandIn.Engine.RunUntil(() =>
+                {
+                    if (UnityEngine.Object.FindObjectOfType<TutorialTalking>() != null)
+                        Tap("TutorialTalking.OnclickOk", 50);
+                    if (UnityEngine.Object.FindObjectOfType<NewMonster>() != null)
+                        Tap("NewMonster.OnclickOK", 50);
+                    return Shown("textExpStage") != null;
+                }, 15000));
+                Assert.True(StandIn.Engine.RunUntil(() => UnityEngine.Object.FindObjectOfType<TutorialController>() != null, 1000));
+                Held("SystemWinController.OnclickMenu");
+            }
+            Held("MainController.OnclickStart");
+            Held("SelectMapController.OnclickMap 0");
+            Held("WindowStageController.OnclickStart");
+            Battle();
+            Assert.Equal(2, (int)GameManager.Tutorial);
+            Held(null);
+            Held("ItemNotEquip.OnclickMyseft");
+            for (int step = 0; step < 4; step++)
+                Held(null);
+            Tap("SystemShopInventory.OnclickBack");
+            for (int step = 0; step < 5; step++)
+                Held(null);
+            Assert.Equal(4, (int)GameManager.Tutorial);
+            Tap("SystemHeroController.OnclickBack");
+            Held(null);
+            Held("SelectMapController.OnclickMap 0");
+            Held("WindowStageController.OnclickReceiveBonusStage");
+            Tap("CollectCup.OnclickOpenCard 0");
+            Tap("CollectCup.OnclickOpenCard 2");
+            Tap("CollectCup.OnclickOk");
+            Assert.Equal(5, (int)GameManager.Tutorial);
+            Held("WindowStageController.OnclickStart");
+            Battle();
+            Assert.Equal(7, (int)GameManager.Tutorial);
+            Held(null);
+            Held(null);
+            Assert.Equal("1 / 3", Shown("textLevelTalent"));
+            Held(null);
+            Held(null);
+            Held("SummonController.OnclickSummonHeroOne");
+            Held("StoneSpecial.OnclickMySefl");
+            Assert.Equal("Tanker", Shown("textNameHero"));
+            Tap("SummonController.OnclickConfirm");
+            Held("SummonController.OnclickBack");
+            Assert.Equal(24, (int)GameManager.Tutorial);
+            Assert.Equal(1, (int)GameManager.levelHero[2]);
+            Assert.DoesNotContain("EXCEPTION", Log);
+        }
     }
 }
