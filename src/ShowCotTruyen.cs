@@ -79,6 +79,7 @@ public class ShowCotTruyen : MonoBehaviour
 		} else {
 			GameManager.indexLoading = 1;
 			GameManager.stage = -1;
+			GameManager.heroesBattle = new int[] { 0, -1, -1 };
 			SceneManager.LoadScene ("Loading");
 		}
 	}

@@ -40,6 +40,21 @@ namespace Game.Tests
             Assert.Equal(1, (int)GameManager.Tutorial);
         }
 
+        // The game closed during the tutorial battle (the Archer and the Tank beside the Knight): the next start plays the
+        // intro and that battle again from the Knight alone, to the main screen.
+        [Fact]
+        public void ClosedDuringTheTutorialBattleItIsPlayedAgain()
+        {
+            Boot();
+            Tap("LoginController.OnClickStart", 3000);
+            Assert.Equal(new[] { 0, 1, 2 }, GameManager.heroesBattle);
+            Restart();
+            Boot();
+            PlayNewPlayerStart();
+            Assert.Equal(1, (int)GameManager.Tutorial);
+            Assert.DoesNotContain("EXCEPTION", Log);
+        }
+
         // The guide book opens from the main screen; its first page shows the guides of its first feature, the second
         // page those of the next, and a guide's Go To opens the feature it names (13: the heroes) and closes the book.
         [Fact]
