@@ -39,12 +39,7 @@ namespace Game.Tests
                 Tap(win == 0 ? "WindowStageController.OnclickStart" : "SystemWinController.OnclickReplay", 300);
                 if (!GameManager.isAuto)
                     Tap("UIGamePlayTest.OnclickAutoMode");
-                Assert.True(StandIn.Engine.RunUntil(() =>
-                {
-                    if (UnityEngine.Object.FindObjectOfType<NewMonster>() != null)
-                        Tap("NewMonster.OnclickOK", 50);
-                    return Shown("textExpStage") != null;
-                }, 15000));
+                Assert.True(BattleTests.Play(() => Shown("textExpStage") != null));
                 StandIn.Engine.RunFrames(200);
             }
             Tap("SystemWinController.OnclickMenu");

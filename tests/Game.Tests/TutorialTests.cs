@@ -90,14 +90,12 @@ namespace Game.Tests
             void Battle()
             {
                 Tap("UIGamePlayTest.OnclickAutoMode", 0);
-                Assert.True(StandIn.Engine.RunUntil(() =>
+                Assert.True(BattleTests.Play(() =>
                 {
                     if (UnityEngine.Object.FindObjectOfType<TutorialTalking>() != null)
                         Tap("TutorialTalking.OnclickOk", 50);
-                    if (UnityEngine.Object.FindObjectOfType<NewMonster>() != null)
-                        Tap("NewMonster.OnclickOK", 50);
                     return Shown("textExpStage") != null;
-                }, 15000));
+                }));
                 Assert.True(StandIn.Engine.RunUntil(() => UnityEngine.Object.FindObjectOfType<TutorialController>() != null, 1000));
                 Held("SystemWinController.OnclickMenu");
             }
