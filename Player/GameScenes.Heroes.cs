@@ -23,9 +23,6 @@ namespace Player
             t.ArrayLengths["SystemHeroController.btnOff"] = 2;
             t.ArrayLengths["SystemHeroController.SelectSkill"] = 6;
             t.ArrayLengths["SystemHeroController.ImageSkill"] = 6;
-            // The skills' images and the buttons that the tutorial's hand holds in turn.
-            foreach (var button in new[] { "ImageSkill", "btnUpLevel", "btnUpgradeSkill", "btnQuit" })
-                t.HeldWith["SystemHeroController." + button] = "Button";
             t.ArrayLengths["SystemHeroController.FrameSkill"] = 6;
             t.ArrayLengths["SystemHeroController.levelSkill"] = 6;
             t.ArrayLengths["SystemHeroController.SpriteFrameSkill"] = 2;
@@ -145,9 +142,6 @@ namespace Player
             t.ArrayLengths["SystemInventoryController.TexhMeshInfoPlayer"] = 9;
             t.HeldWith["SystemInventoryController.skeletonHr"] = "AnimHeroPicked";
             t.HeldWith["SystemInventoryController._effectCraftBG2"] = "Image";
-            // The buttons that the tutorial's hand holds in turn.
-            foreach (var button in new[] { "btnUpgrade", "btnUpgradeCoin", "btnEquip", "btnQuit" })
-                t.HeldWith["SystemInventoryController." + button] = "Button";
             t.Prefabs["SelectMap/BuySlotBag"] = "BuySlotBag";
             t.SetByOpener.Add("BuySlotBag._Inventory");
             // An item's awakening: the bag's other items and the six fed to it made from one prefab, the item before
@@ -193,7 +187,6 @@ namespace Player
             t.SpineEvents["bombom"] = new[] { "end" };
             t.PrefabRefs["SummonController.stoneSpecial"] = "SelectMap/SummonManager/StoneSpecial";
             t.Prefabs["SelectMap/SummonManager/StoneSpecial"] = "SkeletonGraphic+Button+StoneSpecial";
-            t.HeldWith["SummonController.btnOneTime"] = "Button";
             t.Values["SelectMap/SummonManager/StoneSpecial|SkeletonGraphic.startingAnimation"] = "idle";
             t.ArrayLengths["SummonController._allCardEnd"] = 10;
             t.Under["SummonController._allCardEnd"] = "AllCard";

@@ -32,10 +32,13 @@ namespace Player
             t.Prefabs["Tutorial"] = "TutorialController";
             t.SetByOpener.Add("TutorialController._Object");
             // The buttons that the main screen's steps put under the hand: the stage window's start and its cup, the
-            // win board's home.
-            t.HeldWith["WindowStageController.btnStart"] = "Button";
-            t.HeldWith["WindowStageController.Collect"] = "Button";
-            t.HeldWith["SystemWinController.BtnHome"] = "Button";
+            // win board's home, the bag's upgrades, equip and quit, the hero's level, skills and quit, the one summon.
+            foreach (var button in new[] { "WindowStageController.btnStart", "WindowStageController.Collect",
+                "SystemWinController.BtnHome", "SystemInventoryController.btnUpgrade", "SystemInventoryController.btnUpgradeCoin",
+                "SystemInventoryController.btnEquip", "SystemInventoryController.btnQuit", "SystemHeroController.btnUpLevel",
+                "SystemHeroController.ImageSkill", "SystemHeroController.btnUpgradeSkill", "SystemHeroController.btnQuit",
+                "SummonController.btnOneTime" })
+                t.HeldWith[button] = "Button";
             // The battle's end: the screen goes dark and comes back on the sword that lies where the fight was.
             t.Prefabs["BgTut"] = "Image";
             t.Built["PlayerGP/Sword"] = go => go.AddComponent<SpriteRenderer>();
