@@ -19,6 +19,8 @@ namespace Player
             t.StartingAnimations["MapController.skeletonCuon"] = "idle";
             // The current map's rise ("born") opens its scroll halfway.
             t.SpineEvents["born"] = new[] { "paper" };
+            // Where a map goes back to from under the tutorial's hand: the map screen that holds it.
+            t.Links["MapController.pointParent"] = "SelectMapController";
             // The stage window, opened from a map (and from "where to get" of the craft panel).
             t.Prefabs["SelectMap/WindowStage"] = "WindowStageController";
             t.PrefabRefs["SelectMapController.WindowStage"] = "SelectMap/WindowStage";

@@ -8,6 +8,8 @@
 //   show                     prints what the screen shows: each active, non-empty text with its object's path.
 //   step seconds             how much simulated time runs after each later line (12 s at first), e.g. 1 to
 //                            read a notice before it fades.
+//   tap + tap                one finger on a button and on the tutorial's hand over it: both taps in the same
+//                            frame, the button's first (SelectMapController.OnclickMap 0 + TutorialController.OnclickHandTutorial).
 // A tap's argument "x,y" is a position (a scroll's); a pointer's handler (OnDrop) tapped without one gets the gesture.
 // The end of its input is the user closing the game: the quit is delivered (the game saves), then it stops. It
 // also stops at Application.Quit.
@@ -88,6 +90,10 @@ namespace Player
         // `Type.Method [argument]`: the method is called on the first (or the n-th, `Type#n`) active object of that type.
         public static bool Tap(string line)
         {
+            // `tap + tap`: one finger on both, in the same frame.
+            int plus = line.IndexOf(" + ");
+            if (plus > 0)
+                return Tap(line.Substring(0, plus)) & Tap(line.Substring(plus + 3));
             int space = line.IndexOf(' ');
             string target = space < 0 ? line : line.Substring(0, space);
             string argument = space < 0 ? null : line.Substring(space + 1).Trim();

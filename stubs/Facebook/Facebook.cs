@@ -1,9 +1,13 @@
 // Stand-in for the Facebook SDK for Unity (Facebook.Unity): FB.Init succeeds and calls back; logging in signs in the
 // local account (the engine stand-in's, whose id is kept in the data folder): the login callback gets a result with
-// no error, not cancelled, and AccessToken.CurrentAccessToken holds that id. App requests and shares fail through
-// their callbacks (there is no one to reach), and app events are dropped.
+// no error, not cancelled, and AccessToken.CurrentAccessToken holds that id. A shared link is posted by that account
+// and the callback answers the post's id. An app request goes to the friends picked in the request dialog: the ids
+// listed one a line in FacebookFriends.txt of the data folder (none listed: the request is cancelled); the callback
+// answers the request's id and its recipients. App events are dropped.
 using System;
 using System.Collections.Generic;
+using System.IO;
+using System.Linq;
 
 namespace Facebook.Unity
 {
@@ -54,23 +58,26 @@ namespace Facebook.Unity
         public const string Success = "fb_success";
     }
 
-    // Error set: a failure, its raw result the error; no error: a success, its raw result the given JSON.
+    // Error set: a failure, its raw result the error; no error: a success, its raw result the given JSON (or cancelled).
     internal class Result : ILoginResult, IAppRequestResult, IShareResult
     {
-        public Result(string error, string rawResult)
+        public Result(string error, string rawResult, bool cancelled = false)
         {
             Error = error;
+            Cancelled = cancelled;
             RawResult = error != null ? "{\"error\":\"" + error + "\"}" : rawResult;
         }
 
         public string Error { get; private set; }
-        public bool Cancelled { get { return false; } }
+        public bool Cancelled { get; private set; }
         public string RawResult { get; private set; }
     }
 
     public static class FB
     {
-        private const string Unavailable = "Facebook requests and sharing are not available";
+        private const string FriendsFile = "FacebookFriends.txt";
+        // Posts and requests sent in this start.
+        private static int s_Sent;
 
         public static bool IsInitialized { get; private set; }
 
@@ -112,9 +119,13 @@ namespace Facebook.Unity
             IEnumerable<string> excludeIds = null, int? maxRecipients = null, string data = "", string title = "",
             FacebookDelegate<IAppRequestResult> callback = null)
         {
+            string path = Path.Combine(UnityEngine.Application.persistentDataPath, FriendsFile);
+            string[] picked = File.Exists(path)
+                ? File.ReadAllLines(path).Select(line => line.Trim()).Where(id => id.Length > 0).ToArray() : new string[0];
             if (callback != null)
             {
-                callback(new Result(Unavailable, null));
+                callback(picked.Length == 0 ? new Result(null, "{\"cancelled\":true}", true)
+                    : new Result(null, "{\"request\":\"" + SentId() + "\",\"to\":\"" + string.Join(",", picked) + "\"}"));
             }
         }
 
@@ -123,8 +134,14 @@ namespace Facebook.Unity
         {
             if (callback != null)
             {
-                callback(new Result(Unavailable, null));
+                callback(new Result(null, "{\"postId\":\"" + SentId() + "\"}"));
             }
+        }
+
+        // The id of a post or a request: the local account's, then its number.
+        private static string SentId()
+        {
+            return UnityEngine.LocalAccount.Id + "_" + ++s_Sent;
         }
     }
 }

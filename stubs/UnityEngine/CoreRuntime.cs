@@ -732,7 +732,6 @@ namespace UnityEngine
             s_QuitMessagePending = false;
             ResetPhysics();
             ResetAssets();
-            Random.Reseed();
             PlayerPrefs.FlushIfDirty();
         }
     }

@@ -71,11 +71,10 @@ namespace UnityEngine
 
     public static class Random
     {
-        // One fixed seed, as the clock is simulated: a run is repeatable.
-        private const int Seed = 1;
-        private static System.Random s_Rng = new System.Random(Seed);
+        // Seeded anew at each start, as Unity does; InitState makes a run repeatable.
+        private static System.Random s_Rng = new System.Random();
 
-        internal static void Reseed() { s_Rng = new System.Random(Seed); }
+        public static void InitState(int seed) { s_Rng = new System.Random(seed); }
 
         // [0, 1], both ends included, as Unity's float range.
         private static float Unit() { return (float)(s_Rng.Next() / (double)(int.MaxValue - 1)); }

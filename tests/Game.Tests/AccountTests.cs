@@ -99,6 +99,23 @@ namespace Game.Tests
             Assert.Equal("UIText/txt_Collected", Shown("_txtCollectGroup"));
         }
 
+        // The share pays its 30 gems once. An invite with no friend picked in the request dialog is cancelled; one to two
+        // friends pays a gem for each, and the same two invited again pay nothing.
+        [Fact]
+        public void ShareOnceAndInvitesPerNewFriend()
+        {
+            BootToMain();
+            Tap("MainController.OnclickSocial");
+            Tap("DialogSocial.InviteFriends");
+            Tap("DialogSocial.ShareApp");
+            Tap("DialogSocial.ShareApp");
+            Assert.Equal(30, (int)GameManager.totalGem);
+            System.IO.File.WriteAllText(System.IO.Path.Combine(DataPath, "FacebookFriends.txt"), "friend-1\nfriend-2\n");
+            Tap("DialogSocial.InviteFriends");
+            Tap("DialogSocial.InviteFriends");
+            Assert.Equal(32, (int)GameManager.totalGem);
+        }
+
         // Volumes, joystick and two languages set, Exit; on a new start the settings read them back.
         [Fact]
         public void SettingsAreReadBackAfterExit()

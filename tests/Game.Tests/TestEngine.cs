@@ -24,10 +24,12 @@ namespace Game.Tests
             Relaunch();
         }
 
-        // As a new process: an empty world and the game's static state as at its start; the save folder stays.
+        // As a new process: an empty world and the game's static state as at its start; the save folder stays. The
+        // engine's Random starts from one seed, so that a test's run is repeatable.
         protected static void Relaunch()
         {
             StandIn.Engine.Reset();
+            UnityEngine.Random.InitState(1);
             foreach (Type type in typeof(GameManager).Assembly.GetTypes())
                 if (!type.ContainsGenericParameters)
                     RerunTypeInitializer(type);

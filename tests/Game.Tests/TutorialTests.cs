@@ -74,18 +74,16 @@ namespace Game.Tests
             Assert.Null(UnityEngine.Object.FindObjectOfType<TutorialMainController>());
             Assert.Equal("HeroDescription/Hero_name1 <color=#47FF3D></color>", Shown("NameHero"));
         }
-        // The main screen's tutorial from its first step, each tap on what its hand holds (the button's own tap, then the
-        // hand's): the first stage won, the bag's first item upgraded, a skill learnt, the first stage's cup (its five
+        // The main screen's tutorial from its first step, each tap on what its hand holds one line, as the README writes it
+        // (the button's own tap + the hand's, then the start's step of 12 s): the first stage won, the bag's first item upgraded, a skill learnt, the first stage's cup (its five
         // stars), the second stage won, a talent, a free summon (the Tanker); then the team's places open (step 8 on).
         [Fact]
         public void MainScreenTutorialFollowedToTheSummon()
         {
             BootToMain();
-            void Held(string tap, int frames = 600)
+            void Held(string tap)
             {
-                if (tap != null)
-                    Tap(tap, 0);
-                Tap("TutorialController.OnclickHandTutorial", frames);
+                Tap((tap == null ? "" : tap + " + ") + "TutorialController.OnclickHandTutorial", 600);
             }
             void Battle()
             {
