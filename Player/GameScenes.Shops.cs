@@ -93,14 +93,15 @@ namespace Player
             t.ArrayLengths["DailyCollectDialog._itemRandom"] = 8;
             t.ArrayLengths["DailyCollectDialog.materialSprite"] = 4;
 
-            // Events: the login event, the week's (its wheel), the month's (its spending milestones), the packs, the
-            // Kill-Boss event and the event's missions, each a tab; red points: two for the week, three for the month.
+            // Events: the login event, the week's (its wheel, its summons), the month's (its spending milestones, its
+            // packs), the packs, the Kill-Boss event and the event's missions, each a tab; red points: two for the week,
+            // three for the month.
             t.PrefabRefs["MainController.prefabEvent"] = "SelectMap/systemEvent";
             t.Prefabs["SelectMap/systemEvent"] = "SystemEventController";
             t.ArrayLengths["SystemEventController.systemAll"] = 6;
             t.HeldWith["SystemEventController.systemAll0"] = "LoginEvent";
-            t.HeldWith["SystemEventController.systemAll1"] = "WeeklyEvent+Obreria.SpineWheelEvent";
-            t.HeldWith["SystemEventController.systemAll2"] = "MonthlyEvent+SpendingGemEvent";
+            t.HeldWith["SystemEventController.systemAll1"] = "WeeklyEvent";
+            t.HeldWith["SystemEventController.systemAll2"] = "MonthlyEvent";
             t.HeldWith["SystemEventController.systemAll3"] = "BuyPackEvent";
             t.HeldWith["SystemEventController.systemAll4"] = "KillBossEvent";
             t.HeldWith["SystemEventController.systemAll5"] = "ChallengeEventController";
@@ -120,6 +121,19 @@ namespace Player
             foreach (var array in new[] { "_textNumberItemEvent", "_textNumberLimit", "_textPrice", "_button" })
                 t.ArrayLengths["BuyPackEvent." + array] = 6;
             t.HeldWith["BuyPackEvent._button"] = "Image";
+            // The week's tabs: its wheel and its summons' milestones; the month's: its spending milestones and its packs.
+            t.HeldWith["WeeklyEvent.systemLeft0"] = "Obreria.SpineWheelEvent";
+            t.HeldWith["WeeklyEvent.systemLeft1"] = "SummonEvent";
+            t.HeldWith["MonthlyEvent.systemLeft0"] = "SpendingGemEvent";
+            t.HeldWith["MonthlyEvent.systemLeft1"] = "BuyPackMonthEvent";
+            foreach (var tabs in new[] { "WeeklyEvent.systemLeft", "WeeklyEvent.btnTabs", "MonthlyEvent.systemLeft", "MonthlyEvent.btnTabs" })
+                t.ArrayLengths[tabs] = 2;
+            foreach (var array in new[] { "textProgress", "clipProgress", "textName", "btnCollect", "Collected" })
+                t.ArrayLengths["SummonEvent." + array] = GameManager.maxProgressSummonEvent.Length;
+            t.ArrayLengths["BuyPackMonthEvent._textPrice"] = 5;
+            t.ArrayLengths["BuyPackMonthEvent._button"] = 5;
+            t.Links["SummonEvent._systemEvent"] = "SystemEventController";
+            t.Links["BuyPackMonthEvent._systemEvent"] = "SystemEventController";
             t.ArrayLengths["KillBossEvent.btnBattle"] = 3;
             // The event's thirteen missions (GameManager.idMissionEvent), each claimed for a ticket of the week's wheel.
             t.ArrayLengths["ChallengeEventController._missionEvent"] = GameManager.idMissionEvent.Length;

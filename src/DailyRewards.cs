@@ -36,8 +36,8 @@ public class DailyRewards : MonoBehaviour
     }
 
     /// <summary>
-    /// On the first look of a new day, that day's reward becomes collectable and the modes' keys are refilled to
-    /// what a new player starts with.
+    /// On the first look of a new day, that day's reward becomes collectable, the modes' keys are refilled to
+    /// what a new player starts with, and the day's missions and online gifts start anew.
     /// </summary>
     public static void CheckNewDay()
     {
@@ -54,6 +54,18 @@ public class DailyRewards : MonoBehaviour
         {
             GameManager.key_worldBoss[i] = 1;
         }
+        // The daily missions and the online gifts start anew.
+        foreach (MissionMain mission in DataController.ListMissionDaily)
+        {
+            mission.progress = 0f;
+            mission.starMission = 0;
+            mission.receive = 0;
+        }
+        for (int i = 0; i < GameManager.dailyCollect.Length; i++)
+        {
+            GameManager.dailyCollect[i] = (int)DailyCollectItem.Show;
+        }
+        GameManager.countDailyCollect = 0;
         int day = DayIndex();
         if (day == 0 && (int)GameManager.BonusDailyRewards[GameManager.BonusDailyRewards.Length - 1] == 2)
         {

@@ -148,6 +148,17 @@ namespace Game.Tests
         public void DailyMissionIsClaimed()
         {
             BootToMain();
+            OpenAChestAndTheDailyMissions();
+            int chest = Nth<MissionController>("_Mission", m => (int)((MissionMain)m).idMission == 1002);
+            Assert.Equal(1, Object.FindObjectsOfType<MissionController>().Count(m => m.btnReceive.activeSelf));
+            Tap("MissionController#" + chest + ".OnclickReceive", 200);
+            Assert.Equal(200, (int)GameManager.totalStone);
+            Assert.Equal("200", Shown("textSoulStone"));
+        }
+
+        // A chest of the shop opened (the daily mission "open a chest"), then the daily missions' tab.
+        static void OpenAChestAndTheDailyMissions()
+        {
             Tap("MainController.ShowShop 1");
             Tap("ShopChest.OnclickOpenChest 0");
             Tap("ShopChest.OnclickOpenOne", 300);
@@ -155,11 +166,22 @@ namespace Game.Tests
             Tap("SystemShopController.OnclickBack");
             Tap("MainController.OnclickMission");
             Tap("SystemMissionController.OnclickBtnAll 1");
-            int chest = Nth<MissionController>("_Mission", m => (int)((MissionMain)m).idMission == 1002);
-            Assert.Equal(1, Object.FindObjectsOfType<MissionController>().Count(m => m.btnReceive.activeSelf));
-            Tap("MissionController#" + chest + ".OnclickReceive", 200);
-            Assert.Equal(200, (int)GameManager.totalStone);
-            Assert.Equal("200", Shown("textSoulStone"));
+        }
+
+        // A day later the daily missions start anew: the chest's mission claimed the day before shows no claim until a
+        // chest is opened again, and pays again.
+        [Fact]
+        public void DailyMissionsStartAnewAfterADay()
+        {
+            DailyMissionIsClaimed();
+            Later(TimeSpan.FromDays(1), "_saveDay");
+            Tap("MainController.OnclickMission");
+            Tap("SystemMissionController.OnclickBtnAll 1");
+            Assert.DoesNotContain(Object.FindObjectsOfType<MissionController>(), m => m.btnReceive.activeSelf);
+            Tap("SystemMissionController.OnclickClose");
+            OpenAChestAndTheDailyMissions();
+            Tap("MissionController#" + Nth<MissionController>("_Mission", m => (int)((MissionMain)m).idMission == 1002) + ".OnclickReceive", 200);
+            Assert.Equal(400, (int)GameManager.totalStone);
         }
 
         // The first online gift offers its claim after five minutes online (the time the game counts while it runs),
@@ -222,6 +244,50 @@ namespace Game.Tests
             Tap("SpendingGemEvent.OnclickCollect 0");
             Assert.Equal(100, (int)GameManager.totalBlackPearl);
             Assert.Equal(10, (int)GameManager.totalTicketRaid);
+        }
+
+        // The month's second tab shows its packs (the spending milestones' tab hidden); a pack is declined by the store.
+        [Fact]
+        public void MonthPacksOpenOnTheMonthsTab()
+        {
+            BootToMain();
+            Tap("MainController.OnclickEvent");
+            Tap("SystemEventController.OnclickBtnAll 2");
+            Assert.Equal("0/500", Shown("textProgress0"));
+            Tap("MonthlyEvent.OnclickTabAll 1");
+            Assert.Null(Shown("textProgress0"));
+            Assert.Equal("$0.01", Shown("_textPrice4"));
+            Tap("BuyPackMonthEvent.OnclickBuy 0");
+            Assert.Contains("event.monthly1 failed", Log);
+        }
+
+        // Ten heroes summoned with the gems of 21 days' login rewards (twice each, by their video), back to the main screen.
+        static void SummonTenWithLoginGems()
+        {
+            HeroesTests.LoginRewards(21);
+            Tap("MainController.OnclickSummoner");
+            Tap("SummonController.OnclickSummonHeroTen", 60);
+            Tap("StoneSpecial.OnclickMySefl", 100);
+            Tap("SummonController.OnclickSkipTenTime", 150);
+            Tap("SummonController.OnclickConfirm");
+            Tap("SummonController.OnclickBack");
+        }
+
+        // The week's summon tab counts the heroes summoned: ten, summoned with the login rewards' gems, reach its first
+        // milestone, which pays 8000 coins and 8 raid tickets.
+        [Fact]
+        public void WeeklySummonTabPaysItsMilestone()
+        {
+            BootToMain();
+            SummonTenWithLoginGems();
+            Tap("MainController.OnclickEvent");
+            Tap("SystemEventController.OnclickBtnAll 1");
+            Tap("WeeklyEvent.OnclickTabAll 1");
+            Assert.Equal("10/30", Shown("textProgress1"));
+            int coin = GameManager.totalCoin;
+            Tap("SummonEvent.OnclickCollect 0");
+            Assert.Equal(coin + 8000, (int)GameManager.totalCoin);
+            Assert.Equal(8, (int)GameManager.totalTicketRaid);
         }
 
         // Keys of the Kill-Boss event are refused without gems, bought with them, kept after a restart, and one
@@ -289,13 +355,7 @@ namespace Game.Tests
             Restart();
             BootToMain();
             HeroesTests.WinFirstStage(2);
-            HeroesTests.LoginRewards(21);
-            Tap("MainController.OnclickSummoner");
-            Tap("SummonController.OnclickSummonHeroTen", 60);
-            Tap("StoneSpecial.OnclickMySefl", 100);
-            Tap("SummonController.OnclickSkipTenTime", 150);
-            Tap("SummonController.OnclickConfirm");
-            Tap("SummonController.OnclickBack");
+            SummonTenWithLoginGems();
             Tap("MainController.OnclickEvent");
             Tap("SystemEventController.OnclickBtnAll 5");
             foreach (var mission in new[] { 0, 10 })
