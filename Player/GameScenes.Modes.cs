@@ -46,6 +46,9 @@ namespace Player
             t.Prefabs["SelectMap/InfoMedal"] = "InfoMedal";
             t.Prefabs["SelectMap/UpdownMedalArena"] = "UpdownMedalArena";
             t.StartingAnimations["UpdownMedalArena.skeleton"] = "idle1";
+            // The season's end: the medal and the stars of the season ended.
+            t.Prefabs["_UI/Dialog/DialogEndRank"] = "EndSeason";
+            Lengths(t, "EndSeason", "ImageStar:5 spriteStars:4");
 
             // The Chaos Gate lobby: the top ten's rows, the shop of eight items (its panel and the rank's and reward's
             // start hidden).
@@ -64,9 +67,8 @@ namespace Player
 
             // The World Boss lobby: three bosses (their keys, pictures, places, health bars), the hero picker (one hero;
             // a lock on each hero not of the boss's medal), the rank board of each boss; the bosses' health and the
-            // season come from the server's data, which the scene holds (Resources/ServerWorldBoss.json).
+            // season come from the server's data, which the main screen hands on.
             Lengths(t, "WorldBossController", "textKey:3 ImageBoss:3 textBoss:3 posBoss:3 healthBarObjects:3 healthBars:3 healthPercent:3");
-            t.Values["Main/WorldBoss|WorldBossController._dataServer"] = "ServerWorldBoss";
             Lengths(t, "PickHeroWorldBoss", "iconPicked:15 boxHero:15 LockHero:15");
             t.HeldWith["PickHeroWorldBoss.skeletonHr"] = "AnimHeroPicked";
             t.HeldWith["BoxHeroController.BtnClick"] = "Image";

@@ -197,13 +197,10 @@ namespace Player
                 var key = value.Key.Substring(owner.Length + 1);
                 var type = FindType(key.Substring(0, key.LastIndexOf('.')));
                 var field = type.GetField(key.Substring(key.LastIndexOf('.') + 1), BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-                // A serialized data object is given by a text asset that holds its JSON.
                 foreach (var component in go.GetComponents<Component>().Where(type.IsInstanceOfType))
                     field.SetValue(component, field.FieldType == typeof(string[]) ? value.Value.Split('\n')
                         : field.FieldType.IsEnum ? Enum.Parse(field.FieldType, value.Value)
-                        : field.FieldType.IsPrimitive || field.FieldType == typeof(string)
-                        ? Convert.ChangeType(value.Value, field.FieldType, System.Globalization.CultureInfo.InvariantCulture)
-                        : JsonUtility.FromJson(Resources.Load<TextAsset>(value.Value).text, field.FieldType));
+                        : Convert.ChangeType(value.Value, field.FieldType, System.Globalization.CultureInfo.InvariantCulture));
             }
         }
 

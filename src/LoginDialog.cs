@@ -60,8 +60,7 @@ public class LoginDialog : MonoBehaviour
                         _main.OnclickChaoGate();
                     }
                 }
-                AdsVideoController.singleton.ShowNotifice(ScriptLocalization.Get("Notification/loginSuccessful"), 0, 0, _parent.transform);
-                Destroy(gameObject);
+                StartCoroutine(UserLogin(GameManager.userId, GameManager.isLogin));
             }
             else
             {
@@ -88,8 +87,7 @@ public class LoginDialog : MonoBehaviour
                 _main.OnclickChaoGate();
             }
         }
-        AdsVideoController.singleton.ShowNotifice(ScriptLocalization.Get("Notification/loginSuccessful"), 0, 0, _parent.transform);
-        Destroy(gameObject);
+        StartCoroutine(UserLogin(GameManager.userId, GameManager.isLogin));
     }
 
     /// <summary>

@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using System.Globalization;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -244,11 +245,16 @@ public class MainController : MonoBehaviour
         {
             return;
         }
-        GameObject panel = OpenPanel(null, prefabArena);
-        if (panel != null)
+        StartCoroutine(OpenWithServerData("http://arena-api.example/PVPMode.php?GetServerConfig", text =>
         {
-            panel.GetComponent<ArenaController>().pointParent = pointMid;
-        }
+            GameObject panel = OpenPanel(null, prefabArena);
+            if (panel != null)
+            {
+                ArenaController arena = panel.GetComponent<ArenaController>();
+                arena.pointParent = pointMid;
+                arena._serverConfig = JsonUtility.FromJson<ServerConfig>(text);
+            }
+        }));
     }
 
     public void OnclickGoldDungeon()
@@ -271,11 +277,32 @@ public class MainController : MonoBehaviour
 
     public void OnclickWorldBoss()
     {
-        GameObject panel = OpenPanel(null, prefabWorldBoss);
-        if (panel != null)
+        StartCoroutine(OpenWithServerData("http://game.example/WorldBoss.php?GetServerWorldBoss", text =>
         {
-            panel.GetComponent<WorldBossController>().pointParent = pointMid;
+            GameObject panel = OpenPanel(null, prefabWorldBoss);
+            if (panel != null)
+            {
+                WorldBossController worldBoss = panel.GetComponent<WorldBossController>();
+                worldBoss.pointParent = pointMid;
+                worldBoss._dataServer = JsonUtility.FromJson<ServerWorldBoss>(text);
+                // the season is the server's week, from Monday: its day (0 Sunday, 1 Monday, ...)
+                worldBoss.dayOfWeek = (worldBoss._dataServer.timeStartSeason / 1440 + 1) % 7;
+            }
+        }));
+    }
+
+    // A lobby that shows the server's data (its season, its bosses) opens with the server's answer; without one, the
+    // network's notice.
+    IEnumerator OpenWithServerData(string url, Action<string> open)
+    {
+        WWW w = new WWW(url);
+        yield return w;
+        if (w.error != null)
+        {
+            GameManager.ShowNotification(I2.Loc.ScriptLocalization.Get("Notification/networkProblems"), pointMid);
+            yield break;
         }
+        open(w.text);
     }
 
     public void OnclickMission()

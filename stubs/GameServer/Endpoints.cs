@@ -136,7 +136,7 @@ namespace GameServer
         static readonly string[] PvpModeActions =
         {
             "GetUserDataNew", "InsertNewUser", "GetCompetitor", "GetTopRank", "GetPVPHistory", "ResetEnergy",
-            "EnterBattle", "UpdatePlayer", "BuyShop", "SendResult", "GetRewardSeasonFix",
+            "EnterBattle", "UpdatePlayer", "BuyShop", "SendResult", "GetRewardSeasonFix", "GetServerConfig",
         };
 
         const int ArenaKeys = 5;         // keys on registering and after ResetEnergy (ArenaController sets 5 too)
@@ -231,7 +231,7 @@ namespace GameServer
                     if (userID.Length == 0) return Text("0");
                     if (me == null)
                     {
-                        me = new DataUserArena { userID = userID, keyEnergy = ArenaKeys };
+                        me = new DataUserArena { userID = userID, keyEnergy = ArenaKeys, currentSeason = Week() };
                         _arena.Add(me);
                     }
                     ArenaSnapshot(me, f);
@@ -286,7 +286,13 @@ namespace GameServer
                     ArenaSnapshot(me, f);
                     return Text("1");
                 case "BuyShop":
-                    return Text(me == null ? "0" : "1");
+                {
+                    // The item's price (value) is spent from the player's arena coins; one they don't cover is refused.
+                    int price = f.Int("value", -1);
+                    if (me == null || price < 0 || price > me.coinPVP) return Text("0");
+                    me.coinPVP -= price;
+                    return Text("1");
+                }
                 case "SendResult":
                 {
                     // As the result screen counts it: the winner gains a star (two when it had more than 4 fewer)
@@ -318,6 +324,12 @@ namespace GameServer
                     if (me == null) return Text("0");
                     me.currentSeason = f.Int("currentSeason");
                     return Text("1");
+                case "GetServerConfig":
+                {
+                    // ServerConfig: the arena's season (the server's week) on the server's clock, in minutes.
+                    int gone = SeasonMinutesGone();
+                    return Json(new { seasonTimeEnd = 7 * 1440 - gone, seasonTimeStart = gone, currentSeason = Week() });
+                }
             }
             return Text("unknown action", 400);
         }
@@ -390,6 +402,12 @@ namespace GameServer
 
         // The weeks begin on Monday (2001-01-01 was one).
         int Week() { return (int)((DateTime.Now + Ahead).Date - new DateTime(2001, 1, 1)).TotalDays / 7; }
+
+        // The minutes gone in the server's week, since its Monday 00:00.
+        int SeasonMinutesGone()
+        {
+            return (int)(DateTime.Now + Ahead - new DateTime(2001, 1, 1).AddDays(7 * Week())).TotalMinutes;
+        }
 
         // When a week has ended, each user who cleared a round is owed its rank, and everyone starts the new week
         // (UserRefresh) with an empty board.
@@ -487,23 +505,51 @@ namespace GameServer
 
         // ---------------------------------------------------------------- WorldBoss.php
 
-        static readonly string[] WorldBossActions = { "UpdateUserDamage", "GetRankWorldBoss" };
+        static readonly string[] WorldBossActions = { "UpdateUserDamage", "GetRankWorldBoss", "GetServerWorldBoss" };
 
-        // bossID -> userID -> the damage last posted.
+        const int BossCount = 3;
+        const int BossMaxHP = 10000;     // each boss's health in a season (for a few players on this machine)
+
+        // The World Boss's season is the server's week: bossID -> userID -> the damage dealt in it (each battle's added).
         readonly Dictionary<int, Dictionary<string, int>> _bossDamage = new Dictionary<int, Dictionary<string, int>>();
+        int _bossSeason = -1;
 
         Reply WorldBoss(string action, Fields f)
         {
+            if (_bossSeason != Week())
+            {
+                _bossDamage.Clear();
+                _bossSeason = Week();
+            }
             int bossID = f.Int("bossID");
             Dictionary<string, int> damage;
             if (!_bossDamage.TryGetValue(bossID, out damage)) _bossDamage[bossID] = damage = new Dictionary<string, int>();
             switch (action)
             {
+                case "GetServerWorldBoss":
+                {
+                    // ServerWorldBoss: each boss's health less the damage of all players in the season (as the JSON text
+                    // of ListDataBoss), the season's minutes left and gone.
+                    var bosses = Enumerable.Range(0, BossCount).Select(id =>
+                    {
+                        Dictionary<string, int> dealt;
+                        long sum = _bossDamage.TryGetValue(id, out dealt) ? dealt.Values.Sum(d => (long)d) : 0;
+                        return new { maxHP = BossMaxHP, currentHP = Math.Max(0, BossMaxHP - sum) };
+                    }).ToList();
+                    int gone = SeasonMinutesGone();
+                    return Json(new
+                    {
+                        dataBoss = JsonSerializer.Serialize(new { dataBoss = bosses }, JsonOptions),
+                        timeEndSeason = 7 * 1440 - gone, timeStartSeason = gone,
+                    });
+                }
                 case "UpdateUserDamage":
                 {
                     string userID = f.Str("userID");
                     if (userID.Length == 0) return Text("0");
-                    damage[userID] = f.Int("damage");
+                    int dealt;
+                    damage.TryGetValue(userID, out dealt);
+                    damage[userID] = dealt + Math.Max(0, f.Int("damage"));
                     return Text("1");
                 }
                 case "GetRankWorldBoss":

@@ -15,6 +15,8 @@ namespace I2.Loc
             bool ignoreRTLnumbers = true, bool applyParameters = false, GameObject localParametersRoot = null,
             string overrideLanguage = null)
         {
+            // A season's time left, which the code formats with its days, hours and minutes.
+            if (Term == "Notification/arenaRemaining") return Term + " {0}d {1}h {2}m";
             return Term != null && SkillInfo.IsMatch(Term) ? "Level: 1/2/3/4/5/6/7/8/9/10" : Term;
         }
     }

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using UnityEngine.SceneManagement;
@@ -108,11 +109,12 @@ namespace Game.Tests
             Assert.DoesNotContain("EXCEPTION", Log);
         }
 
-        // The World Boss lobby shows the three bosses, each with its key and its health from the server's data; the
-        // rank board opens for each boss.
+        // On the server's Sunday the World Boss lobby shows the three bosses, each with its key and its health from the
+        // server's data; the rank board opens for each boss.
         [Fact]
         public void WorldBossLobbyShowsThreeBosses()
         {
+            Server.Ahead = TimeSpan.FromDays(DaysTo(DayOfWeek.Sunday));
             BootToMain();
             Tap("MainController.OnclickWorldBoss");
             for (int i = 0; i < 3; i++)
@@ -124,6 +126,69 @@ namespace Game.Tests
             Tap("RankWorldBoss.SwitchRankBoard 2");
             Assert.NotNull(UnityEngine.Object.FindObjectOfType<RankWorldBoss>());
             Assert.DoesNotContain("EXCEPTION", Log);
+        }
+
+        // The days from this machine's today to the next `day` (0 if today is that day).
+        static int DaysTo(DayOfWeek day)
+        {
+            return ((int)day - (int)DateTime.Now.DayOfWeek + 7) % 7;
+        }
+
+        // Bruno's five wins over Anna (posted as the result screen posts them) give him 15 arena coins: an item bought
+        // in the arena shop spends them, a second buy they no longer cover is refused, and the reopened lobby shows
+        // the server's coins, none left.
+        [Fact]
+        public void ArenaShopSpendsTheCoinsOnTheServer()
+        {
+            BootToMain();
+            EnterArena("Anna", 0);
+            string anna = GameManager.userId;
+            AsOtherPlayer("b");
+            EnterArena("Bruno", 0);
+            using (var http = new System.Net.Http.HttpClient())
+                for (int i = 0; i < 5; i++)
+                    http.PostAsync(Server.Url + "/PVPMode.php", new System.Net.Http.FormUrlEncodedContent(new[]
+                    {
+                        new KeyValuePair<string, string>("SendResult", ""), new KeyValuePair<string, string>("userID", GameManager.userId),
+                        new KeyValuePair<string, string>("comperitID", anna), new KeyValuePair<string, string>("victory", "1"),
+                    })).Wait();
+            Tap("ArenaController.OnclickBack");
+            Tap("MainController.OnclickArena");
+            Assert.Equal("15", Shown("_textCoinPVP"));
+            int material = GameManager.MaterialUpgrade[0];
+            Tap("ArenaController.OnclickShop");
+            Tap("ArenaController.OnclickBuyItemShop 1");
+            Tap("ArenaController.OnclickOKBuy");
+            Tap("ArenaController.OnclickBuyItemShop 1");
+            Tap("ArenaController.OnclickOKBuy", 10);
+            Assert.Equal("UIText/txt_dialog_noti_notEnoughGold", Shown("textNotifice"));
+            Assert.Equal(material + 1, (int)GameManager.MaterialUpgrade[0]);
+            Tap("ArenaController.OnclickCloseShop");
+            Tap("ArenaController.OnclickBack");
+            Tap("MainController.OnclickArena");
+            Assert.Equal("0", Shown("_textCoinPVP"));
+        }
+
+        // The Arena lobby shows the time left in the server's season (its week, to Monday 00:00); once the server's
+        // season has ended, the lobby opens with the game's season-end dialog, and the next time without it.
+        [Fact]
+        public void ArenaSeasonComesFromTheServerAndItsEndIsShownOnce()
+        {
+            BootToMain();
+            EnterArena("Anna", 0);
+            DateTime now = DateTime.Now;
+            double left = (now.Date.AddDays(DaysTo(DayOfWeek.Monday) == 0 ? 7 : DaysTo(DayOfWeek.Monday)) - now).TotalMinutes;
+            int[] shown = Shown("arenaRemain").Split(' ').Skip(1).Select(part => int.Parse(part.TrimEnd('d', 'h', 'm'))).ToArray();
+            Assert.InRange(shown[0] * 1440 + shown[1] * 60 + shown[2], left - 2, left + 1);
+            Tap("ArenaController.OnclickBack");
+            Server.Ahead = TimeSpan.FromDays(7);
+            Tap("MainController.OnclickArena");
+            Assert.NotNull(UnityEngine.Object.FindObjectOfType<EndSeason>());
+            Tap("EndSeason.CloseDialog");
+            Tap("ArenaController.OnclickBack");
+            Tap("MainController.OnclickArena");
+            Assert.NotNull(UnityEngine.Object.FindObjectOfType<ArenaController>());
+            Assert.Null(UnityEngine.Object.FindObjectOfType<EndSeason>());
         }
 
         // A locked difficulty is refused, a dungeon without a key is refused, the Arsha Tower with a full bag is
@@ -246,21 +311,40 @@ namespace Game.Tests
             Assert.False(UnityEngine.Object.FindObjectOfType<ChaoGateController>()._btnClaim.activeSelf);
         }
 
-        // A World Boss battle posts the damage its result screen shows; the rank board shows it.
+        // On a weekday (the server's Monday) the World Boss lobby opens that day's boss alone. Two players, each signed
+        // in from a lobby, fight it: their damage lowers its health, which both lobbies show, and the rank shows both,
+        // by their names on the server, with their damage.
         [Fact]
-        public void WorldBossBattlePostsItsDamageToTheRankBoard()
+        public void WorldBossOfTheDayIsFoughtByTwoPlayers()
         {
-            BootToMain("LoginMenuDialog.ClickChoiceGoogleLoad");
+            Server.Ahead = TimeSpan.FromDays(DaysTo(DayOfWeek.Monday));
+            BootToMain();
+            var damage = new Dictionary<string, string>();
+            foreach (string player in new[] { ".", "b" })
+            {
+                if (player == "b")
+                    AsOtherPlayer(player);
+                Tap("MainController.OnclickArena");
+                Tap("LoginDialog.LoginWithGoogle");
+                Tap("MainController.OnclickWorldBoss");
+                Assert.Null(Shown("healthPercent1"));
+                Assert.Null(Shown("healthPercent2"));
+                Tap("PickHeroWorldBoss.OnclickHero 0");
+                Tap("WorldBossController.OnclickStart");
+                FightTo<SystemClearWorldBoss>("WorldBoss");
+                damage["user_" + GameManager.userId] = Shown("textDamage");
+                ReplayTo<WorldBossController>("SystemClearWorldBoss");
+                Assert.Equal("0/1", Shown("textKey0"));
+            }
+            string health = Shown("healthPercent0");
+            Assert.NotEqual("100%", health);
+            AsOtherPlayer(".");
             Tap("MainController.OnclickWorldBoss");
-            Tap("PickHeroWorldBoss.OnclickHero 0");
-            Tap("WorldBossController.OnclickStart");
-            FightTo<SystemClearWorldBoss>("WorldBoss");
-            string damage = Shown("textDamage");
-            Assert.True(int.Parse(damage) > 0);
-            ReplayTo<WorldBossController>("SystemClearWorldBoss");
-            Assert.Equal("0/1", Shown("textKey0"));
+            Assert.Equal(health, Shown("healthPercent0"));
             Tap("WorldBossController.OnclickRankReward");
-            Assert.Equal(damage, Shown("_playerRankBoss10/_damage"));
+            var rank = Enumerable.Range(0, 2).ToDictionary(row => Shown("_playerRankBoss1" + row + "/_name"),
+                row => Shown("_playerRankBoss1" + row + "/_damage"));
+            Assert.Equal(damage.OrderBy(p => p.Key), rank.OrderBy(p => p.Key));
         }
 
         // Gold Dungeon on Easy is fought to its result screen, whose gold is what was picked up and 10% more; Replay
