@@ -402,7 +402,7 @@ public static class GameManager
     // upgrade levels 0..15, awakening levels 0..30, set levels (levelID) 0..10.
     public static string[] nameItemType =
     {
-        "Weapon", "Red", "Stone", "Armor", "Helmet", "Boots", "Gloves", "Necklace", "Ring"
+        "Weapon", "Red", "Stone", "Gloves", "Ring", "Shoes", "Cloak", "Body", "Helmet"
     };
     // MaterialUpgrade index an item upgrade costs, per colour and item type.
     public static int[][] idMaterialItem =

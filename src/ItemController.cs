@@ -73,12 +73,12 @@ public class ItemController
     {
         public const int Sword = 0;
         public const int Potion = 1;
-        public const int Bow = 2;
-        public const int Staff = 3;
-        public const int CrossBow = 4;
-        public const int Wind = 5;
-        public const int Armor = 6;
-        public const int Hat = 7;
+        public const int Bow = 3;
+        public const int Staff = 4;
+        public const int CrossBow = 5;
+        public const int Wind = 6;
+        public const int Armor = 7;
+        public const int Hat = 8;
         public const int Material = 9;
     }
 

@@ -361,6 +361,25 @@ namespace Game.Tests
             Assert.DoesNotContain("EXCEPTION", Log);
         }
 
+        // A body armour of the free chest: its panel reads its armour (and health), and worn by the Knight it raises his
+        // armour by that much.
+        [Fact]
+        public void BodyArmourRaisesArmourAsItsPanelSays()
+        {
+            BootToMain();
+            LoginRewards(2);
+            OpenFreeChest(2);
+            Tap("MainController.OnclickInventory");
+            int armour = int.Parse(Shown("TexhMeshInfoPlayer4"));
+            Tap("ItemNotEquip#" + First<ItemNotEquip>(i => i.typeOfItem == ItemController.TypeItem.Armor) + ".OnclickMyseft");
+            Assert.Equal("InfoItem/Set1_Body", Shown("DetailItem/textDes"));
+            var said = Shown("DetailItem/textCs2");
+            Assert.EndsWith(" UIText/txt_Armor", said);
+            Tap("SystemInventoryController.OnclickEquip");
+            Assert.Equal(armour + int.Parse(said.Split(' ')[1]), int.Parse(Shown("TexhMeshInfoPlayer4")));
+            Assert.True(int.Parse(said.Split(' ')[1]) > 0);
+        }
+
         // The n (from 1) of the first active item panel that matches, as a Type#n tap names it.
         static int First<T>(Func<T, bool> match) where T : UnityEngine.Component
         {
