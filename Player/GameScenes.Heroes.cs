@@ -68,6 +68,9 @@ namespace Player
                 t.ArrayLengths[sprites] = 2;
             t.ArrayLengths["CommentListController._spriteAvatar"] = GameManager.levelHero.Length;
             t.ArrayLengths["CommentController._spriteAvatar"] = GameManager.levelHero.Length;
+            // The full view of a comment (its board closed by CloseFullBoard) holds its texts and avatar.
+            foreach (var full in new[] { "contentFull", "userNameFull", "levelFull", "txtLikeFull", "txtDisLikeFull", "txtTimeFull", "_avatarFull" })
+                t.Under["CommentListController." + full] = "boardFullComment";
 
             // Craft and enhance: two tabs, the craft part and the enhance part; "where to get" lists up to five stages.
             t.ArrayLengths["SystemCraftAndUpgrade.btnAll"] = 2;
@@ -113,6 +116,14 @@ namespace Player
             t.ArrayLengths["DetailItemController.textCsSet"] = 3;
             t.ArrayLengths["DetailItemController.SpriteIconCs"] = 16;
             t.ArrayLengths["DetailItemController.spriteMaterial"] = GameManager.MaterialUpgrade.Length;
+            // Each text lies in the part of the panel that the panel hides for an item without it: the main and sub
+            // stats (not for a red item or a stone; the second ones for an epic item alone), the set, the awakening and
+            // the red item's special.
+            foreach (var part in new[] { "CS1", "CS2", "CSSub", "CSSub2", "textCs1" })
+                t.Under["DetailItemController." + part] = "NormalAttribute";
+            foreach (var stat in new[] { "textCs2 CS2", "textSubStat CSSub", "textSubStat2 CSSub2", "textCsSet StSet", "textCSAwaken bgAwaken",
+                "textLevelAwaken bgAwaken", "textProgressAwaken bgAwaken", "textSpecialRed bgSpecialRed" })
+                t.Under["DetailItemController." + stat.Split(' ')[0]] = stat.Split(' ')[1];
             // The panel goes back to whichever screen opened it.
             foreach (var opener in new[] { "_Main", "_windowStage", "_goldDungeon", "_deadCity", "_chaoGate", "_arshaTower",
                 "_worldBoss", "_wdKillBoss" })

@@ -29,6 +29,10 @@ namespace Player
             t.Hidden.Add("ShopChest.InfoChest");
             t.StartingAnimations["ShopChest._skeletonChest"] = "close0";
             t.ArrayLengths["ShopFacility.allFacility"] = 3;
+            // The facility's buy dialog, hidden until a buy is tapped, holds its texts.
+            t.Hidden.Add("ShopFacility.InfoBuy");
+            foreach (var text in new[] { "_textDesFacility", "_textNameFacility", "_textPriceFacility" })
+                t.Under["ShopFacility." + text] = "InfoBuy";
             t.Prefabs["SelectMap/InfoBuyItem"] = "InfoBuyItem";
             t.ArrayLengths["InfoBuyItem.spriteOther"] = 3;
             t.ArrayLengths["InfoBuyItem.spritePrice"] = 2;
@@ -71,6 +75,8 @@ namespace Player
             t.Links["MissionDaily._systemMissionCon"] = "SystemMissionController";
             foreach (var array in new[] { "content", "btnTypeMission", "posBtn", "typeMission", "pointRed", "textPointRed" })
                 t.ArrayLengths["MissionSystem." + array] = 6;
+            // Each kind's list lies in its tab, which the panel shows alone.
+            t.Under["MissionSystem.content"] = "typeMission";
             t.ArrayLengths["MissionDaily.spriteSoul"] = 15;
             t.PrefabRefs["MissionSystem.bgMission"] = "SelectMap/Mission";
             t.PrefabRefs["MissionDaily.bgMission"] = "SelectMap/Mission";

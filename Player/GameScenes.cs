@@ -214,10 +214,12 @@ namespace Player
             var type = field.FieldType;
             var owner = component.gameObject;
             string under;
+            IList parents = null;
             if (All.Under.TryGetValue(key, out under))
             {
-                var parent = field.DeclaringType.GetField(under, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).GetValue(component);
-                owner = parent as GameObject ?? ((Component)parent).gameObject;
+                var parent = Filled(component, field.DeclaringType.GetField(under, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic));
+                parents = parent as IList;
+                owner = parent == null || parents != null ? owner : parent as GameObject ?? ((Component)parent).gameObject;
             }
             bool inScene = !StandIn.Placeholders.IsAsset(owner);
             string value;
@@ -247,7 +249,7 @@ namespace Player
                 for (int i = 0; i < length && parent != null; i++)
                 {
                     var own = All.HeldWith.ContainsKey(key + i) || All.ChildrenOf.ContainsKey(key + i) ? key + i : key;
-                    var element = MakeHeld(own, elementType, field.Name + i, parent, key + i);
+                    var element = MakeHeld(own, elementType, field.Name + i, parents == null ? parent : parents[i] as GameObject ?? ((Component)parents[i]).gameObject, key + i);
                     if (element != null && All.ElementIndex.TryGetValue(key, out value))
                         elementType.GetField(value).SetValue(element, i);
                     if (type.IsArray) list[i] = element; else list.Add(element);
@@ -255,9 +257,22 @@ namespace Player
                 return list;
             }
             if (All.HeldWith.ContainsKey(key) || All.Shown.Contains(key) || All.Hidden.Contains(key) || All.ChildrenOf.ContainsKey(key)
-                || All.StartingAnimations.ContainsKey(key))
+                || All.StartingAnimations.ContainsKey(key) || under != null)
                 return MakeHeld(key, type, field.Name, owner);
             return null;
+        }
+
+        // What another field of the script holds, filled first when the file's order comes to it later (an object that
+        // other fields' placeholders lie under).
+        static object Filled(Component component, FieldInfo field)
+        {
+            var held = field.GetValue(component);
+            if (held == null || held is ICollection none && none.Count == 0)
+            {
+                held = Provide(component, field) ?? StandIn.Placeholders.Make(field.FieldType, field.Name, component.gameObject, null, false);
+                field.SetValue(component, held);
+            }
+            return held;
         }
 
         // The object of the scene being built that holds the script, as the field's type.

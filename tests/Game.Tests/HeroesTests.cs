@@ -373,11 +373,44 @@ namespace Game.Tests
             int armour = int.Parse(Shown("TexhMeshInfoPlayer4"));
             Tap("ItemNotEquip#" + First<ItemNotEquip>(i => i.typeOfItem == ItemController.TypeItem.Armor) + ".OnclickMyseft");
             Assert.Equal("InfoItem/Set1_Body", Shown("DetailItem/textDes"));
-            var said = Shown("DetailItem/textCs2");
+            var said = Shown("CS2/textCs2");
             Assert.EndsWith(" UIText/txt_Armor", said);
             Tap("SystemInventoryController.OnclickEquip");
             Assert.Equal(armour + int.Parse(said.Split(' ')[1]), int.Parse(Shown("TexhMeshInfoPlayer4")));
             Assert.True(int.Parse(said.Split(' ')[1]) > 0);
+        }
+
+        // Boards that the code closes leave no text: the comment's full view, the first list of achievements once the
+        // second is shown, the facility's buy dialog after its OK (refused without gems), and the item panel's second
+        // sub-stat of an epic item once a common one is shown.
+        [Fact]
+        public void ClosedBoardsLeaveNoText()
+        {
+            PostAs("anne", "Anne", "Great knight");
+            Ask("CommentListController.OnclickWriteComment");
+            Assert.Equal("Anne", Shown("userNameFull"));
+            Tap("CommentListController.CloseFullBoard");
+            Assert.Null(Shown("userNameFull"));
+            Tap("SystemHeroController.OnclickBack");
+            Tap("MainController.OnclickMission");
+            Tap("MissionSystem.OnclickBtnMissionSystem 1");
+            Assert.NotNull(Shown("content1/Mission(Clone)/textNameMission"));
+            Assert.Null(Shown("content0/Mission(Clone)/textNameMission"));
+            Tap("SystemMissionController.OnclickClose");
+            Tap("MainController.ShowShop 5");
+            Tap("ShopFacility.OnclickBuyFacility 0");
+            Assert.Equal("UIText/txt_AUI_titleFacility_Soul", Shown("_textNameFacility"));
+            Tap("ShopFacility.OnclickOK");
+            Assert.Null(Shown("_textNameFacility"));
+            Tap("SystemShopController.OnclickBack");
+            OpenFreeChest(2);
+            Tap("MainController.OnclickInventory");
+            Tap("ItemNotEquip#" + First<ItemNotEquip>(i => i.colorItem == 2 && i.typeOfItem >= 3) + ".OnclickMyseft");
+            Assert.NotNull(Shown("textSubStat2"));
+            Tap("SystemInventoryController.OnclickHide");
+            Tap("ItemNotEquip#" + First<ItemNotEquip>(i => i.colorItem == 0 && i.typeOfItem >= 3) + ".OnclickMyseft");
+            Assert.Null(Shown("textSubStat2"));
+            Assert.DoesNotContain("EXCEPTION", Log);
         }
 
         // The n (from 1) of the first active item panel that matches, as a Type#n tap names it.
