@@ -142,10 +142,18 @@ namespace Player
             t.ArrayLengths["LuckyCircle.bonusLuckyWheel"] = 12;
             t.StartingAnimations["LuckyCircle.Wendy"] = "idle";
 
-            // Talents: the first two of the attack tree (the second asks the first).
-            t.ChildrenOf["MainController.prefabSkillTree"] = "Image+TalentController*2";
-            t.Values["MainController.prefabSkillTree1|TalentController.idtalent"] = "1";
-            t.Values["MainController.prefabSkillTree1|TalentController.condition1"] = "0";
+            // Talents: the three trees, as many talents as the game keeps levels of (attack, defence, support), one after
+            // the other; each talent asks the one before it in its tree (the first asks itself: nothing).
+            var trees = new[] { GameManager.levelTalentAtk.Length, GameManager.levelTalentDef.Length, GameManager.levelTalentSupport.Length };
+            t.ChildrenOf["MainController.prefabSkillTree"] = "Image+TalentController*" + (trees[0] + trees[1] + trees[2]);
+            for (int tree = 0, child = 0; tree < trees.Length; tree++)
+                for (int talent = 0; talent < trees[tree]; talent++, child++)
+                {
+                    var values = "MainController.prefabSkillTree" + child + "|TalentController.";
+                    t.Values[values + "typetalent"] = tree.ToString();
+                    t.Values[values + "idtalent"] = talent.ToString();
+                    t.Values[values + "condition1"] = t.Values[values + "condition2"] = System.Math.Max(talent - 1, 0).ToString();
+                }
             t.Links["TalentController._SkillTree"] = "SystemSkillTreeController";
             return t;
         }

@@ -342,6 +342,49 @@ namespace Game.Tests
             Assert.Equal(1, (int)GameManager.levelTalentAtk[0]);
         }
 
+        // The defence tree: its second talent is refused while its first is not learnt; the two points of five won stages
+        // learn both, and in the next stage battle the Knight has the health (50) and armour (5) that SetDataHeroesGamePlay
+        // adds for them.
+        [Fact]
+        public void DefenceTalentsActInBattle()
+        {
+            BootToMain();
+            var before = KnightInBattle();
+            HeroesTests.WinFirstStage(5);
+            Tap("MainController.OnclickTalent");
+            Tap("TalentController#16.OnclickMySefl");
+            Tap("SystemSkillTreeController.OnclickUpgrade");
+            Assert.Equal(new[] { 0, 0, 2 }, new[] { (int)GameManager.levelTalentDef[0], (int)GameManager.levelTalentDef[1], GameManager.totalPointTeam });
+            foreach (int talent in new[] { 15, 16 })
+            {
+                Tap("TalentController#" + talent + ".OnclickMySefl");
+                Tap("SystemSkillTreeController.OnclickUpgrade");
+            }
+            Assert.Equal(new[] { 1, 1, 0 }, new[] { (int)GameManager.levelTalentDef[0], (int)GameManager.levelTalentDef[1], GameManager.totalPointTeam });
+            Tap("SystemSkillTreeController.OnclickBack");
+            var after = KnightInBattle();
+            Assert.Equal(new[] { before[0] + 50, before[1] + 5 }, after);
+        }
+
+        // The Knight's health and armour as a stage battle begins; the stage retreated, back to the main screen.
+        static float[] KnightInBattle()
+        {
+            if ((int)GameManager.Tutorial < 8)
+                GameManager.Tutorial = 8;
+            Tap("MainController.OnclickStart", 600);
+            Tap("SelectMapController.OnclickMap 0", 600);
+            Tap("WindowStageController.OnclickStart");
+            Tap("WindowStageController.OnclickStart", 300);
+            var knight = Object.FindObjectOfType<UIGamePlayTest>()._allheroes[0].GetComponent<Framework.Character.Actor>();
+            var stats = new[] { knight.Health.MaxHealth, knight.GetComponent<Framework.Attributes.AttributeGroup>().GetAttributeValue("armor") };
+            Tap("UIGamePlayTest.OnclickPause");
+            Tap("SystemSettingController.OnclickRetreat");
+            BattleTests.FightTo("systemLose(Clone)/textTimeDuration");
+            Tap("SystemLoseController.OnclickMenu");
+            Assert.True(StandIn.Engine.RunUntil(() => UnityEngine.SceneManagement.SceneManager.GetActiveScene().name == "Main", 1000));
+            return stats;
+        }
+
         // Paid, the shop's material bundles grant their materials.
         [Fact]
         public void PaidMaterialBundlesGrantTheirMaterials()
