@@ -84,51 +84,14 @@ namespace GameServer
                     return Text("1");
                 }
                 case "mailReward":
-                    // The mails not claimed yet (the game keeps the claimed ones in its own save).
-                    return Json(new { emailReward = Mailbox(userID).Where(m => m.isRewarded == 0).ToList() });
+                    // No mail: the server sends none of its own (the arena's season reward is the game's own mail).
+                    return Json(new { emailReward = new object[0] });
                 case "POSTMailReward":
-                {
-                    Mail mail = Mailbox(userID).FirstOrDefault(m => m.id == f.Int("id") && m.isRewarded == 0);
-                    if (mail == null) return Text("0");
-                    mail.isRewarded = 1;
-                    return Text("1");
-                }
+                    return Text("0");
                 case "AssetBundle":
                     return Binary(BlankBundle, "application/octet-stream");
             }
             return Text("unknown action", 400);
-        }
-
-        // Each user's mailbox: the mails the server sends (the arena's season reward), kept with their claim.
-        sealed class Mail
-        {
-            public int id;
-            public int type;
-            public string _title = "";
-            public string _time = "";
-            public string _content = "";
-            public int[] idReward;
-            public int[] countReward;
-            public int isRewarded;
-        }
-
-        readonly Dictionary<string, List<Mail>> _mail = new Dictionary<string, List<Mail>>();
-        int _nextMailId = 1;
-
-        List<Mail> Mailbox(string userID)
-        {
-            List<Mail> box;
-            if (!_mail.TryGetValue(userID, out box)) _mail[userID] = box = new List<Mail>();
-            return box;
-        }
-
-        void SendMail(string userID, DateTime time, string title, string content, int[] ids, int[] counts)
-        {
-            Mailbox(userID).Add(new Mail
-            {
-                id = _nextMailId++, _title = title, _content = content, idReward = ids, countReward = counts,
-                _time = time.ToString("MM-dd-yyyy", CultureInfo.InvariantCulture),
-            });
         }
 
         // ---------------------------------------------------------------- PVPMode.php (arena)
@@ -319,8 +282,7 @@ namespace GameServer
                     return Text("1");
                 }
                 case "GetRewardSeasonFix":
-                    // The season the game has shown the end of (its dialog and its own mail); the server's mail of the
-                    // reward went at the season's end.
+                    // The season the game has shown the end of (its dialog and its own mail of the reward).
                     if (me == null) return Text("0");
                     me.currentSeason = f.Int("currentSeason");
                     return Text("1");
@@ -337,18 +299,15 @@ namespace GameServer
         int _arenaSeason = -1;
 
         // The arena's seasons are the server's weeks (Monday to Sunday, as the Chaos Gate's). When one has ended, each
-        // arena player is sent the season's reward by mail, gems and energy as the arena computes them from the stars
-        // (ArenaController's end of season), and starts the next season with no stars, wins or losses.
+        // arena player keeps the season's stars (the game's end of season pays their reward) and starts the next
+        // season with no stars, wins or losses.
         void ArenaSeasonEnd()
         {
             int week = Week();
             for (; _arenaSeason >= 0 && _arenaSeason < week; _arenaSeason++)
                 foreach (DataUserArena u in _arena)
                 {
-                    int star = u.starOldSeason = u.star, medal = star / 15 > 6 ? 6 : star / 15 + 1;
-                    SendMail(u.userID, new DateTime(2001, 1, 1).AddDays(7 * (_arenaSeason + 1)), "Arena season reward",
-                        "The reward for your stars of the last season.",
-                        new[] { 1, 8 }, new[] { 40 * medal + 3 * (star % 15), 70 * medal + 5 * (star % 15) });
+                    u.starOldSeason = u.star;
                     u.star = u.winCurrent = u.loseCurrent = 0;
                 }
             _arenaSeason = week;

@@ -35,19 +35,23 @@ namespace Game.Tests
             Assert.Equal("Bella", Shown("textName"));
         }
 
-        // A player registered in the Arena (signed in, named); the server's clock passes two seasons' ends, and on the
-        // next start the mail panel holds the two season rewards (no stars: 40 gems and 70 energy each), claimed one
-        // after the other, then one deleted; the next start shows the one kept, the server sending claimed mails no more.
+        // A player registered in the Arena (signed in, named); after each of two seasons' ends on the server's clock the
+        // lobby shows the season's end and the game mails its reward (no stars: 40 gems and 70 energy); the mail panel
+        // holds the two, claimed one after the other, then one deleted; the next start shows the one kept.
         [Fact]
-        public void MailClaimsTwoServerMailsAndDeletesOne()
+        public void MailClaimsTwoSeasonRewardsAndDeletesOne()
         {
             BootToMain();
             foreach (var tap in new[] { "MainController.OnclickArena", "LoginDialog.LoginWithGoogle", "MainController.OnclickArena",
-                "type EnterNameChaoGate.texhMeshName Anna", "EnterNameChaoGate.OnclickAccept" })
+                "type EnterNameChaoGate.texhMeshName Anna", "EnterNameChaoGate.OnclickAccept", "ArenaController.OnclickBack" })
                 Tap(tap, 15);
-            Server.Ahead = System.TimeSpan.FromDays(14);
-            Restart();
-            BootToMain();
+            for (int season = 1; season <= 2; season++)
+            {
+                Server.Ahead = System.TimeSpan.FromDays(7 * season);
+                Tap("MainController.OnclickArena", 15);
+                Tap("EndSeason.CloseDialog");
+                Tap("ArenaController.OnclickBack");
+            }
             int gem = GameManager.totalGem, energy = GameManager.totalEnergy;
             Tap("MainController.OnclickMail");
             Assert.Equal(new[] { "x40", "x70" }, new[] { Shown("icon1(Clone)/_countTxt"), Shown("icon8(Clone)/_countTxt") });
