@@ -18,6 +18,7 @@ namespace Player
     {
         const string HeroFolder = "BaseFramework/Prefabs/Heroes-Fixed/";
         const string MonsterFolder = "BaseFramework/Prefabs/Monsters_Story/";
+        const string PetFolder = "BaseFramework/Prefabs/Pet/";
 
         static SceneTables Battle()
         {
@@ -46,6 +47,13 @@ namespace Player
                 int elite = 100 + id;
                 t.Built[MonsterFolder + elites[id]] = go => Fighter(go, elite, false);
             }
+            // The pets a player equips (GameManager.idPet 0..4; the pet manager spawns them by name in every battle).
+            for (int id = 0; id < 5; id++)
+            {
+                int pet = id;
+                t.Built[PetFolder + "Pet" + id] = go => Pet(go, pet);
+            }
+            t.Empty.Add("PetBuffData.PetItemData");
             foreach (var other in new[] { "Ghost", "HeroEnemy", "MonsterPig" })
                 t.Built[MonsterFolder + other] = go => Fighter(go, 200, false);
             // The white ghost dies as it touches a hero, leaving gold, gems or soul stones.
@@ -117,6 +125,8 @@ namespace Player
                 "SetSkillGamePlay.clipCoolDown", "SetSkillGamePlay.TextTimeSkill", "SetSkillGamePlay._actors" })
                 t.ArrayLengths[perHero] = 3;
             t.HeldWith["UIGamePlayTest.bgIconHero"] = "BgHeroesGamePlay";
+            // Shown from the start: the skill buttons, the dash button and the heroes' status bars.
+            t.Shown.UnionWith(new[] { "UIGamePlayTest._setSkill", "UIGamePlayTest._prefab", "PrefabGamePlay._statusBars" });
             t.HeldWith["SetSkillGamePlay._btnAttack"] = "Image+HoldEventTrigger";
             // Ready, then Go, before the first wave.
             t.HeldWith["RunReadyGo.Ready"] = "Image";
@@ -140,8 +150,12 @@ namespace Player
             t.Values["UIGP/TextMiss|ParticleAutoDestruct._duration"] = "0.5";
             t.PrefabRefs["PrefabGamePlay.textMiss"] = "UIGP/TextMiss";
             t.PrefabRefs["PrefabGamePlay.textEvade"] = "UIGP/TextMiss";
+            // The battle's heroes: the team's three places and the helper's (ChangeControl walks them to the fourth).
             t.Built["GamePlay|UIGamePlayTest"] = go =>
+            {
                 go.GetComponent<UIGamePlayTest>().textGoldGemSoul = Enumerable.Repeat(Resources.Load<GameObject>("UIGP/TextFly"), 3).ToArray();
+                go.GetComponent<UIGamePlayTest>()._allheroes = new GameObject[4];
+            };
             // A monster seen for the first time (the game stops the clock until it is closed), a hero's level-up.
             t.Prefabs["UIGP/NewMonster"] = "NewMonster";
             t.Prefabs["UIGP/LevelUp"] = "";
@@ -168,6 +182,24 @@ namespace Player
                 Set(mod, "_attributeName", (TelraNor.Inspector.Keyword)"attack");
                 Set(mod, "_mod", new TelraNor.Attributes.AttributeModifier(0.2f, TelraNor.Attributes.AttributeModType.PercentAdd));
                 Set(go.AddComponent<AttributeStatus>(), "_mod", mod);
+            };
+            // The statuses of the heroes' skills: the shield on the team (its armour set by the skill's level), the stun.
+            t.Built["Status/Status_DreamShield"] = go =>
+            {
+                new GameObject("Graphic").transform.SetParent(go.transform);
+                var shield = go.AddComponent<DreamShield>();
+                Set(shield, "_duration", 6f);
+                Set(shield, "_shieldBuff", 100f);
+                var armor = new ModifierData();
+                Set(armor, "_attributeName", (TelraNor.Inspector.Keyword)"armor");
+                Set(armor, "_mod", new TelraNor.Attributes.AttributeModifier(0.1f, TelraNor.Attributes.AttributeModType.PercentAdd));
+                Set(shield, "_armorBuff", armor);
+            };
+            t.Built["Status/Status_Stun"] = go =>
+            {
+                var stun = go.AddComponent<Stun>();
+                Set(stun, "_duration", 1.5f);
+                Set(stun, "_isNegative", true);
             };
             // The pause panel, opened by ShowUI on the battle's object (whoever opens it sets its links back).
             t.Prefabs["UIGP/systemSetting"] = "SystemSettingController";
@@ -211,6 +243,7 @@ namespace Player
                 trigger.size = new Vector2(60f, 20f);
                 Set(go.GetComponent<GlobalTargetFinder>(), "_actorMask", (LayerMask)LayerMask.GetMask("Unit", "Enemy"));
             };
+            t.Values[scene + "|PetManager._petPrefabPaths"] = string.Join("\n", Enumerable.Range(0, 5).Select(id => "Pet" + id));
             t.Built[scene + "|LootJobManager"] = go =>
             {
                 Set(go.GetComponent<Framework.LootJobManager>(), "_itemMask", (LayerMask)LayerMask.GetMask("Item"));
@@ -246,8 +279,8 @@ namespace Player
 
         // A fighter as its prefab holds it, built from the framework's components (blank art): an actor with its
         // engines, states and brain, a melee attack (skill -1) and a locked skill 6, which the game unlocks after
-        // each wave. Heroes also hold their three skills (0..2, locked: they deal nothing), are driven by the player's
-        // input, pick up drops and level up their skills.
+        // each wave (a hero's dash). Heroes also hold their three skills (0..2, see HeroSkills), are driven by the
+        // player's input, pick up drops and level up their skills.
         public static void Fighter(GameObject go, int id, bool hero)
         {
             if (hero)
@@ -334,14 +367,10 @@ namespace Player
             var dealer = attack.AddComponent<DamageDealer>();
             Set(dealer, "_baseDamage", attributes);
             Set(melee, "_damageDealer", dealer);
-            foreach (int skillId in hero ? new[] { 0, 1, 2, 6 } : new[] { 6 })
-            {
-                var locked = new GameObject("Skill" + skillId);
-                locked.transform.SetParent(go.transform);
-                var lockedSkill = locked.AddComponent<BaseSkill>();
-                Set(lockedSkill, "_id", skillId);
-                Set(lockedSkill, "_isLocked", true);
-            }
+            if (hero)
+                HeroSkills(go, attributes);
+            else
+                Set(SkillObject<BaseSkill>(go, 6, 1f), "_isLocked", true);
             // The dragon that supports a new team (hero 4) leaves the field by its locked skill 7: a jump up and away.
             if (hero && id == 4)
             {
@@ -355,6 +384,96 @@ namespace Player
                 Set(jump, "_offset", new Vector3(-20f, 8f, 0f));
                 Set(jump, "_duration", 1f);
             }
+        }
+
+        // A hero's skills, one composition for every hero, levelled by its upgrader as the game sets the learnt levels
+        // (a skill not learnt the game locks): 0 strikes the enemies around its target, 1 shields the team around the
+        // hero (DreamShield, on the heroes' status bars), 2 strikes and stuns the enemies around its target; the dash
+        // (6), locked until the game unlocks it after a wave, runs a few steps ahead.
+        static void HeroSkills(GameObject go, AttributeGroup attributes)
+        {
+            var upgrade = go.GetComponent<HeroSwordUpgrade>();
+            Set(upgrade, "_swordWindDamage", new[] { AreaSkill(go, 0, 8f, 2.5f, attributes, null) });
+            var shield = SkillObject<Buff>(go, 1, 12f);
+            Set(shield, "_radius", 10f);
+            Set(shield, "_statuses", new[] { Resources.Load<GameObject>("Status/Status_DreamShield") });
+            Set(upgrade, "_dreamShield", new[] { shield });
+            Set(upgrade, "_shockwaveDamage", new[] { AreaSkill(go, 2, 15f, 3f, attributes, Resources.Load<GameObject>("Status/Status_Stun")) });
+            var dash = SkillObject<Dash>(go, 6, 5f);
+            Set(dash, "_isLocked", true);
+            Set(dash, "_favour", 0f);
+            Set(dash, "_distance", 3f);
+            Set(dash, "_speed", 15f);
+            Set(dash, "_castingAnimation", "run");
+        }
+
+        // A skill of that id on a child of the fighter, with its cooldown; chosen by the AI before the plain attack.
+        static T SkillObject<T>(GameObject go, int id, float cooldown) where T : BaseSkill
+        {
+            var child = new GameObject("Skill" + id);
+            child.transform.SetParent(go.transform);
+            var skill = child.AddComponent<T>();
+            Set(skill, "_id", id);
+            Set(skill, "_favour", 50f);
+            Set(skill, "_cooldown", new TelraNor.Attributes.Attribute { BaseValue = cooldown });
+            return skill;
+        }
+
+        // A skill that runs to its target and, at its strike, deals the attack (times its level's share) to the enemies
+        // within the radius, each also given the status when one is named.
+        static DamageDealer AreaSkill(GameObject go, int id, float cooldown, float radius, AttributeGroup attributes, GameObject status)
+        {
+            var skill = SkillObject<MultiTaskSkill>(go, id, cooldown).gameObject;
+            Set(skill.AddComponent<RunningToTargetTask>(), "_range", 0.8f);
+            var area = skill.AddComponent<AreaDamageTask>();
+            Set(area, "_animationName", "attack");
+            Set(area, "_eventName", "attack");
+            Set(area, "_radius", radius);
+            var dealer = skill.AddComponent<DamageDealer>();
+            Set(dealer, "_baseDamage", attributes);
+            var damage = new TelraNor.Attributes.Attribute();
+            damage.OnAfterDeserialize();
+            damage.AddModifier(new TelraNor.Attributes.AttributeModifier(0f, TelraNor.Attributes.AttributeModType.PercentMult));
+            var source = new DamageSource();
+            Set(source, "_damage", damage);
+            Set(dealer, "_source", source);
+            var effects = new System.Collections.Generic.List<BaseDamageEffect>();
+            if (status != null)
+            {
+                var effect = skill.AddComponent<StatusDamageEffect>();
+                effect.StatusPrefab = status;
+                effects.Add(effect);
+            }
+            Set(dealer, "_damageEffects", effects);
+            Set(area, "_damageDealer", dealer);
+            return dealer;
+        }
+
+        // A pet: a fighter of the heroes' side that follows its master (it comes in with its first animation), fights
+        // the enemy it finds with its melee attack and picks up what it touches; on no layer that a monster targets.
+        static void Pet(GameObject go, int id)
+        {
+            Fighter(go, id, false);
+            go.tag = "Pet";
+            go.layer = LayerMask.NameToLayer("Default");
+            var actor = go.GetComponent<Actor>();
+            Set(actor, "_teamId", 0);
+            Set(actor, "_enemyLayerMask", (LayerMask)LayerMask.GetMask("Enemy"));
+            // as quick as a hero, to keep up with its master
+            var attributes = go.GetComponent<AttributeGroup>();
+            Set(attributes, "_attributes", ((AttributeData[])Field(attributes, "_attributes").GetValue(attributes))
+                .Select(a => a.Name == "speed" ? new AttributeData("speed", 3f) : a).ToArray());
+            Set(go.AddComponent<ActorFollowState>(), "_radius", 1.5f);
+            var coming = go.AddComponent<ActorRunAnimationState>();
+            Set(coming, "_animation", "idle");
+            Set(coming, "_nextState", new TypeReferences.ClassTypeReference(typeof(ActorFollowState).AssemblyQualifiedName));
+            go.AddComponent<CollectAllItems>();
+            go.AddComponent<Framework.Pet.PetBuffData>();
+            var brain = new MachineBrain();
+            Set(brain, "_coreTransitions", new[] { Transition<AIWin, ActorWinState>(true) });
+            Set(brain, "_globalTransitions", new[] { Transition<AIHasCurrentTarget, ActorFollowState>(false),
+                Transition<AISkillBrain, ActorCastSkillState>(true) });
+            Set(actor, "_brain", brain);
         }
 
         // A drop: a trigger that a hero's collider meets, shown once it has landed.

@@ -5,6 +5,7 @@
 //                            onClick would; Type#2.Method taps the second active object of that type.
 //   type Type.field text     types the text into that field (a Text or an InputField) of the active object, or
 //                            moves that Slider to the value.
+//   press Type.field [index] a finger on the Button that field holds (the index-th of an array): its onClick.
 //   show                     prints what the screen shows: each active, non-empty text with its object's path.
 //   step seconds             how much simulated time runs after each later line (12 s at first), e.g. 1 to
 //                            read a notice before it fades.
@@ -48,6 +49,8 @@ namespace Player
                         FramesPerStep = (int)Math.Round(float.Parse(line.Substring(5), System.Globalization.CultureInfo.InvariantCulture) / StandIn.Engine.FrameStep);
                     else if (line.StartsWith("type "))
                         Type(line.Substring(5));
+                    else if (line.StartsWith("press "))
+                        Press(line.Substring(6));
                     else
                         Tap(line);
                     Settle();
@@ -186,6 +189,35 @@ namespace Player
             }
             textProperty.SetValue(input, Convert.ChangeType(text, textProperty.PropertyType, System.Globalization.CultureInfo.InvariantCulture));
             Console.WriteLine($"[Player] typed into {target}: {text}");
+            return true;
+        }
+
+        // `Type.field [index]`: a finger on the Button that field of the active object holds (the index-th of an array or
+        // list). As in Unity, its onClick runs only while the button is shown and interactable.
+        public static bool Press(string line)
+        {
+            var parts = line.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
+            int dot = parts[0].LastIndexOf('.');
+            var instance = dot > 0 ? Find(parts[0].Substring(0, dot), "press " + line) : null;
+            if (instance == null)
+                return false;
+            var held = instance.GetType().GetField(parts[0].Substring(dot + 1), BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)?.GetValue(instance);
+            var button = (parts.Length > 1 && held is System.Collections.IList list ? list[int.Parse(parts[1])] : held) as UnityEngine.UI.Button;
+            if (button == null || !button.enabled || !button.gameObject.activeInHierarchy || !button.interactable)
+            {
+                Console.WriteLine($"[Player] press {line}: " + (button == null ? "no Button there" : "the button is not shown or not interactable"));
+                return false;
+            }
+            Console.WriteLine($"[Player] press {line}");
+            try
+            {
+                button.onClick.Invoke();
+            }
+            catch (Exception e)
+            {
+                Console.WriteLine($"[Player] press {line} threw: {e}");
+                return false;
+            }
             return true;
         }
 

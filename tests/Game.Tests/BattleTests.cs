@@ -8,10 +8,12 @@ namespace Game.Tests
     // result boards. The player has finished the tutorial (the new player's start is its own job).
     public class BattleTests : PlayerTest
     {
-        // From the main screen to stage `stage` of the first map: the window's first tap shows the team, the second starts.
-        static void StartStage(int stage = 0, float energy = 100f)
+        // From the main screen (booted to, unless the test is there) to stage `stage` of the first map: the window's first
+        // tap shows the team, the second starts.
+        static void StartStage(int stage = 0, float energy = 100f, bool boot = true)
         {
-            BootToMain();
+            if (boot)
+                BootToMain();
             GameManager.Tutorial = 8;
             GameManager.key_stageEasy = stage;
             DataController.GetHeroByID(0).energy = energy;
@@ -112,30 +114,132 @@ namespace Game.Tests
             FightTo("systemLose(Clone)/textTimeDuration");
         }
     
-        // A rune dropped where the heroes fight (a black ghost's drop) is picked up by a hero: after its effect every
-        // hero's attack rises by the rune's share, for the rune's time.
+        // The Knight's skills as the hero panel teaches them (its level and points a precondition): in the stage, skill 0's
+        // button deals the skill's damage to the enemies, skill 1's shields the team (on the heroes' status bars), and
+        // skill 2, not learnt, is locked with its button; once the first wave is over, the dash button runs him ahead.
         [Fact]
-        public void RunePickedUpRaisesTheHeroesAttack()
+        public void LearntSkillsArePressedByTheirButtons()
+        {
+            BootToMain();
+            GameManager.levelHero[0] = 3;
+            DataController.GetHeroByID(0).pointLevel = 2;
+            Tap("MainController.OnclickHero");
+            for (int skill = 0; skill < 2; skill++)
+            {
+                Tap("SystemHeroController.OnclickSkillHero " + skill);
+                Tap("SystemHeroController.OnclickUpgradeSkillHero");
+            }
+            Tap("SystemHeroController.OnclickBack");
+            StartStage(boot: false);
+            var knight = GameManager.AllHeroes[0].GetComponent<Framework.Character.Actor>();
+            float skillDamage = 0f;
+            TelraNor.EventSystem.Messenger.AddListener<Framework.Character.Actor, Framework.Character.Actor, float, int>("damresult",
+                (attacker, defender, damage, skill) => skillDamage += attacker == knight && skill == 0 ? damage : 0f);
+            Assert.True(Play(() => knight.TargetFinder.CurrentTargetEnemy != null, 2000));
+
+            Assert.True(Player.Program.Press("SetSkillGamePlay._allBtnSkill 0"));
+            Assert.True(Play(() => skillDamage > 0f, 200));
+            Assert.True(Player.Program.Press("SetSkillGamePlay._allBtnSkill 1"));
+            StandIn.Engine.RunFrames(5);
+            Assert.Contains("DreamShield", Shown("_statusBars0/_text"));
+            Assert.False(Player.Program.Press("SetSkillGamePlay._allBtnSkill 2"));
+            Assert.True(knight.SkillEngine.GetSkillById(2).IsLocked);
+
+            Assert.True(Play(() => !knight.SkillEngine.GetSkillById(6).IsLocked && !GameManager.NextWave, 5000));
+            float x = knight.transform.position.x;
+            Assert.True(Player.Program.Press("PrefabGamePlay._btnDash"));
+            Assert.True(Play(() => Mathf.Abs(knight.transform.position.x - x) > 2f, 50));
+        }
+
+        // With the auto skill on, the Knight casts the skills he learnt by himself, and not the one he did not.
+        [Fact]
+        public void AutoSkillCastsTheLearntSkills()
+        {
+            BootToMain();
+            DataController.GetHeroByID(0).lvlSk[0] = 1;
+            DataController.GetHeroByID(0).lvlSk[1] = 1;
+            StartStage(boot: false);
+            Tap("UIGamePlayTest.OnclickAutoModeSkill");
+            var cast = new System.Collections.Generic.HashSet<int>();
+            TelraNor.EventSystem.Messenger.AddListener<Framework.Character.Actor, Framework.Skill.BaseSkill>("cast",
+                (caster, skill) => { if (caster == GameManager.AllHeroes[0].GetComponent<Framework.Character.Actor>()) cast.Add(skill.Id); });
+            Assert.True(Play(() => cast.Contains(0) && cast.Contains(1), 3000));
+            Assert.DoesNotContain(2, cast);
+        }
+
+        // The Knight alone in the team: the control passes to the next hero on the field (the helper), then past the last
+        // place, without an error.
+        [Fact]
+        public void ChangeControlWithOneHero()
         {
             StartStage();
-            var heroes = Object.FindObjectsOfType<Framework.Character.Actor>().Where(a => a.TeamId == 0).ToArray();
-            var attack = heroes.Select(a => (int)a.Attribute.GetAttributeValue("attack")).ToArray();
-            PoolFactory.Spawn(Resources.Load<GameObject>("Rune/Rune3"), heroes[0].transform.position, Quaternion.identity);
-            System.Func<int[]> now = () => heroes.Select(a => (int)a.Attribute.GetAttributeValue("attack")).ToArray();
-
-            Assert.True(Play(() => now()[0] > attack[0], 200));
-            Assert.Equal(attack.Select(a => a * 6 / 5), now());
-            Assert.True(Play(() => now()[0] == attack[0], 1000));
-            Assert.Equal(attack, now());
+            for (int i = 0; i < 3; i++)
+                Tap("UIGamePlayTest.ChangeControl");
+            Assert.DoesNotContain("threw", Log);
         }
-    
-        // The start opened at the demo scene: three heroes fight its waves, then its boss; the last monster dead, they
-        // win and the clear screen shows its board.
+
+        // A pet bought with gems and equipped on its panel comes into the stage beside the heroes and strikes the enemies.
+        [Fact]
+        public void EquippedPetFightsInAStage()
+        {
+            BootToMain();
+            GameManager.totalGem = 800;
+            Tap("MainController.OnclickPet");
+            Tap("SystemPetController.ShowQuestion 0");
+            Tap("SystemPetController.OnclickOk");
+            Tap("SystemPetController.CheckPetEquip 0");
+            Tap("SystemPetController.OnclickBack");
+            StartStage(boot: false);
+            float petDamage = 0f;
+            TelraNor.EventSystem.Messenger.AddListener<Framework.Character.Actor, Framework.Character.Actor, float, int>("damresult",
+                (attacker, defender, damage, skill) => petDamage += attacker != null && attacker.CompareTag("Pet") ? damage : 0f);
+            Assert.True(Play(() => petDamage > 0f));
+        }
+
+        // A longer stage (the eighth, for a Knight of level 6 who learnt two skills: the stages before it won): the black
+        // ghost comes after 40 s of fighting, drops a rune as it dies, a hero picks it up and every hero's attack rises by
+        // the rune's share for its time.
+        [Fact]
+        public void BlackGhostsRuneRaisesTheHeroesAttack()
+        {
+            BootToMain();
+            GameManager.levelHero[0] = 6;
+            DataController.GetHeroByID(0).lvlSk[0] = DataController.GetHeroByID(0).lvlSk[1] = 2;
+            StartStage(7, boot: false);
+            Tap("UIGamePlayTest.OnclickAutoModeSkill");
+            var heroes = GameManager.AllHeroes.Select(h => h.GetComponent<Framework.Character.Actor>()).ToArray();
+            var attack = heroes.Select(a => (int)a.Attribute.GetAttributeValue("attack")).ToArray();
+            bool eaten = false;
+            EventManager.RegisterListener("EatRune", rune => eaten = true);
+            Assert.True(Play(() => eaten, 15000));
+            Assert.True(Play(() => (int)heroes[0].Attribute.GetAttributeValue("attack") > attack[0], 200));
+            Assert.Equal(attack.Select(a => a * 6 / 5), heroes.Select(a => (int)a.Attribute.GetAttributeValue("attack")));
+        }
+
+        // A new player goes on in one run from the tutorial battle to the main screen's tutorial: its hand leads to stage
+        // 1, fought on the auto mode that the tutorial battle turned on, to its win board.
+        [Fact]
+        public void NewPlayerFightsStage1InTheSameRun()
+        {
+            Boot();
+            PlayNewPlayerStart();
+            StandIn.Engine.RunFrames(600);
+            foreach (var button in new[] { "MainController.OnclickStart", "SelectMapController.OnclickMap 0", "WindowStageController.OnclickStart" })
+            {
+                Tap(button, 0);
+                Tap("TutorialController.OnclickHandTutorial", 600);
+            }
+            FightTo("textExpStage");
+            Assert.Equal("UIText/txt_AUI_Wave 3/3", Shown("TextWave"));
+        }
+
+        // The start opened at the demo scene: three heroes (and the demo's pet) fight its waves, then its boss; the last
+        // monster dead, they win and the clear screen shows its board.
         [Fact]
         public void DemoIsFoughtToItsClearScreen()
         {
             Player.Program.Boot("scene_demo");
-            var heroes = Object.FindObjectsOfType<Framework.Character.Actor>().Where(a => a.TeamId == 0).ToArray();
+            var heroes = Object.FindObjectsOfType<Framework.Character.Actor>().Where(a => a.CompareTag("Hero")).ToArray();
             Assert.True(StandIn.Engine.RunUntil(() => Object.FindObjectOfType<Framework.SystemClearDemo>()?.Board.gameObject.activeSelf == true, 5000));
             Assert.Equal(3, heroes.Length);
             Assert.Contains(heroes, h => h.Win && !h.Die);
