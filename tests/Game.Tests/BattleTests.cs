@@ -115,8 +115,9 @@ namespace Game.Tests
         }
     
         // The Knight's skills as the hero panel teaches them (its level and points a precondition): in the stage, skill 0's
-        // button deals the skill's damage to the enemies, skill 1's shields the team (on the heroes' status bars), and
-        // skill 2, not learnt, is locked with its button; once the first wave is over, the dash button runs him ahead.
+        // button deals the skill's damage to the enemies, skill 1's shields the team (his shield on the heroes' status
+        // bars; the helper may cast its own), and skill 2, not learnt, is locked with its button; once the first wave is
+        // over, the dash button runs him ahead.
         [Fact]
         public void LearntSkillsArePressedByTheirButtons()
         {
@@ -138,9 +139,9 @@ namespace Game.Tests
             Assert.True(Play(() => knight.TargetFinder.CurrentTargetEnemy != null, 2000));
 
             Assert.True(Player.Program.Press("SetSkillGamePlay._allBtnSkill 0"));
-            Assert.True(Play(() => skillDamage > 0f, 200));
+            Assert.True(Play(() => skillDamage > 0f && !knight.SkillEngine.GetSkillById(0).IsExecuting, 200));
             Assert.True(Player.Program.Press("SetSkillGamePlay._allBtnSkill 1"));
-            StandIn.Engine.RunFrames(5);
+            Assert.True(Play(() => knight.GetComponentsInChildren<Framework.Status.DreamShield>().Any(d => d.SourceGameObject == knight.gameObject), 200));
             Assert.Contains("DreamShield", Shown("_statusBars0/_text"));
             Assert.False(Player.Program.Press("SetSkillGamePlay._allBtnSkill 2"));
             Assert.True(knight.SkillEngine.GetSkillById(2).IsLocked);
