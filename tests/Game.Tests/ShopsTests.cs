@@ -434,7 +434,9 @@ namespace Game.Tests
             Tap("MainController.OnclickStart", 600);
             Tap("SelectMapController.OnclickMap 0", 600);
             Tap("WindowStageController.OnclickStart");
-            Tap("WindowStageController.OnclickStart", 300);
+            Tap("WindowStageController.OnclickStart", 1);
+            // as the Knight enters, before a skill of his (his team's shield) changes his armour
+            Assert.True(StandIn.Engine.RunUntil(() => Object.FindObjectOfType<UIGamePlayTest>()?._allheroes[0] != null, 300));
             var knight = Object.FindObjectOfType<UIGamePlayTest>()._allheroes[0].GetComponent<Framework.Character.Actor>();
             var stats = new[] { knight.Health.MaxHealth, knight.GetComponent<Framework.Attributes.AttributeGroup>().GetAttributeValue("armor") };
             Tap("UIGamePlayTest.OnclickPause");
