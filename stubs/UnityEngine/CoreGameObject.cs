@@ -13,6 +13,7 @@ namespace UnityEngine
         internal bool m_IsAsset;          // prefab / asset-bundle content: not in the scene, receives no messages
         internal bool m_Deferred;         // built inside a scene build: awakened when the build ends
         internal bool m_DontDestroyOnLoad;
+        internal long m_ActiveSince;      // when it last became active: its colliders join the physics world in that order
         string m_Tag = "Untagged";
         int m_Layer;
 

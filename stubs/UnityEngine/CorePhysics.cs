@@ -3,6 +3,7 @@
 // queries, and LayerMask with the project's layer names.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace UnityEngine
 {
@@ -422,7 +423,8 @@ namespace UnityEngine
                 foreach (Component c in go.m_Components)
                     if (c is Collider2D col && ColliderLive(col)) r.Add(col);
             }
-            return r;
+            // in the order their objects became active (a pooled object spawned again joins the world anew)
+            return r.OrderBy(c => c.m_GameObject.m_ActiveSince).ToList();
         }
 
         internal static List<Collider> ActiveColliders3D()

@@ -29,6 +29,7 @@ namespace UnityEngine
 
         // ---------------- registry ----------------
         static readonly List<GameObject> s_SceneObjects = new List<GameObject>();
+        static long s_Activations;
         static readonly List<MonoBehaviour> s_Behaviours = new List<MonoBehaviour>();
         static readonly List<MonoBehaviour> s_PendingStart = new List<MonoBehaviour>();
         static readonly List<Coroutine> s_Coroutines = new List<Coroutine>();
@@ -58,6 +59,7 @@ namespace UnityEngine
         {
             if (s_AssetBuildDepth > 0) { go.m_IsAsset = true; return; }
             s_SceneObjects.Add(go);
+            go.m_ActiveSince = ++s_Activations;
             if (s_SceneBuildObjects != null)
             {
                 go.m_Deferred = true;
@@ -253,6 +255,7 @@ namespace UnityEngine
         static void ActivateTree(GameObject go)
         {
             if (!go.activeInHierarchy || go.m_Deferred) return;
+            go.m_ActiveSince = ++s_Activations;
             foreach (Component c in go.m_Components.ToArray())
                 if (c is MonoBehaviour mb) ActivateBehaviour(mb);
             foreach (Transform ch in go.transform.m_Children.ToArray())

@@ -263,15 +263,19 @@ namespace Game.Tests
             Assert.Equal(damage, Shown("_playerRankBoss10/_damage"));
         }
 
-        // Gold Dungeon on Easy is fought to its result screen, whose gold is what was picked up and 10% more; Replay
-        // reopens the lobby, its key spent.
+        // Gold Dungeon on Easy is fought to its result screen: the leader breaks the gold chests (spawned first, so the
+        // first he aims at), picks up their gold, and the coins rise by it; the screen's gold is what was picked up and
+        // 10% more; Replay reopens the lobby, its key spent.
         [Fact]
         public void GoldDungeonIsFoughtToItsResultAndReplayed()
         {
             BootToMain();
+            int coins = GameManager.totalCoin;
             Tap("MainController.OnclickGoldDungeon");
             Tap("GoldDungeon.OnclickStart");
             FightTo<SystemClearGoldDungeon>("GoldDungeon");
+            Assert.True(GameManager.coinStage > 0);
+            Assert.Equal(coins + GameManager.coinStage, (int)GameManager.totalCoin);
             Assert.Equal((GameManager.coinStage + GameManager.coinStage / 10).ToString(), Shown("textGoldCollect"));
             ReplayTo<GoldDungeon>("SystemClearGoldDungeon");
             Assert.Equal("0", Shown("TextKey"));
