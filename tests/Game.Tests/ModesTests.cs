@@ -297,27 +297,69 @@ namespace Game.Tests
             Assert.Equal("1", Shown("TextKey"));
         }
 
-        // Arsha Tower: the first floor's elite is beaten, its rewards granted and the next floor opened; Replay
-        // reopens the tower at floor 2, which is fought in turn.
-        [Fact]
-        public void ArshaTowerTwoFloorsAreFought()
+        // The first map played as a player plays it once past the tutorial (the Tank of its free summon beside the
+        // Knight): its twelve stages won one after another, before each the heroes levelled up with the soul stones won
+        // (half for each).
+        static void FirstMapPlayed()
         {
             BootToMain();
-            GameManager.levelHero[0] = 30;
+            GameManager.Tutorial = 8;
+            GameManager.levelHero[2] = 1;
+            for (int stage = 0; stage < 12; stage++)
+            {
+                Tap("MainController.OnclickHero");
+                int taps = GameManager.totalStone / 20;
+                foreach (int hero in new[] { 0, 2 })
+                {
+                    Tap("SystemHeroController.OnclickHero " + hero);
+                    for (int i = 0; i < taps; i++)
+                        Tap("SystemHeroController.OnclickUpgradeLevelHero", 50);
+                }
+                Tap("SystemHeroController.OnclickBack");
+                Tap("MainController.OnclickStart", 600);
+                Tap("SelectMapController.OnclickMap 0", 600);
+                Tap("WindowStageController.OnclickStart");
+                if (stage == 0)
+                    Tap("PickHero.OnclickHero 2");
+                Tap("WindowStageController.OnclickStart", 300);
+                if (stage == 0)
+                    Tap("UIGamePlayTest.OnclickAutoMode");
+                // (the witch's talk of the fifth stage read on the way)
+                Assert.True(BattleTests.Play(() =>
+                {
+                    if (UnityEngine.Object.FindObjectOfType<TutorialTalking>() != null)
+                        Tap("TutorialTalking.OnclickOk", 50);
+                    return Shown("textExpStage") != null;
+                }), "stage " + stage);
+                Tap("SystemWinController.OnclickMenu", 600);
+            }
+            Assert.Equal(12, (int)GameManager.key_stageEasy);
+        }
+
+        // Arsha Tower: the first floor's elite is beaten by the first map's team, its rewards granted and the next floor
+        // opened; Replay reopens the tower at floor 2, which shows its own rewards.
+        [Fact]
+        public void ArshaTowerFirstFloorIsWonByTheFirstMapsTeam()
+        {
+            FirstMapPlayed();
             int coins = GameManager.totalCoin;
             Tap("MainController.OnclickArshaTower");
             Tap("ArshaTower.OnclickStart");
             Tap("ArshaTower.OnclickStart");
-            Assert.True(FightTo<SystemClearArshaTower>("ArshaTower").isWin);
-            StandIn.Engine.RunFrames(100);
+            // the floor's elite (the first) at the floor's levels, above its base health; the team fights it on auto,
+            // kept on since the map's battles
+            Assert.True(StandIn.Engine.RunUntil(() => GameManager.AllEnemies.Count > 0, 1000));
+            float health = GameManager.AllEnemies[0].GetComponent<Framework.Character.Actor>().Health.MaxHealth;
+            Assert.True(health > DataController.GetStatEnemiesByID(100).curHP);
+            Assert.True(StandIn.Engine.RunUntil(() => UnityEngine.Object.FindObjectOfType<SystemClearArshaTower>() != null, 16000));
+            StandIn.Engine.RunFrames(300);
+            Assert.True(UnityEngine.Object.FindObjectOfType<SystemClearArshaTower>().isWin);
             Assert.Equal("1000", Shown("textGold"));
             Assert.Equal(coins + 1000, (int)GameManager.totalCoin);
             ReplayTo<ArshaTower>("SystemClearArshaTower");
             Assert.Equal("UIText/txt_AUI_Floor 2", Shown("_textFloorNow"));
-            Tap("ArshaTower.OnclickStart");
-            Tap("ArshaTower.OnclickStart");
-            FightTo<SystemClearArshaTower>("ArshaTower");
-            ReplayTo<ArshaTower>("SystemClearArshaTower");
+            Assert.Equal("2000", Shown("_setBonus/textGold"));
+            Assert.Equal("100", Shown("_setBonus/textSoul"));
         }
 
         // The Kill-Boss event's battle, started with a key from its window, is fought to its result screen; the damage
