@@ -24,7 +24,7 @@ namespace Player
         {
             var t = new SceneTables();
             t.Scenes["GamePlay"] = BattleManagers.Concat(new[] { "ShowUI+UIGamePlayTest", "SetDataEnemiesGamePlay+SpawnEnemiesTest",
-                "DropAllGamePlay" }).ToArray();
+                "DropAllGamePlay", "StatusGamePlay" }).ToArray();
             BattleField(t, "GamePlay");
 
             // The fighters: one composition for every hero (by its id) and one for every monster (by its id in the

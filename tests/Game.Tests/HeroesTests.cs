@@ -47,7 +47,7 @@ namespace Game.Tests
         }
 
         // On the hero panel, the Knight levelled up to 3 with soul stones and its first two skills learnt.
-        static void KnightToLevel3WithTwoSkills()
+        internal static void KnightToLevel3WithTwoSkills()
         {
             for (int i = 0; i < 3; i++)
                 Tap("SystemHeroController.OnclickUpgradeLevelHero", 50);

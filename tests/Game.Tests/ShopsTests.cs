@@ -184,6 +184,48 @@ namespace Game.Tests
             Assert.Equal(400, (int)GameManager.totalStone);
         }
 
+        // The special mission taken falls to the Knight (a random owned hero; the engine's seed): he leads the Tank, with
+        // the dragon that supports a new team, over the first stage, replayed. Each shield on a teammate counts: the
+        // dragon's, then his own once his first two skills are learnt and cast by the auto skills. The count is kept
+        // after a new start; at 100 the receive shows and pays a soul of the Knight.
+        [Fact]
+        public void SpecialMissionPaysOnceTheKnightShieldsHisTeam()
+        {
+            BootToMain();
+            ArcherAndTankSummoned();
+            Tap("MainController.OnclickMission");
+            Tap("SystemMissionController.OnclickBtnAll 1");
+            Tap("MissionDaily.OnclickGet");
+            Assert.Equal("Mission/Des_SpecialMission_1", Shown("textMissionSpecial"));
+            Assert.Equal("0/100", Shown("systemAll1/textProgress"));
+            Tap("SystemMissionController.OnclickClose");
+            HeroesTests.WinFirstStage(2, 2);
+            Tap("MainController.OnclickHero");
+            HeroesTests.KnightToLevel3WithTwoSkills();
+            Tap("SystemHeroController.OnclickBack");
+            Tap("MainController.OnclickStart", 600);
+            Tap("SelectMapController.OnclickMap 0", 600);
+            Tap("WindowStageController.OnclickStart");
+            for (int win = 0; win < 8; win++)
+            {
+                Tap(win == 0 ? "WindowStageController.OnclickStart" : "SystemWinController.OnclickReplay", 300);
+                if (win == 0)
+                    Tap("UIGamePlayTest.OnclickAutoModeSkill");
+                Assert.True(BattleTests.Play(() => Shown("textExpStage") != null));
+            }
+            Restart();
+            BootToMain();
+            Tap("MainController.OnclickMission");
+            Tap("SystemMissionController.OnclickBtnAll 1");
+            var mission = Object.FindObjectOfType<MissionDaily>();
+            Assert.True(mission.btnReceive.activeSelf);
+            Tap("MissionDaily.onclickCollectBonus");
+            Assert.Equal(1, (int)DataController.GetHeroByID(0).soul);
+            Assert.Equal(1, (int)GameManager.progressMissionSpecialEvent);
+            Assert.False(mission.btnReceive.activeSelf);
+            Assert.Equal("100/100", Shown("systemAll1/textProgress"));
+        }
+
         // The first online gift offers its claim after five minutes online (the time the game counts while it runs),
         // and is claimed through its video: 100 coins and 5 soul stones.
         [Fact]
