@@ -58,17 +58,16 @@ namespace Facebook.Unity
         public const string Success = "fb_success";
     }
 
-    // Error set: a failure, its raw result the error; no error: a success, its raw result the given JSON (or cancelled).
+    // A success (no error), its raw result the given JSON, or a cancelled dialog.
     internal class Result : ILoginResult, IAppRequestResult, IShareResult
     {
-        public Result(string error, string rawResult, bool cancelled = false)
+        public Result(string rawResult, bool cancelled = false)
         {
-            Error = error;
             Cancelled = cancelled;
-            RawResult = error != null ? "{\"error\":\"" + error + "\"}" : rawResult;
+            RawResult = rawResult;
         }
 
-        public string Error { get; private set; }
+        public string Error { get { return null; } }
         public bool Cancelled { get; private set; }
         public string RawResult { get; private set; }
     }
@@ -111,7 +110,7 @@ namespace Facebook.Unity
             AccessToken.CurrentAccessToken = new AccessToken(UnityEngine.LocalAccount.Id);
             if (callback != null)
             {
-                callback(new Result(null, "{\"user_id\":\"" + AccessToken.CurrentAccessToken.UserId + "\"}"));
+                callback(new Result("{\"user_id\":\"" + AccessToken.CurrentAccessToken.UserId + "\"}"));
             }
         }
 
@@ -124,8 +123,8 @@ namespace Facebook.Unity
                 ? File.ReadAllLines(path).Select(line => line.Trim()).Where(id => id.Length > 0).ToArray() : new string[0];
             if (callback != null)
             {
-                callback(picked.Length == 0 ? new Result(null, "{\"cancelled\":true}", true)
-                    : new Result(null, "{\"request\":\"" + SentId() + "\",\"to\":\"" + string.Join(",", picked) + "\"}"));
+                callback(picked.Length == 0 ? new Result("{\"cancelled\":true}", true)
+                    : new Result("{\"request\":\"" + SentId() + "\",\"to\":\"" + string.Join(",", picked) + "\"}"));
             }
         }
 
@@ -134,7 +133,7 @@ namespace Facebook.Unity
         {
             if (callback != null)
             {
-                callback(new Result(null, "{\"postId\":\"" + SentId() + "\"}"));
+                callback(new Result("{\"postId\":\"" + SentId() + "\"}"));
             }
         }
 
