@@ -181,16 +181,14 @@ namespace Player
             int space = line.IndexOf(' ');
             string target = space < 0 ? line : line.Substring(0, space);
             string text = space < 0 ? "" : line.Substring(space + 1);
-            int dot = target.LastIndexOf('.');
-            var instance = dot > 0 ? Find(target.Substring(0, dot), "type " + line) : null;
+            object instance;
+            var input = Held(target, "type " + line, out instance);
             if (instance == null)
                 return false;
-            var field = instance.GetType().GetField(target.Substring(dot + 1), BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-            var input = field?.GetValue(instance);
             var textProperty = input?.GetType().GetProperty("text") ?? input?.GetType().GetProperty("value");
             if (textProperty == null)
             {
-                Console.WriteLine($"[Player] type {line}: {instance.GetType().Name} has no text field {target.Substring(dot + 1)}");
+                Console.WriteLine($"[Player] type {line}: {instance.GetType().Name} has no text field {target.Substring(target.LastIndexOf('.') + 1)}");
                 return false;
             }
             textProperty.SetValue(input, Convert.ChangeType(text, textProperty.PropertyType, System.Globalization.CultureInfo.InvariantCulture));
@@ -198,16 +196,24 @@ namespace Player
             return true;
         }
 
+        // What the field of `Type.field` holds on the active object of that type (instance null: none active).
+        static object Held(string target, string line, out object instance)
+        {
+            int dot = target.LastIndexOf('.');
+            instance = dot > 0 ? Find(target.Substring(0, dot), line) : null;
+            return instance?.GetType().GetField(target.Substring(dot + 1), BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
+                ?.GetValue(instance);
+        }
+
         // `Type.field [index]`: a finger on the Button that field of the active object holds (the index-th of an array or
         // list). As in Unity, its onClick runs only while the button is shown and interactable.
         public static bool Press(string line)
         {
             var parts = line.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
-            int dot = parts[0].LastIndexOf('.');
-            var instance = dot > 0 ? Find(parts[0].Substring(0, dot), "press " + line) : null;
+            object instance;
+            var held = Held(parts[0], "press " + line, out instance);
             if (instance == null)
                 return false;
-            var held = instance.GetType().GetField(parts[0].Substring(dot + 1), BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)?.GetValue(instance);
             var button = (parts.Length > 1 && held is System.Collections.IList list ? list[int.Parse(parts[1])] : held) as UnityEngine.UI.Button;
             if (button == null || !button.enabled || !button.gameObject.activeInHierarchy || !button.interactable)
             {
