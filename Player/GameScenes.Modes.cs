@@ -154,7 +154,8 @@ namespace Player
             // The tower's spawner starts before its controller: its Start takes the floor's elite and levels, which the
             // controller's Start spawns at once.
             var towerScene = BattleScene(t, "ArshaTower", "UIArshaTower", "SpawnEnemiesArshaTower");
-            t.Scenes["ArshaTower"] = towerScene.Take(towerScene.Length - 2).Concat(towerScene.Skip(towerScene.Length - 2).Reverse()).ToArray();
+            Array.Reverse(towerScene, towerScene.Length - 2, 2);
+            t.Scenes["ArshaTower"] = towerScene;
             // Arsha Tower: the elite of each floor (100 + the floor's number - 1), loaded by its name.
             var tower = new SpawnEnemiesArshaTower();
             var elites = (string[])Field(tower, "_nameResourceElte").GetValue(tower);
