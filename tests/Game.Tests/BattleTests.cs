@@ -139,7 +139,14 @@ namespace Game.Tests
             Assert.True(Play(() => knight.TargetFinder.CurrentTargetEnemy != null, 2000));
 
             Assert.True(Player.Program.Press("SetSkillGamePlay._allBtnSkill 0"));
-            Assert.True(Play(() => skillDamage > 0f && !knight.SkillEngine.GetSkillById(0).IsExecuting, 200));
+            // (pressed again once it is ready, when a hit cut the cast short of its strike)
+            var skill0 = knight.SkillEngine.GetSkillById(0);
+            Assert.True(Play(() =>
+            {
+                if (skillDamage == 0f && skill0.CanCast)
+                    Player.Program.Press("SetSkillGamePlay._allBtnSkill 0");
+                return skillDamage > 0f && !skill0.IsExecuting;
+            }, 1000));
             Assert.True(Player.Program.Press("SetSkillGamePlay._allBtnSkill 1"));
             Assert.True(Play(() => knight.GetComponentsInChildren<Framework.Status.DreamShield>().Any(d => d.SourceGameObject == knight.gameObject), 200));
             Assert.Contains("DreamShield", Shown("_statusBars0/_text"));

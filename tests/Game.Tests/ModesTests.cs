@@ -32,7 +32,8 @@ namespace Game.Tests
             Assert.True(StandIn.Engine.RunUntil(() => SceneManager.GetActiveScene().name == battle, 500));
             StandIn.Engine.RunFrames(10);
             string controller = battle == "ChaoGate" ? "UIChaoGateController" : battle == "DeadCity" ? "DeadCityGamePlay" : "UI" + battle;
-            Tap(controller + ".OnclickAutoMode");
+            if (!GameManager.isAuto)
+                Tap(controller + ".OnclickAutoMode");
             if (retreat != null)
             {
                 Assert.True(StandIn.Engine.RunUntil(retreat, 16000));
@@ -270,27 +271,35 @@ namespace Game.Tests
             Assert.Equal("UIText/txt_AUI_titleLose", Shown("_boardHistory0/WinLose"));
         }
 
-        // A grown team (three heroes of the top level, each wearing the top set's armour and weapons, as equipping
-        // does) spends the Chaos Gate's key, clears a round and retreats; its
-        // result screen posts the run, which the top list and the rank show; once the server's week has ended, the lobby
-        // offers the rank's reward, claimed once.
+        // The first map's team (its skills learnt with the points its levels gave) signs in, takes a name, spends the
+        // Chaos Gate's key and clears a round on auto with its skills, then retreats; its result screen posts the run,
+        // which the top list and the rank show; once the server's week has ended, the lobby offers the rank's reward,
+        // claimed once.
         [Fact]
         public void ChaosGateRunIsPostedRankedAndRewardedAfterTheWeek()
         {
-            BootToMain("LoginMenuDialog.ClickChoiceGoogleLoad");
-            GameManager.key_stageEasy = 24;
-            for (int hero = 0; hero < 3; hero++)
+            FirstMapPlayed();
+            Tap("MainController.OnclickHero");
+            foreach (int hero in new[] { 0, 2 })
             {
-                GameManager.levelHero[hero] = 60;
-                foreach (int type in new[] { 1, 3, 4, 6, 7 })
-                    CardChest.GiveItem(type, 10, 2, hero, null).isUse = hero;
+                Tap("SystemHeroController.OnclickHero " + hero);
+                for (int skill = 0; skill < 3; skill++)
+                {
+                    Tap("SystemHeroController.OnclickSkillHero " + skill);
+                    for (int i = 0; i < 5; i++)
+                        Tap("SystemHeroController.OnclickUpgradeSkillHero", 10);
+                }
             }
+            Tap("SystemHeroController.OnclickBack");
+            Tap("MainController.OnclickChaoGate");
+            Tap("LoginDialog.LoginWithGoogle", 200);
             Tap("MainController.OnclickChaoGate");
             Tap("type EnterNameChaoGate.texhMeshName Anna");
             Tap("EnterNameChaoGate.OnclickAccept");
-            Tap("PickHero.OnclickHero 1");
-            Tap("PickHero.OnclickHero 2");
             Tap("ChaoGateController.OnclickStart");
+            Assert.True(StandIn.Engine.RunUntil(() => SceneManager.GetActiveScene().name == "ChaoGate", 500));
+            StandIn.Engine.RunFrames(10);
+            Tap("UIChaoGateController.OnclickAutoModeSkill");
             FightTo<SystemClearChaoGate>("ChaoGate", () => UnityEngine.Object.FindObjectOfType<SpawnEnemiesChaoGate>().countWave == 1);
             Assert.Equal("1", Shown("textCurRound"));
             ReplayTo<ChaoGateController>("SystemClearChaoGate");
