@@ -110,6 +110,7 @@ namespace Player
             t.ArrayLengths["DemoGameplay._statusBars"] = 3;
             t.ArrayLengths["DemoGameplay._hpBars"] = 3;
             t.ArrayLengths["DemoGameplay._autoModes"] = 2;
+            t.Shown.UnionWith(new[] { "DemoGameplay._skillUI", "DemoGameplay._prefab" });
             t.Prefabs["UIGP/systemClearDemo"] = "Framework.SystemClearDemo";
             t.PrefabRefs["DemoGameplay._clearDemo"] = "UIGP/systemClearDemo";
             t.StartingAnimations["SystemClearDemo.skeletonWin"] = "idle";
@@ -125,6 +126,8 @@ namespace Player
                 "SetSkillGamePlay.clipCoolDown", "SetSkillGamePlay.TextTimeSkill", "SetSkillGamePlay._actors" })
                 t.ArrayLengths[perHero] = 3;
             t.HeldWith["UIGamePlayTest.bgIconHero"] = "BgHeroesGamePlay";
+            // A skill's cooldown time lies on its cooldown clip, hidden with it.
+            t.Under["SetSkillGamePlay.TextTimeSkill"] = "clipCoolDown";
             // Shown from the start: the skill buttons, the dash button and the heroes' status bars.
             t.Shown.UnionWith(new[] { "UIGamePlayTest._setSkill", "UIGamePlayTest._prefab", "PrefabGamePlay._statusBars" });
             t.HeldWith["SetSkillGamePlay._btnAttack"] = "Image+HoldEventTrigger";

@@ -246,7 +246,7 @@ namespace Player
                 for (int i = 0; i < length && parent != null; i++)
                 {
                     var own = All.HeldWith.ContainsKey(key + i) || All.ChildrenOf.ContainsKey(key + i) ? key + i : key;
-                    var element = MakeHeld(own, elementType, field.Name + i, parents == null ? parent : parents[i] as GameObject ?? ((Component)parents[i]).gameObject, key + i);
+                    var element = MakeHeld(own, elementType, field.Name + i, parents == null || parents[i] == null ? parent : parents[i] as GameObject ?? ((Component)parents[i]).gameObject, key + i);
                     if (element != null && All.ElementIndex.TryGetValue(key, out value))
                         elementType.GetField(value).SetValue(element, i);
                     if (type.IsArray) list[i] = element; else list.Add(element);

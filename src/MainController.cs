@@ -759,9 +759,15 @@ public class MainController : MonoBehaviour
     /// <summary>
     /// The main screen's step of the tutorial, if the current one is here: the hand points at the
     /// button to press (start at steps 1, 4, 5 and 6, inventory at 2, hero at 3, talents at 7,
-    /// summon at 20).
+    /// summon at 20). A panel's quit calls it before the hand on that quit ends the panel's step (the same tap), so
+    /// the hand is made a frame later.
     /// </summary>
     public void SetTutorial()
+    {
+        Invoke("MakeTutorial", 0f);
+    }
+
+    void MakeTutorial()
     {
         if (tutorial != null || GameManager.TutorialNoSave != 0)
         {

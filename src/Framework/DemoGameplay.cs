@@ -248,6 +248,9 @@ namespace Framework
 
         private void SetControlledHero(Actor hero) {
             _controlledHero = hero;
+            // The hero the player drives takes the demo's buttons (keeping his own joystick), as a stage's hero takes the stage's.
+            PlayerInput input = hero.GetComponent<PlayerInput>();
+            input.SetButtons(input._joystick, _prefab._btnDash, _skillUI._btnAttack, _skillUI._allBtnSkill[0], _skillUI._allBtnSkill[1], _skillUI._allBtnSkill[2]);
             _skillUI.InitPlayerMain(hero.gameObject);
             _skillUI.ForceSetIconSkill(hero.Id);
         }

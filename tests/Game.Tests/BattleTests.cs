@@ -154,6 +154,7 @@ namespace Game.Tests
             Assert.True(knight.SkillEngine.GetSkillById(2).IsLocked);
 
             Assert.True(Play(() => !knight.SkillEngine.GetSkillById(6).IsLocked && !GameManager.NextWave, 5000));
+            Assert.Null(Shown("TextTimeSkill0"));
             float x = knight.transform.position.x;
             Assert.True(Player.Program.Press("PrefabGamePlay._btnDash"));
             Assert.True(Play(() => Mathf.Abs(knight.transform.position.x - x) > 2f, 50));
@@ -252,6 +253,24 @@ namespace Game.Tests
             Assert.Equal(3, heroes.Length);
             Assert.Contains(heroes, h => h.Win && !h.Die);
             Assert.DoesNotContain(Object.FindObjectsOfType<Framework.Character.Actor>(), a => a.TeamId == 1);
+        }
+
+        // Off auto, the demo's Knight is the player's: a skill pressed on the demo's buttons is cast (its cooldown time
+        // shows, and goes with the cooldown), the battle goes on, and auto again gives him back to his brain.
+        [Fact]
+        public void DemoKnightOffAutoCastsThePressedSkill()
+        {
+            Player.Program.Boot("scene_demo");
+            Tap("Framework.DemoGameplay.ToggleAuto", 500);
+            var knight = Object.FindObjectsOfType<Framework.Character.Actor>().Single(a => a.CompareTag("Hero") && !a.EnableAI);
+            Assert.True(Player.Program.Press("SetSkillGamePlay._allBtnSkill 0"));
+            StandIn.Engine.RunFrames(10);
+            Assert.Equal("8", Shown("TextTimeSkill0"));
+            StandIn.Engine.RunFrames(450);
+            Assert.Null(Shown("TextTimeSkill0"));
+            Tap("Framework.DemoGameplay.ToggleAuto");
+            Assert.True(knight.EnableAI);
+            Assert.DoesNotContain("EXCEPTION", Log);
         }
     }
 }

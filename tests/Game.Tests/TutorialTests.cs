@@ -75,7 +75,8 @@ namespace Game.Tests
             Assert.Equal("HeroDescription/Hero_name1 <color=#47FF3D></color>", Shown("NameHero"));
         }
         // The main screen's tutorial from its first step, each tap on what its hand holds one line, as the README writes it
-        // (the button's own tap + the hand's, then the start's step of 12 s): the first stage won, the bag's first item upgraded, a skill learnt, the first stage's cup (its five
+        // (the button's own tap + the hand's, the panels' quits too; the hand alone on the main screen's buttons; then the start's
+        // step of 12 s): the first stage won, the bag's first item equipped, a skill learnt, the first stage's cup (its five
         // stars), the second stage won, a talent, a free summon (the Tanker); then the team's places open (step 8 on).
         [Fact]
         public void MainScreenTutorialFollowedToTheSummon()
@@ -103,14 +104,13 @@ namespace Game.Tests
             Battle();
             Assert.Equal(2, (int)GameManager.Tutorial);
             Held(null);
-            Held("ItemNotEquip.OnclickMyseft");
-            for (int step = 0; step < 4; step++)
-                Held(null);
-            Tap("SystemShopInventory.OnclickBack");
-            for (int step = 0; step < 5; step++)
-                Held(null);
+            foreach (var button in new[] { "ItemNotEquip.OnclickMyseft", "SystemInventoryController.OnclickBtnUpgrade",
+                "SystemInventoryController.OnclickUpgrade 0", "SystemInventoryController.OnclickEquip", "SystemShopInventory.OnclickBack", null,
+                "SystemHeroController.OnclickUpgradeLevelHero", "SystemHeroController.OnclickSkillHero 0", "SystemHeroController.OnclickUpgradeSkillHero" })
+                Held(button);
             Assert.Equal(4, (int)GameManager.Tutorial);
-            Tap("SystemHeroController.OnclickBack");
+            Assert.Equal(1, (int)DataController.GetHeroByID(0).lvlSk[0]);
+            Held("SystemHeroController.OnclickBack");
             Held(null);
             Held("SelectMapController.OnclickMap 0");
             Held("WindowStageController.OnclickReceiveBonusStage");
@@ -119,12 +119,13 @@ namespace Game.Tests
             Tap("CollectCup.OnclickOk");
             Assert.Equal(5, (int)GameManager.Tutorial);
             Held("WindowStageController.OnclickStart");
+            Assert.Equal("UIText/txt_AUI_Stage 2:", Shown("TextStage"));
             Battle();
             Assert.Equal(7, (int)GameManager.Tutorial);
             Held(null);
-            Held(null);
+            Held("SystemSkillTreeController.OnclickUpgrade");
             Assert.Equal("1 / 3", Shown("textLevelTalent"));
-            Held(null);
+            Held("SystemSkillTreeController.OnclickBack");
             Held(null);
             Held("SummonController.OnclickSummonHeroOne");
             Held("StoneSpecial.OnclickMySefl");
