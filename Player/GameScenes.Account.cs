@@ -22,6 +22,10 @@ namespace Player
             t.Prefabs["SelectMap/MailButton"] = "MailButton";
             t.PrefabRefs["SystemMailController._mailButton"] = "SelectMap/MailButton";
             t.SetByOpener.Add("MailButton._systemMail");
+            // The shown mail's details lie on the details' board, hidden with it when no mail is left.
+            foreach (var detail in new[] { "_txtTitle", "_content", "_received", "_posReward", "_btnGetReward", "_btnDel" })
+                t.Under["SystemMailController." + detail] = "_parentMail";
+            t.Under["SystemMailController._txtGetReward"] = "_btnGetReward";
             // The social dialog: the fan page's and the group's two faces (to collect, collected).
             t.ArrayLengths["DialogSocial.dialogPage"] = 2;
             t.ArrayLengths["DialogSocial.dialogGroup"] = 2;

@@ -48,6 +48,37 @@ namespace GameServer
 
         readonly Dictionary<string, Dictionary<string, string>> _saves = new Dictionary<string, Dictionary<string, string>>();
 
+        // A server mail, as the game's MailSystem reads it (the game marks it type -1 itself).
+        sealed class ServerMail
+        {
+            public int id;
+            public string _title = "";
+            public string _time = "";
+            public string _content = "";
+            public int[] idReward = new int[0];
+            public int[] countReward = new int[0];
+        }
+
+        // Each player's server mail not claimed yet, by user id.
+        readonly Dictionary<string, List<ServerMail>> _mail = new Dictionary<string, List<ServerMail>>();
+        int _lastMailId;
+
+        /// <summary>The server's operator gives a player a mail of rewards (ids and counts); returns its id.</summary>
+        public int GiveMail(string userID, int[] idReward, int[] countReward, string title, string content)
+        {
+            lock (_gate)
+            {
+                List<ServerMail> mails;
+                if (!_mail.TryGetValue(userID, out mails)) _mail[userID] = mails = new List<ServerMail>();
+                mails.Add(new ServerMail
+                {
+                    id = ++_lastMailId, _title = title, _content = content, idReward = idReward, countReward = countReward,
+                    _time = (DateTime.Now + Ahead).ToString("MM-dd-yyyy", CultureInfo.InvariantCulture),
+                });
+                return _lastMailId;
+            }
+        }
+
         Reply SaveDataUser(string action, Fields f)
         {
             string userID = f.Str("userID");
@@ -84,10 +115,18 @@ namespace GameServer
                     return Text("1");
                 }
                 case "mailReward":
-                    // No mail: the server sends none of its own (the arena's season reward is the game's own mail).
-                    return Json(new { emailReward = new object[0] });
+                {
+                    List<ServerMail> mails;
+                    return Json(new { emailReward = _mail.TryGetValue(userID, out mails) ? mails : new List<ServerMail>() });
+                }
                 case "POSTMailReward":
-                    return Text("0");
+                {
+                    // The claim takes the mail off the player's list; a mail not on it (another's, or claimed) is refused.
+                    List<ServerMail> mails;
+                    int id = f.Int("id", -1);
+                    if (!_mail.TryGetValue(userID, out mails) || mails.RemoveAll(m => m.id == id) == 0) return Text("no such mail", 404);
+                    return Text("1");
+                }
                 case "AssetBundle":
                     return Binary(BlankBundle, "application/octet-stream");
             }

@@ -67,6 +67,39 @@ namespace Game.Tests
             Assert.Single(SystemMailController.listMail);
         }
 
+        // A mail of two rewards that the server's operator gives player A is on A's board at A's next start, not on B's;
+        // claimed, it pays once (the second tap deletes it, and its details go with it), and A's next start lists it no more.
+        [Fact]
+        public void ServerMailIsPaidOnceToItsPlayerAlone()
+        {
+            void StartAs(string folder, string onLogin = null)
+            {
+                UnityEngine.Application.Quit();
+                StandIn.Engine.Frame();
+                System.Environment.SetEnvironmentVariable("UNITY_DATA_PATH", folder);
+                Relaunch();
+                BootToMain(onLogin);
+                Tap("MainController.OnclickMail");
+            }
+            BootToMain("LoginMenuDialog.ClickChoiceGoogleLoad");
+            Server.GiveMail(GameManager.userId, new[] { 0, 1 }, new[] { 500, 20 }, "Welcome back", "A gift");
+            string playerB = System.IO.Path.Combine(DataPath, "B");
+            StartAs(playerB, "LoginMenuDialog.ClickChoiceGoogleLoad");
+            StartAs(playerB);
+            Assert.Null(Shown("_content"));
+
+            StartAs(DataPath);
+            int coin = GameManager.totalCoin, gem = GameManager.totalGem;
+            Assert.Equal(new[] { "A gift", "x500", "x20" }, new[] { Shown("_content"), Shown("icon0(Clone)/_countTxt"), Shown("icon1(Clone)/_countTxt") });
+            Tap("SystemMailController.GetRewardOrDelete");
+            Tap("SystemMailController.GetRewardOrDelete");
+            Assert.Equal(new[] { coin + 500, gem + 20 }, new[] { (int)GameManager.totalCoin, (int)GameManager.totalGem });
+            Assert.Null(Shown("_content"));
+            StartAs(DataPath);
+            Assert.Null(Shown("_content"));
+            Assert.Equal(coin + 500, (int)GameManager.totalCoin);
+        }
+
         // A code made as MakeEventController makes one: a wrong code is refused (after the sign-in it asks for),
         // the good one granted once, and refused the second time.
         [Fact]
