@@ -72,30 +72,25 @@ namespace Game.Tests
         [Fact]
         public void ServerMailIsPaidOnceToItsPlayerAlone()
         {
-            void StartAs(string folder, string onLogin = null)
+            void MailOf(string player)
             {
-                UnityEngine.Application.Quit();
-                StandIn.Engine.Frame();
-                System.Environment.SetEnvironmentVariable("UNITY_DATA_PATH", folder);
-                Relaunch();
-                BootToMain(onLogin);
+                StartAs(player);
                 Tap("MainController.OnclickMail");
             }
             BootToMain("LoginMenuDialog.ClickChoiceGoogleLoad");
             Server.GiveMail(GameManager.userId, new[] { 0, 1 }, new[] { 500, 20 }, "Welcome back", "A gift");
-            string playerB = System.IO.Path.Combine(DataPath, "B");
-            StartAs(playerB, "LoginMenuDialog.ClickChoiceGoogleLoad");
-            StartAs(playerB);
+            StartAs("b", "LoginMenuDialog.ClickChoiceGoogleLoad");
+            MailOf("b");
             Assert.Null(Shown("_content"));
 
-            StartAs(DataPath);
+            MailOf(".");
             int coin = GameManager.totalCoin, gem = GameManager.totalGem;
             Assert.Equal(new[] { "A gift", "x500", "x20" }, new[] { Shown("_content"), Shown("icon0(Clone)/_countTxt"), Shown("icon1(Clone)/_countTxt") });
             Tap("SystemMailController.GetRewardOrDelete");
             Tap("SystemMailController.GetRewardOrDelete");
             Assert.Equal(new[] { coin + 500, gem + 20 }, new[] { (int)GameManager.totalCoin, (int)GameManager.totalGem });
             Assert.Null(Shown("_content"));
-            StartAs(DataPath);
+            MailOf(".");
             Assert.Null(Shown("_content"));
             Assert.Equal(coin + 500, (int)GameManager.totalCoin);
         }

@@ -262,11 +262,7 @@ namespace Game.Tests
         // comments, takes a name if it has none, and posts its text.
         void PostAs(string player, string name, string text)
         {
-            UnityEngine.Application.Quit();
-            StandIn.Engine.Frame();
-            Environment.SetEnvironmentVariable("UNITY_DATA_PATH", System.IO.Path.Combine(DataPath, player));
-            Relaunch();
-            BootToMain("LoginMenuDialog.ClickChoiceGoogleLoad");
+            StartAs(player, "LoginMenuDialog.ClickChoiceGoogleLoad");
             Tap("MainController.OnclickHero");
             Ask("SystemHeroController.OnclickBtnShowComment");
             Ask("CommentListController.OnclickWriteComment");

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using UnityEngine.SceneManagement;
 using Xunit;
@@ -13,16 +12,6 @@ namespace Game.Tests
         static new void Tap(string line, int frames = 15)
         {
             PlayerTest.Tap(line, frames);
-        }
-
-        // The game closed, then started again on another data folder (another player) on the same server.
-        void AsOtherPlayer(string name)
-        {
-            UnityEngine.Application.Quit();
-            StandIn.Engine.Frame();
-            Environment.SetEnvironmentVariable("UNITY_DATA_PATH", Path.Combine(DataPath, name));
-            Relaunch();
-            BootToMain();
         }
 
         // The mode's battle, with its leader on auto, runs to its result screen (T) (retreating from the pause panel
@@ -79,7 +68,7 @@ namespace Game.Tests
             ArcherAndTankSummoned();
             EnterArena("Anna", 1);
             Assert.Equal(new[] { 1, -1, -1 }, GameManager.heroesDefArena);
-            AsOtherPlayer("b");
+            StartAs("b");
             int mark = Log.Length;
             EnterArena("Bruno", 0);
             Assert.Equal("Bruno", Shown("_textName"));
@@ -144,7 +133,7 @@ namespace Game.Tests
             BootToMain();
             EnterArena("Anna", 0);
             string anna = GameManager.userId;
-            AsOtherPlayer("b");
+            StartAs("b");
             EnterArena("Bruno", 0);
             using (var http = new System.Net.Http.HttpClient())
                 for (int i = 0; i < 5; i++)
@@ -247,7 +236,7 @@ namespace Game.Tests
             BootToMain();
             ArcherAndTankSummoned();
             EnterArena("Anna", 1);
-            AsOtherPlayer("b");
+            StartAs("b");
             int mark = Log.Length;
             GameManager.levelHero[0] = 10;
             EnterArena("Bruno", 0);
@@ -262,7 +251,7 @@ namespace Game.Tests
             Assert.Equal("UIText/txt_AUI_titleWin", Shown("_boardHistory0/WinLose"));
             Assert.DoesNotContain("EXCEPTION", Log.Substring(mark));
 
-            AsOtherPlayer(".");
+            StartAs(".");
             Tap("MainController.OnclickArena");
             Assert.Equal("1", Shown("_textTotalLose"));
             Assert.Equal(0, (int)GameManager.starMedalArena);
@@ -332,7 +321,7 @@ namespace Game.Tests
             foreach (string player in new[] { ".", "b" })
             {
                 if (player == "b")
-                    AsOtherPlayer(player);
+                    StartAs(player);
                 Tap("MainController.OnclickArena");
                 Tap("LoginDialog.LoginWithGoogle");
                 Tap("MainController.OnclickWorldBoss");
@@ -347,7 +336,7 @@ namespace Game.Tests
             }
             string health = Shown("healthPercent0");
             Assert.NotEqual("100%", health);
-            AsOtherPlayer(".");
+            StartAs(".");
             Tap("MainController.OnclickWorldBoss");
             Assert.Equal(health, Shown("healthPercent0"));
             Tap("WorldBossController.OnclickRankReward");

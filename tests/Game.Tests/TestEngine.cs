@@ -195,6 +195,17 @@ namespace Game.Tests
                 .Where(p => p[0].EndsWith("/" + name) || p[0] == name).Select(p => p[1]).LastOrDefault();
         }
 
+        // The game closed, then started again through Login (`onLogin` as BootToMain's) to the main screen on another data
+        // folder under this test's (another player, or "." the first) on the same server.
+        protected void StartAs(string player, string onLogin = null)
+        {
+            UnityEngine.Application.Quit();
+            StandIn.Engine.Frame();
+            Environment.SetEnvironmentVariable("UNITY_DATA_PATH", Path.Combine(DataPath, player));
+            Relaunch();
+            BootToMain(onLogin);
+        }
+
         // The user closes the game (it saves), then starts it again with the same data folder.
         protected static void Restart()
         {
