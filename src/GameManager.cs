@@ -411,7 +411,8 @@ public static class GameManager
         new int[] { 3, 5, 5, 4, 4, 4, 4, 4, 4 },
         new int[] { 3, 5, 5, 4, 4, 4, 4, 4, 4 }
     };
-    // Number of those materials per item type, colour and current upgrade level.
+    // Number of those materials per item type, colour and current upgrade level: a white item's
+    // first upgrade (the bag tutorial's) is made with coins alone.
     public static int[][][] conditionMaterial = BuildConditionMaterial();
     // Chance (percent) that an upgrade succeeds, per colour and current upgrade level.
     public static float[][] percent =
@@ -481,7 +482,7 @@ public static class GameManager
                 table[type][colour] = new int[16];
                 for (int level = 0; level < 16; level++)
                 {
-                    table[type][colour][level] = 1 + level / 3 + colour;
+                    table[type][colour][level] = (level + 2) / 3 + colour;
                 }
             }
         }

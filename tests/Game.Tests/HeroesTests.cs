@@ -429,8 +429,8 @@ namespace Game.Tests
             Tap("SystemShopController.OnclickBack");
         }
 
-        // A common armour piece of the free chest enhanced two levels for coins and its upgrade material, refused at
-        // first without the material; the shop's list sells two of it.
+        // A common armour piece of the free chest enhanced two levels: the first for coins alone, the second refused
+        // without its upgrade material; the shop's list sells two of it, and the second level takes one.
         [Fact]
         public void ItemEnhancedTwoLevels()
         {
@@ -440,19 +440,18 @@ namespace Game.Tests
             Func<ItemEnhance, bool> commonArmour = i => i.colorItem == 0 && i.typeOfItem > 0;
             Tap("MainController.ShowCraft 1");
             Tap("ItemEnhance#" + First(commonArmour) + ".OnclickMySelf");
+            Tap("EnhanceController.OnclickUpgrade 0", 150);
+            Assert.EndsWith(" +1", Shown("nameItem"));
             Tap("EnhanceController.OnclickUpgrade 0", 10);
             Assert.Equal("UIText/txt_dialog_noti_notEnoughMaterial", Shown("textNotifice"));
             Tap("SystemCraftAndUpgrade.OnclickBack");
             int spent = BuyFromShopList(5, 1);
             Tap("MainController.ShowCraft 1");
             Tap("ItemEnhance#" + First(commonArmour) + ".OnclickMySelf");
-            for (int level = 1; level <= 2; level++)
-            {
-                Tap("EnhanceController.OnclickUpgrade 0", 150);
-                Assert.EndsWith(" +" + level, Shown("nameItem"));
-            }
+            Tap("EnhanceController.OnclickUpgrade 0", 150);
+            Assert.EndsWith(" +2", Shown("nameItem"));
             Assert.Equal(10000 - spent - 200 - 400, (int)GameManager.totalCoin);
-            Assert.Equal(0, (int)GameManager.MaterialUpgrade[1]);
+            Assert.Equal(1, (int)GameManager.MaterialUpgrade[1]);
             Assert.Equal(2f, (float)DataController.GetMissionMainByID(59).progress);
             Assert.DoesNotContain("EXCEPTION", Log);
         }

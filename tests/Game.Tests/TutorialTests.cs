@@ -105,7 +105,11 @@ namespace Game.Tests
             Assert.Equal(2, (int)GameManager.Tutorial);
             Held(null);
             foreach (var button in new[] { "ItemNotEquip.OnclickMyseft", "SystemInventoryController.OnclickBtnUpgrade",
-                "SystemInventoryController.OnclickUpgrade 0", "SystemInventoryController.OnclickEquip", "SystemShopInventory.OnclickBack", null,
+                "SystemInventoryController.OnclickUpgrade 0" })
+                Held(button);
+            Assert.Equal(300, (int)GameManager.totalCoin);
+            Assert.EndsWith(" +1", Shown("nameItem"));
+            foreach (var button in new[] { "SystemInventoryController.OnclickEquip", "SystemShopInventory.OnclickBack", null,
                 "SystemHeroController.OnclickUpgradeLevelHero", "SystemHeroController.OnclickSkillHero 0", "SystemHeroController.OnclickUpgradeSkillHero" })
                 Held(button);
             Assert.Equal(4, (int)GameManager.Tutorial);
