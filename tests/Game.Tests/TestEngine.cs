@@ -101,12 +101,14 @@ namespace Game.Tests
         // From the boot scene through Login's start to the main screen, as a player who has been through the story intro
         // and the tutorial battle: a player who has not (Tutorial 0) plays that start first, and is started again. The
         // first test with a fresh data folder keeps the save the game wrote then; a later fresh folder starts from it (not
-        // from the account's id: each test is its own player). `onLogin` is a tap on the Login screen before its start.
+        // from the account's id: each test is its own player), its heroes' energy clock from now, not minutes back.
+        // `onLogin` is a tap on the Login screen before its start.
         protected static void BootToMain(string onLogin = null)
         {
             var save = Path.Combine(UnityEngine.Application.persistentDataPath, "PlayerPrefs.json");
             bool fresh = !File.Exists(save);
-            if (fresh && savedAfterStart != null)
+            bool copied = fresh && savedAfterStart != null;
+            if (copied)
             {
                 Directory.CreateDirectory(Path.GetDirectoryName(save));
                 File.WriteAllText(save, savedAfterStart);
@@ -124,6 +126,8 @@ namespace Game.Tests
                 Tap(onLogin);
             Tap("LoginController.OnClickStart");
             Assert.True(StandIn.Engine.RunUntil(() => Scene() == "Main", 1000));
+            if (copied)
+                GameManager._saveTime = DateTime.Now.ToBinary().ToString();
             StandIn.Engine.RunFrames(10);
         }
 
