@@ -76,8 +76,9 @@ namespace Game.Tests
         }
         // The main screen's tutorial from its first step, each tap on what its hand holds one line, as the README writes it
         // (the button's own tap + the hand's, the panels' quits too; the hand alone on the main screen's buttons; then the start's
-        // step of 12 s): the first stage won, the bag's first item equipped, a skill learnt, the first stage's cup (its five
-        // stars), the second stage won, a talent, a free summon (the Tanker); then the team's places open (step 8 on).
+        // step of 12 s): the first stage won, the bag's first item upgraded for coins alone and equipped, a skill learnt,
+        // the first stage's cup (its five stars), the second stage won, a talent, a free summon (the Tanker); then the
+        // team's places open (step 8 on).
         [Fact]
         public void MainScreenTutorialFollowedToTheSummon()
         {
