@@ -69,6 +69,9 @@ public class AdsVideoController : MonoBehaviour
 	public static void RequestInterstitial ()
 	{
 		string adUnitId = "YOUR_ADMOB_INTERSTITIAL_UNIT_ID";
+		if (interstitial != null) {
+			interstitial.Destroy ();
+		}
 		interstitial = new InterstitialAd (adUnitId);
 		AdRequest request = new AdRequest.Builder ().Build ();
 		interstitial.LoadAd (request);
@@ -265,5 +268,6 @@ public class AdsVideoController : MonoBehaviour
 		} else {
 			_loadingAssetBundle = www.assetBundle;
 		}
+		www.Dispose ();
 	}
 }

@@ -114,5 +114,10 @@ namespace GoogleMobileAds.Api
         {
             loaded = false;
         }
+
+        public void Destroy()
+        {
+            loaded = false;
+        }
     }
 }
