@@ -8,6 +8,7 @@ public class AnimHeroPicked : MonoBehaviour
     public int type;
     public int idHr;
     int count;
+    bool started;
     void Start()
     {
         if (type == 0)
@@ -15,10 +16,11 @@ public class AnimHeroPicked : MonoBehaviour
             skeletonGraphic.AnimationState.Complete += AnimationComplete;
 
         }
+        started = true;
     }
     void OnEnable()
     {
-        if (type == 1)
+        if (type == 1 || (type == 0 && started))
         {
             skeletonGraphic.AnimationState.Complete += AnimationComplete;
         }
@@ -73,6 +75,7 @@ public class AnimHeroPicked : MonoBehaviour
             skeletonGraphic = GetComponent<SkeletonGraphic>();
         }
         skeletonGraphic.AnimationState.SetAnimation(0, "idle", true);
+        skeletonGraphic.AnimationState.Complete -= AnimationComplete;
         skeletonGraphic.AnimationState.Complete += AnimationComplete;
     }
     public void SetAnimWin()
