@@ -369,6 +369,10 @@ public class ArenaController : MonoBehaviour
         {
             if (wPVP.text == "0")
             {
+                if (Loading != null)
+                {
+                    Destroy(Loading);
+                }
                 ShowNotifice(21, 0);
             }
             else if (wPVP.text == "-1")
@@ -391,11 +395,12 @@ public class ArenaController : MonoBehaviour
                 {
                     bool newSeason = false;
                     if (_serverConfig.currentSeason != _data.currentSeason) {
+                        int starOld = Math.Min(_data.starOldSeason, 104);
                         WWWForm form = new WWWForm();
                         form.AddField("GetRewardSeasonFix", string.Empty);
                         form.AddField("userID", GameManager.userId);
                         form.AddField("currentSeason", _serverConfig.currentSeason);
-                        form.AddField("starReward", 70 * (_data.starOldSeason/15 > 6 ? 6 : _data.starOldSeason / 15 + 1) + 5 * (_data.starOldSeason % 15));
+                        form.AddField("starReward", 70 * (starOld / 15 + 1) + 5 * (starOld % 15));
                         string uploadUrl = "http://arena-api.example/PVPMode.php";
                         WWW w = new WWW(uploadUrl, form);
                         yield return w;
@@ -408,6 +413,7 @@ public class ArenaController : MonoBehaviour
                             }
                             ShowNotifice(22, 0);
                             Destroy(gameObject);
+                            yield break;
                         }
                         else
                         {
@@ -424,8 +430,8 @@ public class ArenaController : MonoBehaviour
                                 idResource[0] = 1;
                                 idResource[1] = 8;
                                 int[] amountRescource = new int[2];
-                                amountRescource[0] = 40 * (_data.starOldSeason / 15 > 6 ? 6 : _data.starOldSeason / 15 + 1) + 3 * (_data.starOldSeason % 15);
-                                amountRescource[1] = 70 * (_data.starOldSeason / 15 > 6 ? 6 : _data.starOldSeason / 15 + 1) + 5 * (_data.starOldSeason % 15);
+                                amountRescource[0] = 40 * (starOld / 15 + 1) + 3 * (starOld % 15);
+                                amountRescource[1] = 70 * (starOld / 15 + 1) + 5 * (starOld % 15);
                                 MailSystem mailEndSeason = new MailSystem(SystemMailController.listMail.Count,
                                     0, I2.Loc.ScriptLocalization.Get("UIText/txt_Mail_TitleEndSeason"), DateTime.Now.ToString("MM-dd-yyyy"),
                                     I2.Loc.ScriptLocalization.Get("UIText/txt_Mail_DesEndSeason"), idResource, amountRescource, 0
@@ -440,6 +446,7 @@ public class ArenaController : MonoBehaviour
                                 }
                                 ShowNotifice(22, 0);
                                 Destroy(gameObject);
+                                yield break;
                             }
                         }
                     }
@@ -488,6 +495,16 @@ public class ArenaController : MonoBehaviour
     {
         ShowLoading();
         yield return StartCoroutine(GetLocalTime());
+        if (string.IsNullOrEmpty(Mycountry))
+        {
+            if (Loading != null)
+            {
+                Destroy(Loading);
+            }
+            ShowNotifice(22, 0);
+            Destroy(gameObject);
+            yield break;
+        }
         yield return StartCoroutine(CreateUserDataArena(GameManager.userId,GameManager.userName, (int)GameManager.levelTeam, GetPowerTeam(), SetInfoTeam(), SetTalentArena(), Mycountry.ToLower(), MytimeZone,GameManager.isBlock,GameManager.idAvatar.ToString()));
         if (Loading != null)
         {
@@ -1155,6 +1172,10 @@ public class ArenaController : MonoBehaviour
                 {
                     ShowAnimUpdownArena(0, (currentMedal) / 15, ((int)GameManager.countStarArena) / 15);
                 }
+                else if (currentMedal >= 75 && (int)GameManager.countStarArena < 75)
+                {
+                    ShowAnimUpdownArena(0, (currentMedal) / 15, ((int)GameManager.countStarArena) / 15);
+                }
                 else if (currentMedal >= 90 && (int)GameManager.countStarArena < 90)
                 {
                     ShowAnimUpdownArena(0, (currentMedal) / 15, ((int)GameManager.countStarArena) / 15);
@@ -1182,6 +1203,10 @@ public class ArenaController : MonoBehaviour
                     ShowAnimUpdownArena(1, (currentMedal) / 15, ((int)GameManager.countStarArena) / 15);
                 }
                 else if (currentMedal < 60 && (int)GameManager.countStarArena >= 60)
+                {
+                    ShowAnimUpdownArena(1, (currentMedal) / 15, ((int)GameManager.countStarArena) / 15);
+                }
+                else if (currentMedal < 75 && (int)GameManager.countStarArena >= 75)
                 {
                     ShowAnimUpdownArena(1, (currentMedal) / 15, ((int)GameManager.countStarArena) / 15);
                 }
@@ -1316,7 +1341,8 @@ public class ArenaController : MonoBehaviour
         WWW www = new WWW(url);
         yield return www;
         Texture2D sprite = www.texture;
-        ImageFlag.sprite = Sprite.Create(www.texture, new Rect(0f, 0f, sprite.width, sprite.height), new Vector2(0f, 0f));
+        ImageFlag.sprite = Sprite.Create(sprite, new Rect(0f, 0f, sprite.width, sprite.height), new Vector2(0f, 0f));
+        www.Dispose();
         ImageFlag.SetNativeSize();
     }
 

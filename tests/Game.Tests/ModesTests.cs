@@ -160,7 +160,8 @@ namespace Game.Tests
         }
 
         // The Arena lobby shows the time left in the server's season (its week, to Monday 00:00); once the server's
-        // season has ended, the lobby opens with the game's season-end dialog, and the next time without it.
+        // season has ended, the lobby opens with the game's season-end dialog, and the next time without it. Its mail pays
+        // 110 stars (past the top medal's 104) no less than 104.
         [Fact]
         public void ArenaSeasonComesFromTheServerAndItsEndIsShownOnce()
         {
@@ -171,9 +172,12 @@ namespace Game.Tests
             int[] shown = Shown("arenaRemain").Split(' ').Skip(1).Select(part => int.Parse(part.TrimEnd('d', 'h', 'm'))).ToArray();
             Assert.InRange(shown[0] * 1440 + shown[1] * 60 + shown[2], left - 2, left + 1);
             Tap("ArenaController.OnclickBack");
+            var arena = (System.Collections.IList)typeof(GameServer.Server).GetField("_arena", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(Server);
+            arena[0].GetType().GetField("star").SetValue(arena[0], 110);
             Server.Ahead = TimeSpan.FromDays(7);
             Tap("MainController.OnclickArena");
             Assert.NotNull(UnityEngine.Object.FindObjectOfType<EndSeason>());
+            Assert.Equal(new[] { 40 * 7 + 3 * 14, 70 * 7 + 5 * 14 }, SystemMailController.listMail.Last().countReward);
             Tap("EndSeason.CloseDialog");
             Tap("ArenaController.OnclickBack");
             Tap("MainController.OnclickArena");
