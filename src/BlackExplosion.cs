@@ -35,6 +35,15 @@ public class BlackExplosion : MonoBehaviour
     private void changeColor()
     {
         a -= 0.05f;
+        foreach (Renderer r in GetComponentsInChildren<Renderer>())
+        {
+            if (r.material.HasProperty("_Color"))
+            {
+                Color c = r.material.color;
+                c.a = Mathf.Clamp01(a);
+                r.material.color = c;
+            }
+        }
         Invoke("changeColor", 0.2f);
         if (a < 0)
         {

@@ -57,6 +57,8 @@ namespace UnityEngine
         public float GetFloat(string name) { float v; return m_Floats.TryGetValue(name, out v) ? v : 0f; }
         public void SetColor(string name, Color value) { m_Colors[name] = value; }
         public Color GetColor(string name) { Color c; return m_Colors.TryGetValue(name, out c) ? c : new Color(0f, 0f, 0f, 0f); }
+        public Color color { get { return GetColor("_Color"); } set { SetColor("_Color", value); } }
+        public bool HasProperty(string name) { return true; }
     }
 
     public sealed class MaterialPropertyBlock

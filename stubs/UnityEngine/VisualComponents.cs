@@ -26,6 +26,9 @@ namespace UnityEngine
             }
         }
 
+        // The stand-in shares one material between sharedMaterial and material (Unity copies it on first use).
+        public Material material { get { return sharedMaterial; } set { m_SharedMaterial = value; } }
+
         public void GetPropertyBlock(MaterialPropertyBlock dest)
         {
             if (dest == null) throw new System.ArgumentNullException("dest");
