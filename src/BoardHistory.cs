@@ -106,6 +106,7 @@ public class BoardHistory : MonoBehaviour
     int stt = 1;
 
     IEnumerator coroutine;
+    Sprite flagSprite;
     public void SetBoardArena(DataUserArena _data)
     {
         textName.text = _data.userName.ToString();
@@ -377,19 +378,35 @@ public class BoardHistory : MonoBehaviour
     IEnumerator SetFlag(string countryCode)
     {
         string url = "http://flags.example/Flags/" + countryCode.ToUpper() + ".png";
-        WWW www = new WWW (url );
+        using (WWW www = new WWW (url ))
+        {
 
           yield return www;
 
         Texture2D sprite = www.texture ;
-        Flag.sprite = Sprite.Create(www.texture, new Rect(0, 0, sprite.width, sprite.height), new Vector2(0,0) );
+        if (flagSprite != null)
+        {
+            Destroy(flagSprite.texture);
+            Destroy(flagSprite);
+        }
+        flagSprite = Sprite.Create(sprite, new Rect(0, 0, sprite.width, sprite.height), new Vector2(0,0) );
+        Flag.sprite = flagSprite;
         Flag.SetNativeSize();
+        }
     } 
     void OnDisable()
     {
         if (!ReferenceEquals(coroutine, null))
         {
             StopCoroutine(coroutine);
+        }
+    }
+    void OnDestroy()
+    {
+        if (flagSprite != null)
+        {
+            Destroy(flagSprite.texture);
+            Destroy(flagSprite);
         }
     }
 }
