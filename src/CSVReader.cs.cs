@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Collections.Generic;
 using System.Text.RegularExpressions;
+using System.Globalization;
 using System.Linq;
 using CodeStage.AntiCheat.ObscuredTypes;
 
@@ -101,9 +102,9 @@ public class CSVReader : MonoBehaviour
 
                 Items data = new Items(int.Parse(gridDataItems[0, i]), int.Parse(gridDataItems[1, i]), int.Parse(gridDataItems[2, i])
                     , int.Parse(gridDataItems[3, i]), gridDataItems[4, i], int.Parse(gridDataItems[5, i]),
-                   int.Parse(gridDataItems[6, i]), float.Parse(gridDataItems[7, i]), float.Parse(gridDataItems[8, i]),
+                   int.Parse(gridDataItems[6, i]), float.Parse(gridDataItems[7, i], CultureInfo.InvariantCulture), float.Parse(gridDataItems[8, i], CultureInfo.InvariantCulture),
                    int.Parse(gridDataItems[9, i]), int.Parse(gridDataItems[10, i]), int.Parse(gridDataItems[11, i]),
-                   float.Parse(gridDataItems[12, i]), float.Parse(gridDataItems[13, i]), int.Parse(gridDataItems[14, i]),
+                   float.Parse(gridDataItems[12, i], CultureInfo.InvariantCulture), float.Parse(gridDataItems[13, i], CultureInfo.InvariantCulture), int.Parse(gridDataItems[14, i]),
                    gridDataItems[15, i], gridDataItems[16, i], gridDataItems[17, i], gridDataItems[18, i],
                    gridDataItems[19, i], gridDataItems[20, i], gridDataItems[21, i], gridDataItems[22, i],
                    int.Parse(gridDataItems[23, i]), gridDataItems[24, i], gridDataItems[25, i], int.Parse(gridDataItems[26, i]), gridDataItems[27, i], gridDataItems[28, i],
@@ -153,13 +154,13 @@ public class CSVReader : MonoBehaviour
             if (gridDataStatHero[0, i] != null && gridDataStatHero[0, i] != string.Empty)
             {
                 StatHeroes data = new StatHeroes(int.Parse(gridDataStatHero[0, i]), int.Parse(gridDataStatHero[1, i]),
-                    float.Parse(gridDataStatHero[2, i]), float.Parse(gridDataStatHero[3, i]), float.Parse(gridDataStatHero[4, i]),
-                    float.Parse(gridDataStatHero[5, i]), float.Parse(gridDataStatHero[6, i]), float.Parse(gridDataStatHero[7, i]),
-                    float.Parse(gridDataStatHero[8, i]), float.Parse(gridDataStatHero[9, i]), float.Parse(gridDataStatHero[10, i]),
-                    float.Parse(gridDataStatHero[11, i]), float.Parse(gridDataStatHero[12, i]), float.Parse(gridDataStatHero[13, i]),
-                    float.Parse(gridDataStatHero[14, i]), float.Parse(gridDataStatHero[15, i]), float.Parse(gridDataStatHero[16, i]),
-                    float.Parse(gridDataStatHero[17, i]), float.Parse(gridDataStatHero[18, i]), float.Parse(gridDataStatHero[19, i]),
-                    float.Parse(gridDataStatHero[20, i]), float.Parse(gridDataStatHero[21, i]));
+                    float.Parse(gridDataStatHero[2, i], CultureInfo.InvariantCulture), float.Parse(gridDataStatHero[3, i], CultureInfo.InvariantCulture), float.Parse(gridDataStatHero[4, i], CultureInfo.InvariantCulture),
+                    float.Parse(gridDataStatHero[5, i], CultureInfo.InvariantCulture), float.Parse(gridDataStatHero[6, i], CultureInfo.InvariantCulture), float.Parse(gridDataStatHero[7, i], CultureInfo.InvariantCulture),
+                    float.Parse(gridDataStatHero[8, i], CultureInfo.InvariantCulture), float.Parse(gridDataStatHero[9, i], CultureInfo.InvariantCulture), float.Parse(gridDataStatHero[10, i], CultureInfo.InvariantCulture),
+                    float.Parse(gridDataStatHero[11, i], CultureInfo.InvariantCulture), float.Parse(gridDataStatHero[12, i], CultureInfo.InvariantCulture), float.Parse(gridDataStatHero[13, i], CultureInfo.InvariantCulture),
+                    float.Parse(gridDataStatHero[14, i], CultureInfo.InvariantCulture), float.Parse(gridDataStatHero[15, i], CultureInfo.InvariantCulture), float.Parse(gridDataStatHero[16, i], CultureInfo.InvariantCulture),
+                    float.Parse(gridDataStatHero[17, i], CultureInfo.InvariantCulture), float.Parse(gridDataStatHero[18, i], CultureInfo.InvariantCulture), float.Parse(gridDataStatHero[19, i], CultureInfo.InvariantCulture),
+                    float.Parse(gridDataStatHero[20, i], CultureInfo.InvariantCulture), float.Parse(gridDataStatHero[21, i], CultureInfo.InvariantCulture));
                 _StatHeroes.Add(data);
             }
         }
@@ -173,13 +174,13 @@ public class CSVReader : MonoBehaviour
             if (gridDataStatEnemies[0, i] != null && gridDataStatEnemies[0, i] != string.Empty)
             {
                 StatEnemies data = new StatEnemies(int.Parse(gridDataStatEnemies[0, i]), int.Parse(gridDataStatEnemies[1, i]), gridDataStatEnemies[2, i],
-                          int.Parse(gridDataStatEnemies[3, i]), float.Parse(gridDataStatEnemies[4, i]), float.Parse(gridDataStatEnemies[5, i]),
-                          float.Parse(gridDataStatEnemies[6, i]), float.Parse(gridDataStatEnemies[7, i]), float.Parse(gridDataStatEnemies[8, i]),
-                          float.Parse(gridDataStatEnemies[9, i]), float.Parse(gridDataStatEnemies[10, i]), float.Parse(gridDataStatEnemies[11, i]),
-                          float.Parse(gridDataStatEnemies[12, i]), float.Parse(gridDataStatEnemies[13, i]), float.Parse(gridDataStatEnemies[14, i]),
-                          float.Parse(gridDataStatEnemies[15, i]), float.Parse(gridDataStatEnemies[16, i]), float.Parse(gridDataStatEnemies[17, i]),
-                          float.Parse(gridDataStatEnemies[18, i]), float.Parse(gridDataStatEnemies[19, i]), float.Parse(gridDataStatEnemies[20, i]),
-                          float.Parse(gridDataStatEnemies[21, i]), float.Parse(gridDataStatEnemies[22, i]), float.Parse(gridDataStatEnemies[23, i]));
+                          int.Parse(gridDataStatEnemies[3, i]), float.Parse(gridDataStatEnemies[4, i], CultureInfo.InvariantCulture), float.Parse(gridDataStatEnemies[5, i], CultureInfo.InvariantCulture),
+                          float.Parse(gridDataStatEnemies[6, i], CultureInfo.InvariantCulture), float.Parse(gridDataStatEnemies[7, i], CultureInfo.InvariantCulture), float.Parse(gridDataStatEnemies[8, i], CultureInfo.InvariantCulture),
+                          float.Parse(gridDataStatEnemies[9, i], CultureInfo.InvariantCulture), float.Parse(gridDataStatEnemies[10, i], CultureInfo.InvariantCulture), float.Parse(gridDataStatEnemies[11, i], CultureInfo.InvariantCulture),
+                          float.Parse(gridDataStatEnemies[12, i], CultureInfo.InvariantCulture), float.Parse(gridDataStatEnemies[13, i], CultureInfo.InvariantCulture), float.Parse(gridDataStatEnemies[14, i], CultureInfo.InvariantCulture),
+                          float.Parse(gridDataStatEnemies[15, i], CultureInfo.InvariantCulture), float.Parse(gridDataStatEnemies[16, i], CultureInfo.InvariantCulture), float.Parse(gridDataStatEnemies[17, i], CultureInfo.InvariantCulture),
+                          float.Parse(gridDataStatEnemies[18, i], CultureInfo.InvariantCulture), float.Parse(gridDataStatEnemies[19, i], CultureInfo.InvariantCulture), float.Parse(gridDataStatEnemies[20, i], CultureInfo.InvariantCulture),
+                          float.Parse(gridDataStatEnemies[21, i], CultureInfo.InvariantCulture), float.Parse(gridDataStatEnemies[22, i], CultureInfo.InvariantCulture), float.Parse(gridDataStatEnemies[23, i], CultureInfo.InvariantCulture));
                 _StatEnemies.Add(data);
             }
         }
@@ -192,9 +193,9 @@ public class CSVReader : MonoBehaviour
         {
             if (gridDataAttributeHeroes[0, i] != null && gridDataAttributeHeroes[0, i] != string.Empty)
             {
-                AttributeHeroes data = new AttributeHeroes(int.Parse(gridDataAttributeHeroes[0, i]), float.Parse(gridDataAttributeHeroes[1, i]), float.Parse(gridDataAttributeHeroes[2, i]), float.Parse(gridDataAttributeHeroes[3, i]), float.Parse(gridDataAttributeHeroes[4, i]), float.Parse(gridDataAttributeHeroes[5, i]),
-                    float.Parse(gridDataAttributeHeroes[6, i]), float.Parse(gridDataAttributeHeroes[7, i]), float.Parse(gridDataAttributeHeroes[8, i]), float.Parse(gridDataAttributeHeroes[9, i]), float.Parse(gridDataAttributeHeroes[10, i]), float.Parse(gridDataAttributeHeroes[11, i]),
-                    float.Parse(gridDataAttributeHeroes[12, i]), float.Parse(gridDataAttributeHeroes[13, i]), float.Parse(gridDataAttributeHeroes[14, i]), float.Parse(gridDataAttributeHeroes[15, i]));
+                AttributeHeroes data = new AttributeHeroes(int.Parse(gridDataAttributeHeroes[0, i]), float.Parse(gridDataAttributeHeroes[1, i], CultureInfo.InvariantCulture), float.Parse(gridDataAttributeHeroes[2, i], CultureInfo.InvariantCulture), float.Parse(gridDataAttributeHeroes[3, i], CultureInfo.InvariantCulture), float.Parse(gridDataAttributeHeroes[4, i], CultureInfo.InvariantCulture), float.Parse(gridDataAttributeHeroes[5, i], CultureInfo.InvariantCulture),
+                    float.Parse(gridDataAttributeHeroes[6, i], CultureInfo.InvariantCulture), float.Parse(gridDataAttributeHeroes[7, i], CultureInfo.InvariantCulture), float.Parse(gridDataAttributeHeroes[8, i], CultureInfo.InvariantCulture), float.Parse(gridDataAttributeHeroes[9, i], CultureInfo.InvariantCulture), float.Parse(gridDataAttributeHeroes[10, i], CultureInfo.InvariantCulture), float.Parse(gridDataAttributeHeroes[11, i], CultureInfo.InvariantCulture),
+                    float.Parse(gridDataAttributeHeroes[12, i], CultureInfo.InvariantCulture), float.Parse(gridDataAttributeHeroes[13, i], CultureInfo.InvariantCulture), float.Parse(gridDataAttributeHeroes[14, i], CultureInfo.InvariantCulture), float.Parse(gridDataAttributeHeroes[15, i], CultureInfo.InvariantCulture));
                 _AttributeHeroes.Add(data);
             }
         }
@@ -208,8 +209,8 @@ public class CSVReader : MonoBehaviour
             if (gridDataQualityAttribute[0, i] != null && gridDataQualityAttribute[0, i] != string.Empty)
             {
                 QualityAttributeHeroes data = new QualityAttributeHeroes(int.Parse(gridDataQualityAttribute[0, i]), int.Parse(gridDataQualityAttribute[1, i]), int.Parse(gridDataQualityAttribute[2, i]),
-                    float.Parse(gridDataQualityAttribute[3, i]), float.Parse(gridDataQualityAttribute[4, i]), float.Parse(gridDataQualityAttribute[5, i]), float.Parse(gridDataQualityAttribute[6, i]),
-                    float.Parse(gridDataQualityAttribute[7, i]), float.Parse(gridDataQualityAttribute[8, i]), float.Parse(gridDataQualityAttribute[9, i]));
+                    float.Parse(gridDataQualityAttribute[3, i], CultureInfo.InvariantCulture), float.Parse(gridDataQualityAttribute[4, i], CultureInfo.InvariantCulture), float.Parse(gridDataQualityAttribute[5, i], CultureInfo.InvariantCulture), float.Parse(gridDataQualityAttribute[6, i], CultureInfo.InvariantCulture),
+                    float.Parse(gridDataQualityAttribute[7, i], CultureInfo.InvariantCulture), float.Parse(gridDataQualityAttribute[8, i], CultureInfo.InvariantCulture), float.Parse(gridDataQualityAttribute[9, i], CultureInfo.InvariantCulture));
                 _QualityAttributeHeroes.Add(data);
             }
         }

@@ -11,11 +11,17 @@ namespace Game.Tests
     {
         // The game from its boot scene: the asset bundles come from the server, "Login" opens by itself, and the
         // Login screen's start leads through "Loading" to "Main" with the boot objects kept and a new player's data
-        // in place; two panels of the main screen open from their buttons and go back. Nothing on the way throws.
+        // in place, its data read alike on a phone whose numbers take a decimal comma; two panels of the main screen
+        // open from their buttons and go back. Nothing on the way throws.
         [Fact]
         public void BootReachesMainWithNewPlayerData()
         {
+            var culture = System.Globalization.CultureInfo.CurrentCulture;
+            System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+            try
+            {
                 BootToMain();
+                Assert.Equal(new[] { 500f, 0.01f }, new[] { CSVReader.dataStatHr[0].curhp, CSVReader.dataStatHr[0].iatkspeed });
                 Assert.NotNull(UnityEngine.Object.FindObjectOfType<MainController>());
                 Assert.NotNull(UnityEngine.Object.FindObjectOfType<SaveGameController>());
                 Assert.NotNull(UnityEngine.Object.FindObjectOfType<MyAssetBundleManager>());
@@ -32,6 +38,11 @@ namespace Game.Tests
                 }
                 Assert.Null(UnityEngine.Object.FindObjectOfType<SystemHeroController>());
                 Assert.Null(UnityEngine.Object.FindObjectOfType<SystemShopInventory>());
+            }
+            finally
+            {
+                System.Globalization.CultureInfo.CurrentCulture = culture;
+            }
             Assert.DoesNotContain("EXCEPTION", Log);
         }
 
