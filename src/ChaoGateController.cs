@@ -64,12 +64,13 @@ public class ChaoGateController : MonoBehaviour
 
      void RunTimeInvoke()
     {
-        int timeSecond = 60 - DateTime.Now.Second; // giây
-        int timeMinute = 60 - DateTime.Now.Minute; // phút
-        int timeHour = 20 - DateTime.Now.Hour ; // giờ
-        if (DateTime.Now.Hour > 20)
+        DateTime now = DateTime.Now;
+        int timeSecond = -now.Second; // giây
+        int timeMinute = -now.Minute; // phút
+        int timeHour = 20 - now.Hour ; // giờ
+        if (now.Hour >= 20)
         {
-            timeHour = 20 + (24 - DateTime.Now.Hour);
+            timeHour = 20 + (24 - now.Hour);
         }
         _timeCD = timeSecond + timeMinute * 60 + timeHour * 3600;
         CancelInvoke("RunTimeSingle");
@@ -79,6 +80,10 @@ public class ChaoGateController : MonoBehaviour
     private void RunTimeSingle()
     {
         _timeCD--;
+        if (_timeCD < 0)
+        {
+            _timeCD += 24 * 3600;
+        }
         int dieu = _timeCD % 60; //co so du
         int tru = (_timeCD / 60) % 60;
         int chia = _timeCD / 3600;
@@ -228,6 +233,16 @@ public class ChaoGateController : MonoBehaviour
         FormationChaoGate _formation = new FormationChaoGate(heroesBattle, levelHeroesBattle);
 
         yield return StartCoroutine(GetLocalTime());
+        if (string.IsNullOrEmpty(Mycountry))
+        {
+            if (Loading != null)
+            {
+                Destroy(Loading);
+            }
+            ShowNotifice(22, 0);
+            Destroy(gameObject);
+            yield break;
+        }
         yield return StartCoroutine(CreateUserDataEndless(GameManager.userId, MyName, 0, 0, _formation, Mycountry.ToLower(), MytimeZone));
         if (Loading != null)
         {
