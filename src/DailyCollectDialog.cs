@@ -178,9 +178,12 @@ public class DailyCollectDialog : MonoBehaviour
 
         if (resultTime <= 0)
         {
-            _btnWatchVideo.SetActive(true);
+            if ((AdsVideoController.rewardBasedVideo != null && AdsVideoController.rewardBasedVideo.IsLoaded()) || Advertisement.IsReady("rewardedVideo"))
+            {
+                _btnWatchVideo.SetActive(true);
 
-            _txtTimeRemainNextAds.gameObject.SetActive(false);
+                _txtTimeRemainNextAds.gameObject.SetActive(false);
+            }
 
         }
         else
@@ -223,7 +226,7 @@ public class DailyCollectDialog : MonoBehaviour
                     GameManager.GetYourNoReward(getYourId2, getYourNumber2, transform.root);
                     GameManager.totalCoin += 200;
                     GameManager.totalStone += 10;
-                    GameManager.totalEnergy += 3;
+                    GameManager.totalEnergy += 2;
                     GameManager.totalGem += 5;
                     break;
                 case (int)DailyCollect.D3600:
