@@ -73,7 +73,8 @@ public class DeadCityGamePlay : MonoBehaviour
 
 	private void HealthZero( int id){
 		if(tower.GetInstanceID() == id){
-			isWin = false;
+			if (!isWinLose)
+				isWin = false;
 			Lose(4);
 		}
 	}
@@ -328,6 +329,8 @@ public class DeadCityGamePlay : MonoBehaviour
 
 	void OnGetHit(Actor _attacker, Actor _def, float dmg, int idSkill)
 	{
+		bool wasCrit = isCrit;
+		isCrit = false;
 		if (_def == null)
 			return;
 
@@ -339,7 +342,7 @@ public class DeadCityGamePlay : MonoBehaviour
 			}
 			else
 			{
-				if (isCrit)
+				if (wasCrit)
 				{
 					InstanceText(_def.transform, _prefab.textDmgEnemiesCritFly, dmg);
 					isCrit = false;
@@ -377,7 +380,8 @@ public class DeadCityGamePlay : MonoBehaviour
 		else
 		{
 			_cam1.CameraTargets[0].TargetTransform = _SpawnEnemy.transform;
-			isWin = false;
+			if (!isWinLose)
+				isWin = false;
 			Lose(4);
 		}
 	}
@@ -387,7 +391,7 @@ public class DeadCityGamePlay : MonoBehaviour
 		if (idHrControl < _allheroes.Length - 1)
 		{
 			idHrControl++;
-			if (_allheroes[idHrControl] != null)
+			if (_allheroes[idHrControl] != null && !_allheroes[idHrControl].GetComponent<Actor>().Die)
 			{
 				Actor _GetId = _allheroes[idHrControl].GetComponent<Actor>();
 				idHrUse = _GetId.Id;
