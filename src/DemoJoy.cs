@@ -17,6 +17,10 @@ public class DemoJoy : MonoBehaviour
             new Vector2(cal_pos.x, cal_pos.y))));
         Vector2 vector1 = Vector2.up;
         Vector2 vector2 = cal_pos;
+        if (vector2 == Vector2.zero)
+        {
+            return;
+        }
         float dot = Vector2.Dot(vector1, vector2);
         dot /= vector1.magnitude * vector2.magnitude;
         float rad = Mathf.Acos(dot);
