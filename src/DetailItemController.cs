@@ -137,7 +137,7 @@ public class DetailItemController : MonoBehaviour {
 				}
 	
 			} else {
-				btnAwaken.SetActive (true);
+				btnAwaken.SetActive (!(_Inventory != null && _Inventory.isQuickSell));
 				bgAwaken.SetActive (false);
 			}
 			NormalAttribute.SetActive (true);
