@@ -232,10 +232,10 @@ public class DialogInfoMaterial : MonoBehaviour
         "SentryArmor",
         "SentryShoes",
         "SentryGloves",
-         "WandererHat",
+         "SentryHat",
         "HunterRing",
         "HunterCloak",
-        "HunterCloak",
+        "HunterArmor",
         "HunterShoes",
         "HunterGloves",
          "HunterHat",
@@ -329,7 +329,7 @@ public class DialogInfoMaterial : MonoBehaviour
         icon.transform.SetParent(transform);
         icon.transform.localScale = Vector3.one;
         icon.GetComponent<RectTransform>().anchoredPosition = new Vector2(-200, 80);
-        icon.GetComponent<IconMaterial>().SetInfo(id, count, isClickable);
+        icon.GetComponent<IconMaterial>().SetInfo(id + 1000, count, isClickable);
     }
 
     private int indexOf(string nameImage)
