@@ -76,7 +76,7 @@ public class DialogRate : MonoBehaviour
 		}
 		else
 		{
-			this._content.text = this.contentRate[5];
+			this._content.text = string.Format(this.contentRate[5], Application.productName);
 			this._txtRate.text = this.rate[5];
 			this._txtRemind.text = this.remind[5];
 			this._txtThank.text = this.thankSupport[5];
