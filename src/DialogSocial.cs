@@ -200,7 +200,7 @@ public class DialogSocial : MonoBehaviour
 
                 if (validInvitedIds.Count > 0)
                 {
-                    int countFriend = 0;
+                    int countFriend = 50 - GameManager._listNewFriends.Count;
 
                     if (validInvitedIds.Count < 50)
                     {
@@ -215,7 +215,7 @@ public class DialogSocial : MonoBehaviour
                     }
 
                     int[] index = {1};
-                    int[] count = {validInvitedIds.Count};
+                    int[] count = {countFriend};
                     GameManager.GetYourReward(index, count, transform.root);
 
                     for (int i = 0; i < validInvitedIds.Count; i++)
@@ -316,6 +316,8 @@ public class DialogSocial : MonoBehaviour
                 notifice.GetComponent<RectTransform>().anchoredPosition = Vector2.zero;
             }
         }
+
+        w.Dispose();
     }
 
     public void CollectFanpage()
