@@ -2,7 +2,7 @@ using UnityEngine;
 
 
 
-public class EnemiesStat : MonoBehaviour
+public class EnemiesStat
 {
     public int id;
     public int curAtk;
