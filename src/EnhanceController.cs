@@ -23,6 +23,7 @@ public class EnhanceController : MonoBehaviour
     public GameObject _craftParticle;
     private void OnEnable()
     {
+        isEnhancing = false;
         imageItemEnhance.material.SetFloat("_Glow", 1);
         if (selectItem != null)
         {
@@ -133,8 +134,10 @@ public class EnhanceController : MonoBehaviour
     ObscuredInt priceUpgradeCoin;
     ObscuredInt priceUpgradeGem;
     float rdPercentSucess;
+    bool isEnhancing;
     public void OnclickUpgrade(int _typeBtn)
     {
+        if (isEnhancing) return;
         SetLvMax();
         if (_ItemPick.levelItem < DetailItem.lvMax)
         {
@@ -195,6 +198,7 @@ public class EnhanceController : MonoBehaviour
     }
     IEnumerator EnhanceItem(int type)
     {
+        isEnhancing = true;
         if (type == 0)
         {
             if (GameManager.totalCoin >= priceUpgradeCoin)
@@ -206,7 +210,7 @@ public class EnhanceController : MonoBehaviour
                 {
                     _ItemPick.numberFailed = 0;
                     MasterAudio.PlaySound("UISFX", 1f, null, 0f, "enhanceSuccess");
-                    StartCoroutine(UpgradeSuccess());
+                    yield return UpgradeSuccess();
                 }
                 else
                 {
@@ -233,7 +237,7 @@ public class EnhanceController : MonoBehaviour
                 {
                     _ItemPick.numberFailed = 0;
                     MasterAudio.PlaySound("UISFX", 1f, null, 0f, "enhanceSuccess");
-                    StartCoroutine(UpgradeSuccess());
+                    yield return UpgradeSuccess();
                 }
                 else
                 {
@@ -248,6 +252,7 @@ public class EnhanceController : MonoBehaviour
                 _systemCraftAndUpgrade.ShowNotifice(13);
             }
         }
+        isEnhancing = false;
     }
     IEnumerator UpgradeSuccess()
     {
