@@ -27,6 +27,7 @@ public class EquipmentController : MonoBehaviour
 
         if (repack)
         {
+            skeleton.SetSkin(customSkin);
         }
         else
         {
