@@ -6,12 +6,12 @@ using UnityEngine;
 public static class ExtensionLayerMask
 {
 
-    public static void RemoveLayer(this LayerMask layerMask, int layer)
+    public static void RemoveLayer(this ref LayerMask layerMask, int layer)
     {
         layerMask = layerMask & ~(1 << layer);
     }
 
-    public static void AddLayer(this LayerMask layerMask, int layer)
+    public static void AddLayer(this ref LayerMask layerMask, int layer)
     {
         layerMask = layerMask | (1 << layer);
     }
