@@ -20,6 +20,7 @@ namespace Framework.Character {
         public override void Enter() {
             base.Enter();
             _stop = false;
+            _stopTimer = 0.0f;
         }
 
         public override void Exit() {
@@ -42,8 +43,8 @@ namespace Framework.Character {
                     }
                 } else {
                     machine.AnimationEngine.ChangeAnimation("idle", true);
-                    // The timer only accumulates while stopped and is reset only when following
-                    // resumes.
+                    // The timer only accumulates while stopped and is reset when following
+                    // resumes or the state is entered.
                     _stopTimer += Time.deltaTime;
 
                     if(_stopTimer >= 1.0f && sqrDist > _radius * _radius) {
