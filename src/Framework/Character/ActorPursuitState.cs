@@ -104,6 +104,7 @@ namespace Framework.Character {
         public override void Exit() {
             base.Exit();
             _isCooldown = true;
+            _cooldownTimer = 0.0f;
             if(_dashSkill.IsExecuting) {
                 _dashSkill.Stop();
             }
