@@ -35,7 +35,7 @@ namespace Framework.Character
 				machine.AnimationEngine.ChangeAnimation(_movingAnimation, true);
 				machine.MovementEngine.MoveTo(RebirthPosition);
 				float sqrMagnitude = Vector3.SqrMagnitude(machine.CachedTransform.position - RebirthPosition);
-				if (sqrMagnitude <= _minDist)
+				if (sqrMagnitude <= _minDist * _minDist)
 				{
 					machine.SetActiveCollider(false);
 					machine.Health.Invincible = true;
