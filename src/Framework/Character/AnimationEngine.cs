@@ -40,7 +40,7 @@ namespace Framework.Character
         private Renderer _renderer;
         /// <summary>
         /// Filled once in Initialize from the default set's target names. The change methods drop
-        /// any requested name that is not in it.
+        /// any requested name that is neither in it nor mapped by the active set.
         /// </summary>
         private HashSet<string> _animationLookup;
         private MaterialPropertyBlock _propBlock;
@@ -300,7 +300,7 @@ namespace Framework.Character
 
         public void ForceChangeAnimation(string name, bool loop)
         {
-            if (!_animationLookup.Contains(name))
+            if (!_animationLookup.Contains(name) && !HasSwapAnimation(name))
             {
                 return;
             }
@@ -327,7 +327,7 @@ namespace Framework.Character
 
         public bool ForceEnsureSetAnimation(string name, bool loop)
         {
-            if (!_animationLookup.Contains(name))
+            if (!_animationLookup.Contains(name) && !HasSwapAnimation(name))
             {
                 // An unknown name also reports true rather than failing.
                 return true;
