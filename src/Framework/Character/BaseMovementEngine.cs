@@ -267,7 +267,7 @@ namespace Framework.Character
         // Decide if the position is available to move to
         public bool CheckingPositionAvailable(Vector3 position)
         {
-            return Grid.IsWorldPositionAvailable(position) && MovementBound.Contains(position);
+            return Grid.IsWorldPositionAvailable(position) && (!UsingMovementBound || MovementBound.Contains(position));
         }
 
         // Decide if there's an obstacle in front of it
