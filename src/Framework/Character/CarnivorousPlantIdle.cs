@@ -65,6 +65,7 @@ namespace Framework.Character
             {
                 if (!_cooldown)
                 {
+                    machine.AnimationEngine.ChangeAnimation(_idleAnimation, true);
                     if (machine.TargetFinder.CurrentTargetEnemy != null)
                     {
                         _cooldown = true;
