@@ -197,7 +197,7 @@ namespace Framework.Character
         public bool RemoveSkill(BaseSkill skill)
         {
             _allSkills.Remove(skill);
-            if (!skill.AutoCast && !skill.IsLocked)
+            if (_activeSkills.Contains(skill))
             {
                 _activeSkills.Remove(skill);
                 if (_availableSkills.Contains(skill))
