@@ -101,7 +101,7 @@ namespace Framework.Character
             {
                 return;
             }
-            if (status.GetType() != typeof (Rage) && MathUtils.RandomBoolean(0.1f))
+            if (status.GetType() == typeof (Rage) && MathUtils.RandomBoolean(0.1f))
             {
                 Vector3 pos = Vector3.zero;
                 pos.y += _actor.Height + 0.6f;
