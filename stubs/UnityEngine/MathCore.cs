@@ -24,6 +24,8 @@ namespace UnityEngine
         public static int Abs(int value) { return Math.Abs(value); }
 
         public static int Max(int a, int b) { return a > b ? a : b; }
+        public static float Max(float a, float b) { return a > b ? a : b; }
+        public static float Min(float a, float b) { return a < b ? a : b; }
 
         // Unity rounds half to even (it uses Math.Round).
         public static float Round(float f) { return (float)Math.Round(f); }

@@ -78,7 +78,7 @@ namespace Framework.Character
                     return;
                 }
 
-                _currentHealth = value;
+                _currentHealth = Mathf.Max(value, 0f);
                 // The zero check runs first. For example, with max 10, a value of -0.3 becomes 0
                 // and both zero messages go out, but only on the first crossing. Later writes
                 // while latched fall through every branch.
