@@ -35,6 +35,7 @@ namespace Framework.Character
             // Transform own position to the new position
             position = Bound(position);
             position.z = 0;
+            CurrentDirection = Vector3.Normalize(position - CachedTransform.position);
 
             // Check obstacle ahead
             if (UsingObstacleDetection && DetectObstacle(speed))
