@@ -44,6 +44,7 @@ namespace Framework.Character
             
             // Cast before any despawn, so the skill starts while the object is still active.
             machine.SkillEngine.ForceCastSkillById(0);
+            _onDestruction?.Invoke();
             if (_despawnOnDeath)
             {
                 // Despawns this state's game object; with _despawnOnDeath off, the obstacle stays
