@@ -110,14 +110,15 @@ namespace Game.Tests
             return source;
         }
 
-        // An actor takes damage through its damage calculator, dies at zero ("killby" once), and its
-        // brain's death decision moves it to the death state, which hands it back to the pool.
+        // An actor takes damage through its damage calculator (magic damage lowered by its antimagic), dies at zero
+        // ("killby" once), and its brain's death decision moves it to the death state, which hands it back to the pool.
         [Fact]
         public void ActorTakesDamageAndDiesAtZero()
         {
             var prefab = Battle.Hero("Test/Hero", 100f, go =>
             {
                 go.AddComponent<ActorDeathState>();
+                Battle.Set(go.GetComponent<AttributeGroup>(), "_attributes", new[] { new AttributeData("armor", 0f), new AttributeData("antimagic", 0.5f) });
                 Battle.Set(go.GetComponent<Actor>(), "_brain", Battle.Brain(
                     new[] { Battle.Transition(new AIDead(), typeof(ActorDeathState)) }, null));
             });
@@ -135,6 +136,10 @@ namespace Game.Tests
                 Assert.True(hero.DamageCalculator.CalculateDamage(hero, enemy, Raw(40f), out lastHit, out crit));
                 Assert.Equal(60f, hero.Health.CurrentHealth);
                 Assert.False(lastHit);
+                var magic = Raw(40f);
+                magic.Type = DamageType.MAGIC;
+                hero.DamageCalculator.CalculateDamage(hero, enemy, magic, out lastHit, out crit);
+                Assert.Equal(40f, hero.Health.CurrentHealth);
                 StandIn.Engine.Frame();
                 Assert.True(hero.IsCurrentState<ActorIdleState>());
 

@@ -242,7 +242,7 @@ namespace Framework.Damage
             AttributeGroup attackerAttribute = null;
             var hurtChance = 0f;
             var bossDamageReceiveMul = 1f;
-            var antiMagicFactor = 0f;
+            var antiMagicFactor = 1f;
             var magicDmgMul = 1f;
             var healthSteal = 0f;
 
