@@ -69,7 +69,16 @@ namespace Framework.Damage
         {
             if (_baseDamage != null)
             {
+                _baseDamage.RemoveListener("attack", OnUpdateBaseDamage);
                 _baseDamage.AddListener("attack", OnUpdateBaseDamage);
+            }
+        }
+
+        private void OnDestroy()
+        {
+            if (_baseDamage != null)
+            {
+                _baseDamage.RemoveListener("attack", OnUpdateBaseDamage);
             }
         }
 
@@ -97,6 +106,8 @@ namespace Framework.Damage
                 _source.HitPosition = _trans.position;
             }
 
+            Messenger.Broadcast("begincal", attacker, defender, _source,
+                _source.SourceSkillId);
             var lh = false;
             var ct = false;
 
