@@ -25,6 +25,7 @@ namespace Framework.Damage
 			{
 				return;
 			}
+			_lock = true;
 			float alpha = defender.AnimationEngine.SkeletonAlpha;
 			_id =
 				LeanTween.value(gameObject, alpha, _opacity, _flickerDuration)
