@@ -154,6 +154,7 @@ namespace Framework.Damage
                 StealInstance instance = _instanceDict[id];
                 ReturnStealedAttribute(instance);
             }
+            _instanceDict.Clear();
         }
 
 
