@@ -279,6 +279,8 @@ namespace Framework
                 // Needs both the boss spawned and no mob left, so clearing a wave before the boss
                 // appears never ends the game.
                 if (_spawnBoss && _mobs.Count == 0) {
+                    _spawnBoss = false;
+                    Timing.KillCoroutines(_spawnHandle);
                     Messenger.Broadcast("result", true);
                     for (int i = 0; i < _heroes.Length; i++) {
                         Actor hero = _heroes[i];
