@@ -22,6 +22,11 @@ namespace Framework.Item
             Messenger.AddListener<Actor>("dai", OnAttributeInitialized);
         }
 
+        private void OnDestroy()
+        {
+            Messenger.RemoveListener<Actor>("dai", OnAttributeInitialized);
+        }
+
         private void OnAttributeInitialized(Actor actor)
         {
             for(int i = 0; i < _items.Count; i++)
@@ -67,7 +72,7 @@ namespace Framework.Item
             for (int i = _items.Count - 1; i >= 0; i-- )
             {
                 BaseItem bi = _items[i];
-                if (bi.Id == id)
+                if (bi.Id == id && bi.Actor == actor)
                 {
                     bi.End();
                     _items.RemoveAt(i);
