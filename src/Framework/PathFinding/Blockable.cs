@@ -19,10 +19,12 @@ namespace Framework.PathFinding
             {
                 CalculateBlockableBounds();
             }
-
-            for (int i = 0; i < _blockableBounds.Length; i++)
+            else
             {
-                _blockableBounds[i].GridMap = SingletonMonoBehaviour<GridManager>.Instance.GridContainers[i];
+                for (int i = 0; i < _blockableBounds.Length; i++)
+                {
+                    _blockableBounds[i].GridMap = SingletonMonoBehaviour<GridManager>.Instance.GridContainers[i];
+                }
             }
         }
 
