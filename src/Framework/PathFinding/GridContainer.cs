@@ -146,8 +146,8 @@ namespace Framework.PathFinding
         public Vector3 OriginalToUserSpace(Vector3 position)
         {
             Vector3 userPosition = position + _offset;
-            userPosition.x = userPosition.x + _cellSize / 2;
-            userPosition.y = userPosition.y + _cellSize / 2;
+            userPosition.x = userPosition.x - _cellSize / 2;
+            userPosition.y = userPosition.y - _cellSize / 2;
 
             return userPosition;
         }
@@ -214,7 +214,11 @@ namespace Framework.PathFinding
         {
             var cell = WorldToCell(position);
             float angle = Vector3.Angle(Vector3.up, direction);
-            int index = Mathf.RoundToInt(angle / ANGLE_STEP);
+            if (Vector3.Cross(Vector3.up, direction).z < 0)
+            {
+                angle = 360 - angle;
+            }
+            int index = Mathf.RoundToInt(angle / ANGLE_STEP) % 8;
             var neighbour = GetNeighbourByIndex(cell, index);
             return neighbour;
         }
@@ -226,7 +230,7 @@ namespace Framework.PathFinding
                 angle = 360 - angle;
             }
         
-            int index = Mathf.RoundToInt(angle / ANGLE_STEP);
+            int index = Mathf.RoundToInt(angle / ANGLE_STEP) % 8;
             var neighbour = GetNeighbourByIndex(cell, index);
             return neighbour;
         }
