@@ -17,12 +17,27 @@ namespace Framework.PathFinding
         private PathCache _cache;
         private PathRequest _currentRequest;
         private HashSet<int> _enqueuedRequestId;
+        private Dictionary<BaseGrid, PathCache> _gridCaches;
         
         public PathProvider()
         {
             _queue = new SimplePriorityQueue<PathRequest, float>();
             _enqueuedRequestId = new HashSet<int>();
             _cache = new PathCache();
+            _gridCaches = new Dictionary<BaseGrid, PathCache>();
+        }
+
+        private PathCache GetCache(AStarParam param)
+        {
+            if (param == null || param.SearchGrid == null)
+                return _cache;
+            PathCache cache;
+            if (!_gridCaches.TryGetValue(param.SearchGrid, out cache))
+            {
+                cache = new PathCache();
+                _gridCaches[param.SearchGrid] = cache;
+            }
+            return cache;
         }
 
         public PathProvider(int maxPathPerFrame) : this()
@@ -51,14 +66,15 @@ namespace Framework.PathFinding
             {
                 _currentRequest = _queue.Dequeue();
                 List<GridPos> path = null;
-                if (_cache.HasPath(_currentRequest.StartCell, _currentRequest.EndCell))
+                PathCache cache = GetCache(_currentRequest.Param as AStarParam);
+                if (cache.HasPath(_currentRequest.StartCell, _currentRequest.EndCell))
                 {
-                    path = _cache.GetPath(_currentRequest.StartCell, _currentRequest.EndCell);
+                    path = cache.GetPath(_currentRequest.StartCell, _currentRequest.EndCell);
                 }
                 else
                 {
                     path = AStarFinder.FindPath(_currentRequest.Param as AStarParam);
-                    _cache.Cache(path);
+                    cache.Cache(path);
                 }
 
                 if (OnFindingPathComplete != null)
