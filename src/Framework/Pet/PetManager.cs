@@ -44,7 +44,7 @@ namespace Framework.Pet
                     }
                 }
 
-                if (Members.Count == 0)
+                if (CurrentMaster == null || CurrentMaster.Die)
                 {
                     CurrentPet.ChangeState<ActorIdleState>();
                 }
