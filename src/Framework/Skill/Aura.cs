@@ -67,7 +67,7 @@ namespace Framework.Skill
 
         protected override void OnExecuting()
         {
-            if (IsLocked || _selfCastOnly)
+            if (IsLocked)
                 return;
             base.OnExecuting();
 
