@@ -55,8 +55,9 @@ namespace Framework.Skill
                 } 
                 else
                 { 
+                    bool wasExecuting = _skill.IsExecuting;
                     _skill.Cast();
-                    if (_skill.IsExecuting)
+                    if (!wasExecuting && _skill.IsExecuting)
                         _useCount++;
                 }
             }
