@@ -51,7 +51,7 @@ namespace Framework.Skill
             _canStealDamage = true;
         }
 
-        private void OnDestroy()
+        private void OnDisable()
         {
             Messenger.RemoveListener<int>("hzero", OnMasterDie);
         }
@@ -79,6 +79,7 @@ namespace Framework.Skill
             }
 
             _statusDict.Clear();
+            _stealthDict.Clear();
         }
 
         public override void Execute()
