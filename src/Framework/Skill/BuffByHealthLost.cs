@@ -60,6 +60,10 @@ namespace Framework.Skill
             if (_currentStep == -1)
             {
                 _currentStep = _prevStep = step;
+
+                _percentBuff = step * _percentBuffAdd;
+
+                _mod.Modifier.Value = _percentBuff;
             }
             else if (_currentStep != step)
             {
