@@ -68,12 +68,28 @@ namespace Framework.Skill
 
             if (num == 0 && _active)
             {
-                _active = false;
+                RemoveBuff();
+            }
+        }
 
-                for (int i = 0; i < _baseModValues.Length; i++)
-                {
-                    Caster.Attribute.RemoveModifier(_modData[i].AttributeName, _modData[i].Modifier);
-                }
+        protected override void OnExit()
+        {
+            base.OnExit();
+            if (_active)
+            {
+                RemoveBuff();
+            }
+        }
+
+        private void RemoveBuff()
+        {
+            _active = false;
+            _currentBuffStack = 0;
+
+            for (int i = 0; i < _baseModValues.Length; i++)
+            {
+                Caster.Attribute.RemoveModifier(_modData[i].AttributeName, _modData[i].Modifier);
+                _modData[i].Modifier.Value = _baseModValues[i];
             }
         }
     }
