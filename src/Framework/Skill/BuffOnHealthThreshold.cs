@@ -42,6 +42,8 @@ namespace Framework.Skill
         {
             base.OnExit();
             Caster.Attribute.RemoveModifiersFromSource(this);
+            for (int i = 0; i < _buffThresholds.Length; i++)
+                _buffThresholds[i].Active = false;
         }
 
         [System.Serializable]
