@@ -57,6 +57,10 @@ namespace Framework.Skill
                     }
                 }
             }
+            else if (_resetWhenAboveThreshold)
+            {
+                _useCount = 0;
+            }
         }        
     }
 }
