@@ -72,6 +72,7 @@ namespace Framework.Skill
         {
             _statusEngine = GetComponent<StatusEngine>();
             _skillEngine = GetComponentInParent<ISkillEngine>();
+            _skill = GetComponent<BaseSkill>();
         }
 
         private void OnAddStatus(GameObject go, BaseStatus status)
