@@ -30,7 +30,7 @@ namespace Framework.Skill
             if (this._count > this._maxNumber)
                 return;
 
-            for(int i = 0; i < _spawnPerCall; i++)
+            for(int i = 0; i < _spawnPerCall && this._count < this._maxNumber; i++)
             {
                 this._count++;
                 Vector3 position = MathUtils.RandomPointInBound2D(this._localBound) + this.Caster.CachedTransform.position;
