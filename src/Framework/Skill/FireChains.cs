@@ -145,7 +145,10 @@ namespace Framework.Skill
 
             // Clean Fire Effect
             Transform t = minion.GraphicTransform.Find("FireChain");
-            PoolFactory.Despawn(t.GetChild(0));
+            if (_fireAuraPrefab != null)
+            {
+                PoolFactory.Despawn(t.GetChild(0));
+            }
 
             Chains c = _chainDict[minion.GetInstanceID()];
             if (c != null)
@@ -154,7 +157,7 @@ namespace Framework.Skill
             }
             _chainDict.Remove(minion.GetInstanceID());
 
-            if (_chainDict.Count == 0)
+            if (_chainDict.Count == 0 && _auraEffect != null)
             {
                 _auraEffect.SetActive(false);
             }
