@@ -33,6 +33,7 @@ namespace Framework.Skill
             Caster.AnimationEngine.ChangeAnimationSet("rage");
             _durationTimer = 0f;
             _sqrRange = _attackSkill.CastingRange * _attackSkill.CastingRange;
+            _currentTarget = null;
 
             foreach (Actor enemy in Caster.TargetFinder.InSightEnemy)
             {
