@@ -50,6 +50,7 @@ namespace Framework.Skill
 			tamp.Vulnerable = true;
 			tamp.AfterSkill3 = true;
 			if (_timerObject != null) PoolFactory.Despawn(_timerObject);
+			_timerObject = null;
 			for (int i = 0; i < _areas.Length; i++) _areas [i].enabled = false;
 		}
 		private IEnumerator<float> _Cast()
@@ -116,6 +117,7 @@ namespace Framework.Skill
 				// Hidden above color
 				for (int i = 0; i < _colors.Length; i++) _areas[i].color = hiddenColor;
 				// Spawn timer
+				if (_timerObject != null) PoolFactory.Despawn(_timerObject);
 				_timerObject = PoolFactory.Spawn(_timer, Vector3.zero, Quaternion.identity);
 				// Play animation
 				int animIndex = 0;
