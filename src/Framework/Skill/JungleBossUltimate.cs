@@ -80,6 +80,7 @@ namespace Framework.Skill
         {
             //Set state
             base.OnExit();
+            Caster.Health.Invincible = false;
             Caster.SkillEngine.IsLocked = false;
             Caster.MovementEngine.BlockMovement = false;
             Caster.StatusEngine.IsLocked = false;
