@@ -123,6 +123,7 @@ namespace Framework.Skill
 
             _timer = 0;
             _restTimer = 0;
+            LeanTween.cancel(_tweenId);
             _bulletLasso.gameObject.SetActive(false);
             _successLasso.gameObject.SetActive(false);
             _lineRenderer.enabled = false;
