@@ -58,7 +58,7 @@ namespace Framework.Skill
 
             LeanTween.scale(_diceTrans.gameObject, Vector3.one, _rollDuration / 3f);
             LeanTween.rotate(_diceTrans.gameObject, _rot, _rollDuration).setOnComplete(OnRotationComplete);
-            LeanTween.moveLocalY(_diceTrans.gameObject, _diceTrans.position.y + _jumpHeight, _rollDuration / 2f).setEase(LeanTweenType.easeInBounce).setLoopPingPong(1);
+            LeanTween.moveLocalY(_diceTrans.gameObject, _diceTrans.localPosition.y + _jumpHeight, _rollDuration / 2f).setEase(LeanTweenType.easeInBounce).setLoopPingPong(1);
         }
 
         private void OnRotationComplete()
