@@ -63,9 +63,11 @@ namespace Framework.Skill
             }
 
             Actor tempActor = null;
-            for (int i = 0; i < _targetNumber && i < _domainList.Count; i++)
+            for (int i = 0; i < _targetNumber && _domainList.Count > 0; i++)
             {
-                tempActor = _domainList[Random.Range(0, tempList.Count)];
+                int index = Random.Range(0, _domainList.Count);
+                tempActor = _domainList[index];
+                _domainList.RemoveAt(index);
                 _selectedList.Add(tempActor);
             }
 
