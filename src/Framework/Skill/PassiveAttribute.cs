@@ -26,7 +26,7 @@ namespace Framework.Skill
 
         protected override void OnExit()
         {
-            base.OnExecuting();
+            base.OnExit();
             if (_mods != null)
             {
                 foreach (var modifier in _mods)
