@@ -105,7 +105,7 @@ namespace Framework.Skill
 			base.Run();
 			if (!base.IsCompleted)
 			{
-				if (_spawnCount <= _spawnNumner)
+				if (_spawnCount < _spawnNumner)
 				{
 					_timer += Time.deltaTime;
 					if (_timer >= _spawnStep)
@@ -136,7 +136,7 @@ namespace Framework.Skill
 				}
 				else
 				{
-					vector = _center + UnityEngine.Random.insideUnitCircle * _radius + _startOffset;
+					vector = _center + UnityEngine.Random.insideUnitCircle * _radius;
 				}
 				vector = MathUtils.Bound2D(vector, base.Caster.MovementEngine.MovementBound, 0f, 0f, 0f, 0f);
 				vector += _startOffset;
