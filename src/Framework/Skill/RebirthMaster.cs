@@ -38,6 +38,7 @@ namespace Framework.Skill
 		{
 			_ritual = false;
 			_timer = 0f;
+			_rebirthMinions.Clear();
 		}
 
 		private void OnHealthZero(int id)
@@ -76,7 +77,11 @@ namespace Framework.Skill
 				RebirthMinion minion = _rebirthMinions[i];
 				if (minion == null || !minion.gameObject.activeInHierarchy) _rebirthMinions.RemoveAt(i);
 			}
-			if (_rebirthMinions.Count == 0)	_actor.Health.CurrentHealth = 0f;
+			if (_rebirthMinions.Count == 0)
+			{
+				_actor.Health.CurrentHealth = 0f;
+				return;
+			}
 			if (!_ritual)
 			{
 				_timer += Time.deltaTime;
