@@ -77,6 +77,10 @@ namespace Framework.Skill
 
         void OnHealthZero(int id)
         {
+            if (_trans.parent == null || id != _trans.parent.gameObject.GetInstanceID())
+            {
+                return;
+            }
             Debug.Log("Bomb " + _trans.parent.gameObject.name);
             
             _startDelay = false;
