@@ -89,6 +89,8 @@ namespace Framework.Skill
             _active = false;
             _timer = 0;
             _currentStack = 0;
+            _buffData.Modifier.Value = 0;
+            Caster.Attribute.RemoveModifier(_buffData.AttributeName, _buffData.Modifier);
         }
     }
 }
