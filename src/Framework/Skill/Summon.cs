@@ -152,7 +152,7 @@ namespace Framework.Skill
             {
                 var currentMinion = _minions[i];
 
-                if (currentMinion.gameObject.GetInstanceID() == id)
+                if (currentMinion != null && currentMinion.gameObject.GetInstanceID() == id)
                 {
                     if (OnMinionDieEvent != null)
                         OnMinionDieEvent(currentMinion);
