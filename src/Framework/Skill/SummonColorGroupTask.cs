@@ -105,6 +105,7 @@ namespace Framework.Skill
             if (_timerObject != null)
             {
                 PoolFactory.Despawn(_timerObject);
+                _timerObject = null;
             }
 
             _chargingEffects[_currentColorIndex].SetActive(false);
