@@ -136,6 +136,7 @@ namespace Framework.Skill
             }
             if (_totems.Count == 0)
             {
+                _chosenTotem = null;
                 _leaderEffectTrans.gameObject.SetActive(false);
             }
         }
@@ -153,6 +154,7 @@ namespace Framework.Skill
             }
             if (_totems.Count == 0)
             {
+                _chosenTotem = null;
                 _leaderEffectTrans.gameObject.SetActive(false);
             }
         }
@@ -172,6 +174,7 @@ namespace Framework.Skill
             }
             _totems.Clear();
             _totemIds.Clear();
+            _chosenTotem = null;
             _leaderEffectTrans.gameObject.SetActive(false);
         } 
     }
