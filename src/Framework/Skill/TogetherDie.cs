@@ -26,6 +26,10 @@ namespace Framework.Skill
 			{
 				_ids.Clear();
 			}
+			if (_linkedActors != null)
+			{
+				_linkedActors.Clear();
+			}
 		}
 
 		private void Awake()
