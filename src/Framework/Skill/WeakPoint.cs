@@ -48,9 +48,9 @@ namespace Framework.Skill
 
             WeakPointThreshold selectedThreshold = _weakPointThresholds[0];
 
-            for (int i = 1; i < _weakPointThresholds.Length - 1; i++)
+            for (int i = 1; i < _weakPointThresholds.Length; i++)
             {
-                if (defender.Health.CurrentHealthPercentage <= _weakPointThresholds[i].HealthThreshold && defender.Health.CurrentHealthPercentage >= _weakPointThresholds[i + 1].HealthThreshold)
+                if (defender.Health.CurrentHealthPercentage <= _weakPointThresholds[i].HealthThreshold && (i == _weakPointThresholds.Length - 1 || defender.Health.CurrentHealthPercentage >= _weakPointThresholds[i + 1].HealthThreshold))
                 {
                     selectedThreshold = _weakPointThresholds[i];
                 }
