@@ -54,6 +54,7 @@ namespace Framework.Status
             {
                 if (!_actor.AnimationEngine.HasAnimation("hit3") || _actor.StatusEngine.HasStatus<Shackle>() || _actor.StatusEngine.HasStatus<Stun>())
                 {
+                    _actor = null;
                     Stop();
                     return;
                 }
