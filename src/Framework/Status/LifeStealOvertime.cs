@@ -62,7 +62,7 @@ namespace Framework.Status
 
 			_target = GetComponentInParent<Actor>();
             _owner = SourceGameObject.GetComponentInParent<Actor>();
-            _stealHP = _owner.Health.MaxHealth * _lifeStealPercentagePerSec + _lifeStealPerSec;
+            _stealHP = _owner != null ? _owner.Health.MaxHealth * _lifeStealPercentagePerSec + _lifeStealPerSec : 0f;
 
             if (_target != null && _owner != null && _chains != null)
 			{		
@@ -99,7 +99,7 @@ namespace Framework.Status
 				}
 			}
 
-			if (_timer >= 1f)
+			if (_timer >= 1f && _owner != null)
 			{
 				_timer = 0f;
 				Messenger.Broadcast("hchange", _owner.gameObject.GetInstanceID(), _stealHP);
