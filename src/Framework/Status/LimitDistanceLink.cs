@@ -33,6 +33,7 @@ namespace Framework.Status
 		{
 			base.Awake();
 
+			_chains = GetComponentInChildren<Chains>();
 		}
 
 		public override void StartStatus()
