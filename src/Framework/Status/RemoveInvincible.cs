@@ -7,6 +7,7 @@ namespace Framework.Status
     public class RemoveInvincible : BaseStatus
     {
         private IHealth _health;
+        private bool _wasInvincible;
         
         public override void StartStatus()
         {
@@ -15,6 +16,7 @@ namespace Framework.Status
 
             if(_health != null)
             {
+                _wasInvincible = _health.Invincible;
                 _health.Invincible = false;
             }
         }
@@ -34,7 +36,7 @@ namespace Framework.Status
             base.End();
             if(_health != null)
             {
-                _health.Invincible = true;
+                _health.Invincible = _wasInvincible;
             }
         }
     }
