@@ -32,7 +32,7 @@ namespace Framework.Talent
 
 				if (player != null)
 				{
-					_travelDataDict.Add(player.GetInstanceID(), new TravelDistanceData());
+					_travelDataDict.Add(player.GetInstanceID(), new TravelDistanceData { OriginPosition = player.CachedTransform.position });
 				}
 			}	
 		}
