@@ -80,8 +80,7 @@ namespace Framework.Tasks
             {
                 _destination = MathUtils.RandomPointInBound2D(Caster.MovementEngine.MovementBound);
             }
-            _destination += _offset;
-            Caster.CachedTransform.position = _destination;
+            Caster.CachedTransform.position = _destination + _offset;
         }
 
         private void OnTeleport(TrackEntry trackEntry, Spine.Event e)
