@@ -124,5 +124,10 @@ namespace Framework.Tasks
 			}
 		}
 
+		private void OnDestroy()
+		{
+			Messenger.RemoveListener<int>("hzero", OnHealthZero);
+		}
+
 	}
 }
