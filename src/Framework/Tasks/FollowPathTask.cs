@@ -24,7 +24,7 @@ namespace Framework.Tasks
         {
             base.Begin();
             _path[0] = _transform.position;
-            _path[_path.Length - 1] = _localPath[_localPath.Length - 1];
+            _path[_path.Length - 1] = _localPath[_localPath.Length - 1] + _transform.position;
             for (int i = 1; i < _path.Length - 1; i++) {
                 _path[i] = _localPath[i - 1] + _transform.position;
             }
