@@ -72,13 +72,16 @@ namespace Framework.Tasks
 
 		private void QueryTargets()
 		{
-			if (Physics2D.OverlapCircleNonAlloc(base.Caster.CachedTransform.position, _radius, _targets, base.Caster.EnemyLayerMask) <= 0)
+			_pullActors.Clear();
+			int count = Physics2D.OverlapCircleNonAlloc(base.Caster.CachedTransform.position, _radius, _targets, base.Caster.EnemyLayerMask);
+			if (count <= 0)
 			{
 				return;
 			}
 			Collider2D[] targets = _targets;
-			foreach (Collider2D collider2D in targets)
+			for (int i = 0; i < count; i++)
 			{
+				Collider2D collider2D = targets[i];
 				if (!(collider2D != null))
 				{
 					continue;
