@@ -74,7 +74,7 @@ namespace Framework.Tasks
 				foreach (Actor inSightEnemy in base.Caster.TargetFinder.InSightEnemy)
 				{
 					float num = Vector3.Angle(base.Caster.MovementEngine.DirectionSign * _pushPoint.right, inSightEnemy.CachedTransform.position - _pushPoint.position);
-					if (_angleMin <= num && num <= _angleMax)
+					if (_angleMin <= num && num <= _angleMax && (_radius <= 0f || Vector3.Distance(inSightEnemy.CachedTransform.position, _pushPoint.position) <= _radius))
 					{
 						Vector3 direction = inSightEnemy.CachedTransform.position - _pushPoint.position;
 						inSightEnemy.MovementEngine.BlockMovement = false;
