@@ -75,6 +75,8 @@ namespace Framework.Tasks
 
             if (!_animation.IsNotEmpty() || !_eventName.IsNotEmpty())
             {
+                _onSpawnBullet.Invoke();
+
                 Attack();
 
                 IsCompleted = true;
@@ -127,6 +129,8 @@ namespace Framework.Tasks
             if (_aimTrans != null)
             {
                 _aimTrans.gameObject.SetActive(true);
+
+                MasterAudio.FireCustomEvent(_soundKey, transform, true);
 
                 for (int i = 0; i < _aimTrans.childCount; i++)
                 {
