@@ -52,7 +52,7 @@ namespace Framework.Tasks {
                 } else {
                     float current = Caster.AnimationEngine.SkeletonAlpha;
 
-                    _id = LeanTween.value(gameObject, current, _opacity, _duration).setOnUpdate((float value) => {
+                    _id = LeanTween.value(gameObject, current, 1, _duration).setOnUpdate((float value) => {
                         Caster.AnimationEngine.SkeletonAlpha = value;
                     }).setOnComplete(() => {
                         Caster.SetActiveCollider(true);
