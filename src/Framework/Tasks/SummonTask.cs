@@ -76,7 +76,7 @@ namespace Framework.Tasks {
             // hierarchy.
             for (int i = _minions.Count - 1; i >= 0; i--) {
                 var minion = _minions[i];
-                if (!minion.gameObject.activeInHierarchy) {//in case bug
+                if (minion == null || !minion.gameObject.activeInHierarchy) {//in case bug
                     _minions.RemoveAt(i);
                 }
             }
