@@ -163,6 +163,10 @@ public class HeroMapExtension : MonoBehaviour
                 {
                     rigi.velocity = new Vector2(0f, -0.6f) * speed;
                 }
+                else
+                {
+                    rigi.velocity = Vector2.zero;
+                }
                 break;
         }
     }
