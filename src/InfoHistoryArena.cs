@@ -1,6 +1,6 @@
 using UnityEngine;
 
-public class InfoHistoryArena : MonoBehaviour
+public class InfoHistoryArena
 {
     public int idBattle;
     public string idComperit;
