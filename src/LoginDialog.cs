@@ -76,6 +76,11 @@ public class LoginDialog : MonoBehaviour
     void AuthCallback(ILoginResult result)
     {
         AccessToken aToken = AccessToken.CurrentAccessToken;
+        if (!FB.IsLoggedIn || aToken == null)
+        {
+            GameManager.ShowNotification("Login Failed! Please check your connection and try again!", _parent.transform);
+            return;
+        }
         GameManager.userFBId = aToken.UserId;
         GameManager.userId = GameManager.userFBId;
         Debug.Log("Login with Facebook");
@@ -108,6 +113,7 @@ public class LoginDialog : MonoBehaviour
         if (w.error != null)
         {
             Debug.Log("Error" + w.error);
+            GameManager.ShowNotification(ScriptLocalization.Get("Notification/networkProblems"), _parent.transform);
         }
         else
         {
@@ -194,6 +200,7 @@ public class LoginDialog : MonoBehaviour
         if (w.error != null)
         {
             Debug.Log("Error" + w.error);
+            GameManager.ShowNotification(ScriptLocalization.Get("Notification/networkProblems"), _parent.transform);
         }
         else
         {
@@ -214,6 +221,7 @@ public class LoginDialog : MonoBehaviour
             else
             {
                 Debug.Log("Error" + w.text);
+                GameManager.ShowNotification(ScriptLocalization.Get("Notification/networkProblems"), _parent.transform);
             }
         }
         Destroy(loading);
