@@ -241,6 +241,7 @@ public class LoginMenuDialog : MonoBehaviour
 		if (w.error != null)
 		{
 			Debug.Log("Error" + w.error.ToString());
+			GameManager.ShowNotification (ScriptLocalization.Get ("Notification/networkProblems"), this.transform);
 		}
 		else if(w.text == "0")
 		{
@@ -325,6 +326,7 @@ public class LoginMenuDialog : MonoBehaviour
 		if (w.error != null)
 		{
 			Debug.Log("Error" + w.error.ToString());
+			GameManager.ShowNotification (ScriptLocalization.Get ("Notification/networkProblems"), this.transform);
 		}
 		else if(w.text == "1")
 		{
@@ -337,6 +339,7 @@ public class LoginMenuDialog : MonoBehaviour
 		else
 		{
 			Debug.Log("Error" + w.text.ToString());
+			GameManager.ShowNotification (ScriptLocalization.Get ("Notification/networkProblems"), this.transform);
 		}
 		Destroy (loading);
 	}
