@@ -114,6 +114,10 @@ public class MissionController : MonoBehaviour
             {
                 ImageBonus.transform.localScale = new Vector3(0.85f, 0.85f, 0.85f);
             }
+            else
+            {
+                ImageBonus.transform.localScale = Vector3.one;
+            }
         }
         else
         {
