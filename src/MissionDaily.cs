@@ -64,6 +64,7 @@ public class MissionDaily : MonoBehaviour
             timeCD = 0;
             GameManager.isCompleteMissionSpecial = 1;
             CancelInvoke("RunTimeSingle");
+            SetMissionSpecial();
         }
         SetTextTime();
     }
@@ -116,7 +117,7 @@ public class MissionDaily : MonoBehaviour
         int minutes1 = (timeCD / 60) % 60;
         int hours1 = (timeCD / 3600) % 24;
         textTime.text = String.Format(" {0:0}:{1:00}:{2:00}", hours1, minutes1, seconds1);
-        if(timeCD < 0)
+        if(timeCD <= 0)
         {
             textTime.color = new Color(1f, (float)60/255, 0);
             _failed.SetActive(true);
