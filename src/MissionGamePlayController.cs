@@ -288,12 +288,12 @@ public class MissionGamePlayController : MonoBehaviour
         if (countUseSkill < GameManager.conditionMission[crrStg][idPos])
         {
             if (OnMissionCompleted != null)
-                OnMissionCompleted(5, idPos, countUseSkill);
+                OnMissionCompleted(6, idPos, countUseSkill);
         }
         else
         {
             if (OnMissionFailed != null)
-                OnMissionFailed(5, idPos, countUseSkill);
+                OnMissionFailed(6, idPos, countUseSkill);
         }
     }
 
