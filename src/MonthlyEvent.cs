@@ -36,7 +36,7 @@ CancelInvoke("RunTimeSingle");
 InvokeRepeating("RunTimeSingle", 0, 1);
 }
 void RunTimeSingle () {
-timeEvent -= 1;
+timeEvent = Mathf.Max(0, timeEvent - 1);
 SetTextTime();
 }
 void SetTextTime () {
