@@ -230,6 +230,7 @@ public class MyAssetBundleManager : MonoBehaviour
             }
             if (!string.IsNullOrEmpty(www.error))
             {
+                networkError = true;
                 Debug.Log(www.error);
                 _dialogErrorConnect.SetActive(true);
                 yield return null;
@@ -278,6 +279,7 @@ public class MyAssetBundleManager : MonoBehaviour
                         break;
                 }
             }
+            www.Dispose();
         }
         else
         {
@@ -285,6 +287,7 @@ public class MyAssetBundleManager : MonoBehaviour
             UnityWebRequest request = new UnityWebRequest();
             AsyncOperation operation = new AsyncOperation();
             #region FileSize
+            request.Dispose();
             request = UnityWebRequest.Head(url);
             operation = request.SendWebRequest();
             while (!operation.isDone)
@@ -297,6 +300,7 @@ public class MyAssetBundleManager : MonoBehaviour
                 _dialogErrorConnect.SetActive(true);
                 result.Done = true;
                 result.Error = new System.Exception(request.error);
+                request.Dispose();
                 yield break;
             }
 
@@ -306,10 +310,12 @@ public class MyAssetBundleManager : MonoBehaviour
                 _dialogErrorConnect.SetActive(true);
                 result.Done = true;
                 result.Error = new System.Exception(request.url + ", HTTP " + request.responseCode);
+                request.Dispose();
                 yield break;
             }
             string responseHeader = request.GetResponseHeader("CONTENT-LENGTH");
             long.TryParse(responseHeader, out filesizes);
+            request.Dispose();
             #endregion
 
             long totalSize = 0;
@@ -337,12 +343,13 @@ public class MyAssetBundleManager : MonoBehaviour
                 yield return null;
             }
             var requestDone = request;
-            if (requestDone.isNetworkError)
+            if (requestDone.isNetworkError || requestDone.isHttpError)
             {
                 networkError = true;
                 _dialogErrorConnect.SetActive(true);
                 result.Done = true;
                 result.Error = new System.Exception(requestDone.error);
+                requestDone.Dispose();
                 yield break;
             }
             switch (indexAssetBundle)
@@ -373,6 +380,7 @@ public class MyAssetBundleManager : MonoBehaviour
                     }
                     break;
             }
+            requestDone.Dispose();
             #endregion
         }
 

@@ -208,6 +208,7 @@ namespace UnityEngine.Networking
         public long responseCode { get { return m_Response != null ? m_Response.Code : 0; } }
         public string error { get { return m_Response != null ? m_Response.Error : null; } }
         public bool isNetworkError { get { return m_Response != null && m_Response.NetworkError; } }
+        public bool isHttpError { get { return m_Response != null && m_Response.Code >= 400; } }
 
         public string GetResponseHeader(string name)
         {
