@@ -271,7 +271,7 @@ namespace Obreria
                 idLucky = 8;
             }
             else
-                                                    if (nRandom < 999.99f)
+                                                    if (nRandom < 999.89f)
             {
                 idLucky = 9;
             }
