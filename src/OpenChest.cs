@@ -147,6 +147,10 @@ public class OpenChest : MonoBehaviour
     }
     void AnimationComplete(TrackEntry entry)
     {
+        if (entry.animation.name == "attack0")
+        {
+            SetAnim("open0", true);
+        }
         if (entry.animation.name == "attack1")
         {
             SetAnim("open1", true);
