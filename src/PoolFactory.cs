@@ -72,6 +72,7 @@ public class PoolFactory
 
     public static T Spawn<T>(GameObject prefab, GameObject parent, Quaternion rotation = new Quaternion(), bool worldPositionStays = true)
     {
+        if (rotation.Equals(new Quaternion())) rotation = Quaternion.identity;
         var go = Spawn(prefab, Vector3.zero, rotation);
         Transform goTransform = go.transform;
         goTransform.SetParent(parent.transform, worldPositionStays);
@@ -83,6 +84,7 @@ public class PoolFactory
 
     public static T Spawn<T>(GameObject prefab, Transform parent, Quaternion rotation = new Quaternion())
     {
+        if (rotation.Equals(new Quaternion())) rotation = Quaternion.identity;
         var go = Spawn(prefab, Vector3.zero, rotation);
         go.transform.parent = parent;
         return go.GetComponent<T>();
