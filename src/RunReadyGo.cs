@@ -34,6 +34,7 @@ public class RunReadyGo : MonoBehaviour
     void DestroyGo()
     {
         Go.SetActive(false);
-        Ready.SetActive(false);
+        if (Ready != null)
+            Ready.SetActive(false);
     }
 }
