@@ -25,6 +25,7 @@ public class SaveGameController : MonoBehaviour
         else if (this != Instance)
         {
             Destroy(gameObject);
+            return;
         }
 
         GameLaunch();
