@@ -29,29 +29,29 @@ public class ScrollArrowController : MonoBehaviour {
 
    public void OnclickRightArrow()
     {
+        if (_tween != null) 
+        {
+            _tween.Complete();
+        }
         SetCount();
         if (count < max)
         {
-            a = count + 1;
+            a = Mathf.Min(count + 1, max);
 
-            if (_tween != null) 
-            {
-                _tween.Complete();
-            }
-            _tween = DOTween.To(() => Size, x => Size = x, a, 0.1f).SetEase(Ease.Linear);
+            _tween = DOTween.To(() => Size, x => Size = x, a, 0.1f).SetEase(Ease.Linear).OnComplete(SetCount);
         }
     }
     public void OnclickLeftArrow()
     {
+        if (_tween != null)
+        {
+            _tween.Complete();
+        }
         SetCount();
         if (count > 0)
         {
-            a = count - 1;
-            if (_tween != null)
-            {
-                _tween.Complete();
-            }
-            _tween = DOTween.To(() => Size, x => Size = x, a, 0.1f).SetEase(Ease.Linear);
+            a = Mathf.Max(count - 1, 0);
+            _tween = DOTween.To(() => Size, x => Size = x, a, 0.1f).SetEase(Ease.Linear).OnComplete(SetCount);
         }
     }
     public void SetCount()
