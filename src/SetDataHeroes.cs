@@ -285,15 +285,15 @@ public class SetDataHeroes : MonoBehaviour {
 	void CheckMissionSystem(int levelID){
 		MissionMain _mission = DataController.GetMissionMainByID (62);
 		if (levelID < 1) {
-			_mission.progress = 1f;
+			_mission.progress = Mathf.Max (_mission.progress, 1f);
 		} else if (levelID  < 3) {
-			_mission.progress = 6f;
+			_mission.progress = Mathf.Max (_mission.progress, 6f);
 		} else if (levelID  < 5) {
-			_mission.progress = 11f;
+			_mission.progress = Mathf.Max (_mission.progress, 11f);
 		} else if (levelID  < 7) {
-			_mission.progress = 15f;
+			_mission.progress = Mathf.Max (_mission.progress, 15f);
 		} else if (levelID < 9) {
-			_mission.progress = 20f;
+			_mission.progress = Mathf.Max (_mission.progress, 20f);
 		}
 	}
 	void CongSet(int levelID, int combo){
