@@ -504,6 +504,12 @@ public class SetDataHeroesGamePlay : MonoBehaviour
 			if (_UIGamePlay.isChallengeSpd)
 			{
 				speed = (float)(int)((float)speed - (float)speed * _UIGamePlay.percentDesSpd / 100f);
+				_StatHr.speed -= _StatHr.speed * _UIGamePlay.percentDesSpd / 100f;
+				speedTrust = _StatHr.speed / 150f + _StatHr.curSpeed / 110f;
+				if ((float)speedTrust > 3.5f)
+				{
+					speedTrust = 3.5f;
+				}
 			}
 			if (_UIGamePlay.isChallengeArmor)
 			{
@@ -553,23 +559,23 @@ public class SetDataHeroesGamePlay : MonoBehaviour
 		MissionMain missionMainByID = DataController.GetMissionMainByID(62);
 		if (levelID < 1)
 		{
-			missionMainByID.progress = 1f;
+			missionMainByID.progress = Mathf.Max(missionMainByID.progress, 1f);
 		}
 		else if (levelID < 3)
 		{
-			missionMainByID.progress = 6f;
+			missionMainByID.progress = Mathf.Max(missionMainByID.progress, 6f);
 		}
 		else if (levelID < 5)
 		{
-			missionMainByID.progress = 11f;
+			missionMainByID.progress = Mathf.Max(missionMainByID.progress, 11f);
 		}
 		else if (levelID < 7)
 		{
-			missionMainByID.progress = 15f;
+			missionMainByID.progress = Mathf.Max(missionMainByID.progress, 15f);
 		}
 		else if (levelID < 9)
 		{
-			missionMainByID.progress = 20f;
+			missionMainByID.progress = Mathf.Max(missionMainByID.progress, 20f);
 		}
 	}
 
