@@ -143,7 +143,7 @@ public class SetDataItemsInGame : MonoBehaviour
             idSubStat2 = listFake[idFake];
             SetRandomSubStat(idSubStat2);
 
-            float cKhe = Random.Range(0f, 100f);
+            float cKhe = Random.Range(0f, 100f) % 100f;
             if (cKhe < percentSpecialFollowType[(int)itemGet.type][0])
             {
                 idSpecial = SpecialFollowType[(int)itemGet.type][0];
