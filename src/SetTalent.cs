@@ -102,7 +102,7 @@ public class SetTalent : MonoBehaviour
             case 2:
                 if ((int)support[(int)talentId] > 0)
                 {
-                    TalentManager.Instance.AddTalent((int)setId, (int)talentId, (int)support[(int)talentId] - 1);
+                    TalentManager.Instance.AddTalent((int)teamId, (int)setId, (int)talentId, (int)support[(int)talentId] - 1);
                 }
                 break;
         }
