@@ -35,6 +35,7 @@ public class ShopFacility : MonoBehaviour
     {
         _txtSmallGem.text = string.Format(CultureInfo.GetCultureInfo("de-DE"), "{0:n0}", (InappController.m_StoreController.products.WithID("com.mirorex.legend.guardians.small.gem.mining").metadata.localizedPriceString));
         _txtBigGem.text = string.Format(CultureInfo.GetCultureInfo("de-DE"), "{0:n0}", (InappController.m_StoreController.products.WithID("com.mirorex.legend.guardians.big.gem.mining").metadata.localizedPriceString));
+        isReceiving = false;
         SetDayAll();
         RunTimeInvoke();
         SetSoulMine();
