@@ -18,6 +18,7 @@ public class SpawnEnemiesChaoGate : MonoBehaviour
     private int MonsterlevelArmor;
     private int turnElite;
     private bool _isEndWave;
+    private bool _isSpawning;
     public UIChaoGateController _UIGamePlay;
     public SetDataEnemiesGamePlay _setDataEnemies;
     public GameObject[] AllPrefab;
@@ -170,6 +171,7 @@ public class SpawnEnemiesChaoGate : MonoBehaviour
 
     private IEnumerator Spawn()
     {
+        this._isSpawning = true;
         for (int i = 0; i < 4; i++)
         {
             for (int j = 0; j < 4; j++)
@@ -179,6 +181,11 @@ public class SpawnEnemiesChaoGate : MonoBehaviour
                 this.InstanceChild(this.ListIDMonster[id], this.MonsterlevelAP, this.MonsterlevelHP, this.MonsterlevelArmor);
             }
             yield return new WaitForSeconds(2f);
+        }
+        this._isSpawning = false;
+        if (this.checkListEnemyDie() && !_isEndWave)
+        {
+            NextStage();
         }
         yield break;
     }
@@ -243,7 +250,7 @@ public class SpawnEnemiesChaoGate : MonoBehaviour
     {
         if (int.Parse(param.data.ToString()) != 0)
         {
-            if (this.checkListEnemyDie() && !_isEndWave)
+            if (!this._isSpawning && this.checkListEnemyDie() && !_isEndWave)
             {
                 NextStage();
             }
