@@ -442,7 +442,7 @@ public class SpawnEnemiesTest : MonoBehaviour
 				}
 				else if (id >= 100 && id < 180)
 				{
-					gameObject = PoolFactory.Spawn(_elitePrefab, new Vector3(5.5f, -1f, 0f), Quaternion.identity);
+					gameObject = PoolFactory.Spawn(_elitePrefab, new Vector3(5.5f + 9.2f * (float)countWave, -1f, 0f), Quaternion.identity);
 				}
 				else
 				{
