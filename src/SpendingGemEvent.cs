@@ -31,7 +31,7 @@ textProgress[i].text = GameManager.progressSpendGemEvent + "/" + GameManager.max
 }
 else {
 btnCollect[i].SetActive(false);
-Collected[i].SetActive(false);
+Collected[i].SetActive(true);
 clipProgress[i].fillAmount = 1;
 textProgress[i].text = GameManager.maxProgressSpendingGem[i] + "/" + GameManager.maxProgressSpendingGem[i];
 }
