@@ -81,6 +81,7 @@ public class StageController : MonoBehaviour
         {
             image.sprite = sprite;
             image.SetNativeSize();
+            image.raycastTarget = true;
             Lock.SetActive(false);
             Stars.SetActive(true);
             checkStars();
