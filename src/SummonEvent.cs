@@ -37,7 +37,7 @@ public class SummonEvent : MonoBehaviour {
 				}
 			} else {
 				btnCollect [i].SetActive (false);
-				Collected [i].SetActive (false);
+				Collected [i].SetActive (true);
 				clipProgress [i].fillAmount = 1;
 				textProgress [i].text = GameManager.maxProgressSummonEvent [i] + "/" + GameManager.maxProgressSummonEvent [i];
 			}
