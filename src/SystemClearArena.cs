@@ -76,6 +76,11 @@ public class SystemClearArena : MonoBehaviour
             }
 
             myStarAfterResult = GameManager.starMedalArena + 1 + bonusStarVuotCap;
+            yourStarAfterResult = _dataCompetitor.star - 1 - bonusStarVuotCap;
+            if (yourStarAfterResult < 0)
+            {
+                yourStarAfterResult = 0;
+            }
         }
         else
         {
@@ -84,6 +89,7 @@ public class SystemClearArena : MonoBehaviour
                 bonusStarVuotCap = 1;
             }
             myStarAfterResult = GameManager.starMedalArena - 1 - bonusStarVuotCap;
+            yourStarAfterResult = _dataCompetitor.star + 1 + bonusStarVuotCap;
             if(myStarAfterResult < 0)
             {
                 myStarAfterResult = 0;
