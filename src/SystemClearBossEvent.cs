@@ -70,7 +70,7 @@ public class SystemClearBossEvent : MonoBehaviour
     {
         var id = new int[] { 300 };
         var number = new int[1];
-        ShowBonusMulti(number, id);
+        ShowBonusMulti(id, number);
     }
 
     private void SetRewardWin()
