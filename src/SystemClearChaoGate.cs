@@ -144,7 +144,7 @@ public class SystemClearChaoGate : MonoBehaviour
             addRound = addRound + 2;
         if (_ultreRound >= 6)
             addRound = addRound + 2;
-        int totalCoin = _addCoin1 * 4 + addRound;
+        int totalCoin = addRound;
         textCoin.text = totalCoin.ToString();
     }
 
