@@ -53,7 +53,9 @@ public class SystemCraftItem : MonoBehaviour {
     List<GameObject> _listItem = new List<GameObject>();
     List<int> ListMat = new List<int>();
     List<ObscuredInt> ListNumberMat = new List<ObscuredInt>();
+    Vector3 bonusItemScale;
     void Start () {
+        bonusItemScale = BonusItemReceive.transform.localScale;
         bgCraft.SetActive(false);
         _listItem.Clear();
         RotateParticle();
@@ -517,6 +519,7 @@ public class SystemCraftItem : MonoBehaviour {
     }
     void ShowItemReceive(){
         BonusItemReceive.transform.position = ImageItemCraft.transform.position;
+        BonusItemReceive.transform.localScale = bonusItemScale;
          BonusItemReceive.SetActive(true);
         BonusItemReceive.GetComponent<RectTransform>().DOAnchorPos(new Vector2(163, 73),2).SetEase(Ease.Linear).OnComplete(HideBonusItemReceive);
         BonusItemReceive.transform.DOScale(1.2f,2).SetEase(Ease.Linear);
