@@ -54,17 +54,23 @@ public class SystemMailController: MonoBehaviour
     public MailSystem _currentData;
     public GameObject _parentMail;
     public MainController _mainController;
+    private bool _claiming;
     private void Awake()
     {
         listMailLocal = listMail;
         for (int i = 0; i < listMailServer.Count; i++)
         {
             listMailServer[i].type = -1;
-            listMailLocal.Add(listMailServer[i]);
+            MailSystem server = listMailServer[i];
+            if (!listMailLocal.Exists(m => m.type == -1 && m.id == server.id))
+            {
+                listMailLocal.Add(listMailServer[i]);
+            }
         }
     }
     void OnEnable()
     {
+        _claiming = false;
         RefreshMail();
     } 
     void RefreshMail()
@@ -157,6 +163,17 @@ public class SystemMailController: MonoBehaviour
             listMailLocal[index].isRewarded = 1;
         }
     }
+    IEnumerator ClaimServerMail(MailSystem data)
+    {
+        _claiming = true;
+        yield return StartCoroutine(PostRewardServer(data.id, listMailLocal.IndexOf(data)));
+        _claiming = false;
+        if (data.isRewarded == 1 && _currentData == data)
+        {
+            _txtGetReward.text = ScriptLocalization.Get("UIText/txt_Mail_Delete");
+            _received.gameObject.SetActive(true);
+        }
+    }
     public void CloseMail()
     {
         gameObject.SetActive(false);
@@ -211,15 +228,18 @@ public class SystemMailController: MonoBehaviour
         {
             if (_currentData.type == -1)
             {
-                StartCoroutine(PostRewardServer(_currentData.id, listMailLocal.IndexOf(_currentData)));
+                if (!_claiming)
+                {
+                    StartCoroutine(ClaimServerMail(_currentData));
+                }
             }
             else
             {
                 GameManager.GetYourReward(_currentData.idReward, _currentData.countReward, transform.root);
                 _currentData.isRewarded = 1;
+                _txtGetReward.text = ScriptLocalization.Get("UIText/txt_Mail_Delete");
+                _received.gameObject.SetActive(true);
             }
-            _txtGetReward.text = ScriptLocalization.Get("UIText/txt_Mail_Delete");
-            _received.gameObject.SetActive(true);
         }
         else
         {

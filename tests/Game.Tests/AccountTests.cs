@@ -67,8 +67,8 @@ namespace Game.Tests
             Assert.Single(SystemMailController.listMail);
         }
 
-        // A mail of two rewards that the server's operator gives player A is on A's board at A's next start, not on B's;
-        // claimed, it pays once (the second tap deletes it, and its details go with it), and A's next start lists it no more.
+        // A mail of two rewards that the server's operator gives player A is on A's board at A's next start, not on B's,
+        // once however often A starts again before claiming it; claimed, it pays once (the second tap deletes it, and its details go with it), and A's next start lists it no more.
         [Fact]
         public void ServerMailIsPaidOnceToItsPlayerAlone()
         {
@@ -84,6 +84,8 @@ namespace Game.Tests
             Assert.Null(Shown("_content"));
 
             MailOf(".");
+            MailOf(".");
+            Assert.Single(SystemMailController.listMail, mail => mail.type == -1);
             int coin = GameManager.totalCoin, gem = GameManager.totalGem;
             Assert.Equal(new[] { "A gift", "x500", "x20" }, new[] { Shown("_content"), Shown("icon0(Clone)/_countTxt"), Shown("icon1(Clone)/_countTxt") });
             Tap("SystemMailController.GetRewardOrDelete");
