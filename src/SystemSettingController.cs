@@ -79,9 +79,19 @@ public class SystemSettingController : MonoBehaviour
             FindObjectOfType<HybirdJoystick>().RefreshJoystick();
         }
     }
+    private int qualityBeforeOpen = -1;
     private void OnEnable()
     {
+        qualityBeforeOpen = QualitySettings.GetQualityLevel();
         QualitySettings.DecreaseLevel(true);
+    }
+    private void OnDisable()
+    {
+        if (qualityBeforeOpen >= 0)
+        {
+            QualitySettings.SetQualityLevel(qualityBeforeOpen, true);
+        }
+        qualityBeforeOpen = -1;
     }
     public void changeValueMusic()
     {
@@ -122,6 +132,7 @@ public class SystemSettingController : MonoBehaviour
     public void SettingQuality(int typeQuality)
     {
         QualitySettings.SetQualityLevel(typeQuality);
+        qualityBeforeOpen = -1;
     }
     public void OnclickExitGame()
     {

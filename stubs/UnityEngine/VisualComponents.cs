@@ -267,7 +267,8 @@ namespace UnityEngine
         private const int LevelCount = 6;
         private static int s_Level = 2;
 
-        public static void SetQualityLevel(int index) { s_Level = Mathf.Clamp(index, 0, LevelCount - 1); }
+        public static int GetQualityLevel() { return s_Level; }
+        public static void SetQualityLevel(int index, bool applyExpensiveChanges = true) { s_Level = Mathf.Clamp(index, 0, LevelCount - 1); }
 
         public static void DecreaseLevel(bool applyExpensiveChanges = false)
         {
