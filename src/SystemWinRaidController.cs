@@ -1017,7 +1017,6 @@ public class SystemWinRaidController : MonoBehaviour
                 HeroStat baseStatHero = DataController.GetStatHeroByID(idHr);
                 _info.pointLevel++;
                 _info.energy = baseStatHero.curEnergy + baseStatHero.iEnergy * (GameManager.levelHero[idHr]-1);
-                checkLevelHero(idHr, pos);
                 if (GameManager.levelHero[idHr] == 3 || GameManager.levelHero[idHr] == 5 || GameManager.levelHero[idHr] == 7 || GameManager.levelHero[idHr] == 10 ||
                     GameManager.levelHero[idHr] == 13 || GameManager.levelHero[idHr] == 16 || GameManager.levelHero[idHr] == 19 || GameManager.levelHero[idHr] == 22 ||
                     GameManager.levelHero[idHr] == 25 || GameManager.levelHero[idHr] == 28 || GameManager.levelHero[idHr] == 31 || GameManager.levelHero[idHr] == 34 ||
@@ -1173,6 +1172,7 @@ public class SystemWinRaidController : MonoBehaviour
                     System.DateTime.Now.ToString("MM-dd-yyyy"), string.Format(ScriptLocalization.Get("UIText/txt_Mail_DesHeroUp"), GameManager.levelHero[idHr]), arr.ToArray(), arr2.ToArray(), 0);
                     SystemMailController.listMail.Add(_mail);
                 }
+                checkLevelHero(idHr, pos);
             }
             else
             {
@@ -1182,6 +1182,7 @@ public class SystemWinRaidController : MonoBehaviour
         else
         {
             GameManager.expHero[idHr] = 0;
+            SetTextLevel(idHr, pos);
         }
     }
 
