@@ -27,8 +27,10 @@ namespace TelraNor.Attributes
                 value = Mathf.Clamp(value, _minValue, _maxValue);
                 if (_baseValue != value)
                 {
+                    float previousBase = _baseValue;
                     _baseValue = value;
                     RecalculateValue();
+                    lastBaseValue = previousBase;
                 }
             }
 
@@ -47,7 +49,7 @@ namespace TelraNor.Attributes
         protected float lastValue;
 
         [SerializeField]
-        protected List<AttributeModifier> attributeModifiers;
+        protected List<AttributeModifier> attributeModifiers = new List<AttributeModifier>();
 
         protected bool isDirty = true;
 
@@ -203,8 +205,8 @@ namespace TelraNor.Attributes
         {
             lastBaseValue = _baseValue;
             lastValue = _value;
-            // Nothing but OnAfterDeserialize creates the list, so it is null for an instance that
-            // was never deserialized, and the value is then the base alone.
+            // The list is created at construction and by OnAfterDeserialize; if it is ever null,
+            // the value is the base alone.
             if(attributeModifiers != null)
             {
                 _value = CalculateFinalValue();
