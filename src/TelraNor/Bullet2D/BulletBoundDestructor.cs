@@ -21,7 +21,7 @@ namespace TelraNor.Bullet2D
 
         private void Update()
         {
-            if (_trans.position.y >= _boundY.y || _trans.position.y <= _boundY.x)
+            if (_usingBoundY && (_trans.position.y >= _boundY.y || _trans.position.y <= _boundY.x))
             {
                 PoolFactory.Despawn(this.gameObject);
             }
