@@ -51,13 +51,13 @@ namespace TelraNor.Bullet2D
                 var dist = x1 - x0;
 
                 var nextX = Mathf.MoveTowards(_trans.position.x, x1, speed * Time.deltaTime);
-                var baseY = Mathf.Lerp(_startPos.y, _targetPos.y, (nextX - x0) / dist);
-                var arc = arcHeight * (nextX - x0) * (nextX - x1) / (-0.25f * dist * dist);
+                var baseY = Mathf.Lerp(_startPos.y, _targetPos.y, dist == 0 ? 1f : (nextX - x0) / dist);
+                var arc = dist == 0 ? 0f : arcHeight * (nextX - x0) * (nextX - x1) / (-0.25f * dist * dist);
                 var newPos = new Vector3(nextX, baseY + arc, _trans.position.z);
 
                 _trans.position = newPos;
 
-                if (newPos == _targetPos)
+                if ((Vector2)newPos == (Vector2)_targetPos)
                     Arrived();
             }
             
