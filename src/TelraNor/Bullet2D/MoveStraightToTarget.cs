@@ -46,7 +46,7 @@ namespace TelraNor.Bullet2D
             
             if (_noiseAngle > 0f)
             {
-                MathUtils.AddNoiseDirectionVector(_dir, Vector3.forward, Random.Range(-_noiseAngle, _noiseAngle));
+                _dir = MathUtils.AddNoiseDirectionVector(_dir, Vector3.forward, Random.Range(-_noiseAngle, _noiseAngle));
             }
             
             if (_lookAt)
