@@ -30,7 +30,7 @@ namespace TelraNor.Bullet2D
         private void Update()
         {
             _rotSpeed = Mathf.Clamp(_rotSpeed + _lerpRotSpeed * Time.deltaTime,
-                _targetRotSpeed, _initRotSpeed);
+                Mathf.Min(_initRotSpeed, _targetRotSpeed), Mathf.Max(_initRotSpeed, _targetRotSpeed));
 
             _trans.Translate(_trans.right * Time.deltaTime * _outwardSpeed, Space.World);
 
