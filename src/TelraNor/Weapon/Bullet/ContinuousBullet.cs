@@ -30,7 +30,14 @@ namespace TelraNor.Weapon.Bullet
             if (_timer >= 1f) {
                 _timer = 0f;
 
-                for (int i = 0; i < _targetColliders.Count; i++) {
+                for (int i = _targetColliders.Count - 1; i >= 0; i--) {
+                    if (_targetColliders[i] == null || !_targetColliders[i].gameObject.activeInHierarchy) {
+                        _hitInfoStorage.Enqueue(_hitInfoList[i]);
+                        _hitInfoList.RemoveAt(i);
+                        _targetColliders.RemoveAt(i);
+                        continue;
+                    }
+
                     var hitInfo = _hitInfoList[i] as BasicBulletHitInfo;
                     hitInfo.Damage = _damagePerSec;
                     hitInfo.HitCollider = _targetColliders[i];
@@ -42,6 +49,13 @@ namespace TelraNor.Weapon.Bullet
         #endregion
 
         public override void Despawn() {
+            for (int i = 0; i < _hitInfoList.Count; i++) {
+                _hitInfoStorage.Enqueue(_hitInfoList[i]);
+            }
+            _hitInfoList.Clear();
+            _targetColliders.Clear();
+            _timer = 0f;
+
             base.Despawn();
             PoolFactory.Despawn(gameObject);
         }
