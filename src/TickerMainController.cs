@@ -79,7 +79,7 @@ public class RankWorldBoss : MonoBehaviour {
         loading.transform.localPosition = Vector3.zero;
         loading.transform.localScale = Vector3.one;
         string uploadUrl = "http://game.example/WorldBoss.php?GetRankWorldBoss&bossID=" + bossID;
-        WWW w = new WWW(uploadUrl);
+        using (WWW w = new WWW(uploadUrl)) {
         yield return w;
         if (loading != null)
             Destroy(loading);
@@ -97,6 +97,7 @@ public class RankWorldBoss : MonoBehaviour {
                 _playerRankBossSelected[i].SetDataInfo(standardData.avatarID, player.userName, standardData.levelTeam, player.damage);
                 _playerRankBossSelected[i].gameObject.SetActive(true);
             }
+        }
         }
     }
 
