@@ -291,6 +291,8 @@ public class UIArshaTower : MonoBehaviour {
 
     void OnGetHit(Actor _attacker, Actor _def, float dmg, int idSkill) //idSkill acho test
     {
+        bool crit = isCrit;
+        isCrit = false;
         if (_def == null)
             return;
 
@@ -302,7 +304,7 @@ public class UIArshaTower : MonoBehaviour {
                     InstanceText(_def.transform, _prefab.textDmgPlayerFly, dmg);
                 else
                 {
-                    if (isCrit)
+                    if (crit)
                     { InstanceText(_def.transform, _prefab.textDmgEnemiesCritFly, dmg); isCrit = false; }
                     else
                         InstanceText(_def.transform, _prefab.textDmgEnemiesFly, dmg);
@@ -342,10 +344,10 @@ public class UIArshaTower : MonoBehaviour {
 
     public void ChangeControl()
     {
-        if (idHrControl < 3)
+        if (idHrControl < _allheroes.Length - 1)
         {
             idHrControl++;
-            if (_allheroes[idHrControl] != null)
+            if (_allheroes[idHrControl] != null && !_allheroes[idHrControl].GetComponent<Actor>().Die)
             {
                 Actor _plTemp = _allheroes[idHrControl].GetComponent<Actor>();
                 idHrUse = _plTemp.Id;
