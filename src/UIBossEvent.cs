@@ -439,6 +439,8 @@ public class UIBossEvent : MonoBehaviour
 
     void OnGetHit(Actor _attacker, Actor _def, float dmg, int idSkill)
     {
+        bool wasCrit = isCrit;
+        isCrit = false;
         if (_def == null) return;
         if (dmg > 1 && !_def.Health.Invincible)
         {
@@ -448,10 +450,9 @@ public class UIBossEvent : MonoBehaviour
             }
             else
             {
-                if (isCrit)
+                if (wasCrit)
                 {
                     InstanceText(_def.transform, _prefab.textDmgEnemiesCritFly, dmg);
-                    isCrit = false;
                 }
                 else
                 {
@@ -497,7 +498,7 @@ public class UIBossEvent : MonoBehaviour
         if (idHrControl < _allheroes.Length - 1)
         {
             idHrControl++;
-            if (_allheroes[idHrControl] != null)
+            if (_allheroes[idHrControl] != null && !_allheroes[idHrControl].GetComponent<Actor>().Die)
             {
                 idHrUse = _allheroes[idHrControl].GetComponent<Actor>().Id;
                 checkWhenChangePlayer(idHrControl);
