@@ -321,6 +321,8 @@ public class UIChaoGateController : MonoBehaviour
 
     private void OnGetHit(Actor _attacker, Actor _def, float dmg, int idSkill)
     {
+        var crit = isCrit;
+        isCrit = false;
         if (_def == null)
         {
             return;
@@ -336,7 +338,7 @@ public class UIChaoGateController : MonoBehaviour
                 }
                 else
                 {
-                    if (isCrit)
+                    if (crit)
                     {
                         InstanceText(_def.transform, _prefab.textDmgEnemiesCritFly, dmg);
                         isCrit = false;
@@ -385,7 +387,7 @@ public class UIChaoGateController : MonoBehaviour
         if (idHrControl < _allheroes.Length - 1)
         {
             idHrControl++;
-            if (_allheroes[idHrControl] != null)
+            if (_allheroes[idHrControl] != null && !_allheroes[idHrControl].GetComponent<Actor>().Die)
             {
                 Actor _actor = _allheroes[idHrControl].GetComponent<Actor>();
                 idHrUse = _actor.Id;
