@@ -44,7 +44,7 @@ public class UIGamePlayTest : MonoBehaviour
     public bool isWinLose,isNotGhost;
     bool isReadyGo = true;
     public float curTimeBattle,timeBattle=300;
-	float timeGhostBlack,timeGhostWhite,a=1;
+	float timeGhostBlack,timeGhostWhite,a=1,timeSilent=-1;
     public Transform pointMid,pointBG,Land,pointObstacle,pointCanvasText,BgTime,pointUpperLeft,pointTop,bgInfoStage,LowerRight;
     Transform Middle,After;
     StageInfo _stageInfo;
@@ -178,6 +178,8 @@ public class UIGamePlayTest : MonoBehaviour
 		InstanceBg();
 		InstancePlayerNormal();
 		checkTutorialDragon();
+		if(timeSilent>=0)
+			Silent(timeSilent);
 		_setTalent.SetTalentHeroes(_allheroes);
 		
 		if(crrStage>=0) {
@@ -1086,6 +1088,7 @@ public class UIGamePlayTest : MonoBehaviour
 				}
 			}
 		}		
+        isCrit = false;
     }
 	void OnPiwiBuff(float _hpBuff) {
 		if (GameManager.idMissionSpecial != -1 && GameManager.heroesBattle[0] == 5)
@@ -1228,6 +1231,7 @@ public class UIGamePlayTest : MonoBehaviour
                 percentDesSpd = percentDes;
                 break;
             case (int)TypeChallenge.Silent:
+                timeSilent = percentDes;
                 Silent(percentDes);
                 break;
             case (int)TypeChallenge.Percent:
@@ -1768,10 +1772,10 @@ public class UIGamePlayTest : MonoBehaviour
     }
     public void ChangeControl()
     {
-        if (idHrControl < 3)
+        if (idHrControl < _allheroes.Length - 1)
         {
             idHrControl++;
-            if (_allheroes[idHrControl] != null)
+            if (_allheroes[idHrControl] != null && !_allheroes[idHrControl].GetComponent<Actor>().Die)
             {
                 Actor _ac = _allheroes[idHrControl].GetComponent<Actor>();
                 idHrUse = _ac.Id;
