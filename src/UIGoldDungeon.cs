@@ -307,6 +307,7 @@ public class UIGoldDungeon : MonoBehaviour
                 }
             }
         }
+        isCrit = false;
     }
     void SetTextLevel()
     {
@@ -341,10 +342,10 @@ public class UIGoldDungeon : MonoBehaviour
 
     public void ChangeControl()
     {
-        if (idHrControl < 3)
+        if (idHrControl < _allheroes.Length - 1)
         {
             idHrControl++;
-            if (_allheroes[idHrControl] != null)
+            if (_allheroes[idHrControl] != null && !_allheroes[idHrControl].GetComponent<Actor>().Die)
             {
                 Actor _ac = _allheroes[idHrControl].GetComponent<Actor>();
                 idHrUse = _ac.Id;
