@@ -46,7 +46,8 @@ public class UITopChaoGate : MonoBehaviour
 		WWW www = new WWW(url);
 		yield return www;
 		Texture2D sprite = www.texture;
-		Flag.sprite = Sprite.Create(www.texture, new Rect(0, 0, sprite.width, sprite.height), new Vector2(0, 0));
+		Flag.sprite = Sprite.Create(sprite, new Rect(0, 0, sprite.width, sprite.height), new Vector2(0, 0));
+		www.Dispose();
 		Flag.SetNativeSize();
 	}
 }
