@@ -334,6 +334,7 @@ public class UIWorldBoss : MonoBehaviour
                 }
             }
         }
+        isCrit = false;
     }
 
     #endregion
@@ -365,7 +366,7 @@ public class UIWorldBoss : MonoBehaviour
         if (idHrControl < _allheroes.Length - 1)
         {
             idHrControl++;
-            if (_allheroes[idHrControl] != null)
+            if (_allheroes[idHrControl] != null && !_allheroes[idHrControl].GetComponent<Actor>().Die)
             {
                 Actor _act = _allheroes[idHrControl].GetComponent<Actor>();
                 idHrUse = _act.Id;
