@@ -22,11 +22,16 @@ public class UnitySingletonPersistent<T> : MonoBehaviour where T : Component
 
     protected virtual void Awake()
     {
-        DontDestroyOnLoad(this.gameObject);
-
         if(instance == null)
         {
             instance = this as T;
         }
+        else if(instance != this)
+        {
+            Destroy(this.gameObject);
+            return;
+        }
+
+        DontDestroyOnLoad(this.gameObject);
     }
 }
