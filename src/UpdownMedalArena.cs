@@ -106,14 +106,14 @@ public class UpdownMedalArena : MonoBehaviour
            _currentStar = oldstar;
             _oldStar = curstar;
             checkAnimIdle();
-            Invoke("SetAnimStarUp",1);
+            Invoke("checkCurrentAndOldStar",1);
        }
        else
        {
             _currentStar = oldstar;
             _oldStar = curstar;  
             checkAnimIdle();
-            Invoke("SetAnimStarDown",1);  
+            Invoke("checkCurrentAndOldStar",1);  
        }
       
    }
