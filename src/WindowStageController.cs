@@ -6,6 +6,7 @@ using DG.Tweening;
 using I2.Loc;
 using UnityEngine;
 using UnityEngine.SceneManagement;
+using UnityEngine.Events;
 using UnityEngine.UI;
 
 public class WindowStageController : MonoBehaviour
@@ -38,6 +39,8 @@ public class WindowStageController : MonoBehaviour
     private DateTime Timenow;
     private GameObject[] arrStage = new GameObject[12];
     private GameObject Noti, _tut;
+    private Coroutine instanceStageRoutine;
+    private UnityAction btnStartTutListener;
     private int numberStart, idHeroNotEnoughEnergy;
     public GameObject NotiShop;
     public PotionSupport _potionSup;
@@ -258,7 +261,9 @@ public class WindowStageController : MonoBehaviour
         DeleteChildContent();
         SetStartTextMission();
         SetBonusStage();
-        StartCoroutine(InstanceStage());
+        if (instanceStageRoutine != null)
+            StopCoroutine(instanceStageRoutine);
+        instanceStageRoutine = StartCoroutine(InstanceStage());
     }
 
     void DeleteChildContent()
@@ -420,10 +425,14 @@ public class WindowStageController : MonoBehaviour
         btnStart.transform.SetParent(tu.transform);
         btnStart.transform.SetSiblingIndex(1);
 
-        btnStart.GetComponent<Button>().onClick.AddListener(() =>
+        if (btnStartTutListener != null)
+            btnStart.GetComponent<Button>().onClick.RemoveListener(btnStartTutListener);
+        btnStartTutListener = () =>
         {
-            tu.GetComponent<TutorialController>().OnclickHandTutorial();
-        });
+            if (tu != null)
+                tu.GetComponent<TutorialController>().OnclickHandTutorial();
+        };
+        btnStart.GetComponent<Button>().onClick.AddListener(btnStartTutListener);
         if (GameManager.Tutorial == 1)
         {
             tu.GetComponent<TutorialController>().HideHand();
