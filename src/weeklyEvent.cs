@@ -48,6 +48,10 @@ public class WeeklyEvent : MonoBehaviour {
 	}
 	void RunTimeSingle(){
 		timeEvent--;
+		if (timeEvent <= 0) {
+			timeEvent = 0;
+			CancelInvoke ("RunTimeSingle");
+		}
 		SetTextTime ();
 	}
 	void SetTextTime(){
