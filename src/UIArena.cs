@@ -695,6 +695,7 @@ public class UIArena : MonoBehaviour
                 }
             }
         }
+        isCrit = false;
     }
     #endregion
 
@@ -733,7 +734,8 @@ public class UIArena : MonoBehaviour
             // don't let the character moves to the found hero animation to irrirate player when they lose
             _cam1.CameraTargets[0].TargetTransform = this.transform;
 
-            isWin = false;
+            if (!isWinLose)
+                isWin = false;
             Lose(4f);
         }
     }
@@ -743,11 +745,11 @@ public class UIArena : MonoBehaviour
     /// </summary>
     public void ChangeControl()
     {
-        if (idHrControl < 3)
+        if (idHrControl < _allheroes.Length - 1)
         {
             idHrControl++;
 
-            if (_allheroes[idHrControl] != null)
+            if (_allheroes[idHrControl] != null && !_allheroes[idHrControl].GetComponent<Actor>().Die)
             {
                 idHrUse = _allheroes[idHrControl].GetComponent<Actor>().Id;
                 checkWhenChangePlayer(idHrControl);
