@@ -59,6 +59,11 @@ namespace Framework.Skill
             _mod.Value = 0f;
         }
 
+        protected override void OnExit()
+        {
+            base.OnExit();
+            Caster.Attribute.RemoveModifier("crit", _mod);
+        }
 
     }
 }
