@@ -96,7 +96,7 @@ namespace Framework.Skill
             for (int i = _minions.Count - 1; i >= 0; --i)
             {
                 Character.Actor minion = _minions[i];
-                if (minion.gameObject.GetInstanceID() == id)
+                if (minion != null && minion.gameObject.GetInstanceID() == id)
                 {
                     _dieCount++;
                     _minionIds.Remove(minion.gameObject.GetInstanceID());
@@ -114,6 +114,11 @@ namespace Framework.Skill
             for (int i = _minions.Count - 1; i >= 0; --i)
             {
                 Character.Actor minion = _minions[i];
+                if (minion == null)
+                {
+                    _minions.RemoveAt(i);
+                    continue;
+                }
                 if (!minion.gameObject.activeInHierarchy)
                 {
                     _minionIds.Remove(minion.gameObject.GetInstanceID());
