@@ -70,6 +70,8 @@ namespace Framework.Tasks
 
             if (!_animation.IsNotEmpty() || !_eventName.IsNotEmpty())
             {
+                _onSpawnBullet.Invoke();
+
                 Attack();
 
                 IsCompleted = true;
