@@ -94,6 +94,8 @@ namespace Framework.Skill
             // bullet fires immediately and execution is cleared on the same cast.
             if (!_animation.IsNotEmpty() || !_eventName.IsNotEmpty())
             {
+                _onSpawnBullet.Invoke();
+
                 Attack();
                 IsExecuting = false;
             }
