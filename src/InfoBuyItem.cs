@@ -138,11 +138,11 @@ public class InfoBuyItem : MonoBehaviour
 		{
 		case ItemType.Coin:
 			GameManager.totalCoin += (ObscuredInt)itemRf.numberShop;
-			EventManager.TriggerEvent("MissionSystem", 51, itemRf.numberShop);
+			EventManager.TriggerEvent("MissionSystem", MissionSystem.DATA_ID.COLLECT_GOLD_IN_1_RUN, itemRf.numberShop);
 			break;
 		case ItemType.Gem:
 			GameManager.totalStone += (ObscuredInt)itemRf.numberShop;
-			EventManager.TriggerEvent("MissionSystem", 53, itemRf.numberShop);
+			EventManager.TriggerEvent("MissionSystem", MissionSystem.DATA_ID.COLLECT_SEED_BREATH, itemRf.numberShop);
 			break;
 		case ItemType.Energy:
 			GameManager.totalEnergy += (ObscuredInt)itemRf.numberShop;

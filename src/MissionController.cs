@@ -185,15 +185,15 @@ public class MissionController : MonoBehaviour
             {
                 case 0:
                     GameManager.totalCoin += bonus;
-                    EventManager.TriggerEvent("MissionSystem", 51, bonus);
+                    EventManager.TriggerEvent("MissionSystem", MissionSystem.DATA_ID.COLLECT_GOLD_IN_1_RUN, bonus);
                     break;
                 case 1:
                     GameManager.totalGem += bonus;
-                    EventManager.TriggerEvent("MissionSystem", 52, bonus);
+                    EventManager.TriggerEvent("MissionSystem", MissionSystem.DATA_ID.COLLECT_PEARL_GEM, bonus);
                     break;
                 case 2:
                     GameManager.totalStone += bonus;
-                    EventManager.TriggerEvent("MissionSystem", 53, bonus);
+                    EventManager.TriggerEvent("MissionSystem", MissionSystem.DATA_ID.COLLECT_SEED_BREATH, bonus);
                     break;
                 case 3:
                     GameManager.MaterialCondition[0] += bonus;

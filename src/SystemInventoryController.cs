@@ -645,7 +645,7 @@ public class SystemInventoryController : MonoBehaviour
     }
     IEnumerator PrepareEnhance()
     {
-        EventManager.TriggerEvent("MissionEvent", 2, 1);
+        EventManager.TriggerEvent("MissionEvent", MissionSystem.DATA_ID.CraftSequence, 1);
         _effectCraftBG.SetActive(true);
         Tween myTween = null;
         GameObject _eff = Instantiate(_craftParticle);
@@ -824,7 +824,7 @@ public class SystemInventoryController : MonoBehaviour
     }
     public void checkMisionLevelItem(int _lvl)
     {
-        EventManager.TriggerEvent("MissionSystem", 1006, 1);
+        EventManager.TriggerEvent("MissionSystem", MissionSystem.DATA_ID.LevelUpEquip, 1);
         MissionMain main = DataController.GetMissionMainByID(59);
         if (main.progress < _lvl)
         {

@@ -537,7 +537,7 @@ public class SystemWinRaidController : MonoBehaviour
     private void DropGem(ObscuredInt _sl)
     {
         GameManager.totalGem = (int)GameManager.totalGem + _sl;
-        EventManager.TriggerEvent("MissionSystem", 52, _sl);
+        EventManager.TriggerEvent("MissionSystem", MissionSystem.DATA_ID.COLLECT_PEARL_GEM, _sl);
     }
 
     private void DropSoul(ObscuredInt _sl)
@@ -692,9 +692,9 @@ public class SystemWinRaidController : MonoBehaviour
         textExpLevelTeam.text = GameManager.expTeam.ToString() + "/" + GameManager.maxExpLevelTeam[GameManager.levelTeam - 1].ToString();
         textLevelTeam.text = ScriptLocalization.Get("UIText/txt_AUI_Level") + GameManager.levelTeam.ToString();
         GameManager.totalCoin = (int)GameManager.totalCoin + _totalCoin;
-        EventManager.TriggerEvent("MissionSystem", 51, _totalCoin);
+        EventManager.TriggerEvent("MissionSystem", MissionSystem.DATA_ID.COLLECT_GOLD_IN_1_RUN, _totalCoin);
         GameManager.totalStone = (int)GameManager.totalStone + _totalSoul;
-        EventManager.TriggerEvent("MissionSystem", 53, _totalSoul);
+        EventManager.TriggerEvent("MissionSystem", MissionSystem.DATA_ID.COLLECT_SEED_BREATH, _totalSoul);
         textCoin.text = _totalCoin.ToString();
         textSoulStone.text = _totalSoul.ToString();
         textExpStage.text = "+" + _totalExp.ToString();
