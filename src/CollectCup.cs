@@ -81,7 +81,7 @@ public class CollectCup : MonoBehaviour
     {
 
         Destroy(CupFake);
-        _skeletonCup = Instantiate(skeletonCup) as GameObject;
+        _skeletonCup = Instantiate(skeletonCup);
         _skeletonCup.transform.SetParent(transform);
         _skeletonCup.transform.localScale = Vector3.one;
         _skeletonCup.transform.localPosition = Vector3.zero;
@@ -97,7 +97,7 @@ public class CollectCup : MonoBehaviour
     void InstanceBreakCup()
     {
 
-        GameObject _particleCupBroken = Instantiate(particleCupBroken) as GameObject;
+        GameObject _particleCupBroken = Instantiate(particleCupBroken);
         _particleCupBroken.transform.SetParent(transform);
         _particleCupBroken.transform.localPosition = Vector3.zero;
         _particleCupBroken.transform.localScale = new Vector3(150, 150, 150);
@@ -148,15 +148,15 @@ public class CollectCup : MonoBehaviour
         }
         if (_listTam.Count == 2)
         {
-            bool _xxx = false;
+            bool cardTwoLeft = false;
             for(int i = 0; i < 2; i++)
             {
                 if(_listTam[i] == 2)
                 {
-                    _xxx = true;
+                    cardTwoLeft = true;
                 }
             }
-            if (_xxx)
+            if (cardTwoLeft)
             {
                 if (_randomBonusCup < 90)
                 {

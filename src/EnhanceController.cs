@@ -276,10 +276,10 @@ public class EnhanceController : MonoBehaviour
     public void checkMisionLevelItem(int _lvl)
     {
         EventManager.TriggerEvent("MissionSystem", MissionSystem.DATA_ID.LevelUpEquip, 1);
-        MissionMain aaa = DataController.GetMissionMainByID(59);
-        if (aaa.progress < _lvl)
+        MissionMain levelMission = DataController.GetMissionMainByID(59);
+        if (levelMission.progress < _lvl)
         {
-            aaa.progress = (float)_lvl;
+            levelMission.progress = (float)_lvl;
         }
     }
     public void OnclickShowInfoMaterial()

@@ -1207,7 +1207,7 @@ public class SystemInventoryController : MonoBehaviour
         TexhMeshInfoPlayer[8].text = Math.Round(_hrstat.timecd, 2).ToString() + " %";// cooldown
         textPower.text = _power.ToString();
     }
-    void SetTextDotween(Text text, float start, float end, int complete, string extention = "")
+    void SetTextDotween(Text text, float start, float end, int statIndex, string extention = "")
     {
         int numbersau = 0;
         if (Mathf.Abs(start - end) < 1)
@@ -1222,10 +1222,10 @@ public class SystemInventoryController : MonoBehaviour
         {
             text.color = new Color(1, 0, 0, 1);
         }
-        if (complete < 8)
+        if (statIndex < 8)
         {
             MasterAudio.PlaySound("UISFX", 1f, null, 0f, "NumRoll2");
-            _tweenall[complete] = DOTween.To(value =>
+            _tweenall[statIndex] = DOTween.To(value =>
             {
                 text.text = Math.Round(value, numbersau).ToString() + extention;
             }, start, end, 1f).SetEase(Ease.Linear);

@@ -260,17 +260,17 @@ public class UIBossEvent : MonoBehaviour
                         skillVariation[j].CurrentVariationId = 0;
                     }
                 }
-                GameObject Skillheroes = PoolFactory.Spawn(AllPlayer[GameManager.heroesBattle[i]], new Vector3(maxHeroesBattle == 0 ? -4.0f : -5f, posY[maxHeroesBattle], 0), Quaternion.identity);
-                _allheroes[maxHeroesBattle] = Skillheroes;
-                var _acHero = Skillheroes.GetComponent<Actor>();
+                GameObject hero = PoolFactory.Spawn(AllPlayer[GameManager.heroesBattle[i]], new Vector3(maxHeroesBattle == 0 ? -4.0f : -5f, posY[maxHeroesBattle], 0), Quaternion.identity);
+                _allheroes[maxHeroesBattle] = hero;
+                var _acHero = hero.GetComponent<Actor>();
                 _acHero.PlayerInput.SetButtons(_joystick, _prefab._btnDash, _setSkill._btnAttack, _setSkill._allBtnSkill[0], _setSkill._allBtnSkill[1], _setSkill._allBtnSkill[2]);
-                SetDataHero(Skillheroes, GameManager.heroesBattle[i]);
-                GameManager.AllHeroes.Add(Skillheroes);
+                SetDataHero(hero, GameManager.heroesBattle[i]);
+                GameManager.AllHeroes.Add(hero);
                 PetManager.Instance.AddTeamMember(_acHero, 0);
                 
                 _acHero.Health.Invincible = false;
-                var _ptfhr = Skillheroes.GetComponent<PathFinder>();
-                var _movehr = Skillheroes.GetComponent<MovementEngine>();
+                var _ptfhr = hero.GetComponent<PathFinder>();
+                var _movehr = hero.GetComponent<MovementEngine>();
                 _movehr.SyncGraphicDirection(Vector3.right);
                 SetBoundStart(_ptfhr);
                 SetBoundStart(_movehr);
@@ -278,7 +278,7 @@ public class UIBossEvent : MonoBehaviour
                 ItemManager.Instance.AddItem(_acHero, _DataHrGP.idRedItem);
                 if (maxHeroesBattle == 0)
                 {
-                    _PlayerMain = Skillheroes;
+                    _PlayerMain = hero;
                     _acHero.PlayerInput.Active = true;
                     SetEffMainHero();
                     _cam1.CameraTargets[0].TargetTransform = _PlayerMain.transform;
@@ -311,18 +311,18 @@ public class UIBossEvent : MonoBehaviour
             skillVariation[j].CurrentVariationId = 1;
             
         }
-        GameObject Skillheroes = PoolFactory.Spawn(BossEventHr[idHr], new Vector3(5, posY[0], 0), Quaternion.identity);
-        var _acHero = Skillheroes.GetComponent<Actor>();
+        GameObject hero = PoolFactory.Spawn(BossEventHr[idHr], new Vector3(5, posY[0], 0), Quaternion.identity);
+        var _acHero = hero.GetComponent<Actor>();
 
         _enemyActors[0] = _acHero;
 
         _acHero.SetHPBarSprite(_redHPBar);
         _acHero.PlayerInput.SetButtons(_joystick, _prefab._btnDash, _setSkill._btnAttack, _setSkill._allBtnSkill[0], _setSkill._allBtnSkill[1], _setSkill._allBtnSkill[2]);
-        SetDataHeroCompetitor(Skillheroes,Hp,dmg,crit,spd,armor,antiMagic,dodge);
-        GameManager.AllEnemies.Add(Skillheroes);
+        SetDataHeroCompetitor(hero,Hp,dmg,crit,spd,armor,antiMagic,dodge);
+        GameManager.AllEnemies.Add(hero);
         _acHero.Health.Invincible = false;
-        var _ptfhr = Skillheroes.GetComponent<PathFinder>();
-        var _movehr = Skillheroes.GetComponent<MovementEngine>();
+        var _ptfhr = hero.GetComponent<PathFinder>();
+        var _movehr = hero.GetComponent<MovementEngine>();
         _ptfhr.SyncGraphicDirection(Vector3.left);
         SetBoundStart(_ptfhr);
         SetBoundStart(_movehr);

@@ -496,11 +496,11 @@ public class UIGamePlayTest : MonoBehaviour
             _tutTalkingPrefab = Resources.Load<GameObject>("TutorialTalking");
             _tutTalkingPrefab.GetComponent<TutorialTalking>()._UIGamePlay = gameObject;
         }
-        GameObject _tet = Instantiate(_tutTalkingPrefab) as GameObject;
-        _tet.GetComponent<TutorialTalking>().SettextTalking(idtext, idImage);
-        _tet.transform.SetParent(pointMid);
-        _tet.transform.localScale = Vector3.one;
-        _tet.GetComponent<RectTransform>().anchoredPosition =  Vector3.zero;
+        GameObject tutorialTalk = Instantiate(_tutTalkingPrefab) as GameObject;
+        tutorialTalk.GetComponent<TutorialTalking>().SettextTalking(idtext, idImage);
+        tutorialTalk.transform.SetParent(pointMid);
+        tutorialTalk.transform.localScale = Vector3.one;
+        tutorialTalk.GetComponent<RectTransform>().anchoredPosition =  Vector3.zero;
     }
     void TutorialAttack()
     {

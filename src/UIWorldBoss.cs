@@ -185,14 +185,14 @@ public class UIWorldBoss : MonoBehaviour
                     _sk[i].CurrentVariationId = 0;
                 }
             }
-            GameObject charb = PoolFactory.Spawn(AllPlayer[(int)GameManager.idHrOtherMode], new Vector3(-5f, posY[0], 0), Quaternion.identity);
-            _allheroes[0] = charb;
-            Actor actor = charb.GetComponent<Actor>();
+            GameObject hero = PoolFactory.Spawn(AllPlayer[(int)GameManager.idHrOtherMode], new Vector3(-5f, posY[0], 0), Quaternion.identity);
+            _allheroes[0] = hero;
+            Actor actor = hero.GetComponent<Actor>();
             PetManager.Instance.AddTeamMember(actor, 0);
             actor.PlayerInput.SetButtons(_joystick, _prefab._btnDash, _setSkill._btnAttack, _setSkill._allBtnSkill[0], _setSkill._allBtnSkill[1], _setSkill._allBtnSkill[2]);
 
-            SetDataHero(charb, (int)GameManager.idHrOtherMode);
-            GameManager.AllHeroes.Add(charb);
+            SetDataHero(hero, (int)GameManager.idHrOtherMode);
+            GameManager.AllHeroes.Add(hero);
             actor.Health.Invincible = false;
             ItemManager.Instance.AddItem(actor, _DataHrGP.idRedItem);
             PathFinder _pathfind = _allheroes[0].GetComponent<PathFinder>();
