@@ -462,7 +462,7 @@ public class ChaoGateController : MonoBehaviour
             {
                
                 GameManager.indexLoading = (int)GameConstants.StateScene.CHAOGATE;
-                EventManager.TriggerEvent("MissionEvent", (int)MissionSystem.DATA_ID.PLAY_NORMAL_LEVEL, 1);
+                EventManager.TriggerEvent("MissionEvent", MissionSystem.DATA_ID.PLAY_NORMAL_LEVEL, 1);
                 EventManager.TriggerEvent("MissionSystem", 1009, 1);
                 SceneManager.LoadScene("Loading");
             }

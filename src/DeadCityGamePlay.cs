@@ -485,7 +485,7 @@ public class DeadCityGamePlay : MonoBehaviour
 	private IEnumerator ShowUIClear(float _Time)
 	{
 		yield return new WaitForSeconds(_Time);
-		GameObject stclear = Instantiate(_clearUI) as GameObject;
+		GameObject stclear = Instantiate(_clearUI);
 		SystemClearDeadCity systemclear = stclear.GetComponent<SystemClearDeadCity>();
 		systemclear.isWin = isWin;
 		systemclear._time = (int)curTimeBattle;

@@ -133,7 +133,7 @@ public class InfoStage : MonoBehaviour
     }
     void InstanceMaterialDrop(int type)
     {
-        GameObject _a =Instantiate(MaterialDropStage) as GameObject;
+        GameObject _a =Instantiate(MaterialDropStage);
         _a.GetComponent<MaterialDropShowWin>().SetDataMaterialDropStage(type);
         _a.transform.SetParent(pointMaterial);
         _a.transform.localScale = Vector3.one;

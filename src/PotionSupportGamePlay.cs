@@ -19,7 +19,7 @@ public class PotionSupportGamePlay : MonoBehaviour
 
     void InstancePotion(int id)
     {
-        GameObject pot = Instantiate(_potion) as GameObject;
+        GameObject pot = Instantiate(_potion);
         pot.transform.SetParent(transform);
         pot.transform.localPosition = Vector3.zero;
         pot.transform.localScale = new Vector3(0.5f, 0.5f, 0.5f);

@@ -392,13 +392,13 @@ public class SpawnEnemiesTest : MonoBehaviour
 		{
 			if (num == 0)
 			{
-				Vector3 vector2 = new Vector3(6.5f + 9.2f * (float)countWave, Random.Range(-2.8f, 1.5f), 0f);
+				Vector3 vector2 = new Vector3(6.5f + 9.2f * countWave, Random.Range(-2.8f, 1.5f), 0f);
 				gameObject = PoolFactory.Spawn(AllPrefab[id], vector2, Quaternion.identity);
 				gameObject.transform.position = vector2;
 			}
 			else
 			{
-				Vector3 vector3 = new Vector3(-6.5f + 9.2f * (float)countWave, Random.Range(-2.8f, 1.5f), 0f);
+				Vector3 vector3 = new Vector3(-6.5f + 9.2f * countWave, Random.Range(-2.8f, 1.5f), 0f);
 				gameObject = PoolFactory.Spawn(AllPrefab[id], vector3, Quaternion.identity);
 				gameObject.transform.position = vector3;
 			}
@@ -410,7 +410,7 @@ public class SpawnEnemiesTest : MonoBehaviour
 			case 200:
 			{
 				int num2 = Random.Range(0, 4);
-				gameObject = PoolFactory.Spawn(AllGhost[num2], new Vector3(Random.Range(-5.5f + 9.2f * (float)countWave, 5.5f + 9.2f * (float)countWave), Random.Range(-2.8f, 1.5f), 0f), Quaternion.identity);
+				gameObject = PoolFactory.Spawn(AllGhost[num2], new Vector3(Random.Range(-5.5f + 9.2f * countWave, 5.5f + 9.2f * countWave), Random.Range(-2.8f, 1.5f), 0f), Quaternion.identity);
 				break;
 			}
 			case 300:
@@ -433,16 +433,16 @@ public class SpawnEnemiesTest : MonoBehaviour
 				break;
 			}
 			case 303:
-				gameObject = Object.Instantiate(MonsterPig, new Vector3(Random.Range(-5.5f + 9.2f * (float)countWave, 5.5f + 9.2f * (float)countWave), Random.Range(-2.8f, 1.5f), 0f), Quaternion.identity);
+				gameObject = Object.Instantiate(MonsterPig, new Vector3(Random.Range(-5.5f + 9.2f * countWave, 5.5f + 9.2f * countWave), Random.Range(-2.8f, 1.5f), 0f), Quaternion.identity);
 				break;
 			default:
 				if (id >= 180 && id < 200)
 				{
-					gameObject = PoolFactory.Spawn(AllHeroEnemies[id - 180], new Vector3(5.5f + 9.2f * (float)countWave, -1f, 0f), Quaternion.identity);
+					gameObject = PoolFactory.Spawn(AllHeroEnemies[id - 180], new Vector3(5.5f + 9.2f * countWave, -1f, 0f), Quaternion.identity);
 				}
 				else if (id >= 100 && id < 180)
 				{
-					gameObject = PoolFactory.Spawn(_elitePrefab, new Vector3(5.5f + 9.2f * (float)countWave, -1f, 0f), Quaternion.identity);
+					gameObject = PoolFactory.Spawn(_elitePrefab, new Vector3(5.5f + 9.2f * countWave, -1f, 0f), Quaternion.identity);
 				}
 				else
 				{
@@ -495,8 +495,8 @@ public class SpawnEnemiesTest : MonoBehaviour
 
 	private void SetMoveBound(Actor _ac)
 	{
-		float num = 5.5f + 9.2f * (float)countWave;
-		float num2 = -5.5f + 9.2f * (float)countWave;
+		float num = 5.5f + 9.2f * countWave;
+		float num2 = -5.5f + 9.2f * countWave;
 		_ac.MovementEngine.MovementBound.XHigh = num;
 		_ac.MovementEngine.MovementBound.XLow = num2;
 		_ac.MovementEngine.MovementBound.YHigh = 1.4f;
@@ -612,7 +612,7 @@ public class SpawnEnemiesTest : MonoBehaviour
 	public void InstanceGhostWhite()
 	{
 		int num = Random.Range(0, 4);
-		Actor actor = PoolFactory.Spawn<Actor>(AllGhostWhite[num], new Vector3(Random.Range(-5.5f + 9.2f * (float)countWave, 5.5f + 9.2f * (float)countWave), Random.Range(-4f, 1.5f), 0f), Quaternion.identity);
+		Actor actor = PoolFactory.Spawn<Actor>(AllGhostWhite[num], new Vector3(Random.Range(-5.5f + 9.2f * countWave, 5.5f + 9.2f * countWave), Random.Range(-4f, 1.5f), 0f), Quaternion.identity);
 		SetMoveBound(actor);
 	}
 

@@ -59,7 +59,7 @@ public class SystemClearArena : MonoBehaviour
         else
         {
             title[0].SetActive(true);
-            EventManager.TriggerEvent("MissionEvent", (int)MissionSystem.DATA_ID.JoinArena, 1);
+            EventManager.TriggerEvent("MissionEvent", MissionSystem.DATA_ID.JoinArena, 1);
             SetAnimSkeletonWinLose("Victory", false);
             StartCoroutine(StartEffectFireWork());
         }
