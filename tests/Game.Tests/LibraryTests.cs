@@ -11,7 +11,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-    // The game's scripts that rest on the outside libraries' stand-ins (issue 3).
+    // The game's scripts that rest on the outside libraries' stand-ins.
     public class LibraryTests : EngineTest
     {
         static void RunSeconds(float seconds)
