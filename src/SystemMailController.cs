@@ -64,7 +64,7 @@ public class SystemMailController: MonoBehaviour
             MailSystem server = listMailServer[i];
             if (!listMailLocal.Exists(m => m.type == -1 && m.id == server.id))
             {
-                listMailLocal.Add(listMailServer[i]);
+                listMailLocal.Add(server);
             }
         }
     }
