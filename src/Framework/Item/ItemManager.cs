@@ -75,6 +75,7 @@ namespace Framework.Item
                 if (bi.Id == id && bi.Actor == actor)
                 {
                     bi.End();
+                    PoolFactory.Despawn(bi.gameObject);
                     _items.RemoveAt(i);
                     break;
                 }
