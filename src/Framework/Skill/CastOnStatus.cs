@@ -107,9 +107,9 @@ namespace Framework.Skill
             {
                 if (_count < _numberOfUse)
                 {
-                    _count++;
                     if (!_skill.IsExecuting && !_skill.IsCooldowning)
                     {
+                        _count++;
                         _skillEngine.ForceCastSkillById(_skill.Id);
                     }
                 }
