@@ -86,6 +86,7 @@ namespace Framework.Attributes
                     break;
                 
                 case 4:
+                    _seekBlood.ArmorDebuff.Modifier.Value = -SeekBloodArmorReduction[level] / 100f;
                     _seekBlood.DamageBuff.Modifier.Value = SeekBloodDamageBuff[level] / 100f;
                     break;
                 
