@@ -52,7 +52,7 @@ namespace Framework.Tasks
 
         private void OnEvent(TrackEntry trackEntry, Spine.Event e)
         {
-            if (_eventData != e.data || !_skeletons[0].IsPlaying(_animation))
+            if (!IsRunning || _eventData != e.data || !_skeletons[0].IsPlaying(_animation))
                 return;
             IsCompleted = true;
             if (_onEventTrigger != null) {
