@@ -26,7 +26,7 @@ namespace TelraNor.Bullet2D
         public override void StartMovement()
         {
             base.StartMovement();
-            _dest = _bullet.Target != null ? _bullet.Target.position : _bullet.CachedTransform.position;
+            _dest = _bullet.Target != null ? _bullet.Target.position : _bullet.TargetPosition;
             _dest.z = _trans.position.z;
         }
 
