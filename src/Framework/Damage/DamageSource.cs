@@ -34,6 +34,11 @@ namespace Framework.Damage
             _damage.AddModifier(mod);
         }
 
+        public void RemoveModifier(AttributeModifier mod)
+        {
+            _damage.RemoveModifier(mod);
+        }
+
         public float DamageHealthPercentage
         {
             get { return _damageHealthPercentage; }

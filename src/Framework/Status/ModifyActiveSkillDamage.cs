@@ -32,5 +32,23 @@ namespace Framework.Status
                 }
             }
         }
+
+        protected override void End()
+        {
+            base.End();
+
+            if (_actor != null)
+            {
+                for (int i = 0; i <= 2; ++i)
+                {
+                    DamageDealer dd = _actor.SkillEngine.GetSkillById(i).GetComponentInChildren<DamageDealer>();
+
+                    if (dd != null)
+                    {
+                        dd.DamageSource.RemoveModifier(_mod);
+                    }
+                }
+            }
+        }
     }
 }
