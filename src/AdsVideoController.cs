@@ -53,7 +53,7 @@ public class AdsVideoController : MonoBehaviour
 		RequestInterstitial ();
 
 		//Khởi tạo assetbundle loading ads
-		StartCoroutine (GetAssetBundle ("http://mirorex.com.vn/Loading/loading"));
+		StartCoroutine (GetAssetBundle ("https://mirorex.com.vn/Loading/loading"));
 	}
 
 	private void InitFullAds ()

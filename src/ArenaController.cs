@@ -352,7 +352,7 @@ public class ArenaController : MonoBehaviour
     }
     IEnumerator GetUserData()
     {
-        string uploadUrlEnless = "http://arena-api.example/PVPMode.php?GetUserDataNew&userID=" + GameManager.userId;
+        string uploadUrlEnless = "https://arena-api.example/PVPMode.php?GetUserDataNew&userID=" + GameManager.userId;
         WWW wPVP = new WWW(uploadUrlEnless);
         yield return wPVP;
 
@@ -401,7 +401,7 @@ public class ArenaController : MonoBehaviour
                         form.AddField("userID", GameManager.userId);
                         form.AddField("currentSeason", _serverConfig.currentSeason);
                         form.AddField("starReward", 70 * (starOld / 15 + 1) + 5 * (starOld % 15));
-                        string uploadUrl = "http://arena-api.example/PVPMode.php";
+                        string uploadUrl = "https://arena-api.example/PVPMode.php";
                         WWW w = new WWW(uploadUrl, form);
                         yield return w;
 
@@ -574,7 +574,7 @@ public class ArenaController : MonoBehaviour
     }
     IEnumerator GetHistory()
     {
-        string uploadUrlEnless = "http://arena-api.example/PVPMode.php?GetPVPHistory&userID=" + GameManager.userId;
+        string uploadUrlEnless = "https://arena-api.example/PVPMode.php?GetPVPHistory&userID=" + GameManager.userId;
         WWW w = new WWW(uploadUrlEnless);
         yield return w;
 
@@ -682,7 +682,7 @@ public class ArenaController : MonoBehaviour
 
     IEnumerator GetRanking()
     {
-        string uploadUrlEnless = "http://arena-api.example/PVPMode.php?GetTopRank&&isBlock=" + isBlock;
+        string uploadUrlEnless = "https://arena-api.example/PVPMode.php?GetTopRank&&isBlock=" + isBlock;
         WWW w = new WWW(uploadUrlEnless);
         yield return w;
 
@@ -722,7 +722,7 @@ public class ArenaController : MonoBehaviour
         WWWForm form = new WWWForm();
         form.AddField("ResetEnergy", string.Empty);
         form.AddField("userID", GameManager.userId);
-        string uploadUrl = "http://arena-api.example/PVPMode.php";
+        string uploadUrl = "https://arena-api.example/PVPMode.php";
         WWW w = new WWW(uploadUrl, form);
         yield return w;
 
@@ -770,7 +770,7 @@ public class ArenaController : MonoBehaviour
         form.AddField("timeZone", _timeZoneL);
         form.AddField("isBlock", _isBlock);
         form.AddField("avatar", _avatar);
-        string uploadUrl = "http://arena-api.example/PVPMode.php";
+        string uploadUrl = "https://arena-api.example/PVPMode.php";
         WWW w = new WWW(uploadUrl, form);
         yield return w;
 
@@ -823,7 +823,7 @@ public class ArenaController : MonoBehaviour
 
     IEnumerator GetCompetitorOnSever()
     {
-        string uploadUrlEnless = "http://arena-api.example/PVPMode.php?GetCompetitor&userID="+GameManager.userId+"&isRefresh="+ GameManager.refreshArena;
+        string uploadUrlEnless = "https://arena-api.example/PVPMode.php?GetCompetitor&userID="+GameManager.userId+"&isRefresh="+ GameManager.refreshArena;
         WWW wPVP = new WWW(uploadUrlEnless);
         yield return wPVP;
 
@@ -862,7 +862,7 @@ public class ArenaController : MonoBehaviour
 
     IEnumerator RefreshCompetitorOnSever()
     {
-        string uploadUrlEnless = "http://arena-api.example/PVPMode.php?GetCompetitor&userID=" + GameManager.userId + "&isRefresh=" + GameManager.refreshArena;
+        string uploadUrlEnless = "https://arena-api.example/PVPMode.php?GetCompetitor&userID=" + GameManager.userId + "&isRefresh=" + GameManager.refreshArena;
         WWW wPVP = new WWW(uploadUrlEnless);
         yield return wPVP;
 
@@ -935,7 +935,7 @@ public class ArenaController : MonoBehaviour
         form.AddField("teamInfo", JsonUtility.ToJson(SetInfoTeam()));
         form.AddField("talent", JsonUtility.ToJson(SetTalentArena()));
         form.AddField("isBlock", GameManager.isBlock);
-        string uploadUrl = "http://arena-api.example/PVPMode.php";
+        string uploadUrl = "https://arena-api.example/PVPMode.php";
         WWW w = new WWW(uploadUrl, form);
         yield return w;
 
@@ -981,7 +981,7 @@ public class ArenaController : MonoBehaviour
         form.AddField("isBlock", GameManager.isBlock);
 
 
-        string uploadUrl = "http://arena-api.example/PVPMode.php";
+        string uploadUrl = "https://arena-api.example/PVPMode.php";
         WWW w = new WWW(uploadUrl, form);
         yield return w;
 
@@ -1023,7 +1023,7 @@ public class ArenaController : MonoBehaviour
         form.AddField("BuyShop", string.Empty);
         form.AddField("userID", GameManager.userId);
         form.AddField("value", _value);
-        string uploadUrl = "http://arena-api.example/PVPMode.php";
+        string uploadUrl = "https://arena-api.example/PVPMode.php";
         WWW w = new WWW(uploadUrl, form);
         yield return w;
 
@@ -1336,7 +1336,7 @@ public class ArenaController : MonoBehaviour
     }
     IEnumerator SetFlag(string countryCode)
     {
-        string url = "http://flags.example/Flags/" + countryCode.ToUpper() + ".png";
+        string url = "https://flags.example/Flags/" + countryCode.ToUpper() + ".png";
 
         WWW www = new WWW(url);
         yield return www;

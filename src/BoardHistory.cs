@@ -377,7 +377,7 @@ public class BoardHistory : MonoBehaviour
     }
     IEnumerator SetFlag(string countryCode)
     {
-        string url = "http://flags.example/Flags/" + countryCode.ToUpper() + ".png";
+        string url = "https://flags.example/Flags/" + countryCode.ToUpper() + ".png";
         using (WWW www = new WWW (url ))
         {
 

@@ -114,7 +114,7 @@ public class ChaoGateController : MonoBehaviour
 
     IEnumerator GetUserData()
     {
-        string uploadUrlEnless = "http://game.example/Endless.php?GetUserDataEndless&userID=" + GameManager.userId;
+        string uploadUrlEnless = "https://game.example/Endless.php?GetUserDataEndless&userID=" + GameManager.userId;
         WWW wEnless = new WWW(uploadUrlEnless);
         yield return wEnless;
         if (wEnless.error != null)
@@ -185,7 +185,7 @@ public class ChaoGateController : MonoBehaviour
         WWWForm form = new WWWForm();
         form.AddField("UserRefresh", string.Empty);
         form.AddField("userID", GameManager.userId);
-        string uploadUrl = "http://game.example/Endless.php";
+        string uploadUrl = "https://game.example/Endless.php";
         WWW w = new WWW(uploadUrl, form);
         yield return w;
         if (Loading != null)
@@ -262,7 +262,7 @@ public class ChaoGateController : MonoBehaviour
         form.AddField("formation", JsonUtility.ToJson(_formation));
         form.AddField("country", countryL);
         form.AddField("timeZone", timeZoneL);
-        string uploadUrl = "http://game.example/Endless.php";
+        string uploadUrl = "https://game.example/Endless.php";
         WWW w = new WWW(uploadUrl, form);
         yield return w;
         if (w.error != null)
@@ -324,7 +324,7 @@ public class ChaoGateController : MonoBehaviour
 
     IEnumerator GetTopRankEndless()
     {
-        string uploadUrl = "http://game.example/Endless.php?GetTopRankEndless";
+        string uploadUrl = "https://game.example/Endless.php?GetTopRankEndless";
         WWW w = new WWW(uploadUrl);
         yield return w;
         if (w.error != null)
@@ -356,7 +356,7 @@ public class ChaoGateController : MonoBehaviour
 
     IEnumerator GetMyRanking()
     {
-        string uploadUrl = "http://game.example/Endless.php?GetUserRankEndless&userID=" + GameManager.userId;
+        string uploadUrl = "https://game.example/Endless.php?GetUserRankEndless&userID=" + GameManager.userId;
         WWW w = new WWW(uploadUrl);
         yield return w;
         if (w.error != null)
@@ -397,7 +397,7 @@ public class ChaoGateController : MonoBehaviour
         WWWForm form = new WWWForm();
         form.AddField("UserGetReward", string.Empty);
         form.AddField("userID", GameManager.userId);
-        string uploadUrl = "http://game.example/Endless.php";
+        string uploadUrl = "https://game.example/Endless.php";
         WWW w = new WWW(uploadUrl, form);
         yield return w;
         if (w.error != null)
@@ -439,7 +439,7 @@ public class ChaoGateController : MonoBehaviour
         WWWForm form = new WWWForm();
         form.AddField("DecreaseEnergy", string.Empty);
         form.AddField("userID", GameManager.userId);
-        string uploadUrl = "http://game.example/Endless.php";
+        string uploadUrl = "https://game.example/Endless.php";
         WWW w = new WWW(uploadUrl, form);
         yield return w;
         if (w.error != null)

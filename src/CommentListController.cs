@@ -96,7 +96,7 @@ public class CommentListController : MonoBehaviour, IDropHandler
             loading.transform.localPosition = Vector3.zero;
             loading.transform.localScale = Vector3.one;
 
-            string uploadUrl = "http://game-backend.example/HeroComment.php?GetCommentHeroUserID=1&&heroID=" + heroID + "&&userID=" + userID;
+            string uploadUrl = "https://game-backend.example/HeroComment.php?GetCommentHeroUserID=1&&heroID=" + heroID + "&&userID=" + userID;
             WWW w = new WWW(uploadUrl);
             yield return w;
             Destroy(loading);
@@ -131,10 +131,10 @@ public class CommentListController : MonoBehaviour, IDropHandler
             loading.transform.localPosition = Vector3.zero;
             loading.transform.localScale = Vector3.one;
 
-            string uploadUrl = "http://game-backend.example/HeroComment.php?GetTopCommentWorld=1&&heroID=" + heroID + "&&min=" + lengHotItem + "&&max=" + (lengHotItem + 9);
+            string uploadUrl = "https://game-backend.example/HeroComment.php?GetTopCommentWorld=1&&heroID=" + heroID + "&&min=" + lengHotItem + "&&max=" + (lengHotItem + 9);
             if (typeHotNew != 0)
             {
-                uploadUrl = "http://game-backend.example/HeroComment.php?GetLastestCommentWorld=1&&heroID=" + heroID + "&&min=" + lengNewItem + "&&max=" + (lengNewItem + 9);
+                uploadUrl = "https://game-backend.example/HeroComment.php?GetLastestCommentWorld=1&&heroID=" + heroID + "&&min=" + lengNewItem + "&&max=" + (lengNewItem + 9);
             }
             WWW w = new WWW(uploadUrl);
             yield return w;
@@ -468,7 +468,7 @@ public class CommentListController : MonoBehaviour, IDropHandler
             form.AddField("content", content);
             form.AddField("language", language);
 
-            string uploadUrl = "http://game-backend.example/HeroComment.php";
+            string uploadUrl = "https://game-backend.example/HeroComment.php";
             WWW w = new WWW(uploadUrl, form);
             yield return w;
             Destroy(loading);
@@ -508,7 +508,7 @@ public class CommentListController : MonoBehaviour, IDropHandler
             form.AddField("avatarID", avatarID);
             form.AddField("content", content);
 
-            string uploadUrl = "http://game-backend.example/HeroComment.php";
+            string uploadUrl = "https://game-backend.example/HeroComment.php";
             WWW w = new WWW(uploadUrl, form);
             yield return w;
             Destroy(loading);
@@ -659,7 +659,7 @@ public class CommentListController : MonoBehaviour, IDropHandler
             form.AddField("idCommentDislike", JsonUtility.ToJson(new DataLikeComment(_listDislike.ToArray())));
             form.AddField("idCommentUndislike", JsonUtility.ToJson(new DataLikeComment(_listUndislike.ToArray())));
 
-            string uploadUrl = "http://game-backend.example/HeroComment.php";
+            string uploadUrl = "https://game-backend.example/HeroComment.php";
             WWW w = new WWW(uploadUrl, form);
             yield return w;
             Destroy(loading);

@@ -484,7 +484,7 @@ public class InfoCharacterController : MonoBehaviour
         loading.transform.SetParent(transform);
         loading.transform.localPosition = Vector3.zero;
         loading.transform.localScale = Vector3.one;
-        string uploadUrl = "http://savedata.example/SaveDataUser.php?GetUserData" + "&userID=" + userID;
+        string uploadUrl = "https://savedata.example/SaveDataUser.php?GetUserData" + "&userID=" + WWW.EscapeURL(userID);
         WWW w = new WWW(uploadUrl);
 
         yield return w;
@@ -606,7 +606,7 @@ public class InfoCharacterController : MonoBehaviour
         form.AddField("isBlock", isBlock);
         form.AddField("eventSpecial", eventSpecial);
         form.AddField("listSkinHeroes", listSkinHeroes);
-        string uploadUrl = "http://savedata.example/SaveDataUser.php";
+        string uploadUrl = "https://savedata.example/SaveDataUser.php";
         WWW w = new WWW(uploadUrl, form);
         yield return w;
         if (!string.IsNullOrEmpty(w.error))
@@ -686,7 +686,7 @@ public class InfoCharacterController : MonoBehaviour
         form.AddField("newMonster", newMonster);
         form.AddField("eventSpecial", eventSpecial);
         form.AddField("listSkinHeroes", listSkinHeroes);
-        string uploadUrl = "http://savedata.example/SaveDataUser.php";
+        string uploadUrl = "https://savedata.example/SaveDataUser.php";
         WWW w = new WWW(uploadUrl, form);
 
         yield return w;

@@ -107,7 +107,7 @@ public class LoginDialog : MonoBehaviour
         loading.transform.SetParent(transform);
         loading.transform.localPosition = Vector3.zero;
         loading.transform.localScale = Vector3.one;
-        string uploadUrl = "http://savedata.example/SaveDataUser.php?GetUserData&userID=" + userID;
+        string uploadUrl = "https://savedata.example/SaveDataUser.php?GetUserData&userID=" + WWW.EscapeURL(userID);
         WWW w = new WWW(uploadUrl);
         yield return w;
         if (w.error != null)
@@ -194,7 +194,7 @@ public class LoginDialog : MonoBehaviour
         form.AddField("missionDaily", missionDaily);
         form.AddField("itemRefresh", itemRefresh);
         form.AddField("newMonster", newMonster);
-        string uploadUrl = "http://savedata.example/SaveDataUser.php";
+        string uploadUrl = "https://savedata.example/SaveDataUser.php";
         WWW w = new WWW(uploadUrl, form);
         yield return w;
         if (w.error != null)

@@ -235,7 +235,7 @@ public class LoginMenuDialog : MonoBehaviour
 		loading.transform.SetParent (this.transform);
 		loading.transform.localPosition = Vector3.zero;
 		loading.transform.localScale = Vector3.one;
-		var uploadUrl = "http://game-backend.example/SaveDataUser.php?GetUserData&userID="+userID;
+		var uploadUrl = "https://game-backend.example/SaveDataUser.php?GetUserData&userID="+WWW.EscapeURL(userID);
 		WWW w = new WWW(uploadUrl);
 		yield return w;
 		if (w.error != null)
@@ -320,7 +320,7 @@ public class LoginMenuDialog : MonoBehaviour
 		form.AddField("eventSpecial", eventSpecial);
 		form.AddField("listSkinHeroes", listSkinHeroes);
 
-		var uploadUrl = "http://game-backend.example/SaveDataUser.php";
+		var uploadUrl = "https://game-backend.example/SaveDataUser.php";
 		WWW w = new WWW(uploadUrl, form);
 		yield return w;
 		if (w.error != null)

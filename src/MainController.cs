@@ -245,7 +245,7 @@ public class MainController : MonoBehaviour
         {
             return;
         }
-        StartCoroutine(OpenWithServerData("http://arena-api.example/PVPMode.php?GetServerConfig", text =>
+        StartCoroutine(OpenWithServerData("https://arena-api.example/PVPMode.php?GetServerConfig", text =>
         {
             GameObject panel = OpenPanel(null, prefabArena);
             if (panel != null)
@@ -277,7 +277,7 @@ public class MainController : MonoBehaviour
 
     public void OnclickWorldBoss()
     {
-        StartCoroutine(OpenWithServerData("http://game.example/WorldBoss.php?GetServerWorldBoss", text =>
+        StartCoroutine(OpenWithServerData("https://game.example/WorldBoss.php?GetServerWorldBoss", text =>
         {
             GameObject panel = OpenPanel(null, prefabWorldBoss);
             if (panel != null)

@@ -25,7 +25,7 @@ public class MakeEventController : MonoBehaviour
 		form.AddField("Multiple",1);
 		form.AddField("ValueCode",JsonUtility.ToJson(giftCode));
 
-		string uploadUrl = "http://gameserver.example/GiftCode.php";
+		string uploadUrl = "https://gameserver.example/GiftCode.php";
         WWW w = new WWW(uploadUrl,form);
         yield return w;
         if (w.error != null)

@@ -72,7 +72,7 @@ public class MyAssetBundleManager : MonoBehaviour
         networkError = false;
         for (int i = 0; i < countAssetBundle; i++)
         {
-            string uri = "http://gameserver.example/SaveDataUser.php?AssetBundle=1" + "&" + "platform=" + platform + "&" + "path=" + assetBundleLink[i] + "&" + "filename=" + fileName[i];
+            string uri = "https://gameserver.example/SaveDataUser.php?AssetBundle=1" + "&" + "platform=" + platform + "&" + "path=" + assetBundleLink[i] + "&" + "filename=" + fileName[i];
 
             yield return StartCoroutine(LoadAssetBundleCoroutine(uri, new AsyncResult(), i));
             if (networkError)
@@ -94,7 +94,7 @@ public class MyAssetBundleManager : MonoBehaviour
     protected IEnumerator GetAssetBundles(string _platform, string path, string filename, int type)
     {
         long fileSize = 0;
-        using (UnityWebRequest headRequest = UnityWebRequest.Head("http://gameserver.example/SaveDataUser.php?AssetBundle=1" + "&" + "platform=" + _platform + "&" + "path=" + path + "&" + "filename=" + filename))
+        using (UnityWebRequest headRequest = UnityWebRequest.Head("https://gameserver.example/SaveDataUser.php?AssetBundle=1" + "&" + "platform=" + _platform + "&" + "path=" + path + "&" + "filename=" + filename))
         {
             yield return headRequest.SendWebRequest();
 

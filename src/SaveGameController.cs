@@ -127,7 +127,7 @@ public class SaveGameController : MonoBehaviour
 
     IEnumerator GetMailServer()
     {
-        string uploadUrl = "http://game-server.example/SaveDataUser.php?mailReward&userID=" + GameManager.userId;
+        string uploadUrl = "https://game-server.example/SaveDataUser.php?mailReward&userID=" + GameManager.userId;
         WWW w = new WWW(uploadUrl);
         yield return w;
         if (!string.IsNullOrEmpty(w.error))
@@ -1429,7 +1429,7 @@ public class SaveGameController : MonoBehaviour
 
         form.AddField("listSkinHeroes", listSkinHeroes);
 
-        string uploadUrl = "http://game-server.example/SaveDataUser.php";
+        string uploadUrl = "https://game-server.example/SaveDataUser.php";
         WWW w = new WWW(uploadUrl, form);
         yield return w;
         if (w.error != null)
@@ -1475,7 +1475,7 @@ public class SaveGameController : MonoBehaviour
 
         form.AddField("idCommentUndislike", JsonUtility.ToJson(new DataLikeComment(CommentListController._listUndislike.ToArray())));
 
-        string uploadUrl = "http://game-server.example/HeroComment.php";
+        string uploadUrl = "https://game-server.example/HeroComment.php";
         WWW w = new WWW(uploadUrl, form);
 
         yield return w;

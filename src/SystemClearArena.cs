@@ -326,7 +326,7 @@ public class SystemClearArena : MonoBehaviour
         form.AddField("comperitID", _dataCompetitor.userID);
         form.AddField("victory", victory);
 
-        string uploadUrl = "http://arena-server.example/PVPMode.php";
+        string uploadUrl = "https://arena-server.example/PVPMode.php";
         WWW w = new WWW(uploadUrl, form);
         yield return w;
         if (w.error != null)

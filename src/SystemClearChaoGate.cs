@@ -58,7 +58,7 @@ public class SystemClearChaoGate : MonoBehaviour
         form.AddField("timeClear", Time);
         form.AddField("formation", JsonUtility.ToJson(_formation));
 
-        string uploadUrl = "http://game-server.example/Endless.php";
+        string uploadUrl = "https://game-server.example/Endless.php";
         WWW w = new WWW(uploadUrl, form);
         yield return w;
         if (w.error != null)
@@ -90,7 +90,7 @@ public class SystemClearChaoGate : MonoBehaviour
 
     private IEnumerator GetUserData()
     {
-        string uploadUrl = "http://game-server.example/Endless.php?GetUserDataEndless&userID=" + GameManager.userId;
+        string uploadUrl = "https://game-server.example/Endless.php?GetUserDataEndless&userID=" + GameManager.userId;
         WWW w = new WWW(uploadUrl);
         yield return w;
         if (w.error != null)

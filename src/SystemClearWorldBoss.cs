@@ -65,7 +65,7 @@ public class SystemClearWorldBoss : MonoBehaviour {
         form.AddField("bossID", bossID);
         form.AddField("damage", _damage);
 
-        string uploadUrl = "http://game-server.example/WorldBoss.php";
+        string uploadUrl = "https://game-server.example/WorldBoss.php";
         WWW w = new WWW(uploadUrl, form);
 
         yield return w;

@@ -144,7 +144,7 @@ public class SystemMailController: MonoBehaviour
         form.AddField("POSTMailReward", "");
         form.AddField("userID", GameManager.userId);
         form.AddField("id", idMail);
-        string uploadUrl = "http://game-server.example/SaveDataUser.php";
+        string uploadUrl = "https://game-server.example/SaveDataUser.php";
         WWW w = new WWW(uploadUrl, form);
 
         yield return w;

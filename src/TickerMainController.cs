@@ -78,7 +78,7 @@ public class RankWorldBoss : MonoBehaviour {
         loading.transform.SetParent(this.transform);
         loading.transform.localPosition = Vector3.zero;
         loading.transform.localScale = Vector3.one;
-        string uploadUrl = "http://game.example/WorldBoss.php?GetRankWorldBoss&bossID=" + bossID;
+        string uploadUrl = "https://game.example/WorldBoss.php?GetRankWorldBoss&bossID=" + bossID;
         using (WWW w = new WWW(uploadUrl)) {
         yield return w;
         if (loading != null)

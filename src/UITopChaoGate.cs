@@ -41,7 +41,7 @@ public class UITopChaoGate : MonoBehaviour
 	//Load Flag by countryCode
 	IEnumerator SetFlag(string countryCode)
 	{
-		string url = "http://flags.example/Flags/" + countryCode.ToUpper() + ".png";
+		string url = "https://flags.example/Flags/" + countryCode.ToUpper() + ".png";
 
 		WWW www = new WWW(url);
 		yield return www;

@@ -165,6 +165,8 @@ namespace UnityEngine
             }
         }
 
+        public static string EscapeURL(string s) { return Uri.EscapeDataString(s); }
+
         public static WWW LoadFromCacheOrDownload(string url, int version)
         {
             WWW w = new WWW(url, null, true);
